@@ -1,0 +1,9 @@
+using SdkWrapper.Platform;
+using UnityEngine;
+
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class AdManager : MonoBehaviour
+{
+}

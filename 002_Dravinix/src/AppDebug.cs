@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[DefaultExecutionOrder(int.MinValue)]
+public class AppDebug : MonoBehaviour
+{
+    void OnDestroy()
+    {
+
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using Ext;
+
+public class CareerIconControl : NguiBooleanBinding
+{
+    UITexture uitexture;
+
+    void Awake()
+    {
+        uitexture = GetComponent<UITexture>();
+    }
+
+    /// <summary>
+    /// A true value tints the texture black; a false value restores white.
+    /// </summary>
+    protected override void ApplyNewValue(bool newValue)
+    {
+        if (newValue)
+        {
+            uitexture.color = Color.black;
+        }
+        else
+        {
+            uitexture.color = Color.white;
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None is last (2); default(DfmStateEnum) is Entering, not None.
+/// </summary>
+public enum DfmStateEnum
+{
+    Entering,
+    Following,
+    None
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Dravinix
+{
+    public class AirportCamera : MonoBehaviour
+    {
+
+    }
+}

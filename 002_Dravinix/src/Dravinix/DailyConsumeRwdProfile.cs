@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Dravinix
+{
+    /// <summary>
+    /// Daily spending reward tasks; the claimed state resets every day.
+    /// </summary>
+    public class DailyConsumeRwdProfile : OARewardTaskProfile
+    {
+        protected override OARewardTaskPeriod GetCurrentActivePeriod(DateTime dateTime)
+        {
+            return CfgDataCollection.GetDailyConsumeRwdCfgData().GetActivePeriod(dateTime);
+        }
+
+        /// <summary>
+        /// The pop-up is driven only by the server's reply, and a failed reply shows nothing.
+        /// </summary>
+        protected override void DoReceiveRequest(int periodId, int taskIdx)
+        {
+            Client.Request("ReceiveDailyConsumeRwd", periodId, taskIdx).ContinueWith(task =>
+            {
+                try
+                {
+                    if (task.Result.Success)
+                    {
+                        HandleAfter_ReceiveDailyConsumeRwd(periodId, taskIdx);
+                    }
+                }catch(Exception e)
+                {
+                    Debugger.LogError(e.StackTrace);
+                }
+            });
+        }
+
+        private void HandleAfter_ReceiveDailyConsumeRwd(int periodId, int taskIdx)
+        {
+            // The pop-up only appears with the daily activity page open, but analytics always
+            // record the claim.
+            if (PageMgr.IsPageActice("Task_DailyActivePage"))
+            {
+                var periodItem = CfgDataCollection.GetDailyConsumeRwdCfgData().GetPeriod(periodId);
+                if (periodItem != null)
+                {
+                    // taskIdx indexes the period's task list, and the reward text uses
+                    // "resId:amount" pairs joined by commas, e.g. "coin:50".
+                    var strRwd = periodItem.taskList[taskIdx].reward;
+                    var listRwd = new List<ChestRewardResponseItem>();
+                    var strList = strRwd.Split(',');
+                    for (int i = 0, srclen = strList.Length; i < srclen; ++i)
+                    {
+                        var src = strList[i];
+                        var single = src.Split(':');
+                        var item = new ChestRewardResponseItem();
+                        item.resId = single[0];
+                        item.amount = int.Parse(single[1]);
+                        listRwd.Add(item);
+                    }
+                    GA.GameAnalysis.ActivityTotalRwd(listRwd);
+                    PageMgr.ShowPopPage("PopPage_ShowReward", PageParam.Hash("rewardList", listRwd));
+                }
+            }
+
+            //GA
+            GA.GameAnalysis.GA_ReceiveDailyConsumeRwd(periodId, taskIdx);
+        }
+
+        protected override bool NeedResetEveryDay()
+        {
+            return true;
+        }
+
+    }
+
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using GameFramework;
+
+using XLua;
+using MiniJSON;
+namespace Dravinix
+{
+    /// <summary>
+    /// 包装 皮肤属性
+    /// </summary>
+    [Hotfix]
+    public class CoatAttrWrapper
+    {
+        readonly Dictionary<ParameterType,float> attrDic;//技术属性
+
+        /// <summary>
+        /// Missing keys read as 0, so an absent skin attribute adds nothing to a stat.
+        /// </summary>
+        public float GetAttrOrDefault(ParameterType techParaType){
+            float value = 0;
+            if(attrDic.TryGetValue(techParaType,out value)){
+                return value;
+            }else{
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// ToStringTest
+        /// </summary>
+        /// <returns>The <see cref="System.String"/>.</returns>
+        public override string ToString()
+        {
+            return string.Format("[CoatAttrWrapper: attrDic={0}]", Json.Serialize(attrDic));
+        }
+    }
+}

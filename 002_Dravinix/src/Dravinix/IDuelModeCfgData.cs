@@ -1,0 +1,7 @@
+namespace Dravinix
+{
+    public interface IDuelModeCfgData
+    {
+        DuelData GetDuelData(int missionID);
+    }
+}

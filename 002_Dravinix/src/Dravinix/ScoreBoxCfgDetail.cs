@@ -1,0 +1,8 @@
+namespace Dravinix
+{
+    public class ScoreBoxCfgDetail
+    {
+        public int score;
+        public string reward;
+    }
+}

@@ -1,0 +1,41 @@
+using EZData;
+using UnityEngine;
+
+namespace EZData
+{
+    public class PositionBinding : PollingVector3Binding
+    {
+        public Vector3 mul = Vector3.one;
+        public Vector3 add = Vector3.zero;
+
+        /// <summary>
+        /// World-space version: (position - add) / mul. With mul 2 and add 1, a position of 7 reads
+        /// as 3.
+        /// </summary>
+        protected override Vector3 GetValue()
+        {
+            Vector3 val = this.gameObject.transform.position;
+
+            val.x -= this.add.x;
+            val.y -= this.add.y;
+            val.z -= this.add.z;
+
+            // An axis whose mul is about zero is left undivided, so it reads as position - add.
+            if (Mathf.Abs(this.mul.x) > float.Epsilon)
+                val.x /= this.mul.x;
+            if (Mathf.Abs(this.mul.y) > float.Epsilon)
+                val.y /= this.mul.y;
+            if (Mathf.Abs(this.mul.z) > float.Epsilon)
+                val.z /= this.mul.z;
+
+            return val;
+        }
+
+        protected override void ApplyNewPollingValue(Vector3 value)
+        {
+            // value * mul + add on each axis, in world space.
+            this.gameObject.transform.position = new Vector3(value.x * this.mul.x + this.add.x,
+                value.y * this.mul.y + this.add.y, value.z * this.mul.z + this.add.z);
+        }
+    }
+}

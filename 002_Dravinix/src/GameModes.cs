@@ -1,0 +1,18 @@
+/// <summary>
+/// NULL is last (11), and adding a mode before it shifts that value; default is SURVIVAL.
+/// </summary>
+public enum GameModes
+{
+    SURVIVAL,
+    BOSS,
+    DUEL,
+    CANNON_ONLY,
+    SCUFFLE,
+    PHOTON_VER_1V1,
+    PHOTON_VER_2V2,
+    LEVEL_RACE,
+    LEVEL_RACE_X2,
+    LABS_NAVAL_BATTLE,
+    TUTORIAL,
+    NULL
+}

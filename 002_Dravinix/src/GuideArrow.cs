@@ -1,0 +1,70 @@
+using UnityEngine;
+/// <summary>
+/// 箭头
+/// </summary>
+public class GuideArrow : GuideArrowBase
+{
+    /// <summary>
+    /// Bouncing arrow shown only while the hangar guide is in one of careState.
+    /// </summary>
+    public HangarGuideState[] careState;
+
+    void Awake()
+    {
+        // Subscribed in Awake and removed in OnDestroy, so state changes still arrive while the
+        // arrow is inactive.
+        Messenger<HangarGuideState>.AddListener("HGEnterState", RefreshState);
+    }
+
+    void OnDestroy()
+    {
+        Messenger<HangarGuideState>.RemoveListener("HGEnterState", RefreshState);
+    }
+
+    void Start()
+    {
+        RefreshState(HangarGuider.Inst.CurHGState);
+    }
+
+    private void RefreshState(HangarGuideState _newProccess)
+    {
+        // The first call records the arrow's placed position as the target, so it must run before
+        // anything moves the arrow.
+        if (!initPos)
+        {
+            InitTweenPoint();
+        }
+        var careThis =false;
+        if(careState != null)
+        {
+            foreach (var item in careState)
+            {
+                if(item == _newProccess)
+                {
+                    careThis = true;
+                    break;
+                }
+            }
+        }
+        if (careThis)
+        {
+            if (!this.gameObject.activeSelf)
+                this.gameObject.SetActive(true);
+            // Restarts the bounce from the tail on each matching state so loops don't stack on a
+            // stale position.
+            transform.localPosition = tailPoint;
+            JumpToTarget();
+        }
+        else
+        {
+            if (this.gameObject.activeSelf)
+            {
+                this.gameObject.SetActive(false);
+                // Stops the bounce loop for a hidden arrow.
+                iTween.Stop(this.gameObject);
+            }
+        }
+    }
+
+
+}

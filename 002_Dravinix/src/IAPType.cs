@@ -1,0 +1,12 @@
+/// <summary>
+/// Implicit values 0 to 5; Disposable is the default.
+/// </summary>
+public enum IAPType
+{
+    Disposable,
+    Monthly,
+    Starter,
+    Weekend,
+    Special,
+    StorePushPlane
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using Dravinix;
+
+public class MissileBatteryControl : MonoBehaviour
+{
+    /// <summary>
+    /// Puts the battery on the fight unit layer when it starts. Warship finds missile turrets
+    /// through this component.
+    /// </summary>
+    private void Start()
+    {
+        gameObject.layer = LayerMgr.Layer_FightUnit;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields and an empty constructor; creating one has no effect.
+/// </summary>
+public class NameAdapter
+{
+    
+
+    public NameAdapter()
+    {
+
+
+
+    }
+}

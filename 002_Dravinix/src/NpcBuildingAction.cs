@@ -1,0 +1,6 @@
+/**
+ * NPC建筑单位的动作实现
+ */
+public class NpcBuildingAction : UnitActionBase
+{
+}

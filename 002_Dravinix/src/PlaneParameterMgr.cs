@@ -1,0 +1,119 @@
+using MiniJSON;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine.UI;
+
+/// <summary>
+/// 飞机参数
+/// </summary>
+public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
+{
+    /// <summary>
+    /// Per-plane flight parameters plus per-parameter reference values used for normalisation.
+    /// </summary>
+    private List<PlaneParameter> dataList = new List<PlaneParameter>();
+
+    //参数归一化映射
+    private Dictionary<ParameterType, float> paraRelateRef = new Dictionary<ParameterType, float>();
+
+    protected override void LoadConfig()
+    {
+        this.LoadplaneParameter();
+
+        this.LoadRaraRelateRef();
+    }
+
+    private void LoadplaneParameter()
+    {
+        dataList.Clear();
+        string jsonData = ConfigDataHelper.ReadFileContent("planeParameter");
+        XDocument root = XDocument.Parse(jsonData);
+        Type paraEnumType = typeof(ParameterType);
+        foreach (var el in root.Root.Elements())
+        {
+            string name = el.Name.ToString();
+            PlaneNature nature = (PlaneNature)Enum.Parse(typeof(PlaneNature), el.Attribute("nature").Value);
+
+            Dictionary<ParameterType, float> pais = new Dictionary<ParameterType, float>();
+            foreach (var pa in el.Elements())
+            {
+                string parName = pa.Name.ToString();
+                float parValue = ParseFloat(pa.Attribute("value").Value);
+                ParameterType pType = (ParameterType)Enum.Parse(paraEnumType, parName);
+                // Dictionary.Add throws if a plane lists the same parameter twice; unknown
+                // parameter names throw in Enum.Parse.
+                pais.Add(pType, parValue);
+            }
+
+            PlaneParameter info = new PlaneParameter(name, nature, pais);
+            dataList.Add(info);
+        }
+    }
+
+    private void LoadRaraRelateRef()
+    {
+        paraRelateRef.Clear();
+        string jsonData = ConfigDataHelper.ReadFileContent("planeParaRelateRef");
+        var dicR = Json.Deserialize(jsonData) as Dictionary<string, object>;
+        foreach (var di in dicR)
+        {
+            ParameterType pType = (ParameterType)Enum.Parse(typeof(ParameterType), di.Key);
+            float val = float.Parse(di.Value.ToString());
+            // Indexer assignment, so a repeated key keeps the last value rather than throwing.
+            this.paraRelateRef[pType] = val;
+        }
+    }
+
+    /// <summary>
+    /// Accepts "12.5" or "12.5%". A percent value is divided by 100, so "12.5%" gives 0.125. Null
+    /// or empty gives 0; other bad text throws.
+    /// </summary>
+    public static float ParseFloat(string _value)
+    {
+        float temp = 0f;
+        if (!string.IsNullOrEmpty(_value))
+        {
+            if (_value.Contains("%"))
+            {
+                // '%' is replaced with a NUL character rather than removed before parsing.
+                temp = float.Parse(_value.Replace('%', '\0')) / 100f;
+            }
+            else
+            {
+                temp = float.Parse(_value);
+            }
+        }
+        return temp;
+    }
+
+    /// <summary>
+    /// 获得飞机数据
+    /// </summary>
+    public PlaneParameter GetPlaneParameter(string _planeName)
+    {
+        return (from item in dataList
+                where item.Name == _planeName
+                select item).FirstOrDefault<PlaneParameter>();
+    }
+
+    //飞机未配置参数时返回0
+    public float GetAttrValue(string _planeName, ParameterType _paraType)
+    {
+        PlaneParameter info = GetPlaneParameter(_planeName);
+        return (info == null)? 0 : info.GetOffsetAttrOrDefault(_paraType);
+    }
+
+    //未配置参考值时返回100
+    public float GetRefVal(ParameterType _paraType)
+    {
+        // TryGetValue resets refV on a miss, so the fallback of 100 has to be set again.
+        float refV = 100;
+
+        if (!paraRelateRef.TryGetValue(_paraType, out refV))
+            refV = 100;
+
+        return refV;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Placement record for one unit; planeAttrType defaults to NULL, grade to 1 and camp to Red when
+/// not set.
+/// </summary>
+public class UnitPos
+{
+	public string unitCode;
+	public SpecificType specificType;
+	public bool isTarget;
+	public Vector3 position;
+	public Quaternion rotation;
+	public NpcPlaneAttrType planeAttrType = NpcPlaneAttrType.NULL;
+	public int grade = 1;
+    public Camps camp = Camps.Red;
+}

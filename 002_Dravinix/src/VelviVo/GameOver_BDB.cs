@@ -1,0 +1,15 @@
+using GameUI;
+using Photon;
+using Photon.Realtime;
+using UIBinding;
+using UnityEngine;
+
+namespace VelviVo
+{
+    /// <summary>
+    /// Adds no members; all behaviour comes from GameOver_OnlineBase.
+    /// </summary>
+    public class GameOver_BDB : GameOver_OnlineBase
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using RewardRule = Dravinix.RewardRule;
+namespace VelviVo
+{
+    /// <summary>
+    /// Adds nothing of its own. All behavior comes from GameOver_OnlineBase.
+    /// </summary>
+    public class GameOver_CFB : GameOver_OnlineBase
+    {
+        public GameOver_CFB()
+        {
+        }
+    }
+}
