@@ -52,9 +52,3 @@ public enum PlaneNames
     FA18,
     T50,
 }
-public enum VersusResult
-{
-    win,
-    tie,
-    lose,
-}

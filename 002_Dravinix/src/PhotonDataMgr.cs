@@ -6,19 +6,6 @@ using System.Linq;
 using Debug = MyDebug.Debug;
 
 /// <summary>
-/// 房间状态
-/// </summary>
-public enum RoomStatus
-{
-    NULL,
-    LOADING,    //载入界面
-    PRE_FIRE,   //倒计时发射
-    BATTLE,     //进入战场状态
-    RESULT,     //战斗结果
-
-    MAX,
-}
-/// <summary>
 /// Holds the match state shared between clients. Camps are stored as Camps.ToString() text, and
 /// players are keyed by id, so all lookups depend on exact string matches.
 /// </summary>

@@ -2,16 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
 
-    //粒子属性枚举
-public enum TerrainCloudAttr
-{
-    minEmittersAttr,//最小发射器属性
-    maxEmittersAttr,//最大发射器属性
-    scaleAttr,//身材属性
-    offsetAttr,//偏移属性
-    colorAttr,//颜色属性
-    uvTileAttr,//动画属性
-}
 //地图云类 封装地图云参数字典
 public class TerrainCloudParam
 {

@@ -3,15 +3,6 @@ using System.Collections.Generic;
 
 namespace Dravinix
 {
-	public interface IAchievementProfile : IJsonProfile
-	{
-		int GetActiveAchievementId(string achievementTag);
-		int GetStarNum(string achievementTag);
-		void CalcAchievementDetail(int id, out int state, out int targetValue, out int currentValue, out float progress);
-		void RefreshAchievement();
-		int GetWaitReceiveAchiCnt();
-	}
-
 	/// <summary>
 	/// Per-player achievement states keyed by achievement id. A missing id means state 0, not
 	/// reached. Reached means WaitReceive (1) or Received (2).

@@ -19,12 +19,6 @@ public enum ServerConnection
     NameServer
 }
 
-public enum ServerState
-{
-    Fluent,
-    Maintain,
-}
-
 public interface IMessageHandler
 {
     void OnUpdate();
@@ -187,13 +181,6 @@ public enum PowerState
     SpeedDown,
     AdjustFromSpeedUp,
     AdjustFromSpeedDown,
-}
-
-public enum QualityLevel
-{
-    High,
-    Medium,
-    Low,
 }
 
 public enum RudderType

@@ -5,36 +5,6 @@ using UnityEngine;
 
 namespace Dravinix
 {
-    public interface ILevelRaceProfile
-    {
-        // 加载存档
-        void LoadProfile(string jsonContent);
-
-        // 定位当前关卡（一般是通关后使用）
-        void SetCurLevel(LevelRaceType raceType, int level);
-
-        // 通关当前关卡
-        void CompletedLevelRace(LevelRaceType raceType);
-
-        // 当前关卡数据
-        int GetCurLevel(LevelRaceType raceType);
-
-        // 下一关
-        int GetNextLevel(LevelRaceType raceType);
-
-        // 整体进度
-        float CalcProgress();
-
-        // 是否已通关
-        bool IsFullPassed(LevelRaceType raceType);
-
-        // 模块是否尚未开始
-        bool IsComingSoon(LevelRaceType raceType);
-
-        // 计算开放时间差值
-        bool CalcOpenTimeOffset(out int _restTime);
-    }
-    
     // 比赛当前进度
     public class LevelRaceProfile : ILevelRaceProfile
     {
