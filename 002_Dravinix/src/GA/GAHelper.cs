@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Dravinix;
 
 namespace GA
 {
+    using Dravinix;
     public class GAHelper
     {
         private static GameAnalysName _gameAnalysName;

@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Dravinix;
 
 namespace Photon
 {
+    using Dravinix;
     /// <summary>
     /// Capture-the-flag controller; red and blue scores come from battlefield info keys 149 and
     /// 150.

@@ -1,8 +1,8 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
-using Dravinix;
 namespace Photon
 {
+	using Dravinix;
 	/// <summary>
 	/// Registers Photon custom types for unit, plane, weapon and flag data. Each type code byte
 	/// must be unique among registered types and identical on every client, or peers will decode

@@ -11,13 +11,13 @@ using Dravinix.CustomError;
 using ObscuredTypes;
 using ServerInt = System.Int32;
 using static Photon.PhotonParams;
-using Dravinix;
 using LitJson;
 using Loom = GameFramework.Loom;
 using static Dravinix.GameFuncMgr;
 
 namespace Photon
 {
+    using Dravinix;
     /// <summary>
     /// provide reusable Photon connect step
     /// </summary>

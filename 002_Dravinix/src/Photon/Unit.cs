@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CustomAttribute;
 using Photon;
 using UnityEngine;
-using Dravinix;
 
 /// <summary>
 /// Hands out actor numbers above MinActorNr for virtual units; numbers up to MinActorNr belong to
@@ -44,6 +43,7 @@ public static class UnitActorNrMgr
 
 namespace Photon
 {
+    using Dravinix;
     public abstract class Unit : MonoBehaviour
     {
         public Dictionary<byte, object> UnitData = new Dictionary<byte, object>();

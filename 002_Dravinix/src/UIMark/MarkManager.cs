@@ -1,13 +1,13 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Dravinix;
 using MiniJSON;
 using VelviVo;
 using IAP;
 
 namespace UIMark
 {
+    using Dravinix;
     /// <summary>
     /// 小红点管理
     /// </summary>

@@ -1,11 +1,11 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 #region Exported module code: AchievementPage
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Page that lists one line per achievement tag, showing the tag's currently active
     /// achievement, then scrolls to the first entry that can be claimed.

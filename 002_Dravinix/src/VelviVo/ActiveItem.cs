@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dravinix;
 using GameFramework;
 using UIBinding;
 using UnityEngine;
@@ -10,6 +9,7 @@ using Photon;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// One row of the level race activity, bound to a single race tier; it routes taps and display
     /// to the X1 or X2 variant according to the open game mode.

@@ -1,9 +1,9 @@
 using System;
-using Dravinix;
 
 #region Exported module code: ActivityInfo
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Display data for one activity type: period id, tag, date range, title and theme, taken from
     /// the period that is active now.

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Photon;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class AntiWarshipPreparePage : AbstractPage
     {
         private readonly Property<string> _privateRewardHintProperty;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Dravinix;
 using UIMark;
 using UIBinding;
 using UnityEngine;
@@ -8,6 +7,7 @@ using UnityEngine.UI;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class AvatarEdit_AvatarBox : AbstractPage
     {
         private readonly Property<string> _privateSelectedAvatarBoxProperty = new Property<string>();

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// One row of the career mission list. BindTask must run before Click, since StartMission reads
     /// the task and stage stored there.

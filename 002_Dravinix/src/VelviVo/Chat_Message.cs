@@ -1,11 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UI = UIBinding;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// 聊天消息页面基类，负责消息输入与发送间隔
     /// </summary>

@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Team chat page: lists the team conversation and sends team messages, throttled by the
     /// configured interval.

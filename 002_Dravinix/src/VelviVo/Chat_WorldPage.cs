@@ -2,10 +2,10 @@ using System;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// World chat page: a daily number of free messages, then each message costs the configured
     /// resource.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dravinix;
 using UGUIBinding;
 using UIBinding;
 using UnityEngine;
@@ -7,6 +6,7 @@ using DG.Tweening;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class DailySignPage : AbstractPage<DailySignModel>
     {
         DailySignItem todayItem;

@@ -2,10 +2,10 @@ using Common;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Fills the sign-in reward popup from parameters. "ID" is a comma-separated list of
     /// "rewardId:count" entries, for example "FJ_3:1,X_1:50".

@@ -1,9 +1,9 @@
 using UIBinding;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shop page that fills one item list in a fixed order: the optional free ad pack, then the
     /// monthly card, then each priced diamond pack.

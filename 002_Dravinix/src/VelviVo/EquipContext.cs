@@ -1,10 +1,10 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     [Hotfix]
     public class EquipContext:ItemContext
     {

@@ -5,10 +5,10 @@ using GameFramework;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	public class ExceptCouponPage : AbstractPage<ExceptCouponModel>
 	{
 		ActivityType mActivityType;

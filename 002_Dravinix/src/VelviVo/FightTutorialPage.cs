@@ -23,12 +23,12 @@ using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Core;
 using System.Collections;
-using Dravinix;
 
 
 
 namespace VelviVo
 {
+    using Dravinix;
     using UIBinding;
 
     public class FightTutorialPage : AbstractPage

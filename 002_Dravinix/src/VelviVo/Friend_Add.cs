@@ -1,5 +1,4 @@
 using UIBinding;
-using Dravinix;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,6 +6,7 @@ using UnityEngine.UI;
 
 namespace VelviVo
 {
+	using Dravinix;
 	public class Friend_Add : AbstractPage
 	{
 		public string SearchTxt

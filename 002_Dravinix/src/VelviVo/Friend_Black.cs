@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Blocked-player page; rows are rebuilt from the profile each time the page opens or
 	/// "FriendBlackUpdate" fires.

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using XLua;
 
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Recent-opponent page; the same row layout as the blocked page, plus a reason and a
 	/// friend-request state.

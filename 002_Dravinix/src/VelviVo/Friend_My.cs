@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Own friend list; it rebuilds on open and on "FriendMyListUpdate".
 	/// </summary>

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Result page for career missions: one row per subtask, stars revealed one by one, then the
     /// reward list, and a title that depends on whether the first subtask was completed.

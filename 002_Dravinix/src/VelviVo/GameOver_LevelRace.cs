@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Result page for staged level races. It shows win or lose, the stage, a score in X2 mode, the
 	/// rewards, and a button for the next stage or a retry.

@@ -6,10 +6,10 @@ using Photon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Row data for one naval subtask on the result screen; every setter passes false to SetValue,
     /// same as the other view properties in these screens.

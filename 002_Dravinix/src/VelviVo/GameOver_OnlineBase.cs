@@ -5,10 +5,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shared result screen for online modes: sets the title from the win/lose result or from the
     /// player's rank, and shows reputation after the match.

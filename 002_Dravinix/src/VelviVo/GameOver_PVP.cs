@@ -4,10 +4,10 @@ using Photon.MsgPackV2;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// PVP result screen: adds the team score line and the medal change.
     /// </summary>

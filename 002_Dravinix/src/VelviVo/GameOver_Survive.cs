@@ -1,8 +1,8 @@
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Survival result screen: always titled as game over with the win color, and shows waves
     /// cleared and play time.

@@ -5,10 +5,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class GoldenHelmetPage : AbstractPage  
     {
         private readonly UIBinding.IntProperty _privateActiveIndexProperty;

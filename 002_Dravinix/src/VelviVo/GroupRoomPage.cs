@@ -5,11 +5,11 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using Photon;
 
 namespace VelviVo
 {
+    using Dravinix;
 public partial class GroupRoomPage : AbstractPage
 {
     #region protected

@@ -3,10 +3,10 @@ using System;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Reward dialog for hangar tutorial steps; State 0, 1 and 2 select the view.
 	/// </summary>

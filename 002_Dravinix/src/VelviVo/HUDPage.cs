@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Dravinix;
 using VelviVo;
 
 namespace VelviVo
 {
+    using Dravinix;
 public class HUDPage : AbstractPage
 {
     private readonly UIBinding.BoolProperty _privateIsControlPadProperty = new UIBinding.BoolProperty();

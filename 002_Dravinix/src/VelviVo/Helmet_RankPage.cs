@@ -4,11 +4,11 @@ using BindingCore;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Golden Helmet leaderboard with global (0), friends (1) and team (2) tabs. Each tab's list is
     /// cached and reused until the ticket or score changes.

@@ -8,7 +8,6 @@ using DG.Tweening;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 using Debug = UnityEngine.Debug;
 using Ease = DG.Tweening.Ease;
@@ -16,6 +15,7 @@ using Object = UnityEngine.Object;
 
 namespace VelviVo
 { 
+    using Dravinix;
     public class Helmet_RewardPage : AbstractPage
     { 
         private readonly IntProperty _privateHelmetLevelProperty = new IntProperty();

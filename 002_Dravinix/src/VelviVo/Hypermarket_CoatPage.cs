@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shop page listing plane coats the player does not own yet, filtered by plane category, with
     /// affordability flags refreshed whenever the profile changes.

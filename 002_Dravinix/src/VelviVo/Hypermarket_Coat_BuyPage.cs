@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// One row in the buy popup's bonus list: localized stat name and its formatted bonus.
     /// </summary>

@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     [CSharpCallLua]
     public class Hypermarket_ExchangePage : AbstractPage
     {

@@ -2,10 +2,10 @@ using GameUtils;
 using GUIBinding;
 using LeanCloud;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Modal dialog that trades one resource (fromResId) for another (toResId), both described by
     /// the HypermarketExchangeItem passed in Param under "ExchangePageItem".

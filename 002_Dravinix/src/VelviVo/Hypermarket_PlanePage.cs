@@ -3,10 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using XLua;
 using System.Collections.Generic;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class Hypermarket_PlanePage : AbstractPage
     {
         private readonly UIBinding.BoolProperty _privateIsEmptyProperty = new UIBinding.BoolProperty();

@@ -1,12 +1,12 @@
 using System;
 using UIBinding;
-using Dravinix;
 using XLua;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Purchase dialog for one aircraft. Every member first checks its XLua hotfix bridge and, when
     /// one is registered, delegates to it and skips the C# body, so the C# body runs only while no

@@ -1,8 +1,8 @@
 using UIBinding;
-using Dravinix;
 using XLua;
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for boss waves: wave count on the left, armour or remaining time on the right.
     /// </summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for duel mode. Left shows kills, middle shows "mine:opponent" score, and right shows
     /// remaining time.

@@ -1,7 +1,7 @@
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for level race mode. It shows only a time in the middle label.
     /// </summary>

@@ -1,7 +1,7 @@
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for the second level race mode. Left shows score against a target, and right shows
     /// time.

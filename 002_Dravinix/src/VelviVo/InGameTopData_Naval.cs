@@ -1,8 +1,8 @@
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for naval mode. Left shows the wave, and right shows a time whose colour the caller
     /// chooses.

@@ -1,7 +1,7 @@
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar for scuffle mode. It shows kills, ranking out of all participants, and remaining
     /// time.

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using UIBinding;
 using UnityEngine.EventSystems;
 using CustomAttribute;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class KeyPositionSettingPage : AbstractPage, IDragHandler, IBeginDragHandler, IEndDragHandler
     {
         //操控模式

@@ -1,10 +1,10 @@
 using GameFramework;
-using Dravinix;
 using UIBinding;
 using Messegers;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class LEVEL_RACEPage : AbstractPage<LEVEL_RACEModel>
     {
         private static XLua.DelegateBridge _c__Hotfix0_ctor;

@@ -1,10 +1,10 @@
 using GameFramework;
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Popup for either a player level-up or a golden helmet level-up, chosen by the isLevelUp
     /// parameter.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	public class LuckyChestPage : AbstractPage
 	{
 		public ScrollRect scroll;

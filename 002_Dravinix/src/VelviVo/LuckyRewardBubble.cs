@@ -1,9 +1,9 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Pop-up bubble for one reward; sizes itself to the description text, then places the body on
 	/// one side of its anchor.

@@ -1,5 +1,4 @@
 using UIBinding;
-using Dravinix;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
@@ -9,6 +8,7 @@ using GF = GameFramework;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Page for the seven-day beginner event: seven day buttons on the left, the selected day's
     /// tasks in the middle, and five milestone chests along a progress bar at the bottom.

@@ -1,11 +1,11 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 using Photon;
 using UIMark;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// One ranked match type cell, which handles the level lock, the new mark and starting
 	/// matchmaking.

@@ -1,11 +1,11 @@
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using System.Collections.Generic;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class PlaneAttrDetail : UGUIMonoContext
     {
         public ScrollRect scroll;

@@ -1,9 +1,9 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Holds one plane attribute row: the base value, the tech bonus and the equipment bonus as
 	/// display strings.

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Hangar panel that binds a plane's name, combat power and one progress row per attribute. The
 	/// first four rows are fixed main attributes and the row after them is an optional fifth

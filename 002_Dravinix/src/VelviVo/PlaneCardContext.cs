@@ -1,12 +1,12 @@
 using UnityEngine;
 using UIBinding;
-using Dravinix;
 using UnityEngine.Rendering;
 using DG.Tweening;
 using static Dravinix.ProfileMgr;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Binding data for one plane card in the hangar list. Setup fills every field, and
     /// RefreshState updates only the fields that change with the profile.

@@ -1,8 +1,8 @@
 using GA;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Pop-up for buying extra golden helmet levels with diamonds; the chosen count runs from 1 to
 	/// maxLevel minus currentLevel.

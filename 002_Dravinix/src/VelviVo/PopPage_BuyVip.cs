@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// One row in the membership perk list: icon, its transform and a text line.
 	/// </summary>

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Pop-up listing every reward of one lucky chest: planes first, then the other rewards, in one
 	/// shared binding list.

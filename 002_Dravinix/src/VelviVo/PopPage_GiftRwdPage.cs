@@ -3,12 +3,12 @@ using UnityEngine.UI;
 using System;
 using UIBinding;
 using ObscuredTypes;
-using Dravinix;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Page for the gift pack pop-up: reads Id, Type and Name from Param, fills the model's reward
     /// list and price, and counts down the offer's remaining time once per second.

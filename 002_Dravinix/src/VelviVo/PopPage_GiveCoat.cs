@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using UIBinding;
 
 namespace VelviVo {
+    using Dravinix;
     /// <summary>
     /// Gift pop-up for one coat; the coat id comes from page params. ActiveIndex 1 lists friends, 2
     /// lists team members.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class PopPage_LuckyPlaneAnim : AbstractPage
     {
 

@@ -2,10 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using Photon;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Matching popup driven by Update while enabled. It shows elapsed time, lets only the group
     /// master cancel, and restarts matching in a fallback mode once quick match runs past its time

@@ -1,10 +1,10 @@
 using System;
 using GA;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// 资源不够激活页
     /// </summary>

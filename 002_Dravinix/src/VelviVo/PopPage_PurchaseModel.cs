@@ -1,10 +1,10 @@
 using System;
 using GA;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// View model for the purchase page: holds the chosen quantity and keeps the quantity text,
     /// slider, total price and button colors in step with it.

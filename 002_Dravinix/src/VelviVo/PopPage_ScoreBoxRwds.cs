@@ -1,10 +1,10 @@
 using System;
-using Dravinix;
 using UIBinding;
 using UnityEngine;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// 活动奖励
     /// </summary>

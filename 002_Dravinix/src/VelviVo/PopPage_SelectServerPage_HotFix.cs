@@ -5,10 +5,10 @@ using UnityEngine;
 using UIBinding;
 using GameFramework;
 using MiniJSON;
-using Dravinix;
 using UnityEngine.UI;
 namespace VelviVo
 {
+    using Dravinix;
     public class ServerItem: ItemContext
     {
         private readonly BoolProperty _privateSelectedProperty = new BoolProperty();

@@ -5,11 +5,11 @@ using GA;
 using GameFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 #endregion
 
 namespace VelviVo
 {
+    using Dravinix;
     public class PopPage_Setting : AbstractPage
     {
         private readonly UIBinding.Property<string> _privateTitleProperty = new UIBinding.Property<string>();

@@ -5,10 +5,10 @@ using UnityEngine.UI.Extensions;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Pop-up that lists received rewards, sizes its panel to the item count, fades in and reveals
     /// items one at a time, then hands back to the lucky chest, daily sign-in or helmet page on

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Popup showing one technology of the current plane: level progress, per-attribute effects and
 	/// the price of the next level, with a button that buys that level.

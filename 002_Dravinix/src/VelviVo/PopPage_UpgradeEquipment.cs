@@ -1,7 +1,6 @@
 using System;
 using Common;
 using UnityEngine;
-using Dravinix;
 using BindingDelegateBridge = XLua.DelegateBridge;
 #if TalkingData
 using TalkingDataHelper;
@@ -12,6 +11,7 @@ using DarkTonic.MasterAudio;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class PopPage_UpgradeEquipment : AbstractPage
     {
         public enum PageStatus

@@ -1,5 +1,4 @@
 using UIBinding;
-using Dravinix;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -7,6 +6,7 @@ using Dravinix.CSharpExt;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shop list page; the rows are rebuilt from the store config every time the page is brought
     /// in.

@@ -2,11 +2,11 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     [Hotfix]
     public class Refit_CoatPage : AbstractPage
     {

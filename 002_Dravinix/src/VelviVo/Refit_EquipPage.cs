@@ -1,11 +1,11 @@
 using GUIExpansion;
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 using XLua;
 
 namespace VelviVo
 {
+    using Dravinix;
     [Hotfix]
     public class Refit_EquipPage:AbstractPage
     {

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Page listing owned items with a detail panel for the current selection. Listeners added in
     /// OnCreate live until OnDestroy, while the panel-change listener and the one-second timer live

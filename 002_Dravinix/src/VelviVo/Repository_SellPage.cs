@@ -2,13 +2,13 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using Common;
 using NetWork;
 
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// 道具出售界面
     /// </summary>

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using XLua;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Item view-model for one resource type, bound to a currency or material cell. Each member
     /// first checks its static hotfix bridge; when a Lua patch is installed it replaces the C# body

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Data for one aircraft card. The public fields pick the mode and line-up source, and the
     /// binding properties drive the view.

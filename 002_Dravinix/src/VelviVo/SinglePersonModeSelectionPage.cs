@@ -1,12 +1,12 @@
 #define TalkingData
 
-using Dravinix;
 
 using UIBinding;
 using UnityEngine;
 
 namespace VelviVo
 {
+    using Dravinix;
     [AbstractControl(typeof (SinglePersonModeSelectionPageModel))]
     public class SinglePersonModeSelectionPage : AbstractPage<SinglePersonModeSelectionPageModel>
     {

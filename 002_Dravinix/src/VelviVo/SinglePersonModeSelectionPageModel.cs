@@ -3,10 +3,10 @@
 using Photon;
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
 
     [AbstractMode(typeof (SinglePersonModeSelectionPage))]
     public class SinglePersonModeSelectionPageModel : AbstractMode

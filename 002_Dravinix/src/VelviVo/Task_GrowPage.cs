@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Dravinix;
 using Hotfix;
 using UIBinding;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Page listing growth milestones by level. The selected milestone's details are mirrored into
 	/// the bound properties below, so the view always shows one milestone at a time.

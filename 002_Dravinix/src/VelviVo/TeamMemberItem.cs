@@ -2,10 +2,10 @@ using Loom;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UGUIBinding;
-using Dravinix;
 using XLua;
 
 namespace VelviVo {
+    using Dravinix;
     [Hotfix]
     public class TeamMemberItem : UIBinding.ItemContext {
         private Team_TeamPage _page;

@@ -2,11 +2,11 @@ using LeanCloud.Realtime;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 using UIBinding;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Center-aligned chat row showing a localized team action message.
     /// </summary>

@@ -1,7 +1,7 @@
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// Edit screen for the player's team: loads the current profile on bring-in and sends an edit
 	/// request only when something differs from the saved profile.

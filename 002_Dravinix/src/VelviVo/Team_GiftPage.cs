@@ -5,10 +5,10 @@ using System.Linq;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+	using Dravinix;
 	/// <summary>
 	/// One row in the gift list; holds the gift it was set up from so the countdown and claim can
 	/// use it.

@@ -3,10 +3,10 @@ using DG.Tweening;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
 
     /// <summary>
     /// The player's own team page; leaders also get edit, request review and member limit upgrade.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UGUIBinding;
 using Loom;
-using Dravinix;
 using XLua;
 
 namespace VelviVo {
+    using Dravinix;
     [Hotfix]
     public class Team_SearchPage : AbstractPage {
         private readonly UIBinding.Property<string> _privateTitleProperty = new UIBinding.Property<string>();

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Dravinix;
 using Logger = Dravinix.Logger;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Screen that shows one team's details and its member list. Every constructor, accessor and
     /// method first reads its matching static XLua.DelegateBridge field. If that field is set, the

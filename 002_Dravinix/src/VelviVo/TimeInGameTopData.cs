@@ -1,9 +1,9 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Top bar data for modes that show a match timer in the middle label, with a colour that
     /// starts as white.

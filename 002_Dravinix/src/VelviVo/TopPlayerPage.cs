@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Dravinix;
 using UIBinding;
 using UnityEngine.UI;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class TopPlayerPage : AbstractPage
 	{
 		private readonly Property<string> _privateSeasonTimeProperty = new Property<string>();

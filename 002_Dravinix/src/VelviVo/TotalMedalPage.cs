@@ -3,10 +3,10 @@ using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Dravinix;
 using Leaderboard = MatchingSchema.Leaderboard;
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Page listing the top players by medal count. Each bound property pushes its value to the UI
     /// through its Property wrapper, so set the property rather than the private field.

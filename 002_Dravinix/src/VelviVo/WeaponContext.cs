@@ -1,10 +1,10 @@
 using UIBinding;
 using UnityEngine;
-using Dravinix;
 
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shop entry for one weapon: the chosen pack count, its ammo amount, total price and
     /// affordability are kept in bound properties for the view.

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 using UIMark;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class WeaponPage : AbstractPage
     {
         private readonly IntProperty _privateActiveIndexProperty = new IntProperty();

@@ -4,10 +4,10 @@ using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 
 using System;
 using XLua;
-using Dravinix;
 
 namespace XLua.CSObjectWrap
 {
+    using Dravinix;
     /// <summary>
     /// Exposes the static helpers of Dravinix.Utils to Lua; every entry point turns a C# exception into
     /// a Lua error, so Lua sees a raised error instead of a crashed host.
