@@ -32,7 +32,7 @@ public class BDBController : BaseOnlineMissionController, ICampScore
     {
         base.OnUnitDestroy(unitManager);
 
-        if (unitManager.UnitType == UnitType.Building)
+        if (unitManager.UnitType == Dravinix.UnitType.Building)
         {
             int lastAttackHashCode = unitManager.Action.LastAttackHashCode;
             UnitManager attacker = BattleContext.GetUnit(lastAttackHashCode);
@@ -90,6 +90,6 @@ public class BDBController : BaseOnlineMissionController, ICampScore
     private void WarnBuildingDestroy(string killer, string dead, bool killerIsMate, bool deadIsMate)
     {
         UnitsAudioHelper.PlayeUIClip("IngameBaseHint");
-        TextManager.Inst.ShowFlagInfo(LocalizeUtils.GetKillInfo(killer, dead, killerIsMate, deadIsMate, false));
+        TextManager.Inst.ShowFlagInfo(Dravinix.LocalizeUtils.GetKillInfo(killer, dead, killerIsMate, deadIsMate, false));
     }
 }

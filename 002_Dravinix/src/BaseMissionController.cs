@@ -169,25 +169,25 @@ public abstract partial class BaseMissionController : MonoBehaviour
             {
                 // Free online modes show the terrain name under the title instead of a mode
                 // subtitle.
-                MonoSingleton<TextManager>.Inst.ShowGameInfo(LocalizeUtils.GetGameModeName(BattleContext.GameMode), LocalizeUtils.GetTerrainName(BattleContext.TerrainName));
+                MonoSingleton<TextManager>.Inst.ShowGameInfo(Dravinix.LocalizeUtils.GetGameModeName(BattleContext.GameMode), Dravinix.LocalizeUtils.GetTerrainName(BattleContext.TerrainName));
                 return;
             }
-            MonoSingleton<TextManager>.Inst.ShowGameInfo(LocalizeUtils.GetGameModeName(gameMode), LocalizeUtils.GetGameModeSubTitle(gameMode, string.Empty));
+            MonoSingleton<TextManager>.Inst.ShowGameInfo(Dravinix.LocalizeUtils.GetGameModeName(gameMode), Dravinix.LocalizeUtils.GetGameModeSubTitle(gameMode, string.Empty));
             return;
         }
         if (gameMode == GameMode.BOSS)
         {
             CareerSubtaskType majorSubtaskType = CfgDataCollection.GetCareerCfgData(true).GetMajorSubtaskType(gameMode, BattleContext.MissionIndex);
             // The subtask enum is turned into its name string and passed as the subtitle argument.
-            MonoSingleton<TextManager>.Inst.ShowGameInfo(LocalizeUtils.GetGameModeName(gameMode), LocalizeUtils.GetGameModeSubTitle(gameMode, majorSubtaskType + string.Empty));
+            MonoSingleton<TextManager>.Inst.ShowGameInfo(Dravinix.LocalizeUtils.GetGameModeName(gameMode), Dravinix.LocalizeUtils.GetGameModeSubTitle(gameMode, majorSubtaskType + string.Empty));
             return;
         }
         if (gameMode == GameMode.LABS_NAVAL_BATTLE)
         {
-            MonoSingleton<TextManager>.Inst.ShowGameInfo(LocalizeUtils.GetGameModeName(BattleContext.GameMode), string.Empty);
+            MonoSingleton<TextManager>.Inst.ShowGameInfo(Dravinix.LocalizeUtils.GetGameModeName(BattleContext.GameMode), string.Empty);
             return;
         }
-        MonoSingleton<TextManager>.Inst.ShowGameInfo(LocalizeUtils.GetGameModeName(BattleContext.GameMode), LocalizeUtils.GetGameModeSubTitle(gameMode, string.Empty));
+        MonoSingleton<TextManager>.Inst.ShowGameInfo(Dravinix.LocalizeUtils.GetGameModeName(BattleContext.GameMode), Dravinix.LocalizeUtils.GetGameModeSubTitle(gameMode, string.Empty));
     }
     protected virtual void Awake()
     {
@@ -234,11 +234,11 @@ public abstract partial class BaseMissionController : MonoBehaviour
             return;
         }
         if (BattleContext.GameMode == GameMode.LABS_NAVAL_BATTLE
-            && (unitManager.UnitType == UnitType.CannonBattery || unitManager.UnitType == UnitType.MissileBattery))
+            && (unitManager.UnitType == Dravinix.UnitType.CannonBattery || unitManager.UnitType == Dravinix.UnitType.MissileBattery))
         {
             return;
         }
-        if (BattleContext.GameMode == GameMode.PHOTON_ACT_BDB && unitManager.UnitType == UnitType.Building)
+        if (BattleContext.GameMode == GameMode.PHOTON_ACT_BDB && unitManager.UnitType == Dravinix.UnitType.Building)
         {
             return;
         }
@@ -257,7 +257,7 @@ public abstract partial class BaseMissionController : MonoBehaviour
         // The victim counts as friendly if it is the local player or a teammate. This controls how
         // the kill line is shown.
         bool flag2 = unitManager.IsMyself || BattleContext.IsPlayerTeamate(unitManager.Camp);
-        MonoSingleton<TextManager>.Inst.ShowKillInfo(nickname, nickName, flag, flag2, unitManager.UnitType == UnitType.Plane);
+        MonoSingleton<TextManager>.Inst.ShowKillInfo(nickname, nickName, flag, flag2, unitManager.UnitType == Dravinix.UnitType.Plane);
         // Experience is only shown in PvP and only when the last attacker is a player. The amount
         // depends on the victim's medal area, not the killer's.
         if (BattleContext.IsPvpMode && HashCodeMgr.IsPlayer(lastAttackHashCode))

@@ -123,7 +123,7 @@ public class BossController : BaseMissionController
             var info = new NpcUnitCreateInfo();
 
             info.hashCode = HashCodeMgr.GetHashCode();
-            info.unitType = UnitType.Plane;
+            info.unitType = Dravinix.UnitType.Plane;
             info.aiID     = curWaveItem.AiID;
 
             var attrItem  = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(info.aiID);
@@ -151,7 +151,7 @@ public class BossController : BaseMissionController
             var bossInfo = new NpcUnitCreateInfo();
 
             bossInfo.hashCode = HashCodeMgr.GetHashCode();
-            bossInfo.unitType = UnitType.Plane;
+            bossInfo.unitType = Dravinix.UnitType.Plane;
             bossInfo.aiID     = bossAiId;
 
             var attrItem      = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(bossInfo.aiID);
@@ -170,7 +170,7 @@ public class BossController : BaseMissionController
             // Level comes from the last two digits of the AI id, doubled: an id of 1015 gives
             // level 30.
             int bossLevel = (bossInfo.aiID % 100) * 2;
-            bossInfo.alias = LocalizeUtils.GetBossMilitaryRank(bossLevel) + " " + LanguageManager.GetValue("Lv") + bossLevel;
+            bossInfo.alias = Dravinix.LocalizeUtils.GetBossMilitaryRank(bossLevel) + " " + LanguageManager.GetValue("Lv") + bossLevel;
 
             var unitObj = GameObjectCreator.CreateOfflineNpcUnit(bossInfo);
             var unitAction = unitObj.GetComponent<AIPlaneAction>();
@@ -273,7 +273,7 @@ public class BossController : BaseMissionController
                 // rate.
                 UpdateArmorRemain();
 
-                battleStatus.gameResult = GameResult.Win;
+                battleStatus.gameResult = Dravinix.GameResult.Win;
                 battleMgr.FinishBattle_Offline();
             }
         }
@@ -298,7 +298,7 @@ public class BossController : BaseMissionController
 
         UpdateArmorRemain();
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
     }
 

@@ -87,7 +87,7 @@ public class CannonOnlyController : BaseMissionController
                 var info = new NpcUnitCreateInfo();
 
                 info.hashCode = HashCodeMgr.GetHashCode();
-                info.unitType = UnitType.Plane;
+                info.unitType = Dravinix.UnitType.Plane;
                 info.aiID     = npcWaveItem.AiID;
 
                 var attrItem  = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(info.aiID);
@@ -206,7 +206,7 @@ public class CannonOnlyController : BaseMissionController
         CancelInvoke();
         StopAllCoroutines();
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
     }
 
@@ -222,7 +222,7 @@ public class CannonOnlyController : BaseMissionController
         CancelInvoke();
         StopAllCoroutines();
 
-        battleStatus.gameResult = GameResult.Win;
+        battleStatus.gameResult = Dravinix.GameResult.Win;
         battleMgr.FinishBattle_Offline();
     }
 

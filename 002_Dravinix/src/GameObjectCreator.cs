@@ -69,7 +69,7 @@ public static partial class GameObjectCreator
         // Every unit is built from one byte-keyed parameter dictionary. Each key may be added only
         // once, because Dictionary.Add throws on a duplicate key.
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
-        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitType, (byte)UnitType.Plane);
+        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitType, (byte)Dravinix.UnitType.Plane);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.Player);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.CampId, Camp.Blue);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitName, Singleton<UserProfile>.Inst.UserAlias);
@@ -93,10 +93,10 @@ public static partial class GameObjectCreator
         }
         else
         {
-            activeMissile = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Missile);
-            activeMissileGr = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.MissileGr);
-            activeCannon = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Cannon);
-            activeDecoy = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Decoy);
+            activeMissile = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile);
+            activeMissileGr = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.MissileGr);
+            activeCannon = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Cannon);
+            activeDecoy = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Decoy);
         }
 
         // The coat id is read here for ConfigPlaneProperty. The coat wrapper below reads the same
@@ -105,10 +105,10 @@ public static partial class GameObjectCreator
 
         // Free weapons are the configured no-cost defaults for each type. They are built alongside
         // the active ones so the unit carries both sets.
-        int freeMissile = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Missile);
-        int freeMissileGr = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.MissileGr);
-        int freeCannon = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Cannon);
-        int freeDecoy = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Decoy);
+        int freeMissile = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Missile);
+        int freeMissileGr = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.MissileGr);
+        int freeCannon = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Cannon);
+        int freeDecoy = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Decoy);
 
         EquipmentAttrWrapper equipParaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
         TechnologyParaWrapper techParaWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
@@ -228,7 +228,7 @@ public static partial class GameObjectCreator
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.Position, createInfo.position);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.EulerAngles, createInfo.rotation.eulerAngles);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.NPC);
-        if (createInfo.unitType == UnitType.Plane)
+        if (createInfo.unitType == Dravinix.UnitType.Plane)
         {
             // An empty or null alias is replaced by the localized "EnemyPlane" name.
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.UnitName, string.IsNullOrEmpty(createInfo.alias) ? LanguageManager.GetValue("EnemyPlane") : createInfo.alias);
@@ -257,7 +257,7 @@ public static partial class GameObjectCreator
             npcPlane.UnitManager.BuildUnit(dict);
             return npcPlane;
         }
-        else if (createInfo.unitType == UnitType.Building)
+        else if (createInfo.unitType == Dravinix.UnitType.Building)
         {
             // Buildings and batteries store their UnitProperty under the PlaneProperty key. That
             // one slot holds the base stats for every unit type.
@@ -269,7 +269,7 @@ public static partial class GameObjectCreator
             npcBuild.UnitManager.BuildUnit(dict);
             return npcBuild;
         }
-        else if (createInfo.unitType == UnitType.MissileBattery)
+        else if (createInfo.unitType == Dravinix.UnitType.MissileBattery)
         {
             // 配置属性
             UnitProperty property;
@@ -284,7 +284,7 @@ public static partial class GameObjectCreator
 
             return missileBattery;
         }
-        else if (createInfo.unitType == UnitType.CannonBattery)
+        else if (createInfo.unitType == Dravinix.UnitType.CannonBattery)
         {
             // 配置属性
             UnitProperty property;

@@ -207,7 +207,7 @@ public class Han : MonoSingleton<Han>
             List<int> plane = new List<int>();
             foreach (var p in orgPlanes)
             {
-                PlaneEtcInfo info = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(p);
+                Dravinix.PlaneEtcInfo info = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(p);
                 // A plane is listed if it is owned or has no availability limit.
                 if (ProfileMgr.PlaneProfile.ContainsPlane(p))
                 {
@@ -228,7 +228,7 @@ public class Han : MonoSingleton<Han>
         cntInCategory = 0;
         indexInCategory = 0;
 
-        PlaneEtcInfo info = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeId);
+        Dravinix.PlaneEtcInfo info = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeId);
         List<int> orgPlanes = null;
         if (CategoryAndPlaneNames.TryGetValue(info.Category, out orgPlanes))
         {
@@ -294,7 +294,7 @@ public class Han : MonoSingleton<Han>
                 // hangar scale 0.5 gives 1.
                 go.transform.localScale = originalScale * scale;
                 go.transform.localRotation = Quaternion.identity;
-                AppearanceControl.EquipEngineInMenu(planeId, go.transform);
+                Dravinix.AppearanceControl.EquipEngineInMenu(planeId, go.transform);
 
                 var findKeeper = go.GetComponent<PlayerPlanePrefabHierarchyKeeper>();
                 _planes.Add(planeId, findKeeper);
@@ -349,7 +349,7 @@ public class Han : MonoSingleton<Han>
         if (_planes.ContainsKey(planeId))
         {
             var newActive = ProfileMgr.PlaneProfile.ContainsPlane(planeId);
-            AppearanceControl.ActiveEngineInMenu(_planes[planeId].transform, newActive);
+            Dravinix.AppearanceControl.ActiveEngineInMenu(_planes[planeId].transform, newActive);
         }
     }
     protected override void Release()

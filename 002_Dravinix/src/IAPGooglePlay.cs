@@ -61,7 +61,7 @@ public class IAPGooglePlay : AbstractIAP
 
     private void BillingNotSupportedEvent(string error)
     {
-        Debugger.Log("BillingNotSupportedEvent :" + error);
+        Dravinix.Debugger.Log("BillingNotSupportedEvent :" + error);
         _billingSupported = false;
     }
 
@@ -69,7 +69,7 @@ public class IAPGooglePlay : AbstractIAP
         List<GooglePurchase> purchases,
         List<GoogleSkuInfo> skus)
     {
-        Debugger.LogForever("QueryInventorySucceededEvent : " + Json.Serialize(purchases) + "\n" + Json.Serialize(skus));
+        Dravinix.Debugger.LogForever("QueryInventorySucceededEvent : " + Json.Serialize(purchases) + "\n" + Json.Serialize(skus));
         // Prices come from the store's localized strings and overwrite the configured ones for
         // each returned product.
         _skus = skus;
@@ -85,7 +85,7 @@ public class IAPGooglePlay : AbstractIAP
         {
             if (purchase.purchaseState == GooglePurchase.GooglePurchaseState.Purchased)
             {
-                Debugger.Log("Purchased : " + purchase.productId);
+                Dravinix.Debugger.Log("Purchased : " + purchase.productId);
                 // If this event ever fires without ids having been set, this line throws.
                 if (_allProductIds.Contains(purchase.productId))
                 {
@@ -103,7 +103,7 @@ public class IAPGooglePlay : AbstractIAP
     private void QueryInventoryFailedEvent(string error)
     {
         _billingSupported = false;
-        Debugger.Log("QueryInventoryFailedEvent :" + error);
+        Dravinix.Debugger.Log("QueryInventoryFailedEvent :" + error);
     }
 
     public override void PurchaseProduct(string productIdentifier, int quantity = 1)
@@ -115,9 +115,9 @@ public class IAPGooglePlay : AbstractIAP
 
     private void PurchaseSucceededEvent(GooglePurchase purchase)
     {
-        Debugger.LogForever("PurchaseSucceededEvent : " + purchase);
-        Debugger.LogForever("PurchaseSucceededEvent : " + purchase.originalJson);
-        Debugger.LogForever("PurchaseSucceededEvent : " + purchase.signature);
+        Dravinix.Debugger.LogForever("PurchaseSucceededEvent : " + purchase);
+        Dravinix.Debugger.LogForever("PurchaseSucceededEvent : " + purchase.originalJson);
+        Dravinix.Debugger.LogForever("PurchaseSucceededEvent : " + purchase.signature);
         // Marked successful before the server confirms; the result of the server request is
         // ignored.
         IAPManager.Inst.IAPPurchaseState = IAPPurchaseState.PurchaseSuccessful;
@@ -128,8 +128,8 @@ public class IAPGooglePlay : AbstractIAP
 
     private static void PurchaseCompleteAwaitingVerificationEvent(string purchaseData, string signature)
     {
-        Debugger.LogForever("PurchaseCompleteAwaitingVerificationEvent : " + purchaseData);
-        Debugger.LogForever("PurchaseCompleteAwaitingVerificationEvent : " + signature);
+        Dravinix.Debugger.LogForever("PurchaseCompleteAwaitingVerificationEvent : " + purchaseData);
+        Dravinix.Debugger.LogForever("PurchaseCompleteAwaitingVerificationEvent : " + signature);
     }
 
     /// <summary>
@@ -138,17 +138,17 @@ public class IAPGooglePlay : AbstractIAP
     private static void PurchaseFailedEvent(string error, int respon)
     {
         IAPManager.Inst.IAPPurchaseState = IAPPurchaseState.PurchaseFailed;
-        Debugger.Log("PurchaseFailedEvent : " + error + " respon : " + respon);
+        Dravinix.Debugger.Log("PurchaseFailedEvent : " + error + " respon : " + respon);
     }
 
     private static void ConsumePurchaseSucceededEvent(GooglePurchase purchase)
     {
-        Debugger.Log("ConsumePurchaseSucceededEvent : " + purchase.productId);
+        Dravinix.Debugger.Log("ConsumePurchaseSucceededEvent : " + purchase.productId);
     }
 
     private static void ConsumePurchaseFailedEvent(string error)
     {
-        Debugger.Log("ConsumePurchaseFailedEvent : " + error);
+        Dravinix.Debugger.Log("ConsumePurchaseFailedEvent : " + error);
     }
 
 

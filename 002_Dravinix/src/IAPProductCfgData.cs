@@ -17,9 +17,9 @@ public sealed class IAPProductCfgData : TextCfgData
     /// Keyed by store product id, not by primaryKey; a later entry with the same product id
     /// replaces the earlier one.
     /// </summary>
-    private readonly Dictionary<string, IAPProduct> m_AllIAP = new Dictionary<string, IAPProduct>();
+    private readonly Dictionary<string, IAP.IAPProduct> m_AllIAP = new Dictionary<string, IAP.IAPProduct>();
 
-    public Dictionary<string, IAPProduct> AllIAP
+    public Dictionary<string, IAP.IAPProduct> AllIAP
     {
         get { return this.m_AllIAP; }
     }
@@ -28,7 +28,7 @@ public sealed class IAPProductCfgData : TextCfgData
     /// Last write wins, so a duplicate product id in the config replaces the earlier product
     /// instead of throwing.
     /// </summary>
-    private void AddIAP(string productId, IAPProduct iapProduct)
+    private void AddIAP(string productId, IAP.IAPProduct iapProduct)
     {
         if (this.AllIAP.ContainsKey(productId))
         {
@@ -43,14 +43,14 @@ public sealed class IAPProductCfgData : TextCfgData
     /// <summary>
     /// 获取某类型的IAPProduct数量
     /// </summary>
-    public int Count(IAPType iapType)
+    public int Count(IAP.IAPType iapType)
     {
         int num = 0;
         // Counts on every call by scanning all products; it does not use the per-type cache that
         // Take(IAPType) builds.
         foreach (var kvp in this.AllIAP)
         {
-            IAPProduct value = kvp.Value;
+            IAP.IAPProduct value = kvp.Value;
             if (value.IAPType == iapType)
             {
                 num++;
@@ -70,17 +70,17 @@ public sealed class IAPProductCfgData : TextCfgData
     /// <summary>
     /// 取得某类型的IAPProduct
     /// </summary>
-    public List<IAPProduct> Take(IAPType iapType)
+    public List<IAP.IAPProduct> Take(IAP.IAPType iapType)
     {
         // 缓存
         if (!_typedProducts.ContainsKey(iapType))
         {
             // Built once per type and then reused, so products added by a later Load do not show
             // up here until the cache is emptied; Load never empties it.
-            List<IAPProduct> products = new List<IAPProduct>(); 
+            List<IAP.IAPProduct> products = new List<IAP.IAPProduct>(); 
             foreach (var kvp in AllIAP)
             {
-                IAPProduct iap = kvp.Value;
+                IAP.IAPProduct iap = kvp.Value;
                 if (iap.IAPType == iapType)
                     products.Add(iap);
             }
@@ -92,18 +92,18 @@ public sealed class IAPProductCfgData : TextCfgData
     }
 
     // 缓存只和类型有关
-    private Dictionary<IAPType, List<IAPProduct>> _typedProducts = new Dictionary<IAPType, List<IAPProduct>>(new IAPTypeComparer());
+    private Dictionary<IAP.IAPType, List<IAP.IAPProduct>> _typedProducts = new Dictionary<IAP.IAPType, List<IAP.IAPProduct>>(new IAPTypeComparer());
 
     /// <summary>
     /// 取得某类型的IAPProduct，深度指定其index值
     /// </summary>
-    public T Take<T>(IAPType iapType, int index) where T : IAPProduct
+    public T Take<T>(IAP.IAPType iapType, int index) where T : IAP.IAPProduct
     {
         // Returns the first match in dictionary order; if two products share type and index, which
         // one wins is not defined.
         foreach (var kvp in AllIAP)
         {
-            IAPProduct iap = kvp.Value;
+            IAP.IAPProduct iap = kvp.Value;
             if (iap.IAPType == iapType && iap.index == index && iap is T)
             {
                 var act = iap as T;
@@ -118,7 +118,7 @@ public sealed class IAPProductCfgData : TextCfgData
     /// <summary>
     /// 获取特定类型的IAPProduct
     /// </summary>
-    public T Take<T>(string productId) where T : IAPProduct
+    public T Take<T>(string productId) where T : IAP.IAPProduct
     {
         var iap = this.Take(productId);
         // Null if the id is unknown or the product is of another subclass.
@@ -128,7 +128,7 @@ public sealed class IAPProductCfgData : TextCfgData
     /// <summary>
     /// 获取特定产品信息
     /// </summary>
-    public IAPProduct Take(string productId)
+    public IAP.IAPProduct Take(string productId)
     {
         if (this.ContainProduct(productId))
         {
@@ -166,7 +166,7 @@ public sealed class IAPProductCfgData : TextCfgData
         }
     }
 
-    private void FormatProductPrice(IAPProduct product, bool toRMB)
+    private void FormatProductPrice(IAP.IAPProduct product, bool toRMB)
     {
         if (product == null)
             return;
@@ -175,25 +175,25 @@ public sealed class IAPProductCfgData : TextCfgData
         product.price = toRMB ? "￥" + product.price_CNY : "$" + product.price_USD;
     }
 
-    private IAPProduct CreateIAPProduct(IAPType iapType)
+    private IAP.IAPProduct CreateIAPProduct(IAP.IAPType iapType)
     {
         switch (iapType)
         {
-            case IAPType.Diamond:
+            case IAP.IAPType.Diamond:
                 return new IAPProduct_Diamond();
-            case IAPType.NoviceOffer:
+            case IAP.IAPType.NoviceOffer:
                 return new IAPProduct_NoviceOffer();
-            case IAPType.DailyOffer:
+            case IAP.IAPType.DailyOffer:
                 return new IAPProduct_DailyOffer();
-            case IAPType.HolidayOffer:
+            case IAP.IAPType.HolidayOffer:
                 return new IAPProduct_HolidayOffer();
-            case IAPType.WeekendOffer:
+            case IAP.IAPType.WeekendOffer:
                 return new IAPProduct_WeekendOffer();
-            case IAPType.MonthlyCard:
+            case IAP.IAPType.MonthlyCard:
                 return new IAPProduct_MonthlyCard();
-            case IAPType.TeamOffer:
+            case IAP.IAPType.TeamOffer:
                 return new IAPProduct_TeamOffer();
-            case IAPType.Token:
+            case IAP.IAPType.Token:
                 return new IAPProduct_Token();
             default:
                 // Types without a product class return null, and Load then skips that entry.
@@ -224,7 +224,7 @@ public sealed class IAPProductCfgData : TextCfgData
             // primaryKey.
             var d = kvp.Value as Dictionary<string, object>;
             // 创建正确的商品类
-            var iapType = (IAPType)Enum.Parse(typeof(IAPType), d["iapType"].ToString());
+            var iapType = (IAP.IAPType)Enum.Parse(typeof(IAP.IAPType), d["iapType"].ToString());
             var iapProduct = CreateIAPProduct(iapType);
             if (iapProduct == null)
                 continue;

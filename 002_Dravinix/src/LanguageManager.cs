@@ -137,7 +137,7 @@ public partial class LanguageManager : MonoSingleton<LanguageManager>
     {
         // Set first, because LoadLanguage reads CurrentLanguage.
         CurrentLanguage = language;
-        TimeFormatter.Reset();
+        Dravinix.TimeFormatter.Reset();
 
         // Saved as the enum name so that Enum.Parse in DetectCurrentLanguage can read it back.
         PlayerPrefs.SetString(LanguageKey, language.ToString());

@@ -222,9 +222,9 @@ public class Level2 : MonoBehaviour
     void EnterHangar()
     {
         // The tutorial hangar step runs until all three stages are complete.
-        if (!MonoSingletonAC<TutorialMgr>.Inst.IsComplete(TutorialStage.PlaySuvive)
-            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(TutorialStage.BuyMissile)
-            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(TutorialStage.BuyEngine))
+        if (!MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.PlaySuvive)
+            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyMissile)
+            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyEngine))
         {
             MonoSingletonAC<TutorialMgr>.Inst.EnterHangar();
         }
@@ -240,9 +240,9 @@ public class Level2 : MonoBehaviour
         bool requested = GameWatchdog.SeekEvent_RequestUpdateUserProfile();
         if (requested)
         {
-            SGData.Pop("Mark_WaitServerResponse", SGData.DataScope.Game);
+            Dravinix.SGData.Pop("Mark_WaitServerResponse", Dravinix.SGData.DataScope.Game);
         }
-        else if (SGData.PopBool("Mark_WaitServerResponse", false, SGData.DataScope.Game))
+        else if (Dravinix.SGData.PopBool("Mark_WaitServerResponse", false, Dravinix.SGData.DataScope.Game))
         {
             Client.Request("UpdateUserProfile");
         }

@@ -121,7 +121,7 @@ public class LevelRaceX2Controller : BaseMissionController
         {
             var unitInfo = new NpcUnitCreateInfo();
             unitInfo.hashCode = HashCodeMgr.GetHashCode();
-            unitInfo.unitType = UnitType.Plane;
+            unitInfo.unitType = Dravinix.UnitType.Plane;
             unitInfo.aiID = raceData.aiID;
             var aiAttr = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(unitInfo.aiID);
             unitInfo.unitId = aiAttr.GetPlaneId();
@@ -314,7 +314,7 @@ public class LevelRaceX2Controller : BaseMissionController
 
         ProfileMgr.LevelRaceX2Profile.CompletedLevelRace(BattleContext.LevelRaceType);
 
-        battleStatus.gameResult = GameResult.Win;
+        battleStatus.gameResult = Dravinix.GameResult.Win;
 
         Finish();
     }
@@ -326,7 +326,7 @@ public class LevelRaceX2Controller : BaseMissionController
             return;
         }
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         Finish();
     }
 

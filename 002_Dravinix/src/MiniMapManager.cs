@@ -185,7 +185,7 @@ public class MiniMapManager : MonoSingleton<MiniMapManager>
             // The local player's own unit is skipped here. MyDummy represents it instead.
             if (unit.IsMyself) continue;
 
-            if (unit.UnitType == UnitType.CannonBattery || unit.UnitType == UnitType.MissileBattery)
+            if (unit.UnitType == Dravinix.UnitType.CannonBattery || unit.UnitType == Dravinix.UnitType.MissileBattery)
             {
                 // Battery units are not shown on the map in the naval battle lab mode.
                 if (BattleContext.GameMode == GameMode.LABS_NAVAL_BATTLE)
@@ -236,7 +236,7 @@ public class MiniMapManager : MonoSingleton<MiniMapManager>
             dummyDot.rectTransform.anchoredPosition3D = GetDummyPosition(unitPosition, eulerAngles, out onEdge);
             dummyDot.rectTransform.localScale = onEdge ? MinScale : NormalScale;
 
-            if (unit.UnitType == UnitType.Plane)
+            if (unit.UnitType == Dravinix.UnitType.Plane)
             {
                 // Planes rotate by the difference between the camera's yaw and the plane's yaw, so
                 // the icon shows the plane's heading relative to the view. Other units stay
@@ -308,7 +308,7 @@ public class MiniMapManager : MonoSingleton<MiniMapManager>
 
         switch (unitManager.UnitType)
         {
-            case UnitType.Plane:
+            case Dravinix.UnitType.Plane:
                 var action = unitManager.Action as AIPlaneAction;
                 if (action != null)
                 {
@@ -322,11 +322,11 @@ public class MiniMapManager : MonoSingleton<MiniMapManager>
                 }
                 return Map_Enemy;
 
-            case UnitType.CannonBattery:
-            case UnitType.MissileBattery:
+            case Dravinix.UnitType.CannonBattery:
+            case Dravinix.UnitType.MissileBattery:
                 return Map_Anti_aircraft_gun;
 
-            case UnitType.Building:
+            case Dravinix.UnitType.Building:
 
                 return Map_Base;
         }

@@ -36,7 +36,7 @@ public abstract class MirrorActionBase : OffensiveUnitActionBase
         // Equal ids pass, so a repeated message restarts the burst; only older ids are dropped.
         if (fireId < LastCannonFireId)
         {
-            Debugger.LogError("传来的fireId比上次的小,一种可能的情况就是服务端的CannonCheck造成的");
+            Dravinix.Debugger.LogError("传来的fireId比上次的小,一种可能的情况就是服务端的CannonCheck造成的");
             return;
         }
         LastCannonFireId = fireId;

@@ -134,7 +134,7 @@ public class NavalBattleController : BaseMissionController
 
     private void ShowMissionTitle()
     {
-        string missionName = LocalizeUtils.GetNavalBattleMissionName_UppderCase(missionID);
+        string missionName = Dravinix.LocalizeUtils.GetNavalBattleMissionName_UppderCase(missionID);
         TextManager.Inst.ShowNavalBattleTitle(missionName);
     }
 
@@ -291,12 +291,12 @@ public class NavalBattleController : BaseMissionController
         bool isAllTaskCompleted = ProfileMgr.NavalBattleProfile.IsMissionLevelPassedWithMerge(missionID, missionLevel, battleStatus.taskMask);
         if (isAllTaskCompleted)
         {
-            battleStatus.gameResult = GameResult.Win;
+            battleStatus.gameResult = Dravinix.GameResult.Win;
             battleMgr.FinishBattle_Offline();
         }
         else
         {
-            battleStatus.gameResult = GameResult.Lose;
+            battleStatus.gameResult = Dravinix.GameResult.Lose;
             battleMgr.FinishBattle_Offline();
         }
         // The setting order matters. isFighting goes false last, so Update stops driving the stage
@@ -470,7 +470,7 @@ public class NavalBattleController : BaseMissionController
 
             // Warships are counted through their cannon and missile battery units. Every other
             // hostile unit is counted as a plane.
-            if (unit.UnitType == UnitType.CannonBattery || unit.UnitType == UnitType.MissileBattery)
+            if (unit.UnitType == Dravinix.UnitType.CannonBattery || unit.UnitType == Dravinix.UnitType.MissileBattery)
             {
                 warshipCnt++;
             }
@@ -588,7 +588,7 @@ public class NavalBattleController : BaseMissionController
             UnitHierarchyKeeper wingmanHierarchyKeeper = GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
             {
                 hashCode = HashCodeMgr.GetHashCode(),
-                unitType = UnitType.Plane,
+                unitType = Dravinix.UnitType.Plane,
                 aiID = 15000 + (planeEtcInfo != null ? planeEtcInfo.Id : 101),
                 unitId = planeUnitId,
                 camp = BattleContext.PlayerCamp,
@@ -622,7 +622,7 @@ public class NavalBattleController : BaseMissionController
             GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
             {
                 hashCode = HashCodeMgr.GetHashCode(),
-                unitType = UnitType.Plane,
+                unitType = Dravinix.UnitType.Plane,
                 aiID = aiLev,
                 unitId = curSubtaskBean.enemyPlaneModel,
                 camp = Camp.Red,
@@ -737,7 +737,7 @@ public class NavalBattleController : BaseMissionController
                     int expNum = 0;
                     switch (unitManager.UnitType)
                     {
-                        case UnitType.Plane:
+                        case Dravinix.UnitType.Plane:
                             AIPlaneAction aiPlaneAction = unitManager.Action as AIPlaneAction;
                             if (aiPlaneAction != null)
                             {
@@ -746,7 +746,7 @@ public class NavalBattleController : BaseMissionController
                                 battleStatus.npcPlaneList.Add(aiPlaneAction.AiID);
                             }
                             break;
-                        case UnitType.CannonBattery:
+                        case Dravinix.UnitType.CannonBattery:
                             if (curRewardBean != null)
                             {
                                 expNum = curRewardBean.cannonBatteryExp;
@@ -755,7 +755,7 @@ public class NavalBattleController : BaseMissionController
                                 battleStatus.cbAtTask.Add(subtaskIdx);
                             }
                             break;
-                        case UnitType.MissileBattery:
+                        case Dravinix.UnitType.MissileBattery:
                             if (curRewardBean != null)
                             {
                                 expNum = curRewardBean.missileBatteryExp;
@@ -809,7 +809,7 @@ public class NavalBattleController : BaseMissionController
         CancelInvoke();
         StopAllCoroutines();
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
         isCreatedEnemyNPC = true;
     }

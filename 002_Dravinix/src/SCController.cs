@@ -63,12 +63,12 @@ public class SCController : BaseOnlineMissionController
     /// </summary>
     public void FreezeRank(Dictionary<string, object> miscStatus)
     {
-        Dictionary<string, object> dictionary = DataUtil.TryGetDictionary(miscStatus, "battle");
+        Dictionary<string, object> dictionary = Dravinix.DataUtil.TryGetDictionary(miscStatus, "battle");
         List<PlayerAgent> allPlayers = MonoSingleton<BattlefieldMgr>.Inst.AllPlayers;
         foreach (PlayerAgent playerAgent in allPlayers)
         {
             string key = playerAgent.HashCode.ToString();
-            playerAgent.Rank = DataUtil.TryGetInt(dictionary, key, 0);
+            playerAgent.Rank = Dravinix.DataUtil.TryGetInt(dictionary, key, 0);
         }
         allPlayers.Sort((x, y) => x.Rank - y.Rank);
         isFreezeRank = true;

@@ -106,12 +106,12 @@ public class ScuffleController : BaseMissionController
         // nobody scored is a loss.
         if (playerRank == 1 && playerKillEnemy > 0)
         {
-            battleStatus.gameResult = GameResult.Win;
+            battleStatus.gameResult = Dravinix.GameResult.Win;
             battleMgr.FinishBattle_Offline();
         }
         else
         {
-            battleStatus.gameResult = GameResult.Lose;
+            battleStatus.gameResult = Dravinix.GameResult.Lose;
             battleMgr.FinishBattle_Offline();
         }
         
@@ -166,7 +166,7 @@ public class ScuffleController : BaseMissionController
     {
         NpcUnitCreateInfo npcInfo = new NpcUnitCreateInfo();
         npcInfo.hashCode = hashCode;
-        npcInfo.unitType = UnitType.Plane;
+        npcInfo.unitType = Dravinix.UnitType.Plane;
         npcInfo.unitId = planeID;
         npcInfo.aiID = scuffleData.AiID;
         npcInfo.camp = Camp.Red;
@@ -430,7 +430,7 @@ public class ScuffleController : BaseMissionController
 
         // 99 is a special rank that records the player ran away, kept apart from any real placing.
         battleStatus.rank = 99;//特殊记录逃跑的名次
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
 
         

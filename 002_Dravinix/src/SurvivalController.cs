@@ -74,7 +74,7 @@ public class SurvivalController : BaseMissionController
         }
         else
         {
-            battleStatus.gameResult = GameResult.Win;
+            battleStatus.gameResult = Dravinix.GameResult.Win;
             battleMgr.FinishBattle_Offline();
         }
     }
@@ -96,7 +96,7 @@ public class SurvivalController : BaseMissionController
             {
                 NpcUnitCreateInfo npcInfo = new NpcUnitCreateInfo();
                 npcInfo.hashCode = HashCodeMgr.GetHashCode();
-                npcInfo.unitType = UnitType.Plane;
+                npcInfo.unitType = Dravinix.UnitType.Plane;
                 npcInfo.aiID = waveItem.AiID;
                 AIPlaneAttr ai = Dravinix.CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(npcInfo.aiID);
                 npcInfo.unitId = ai.GetPlaneId();
@@ -201,7 +201,7 @@ public class SurvivalController : BaseMissionController
         CancelInvoke();
         StopAllCoroutines();
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
     }
 }

@@ -115,7 +115,7 @@ public class TargetRect : MonoBehaviour
 
         switch (_unitManager.UnitType)
         {
-            case UnitType.Plane:
+            case Dravinix.UnitType.Plane:
                 // Boss NPC planes flagged with UnitFlag 1 get a distinct mark in the enemy colour
                 // regardless of team.
                 if (planeAction != null && PropertyCfg.IsBossNpcPlane(planeAction.AiID) &&
@@ -145,7 +145,7 @@ public class TargetRect : MonoBehaviour
 
                 SetBloodScale(1f);
                 break;
-            case UnitType.Building:
+            case Dravinix.UnitType.Building:
                  
                 SetIcon("Icon_Base", isTeamate ? "Radar_Teammate_2" : "Radar_Enemy_2");
                 SetLockSprite("Mark_4", isTeamate ? MateUnlockedMarkColor : OppoUnlockedMarkColor);
@@ -153,7 +153,7 @@ public class TargetRect : MonoBehaviour
                 SetAliasColor(isTeamate ? MateAliasColor : OppoAliasColor);
                 SetBloodScale(1f);
                 break;
-            case UnitType.CannonBattery:
+            case Dravinix.UnitType.CannonBattery:
                 if (BattleContext.GameMode != GameMode.LABS_NAVAL_BATTLE)
                 {
                     WhatBg.gameObject.SetActive(false);
@@ -170,7 +170,7 @@ public class TargetRect : MonoBehaviour
                 // Battery health bars are drawn at 0.65 scale, smaller than planes and buildings.
                 SetBloodScale(.65f);
                 break;
-            case UnitType.MissileBattery:
+            case Dravinix.UnitType.MissileBattery:
                 if (BattleContext.GameMode != GameMode.LABS_NAVAL_BATTLE)
                 {
                     WhatBg.gameObject.SetActive(false);
@@ -298,7 +298,7 @@ public class TargetRect : MonoBehaviour
 
     private void UpdateFlagState()
     {
-        if (_unitManager != null && _unitManager.UnitType == UnitType.Flag)
+        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Flag)
         {
             if (_unitManager.CaptureFlag)
             {
@@ -314,7 +314,7 @@ public class TargetRect : MonoBehaviour
 
     private void UpdateRank()
     {
-        if (_unitManager != null && _unitManager.UnitType == UnitType.Flag && RankObj.activeInHierarchy)
+        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Flag && RankObj.activeInHierarchy)
         {
             // _playerAgent is only set in online games, so this assumes the rank badge is active
             // only there.

@@ -1,8 +1,8 @@
 using UnityEngine;
-using UnityObjectPool;
 
 namespace Dravinix
 {
+    using UnityObjectPool;
     /// <summary>
     /// Spawns pooled explosion effects, plays their sounds and schedules each one's return to its
     /// pool after a fixed delay per type.

@@ -557,7 +557,7 @@ namespace UIMark
             // True if any diamond IAP product still has its first-purchase reward available.
             // Entries that are not IAPProduct_Diamond are skipped.
             var cfg = CfgDataCollection.GetIAPProductCfgData(true);
-            var stlist = cfg.Take(IAPType.Diamond);
+            var stlist = cfg.Take(IAP.IAPType.Diamond);
             for (int i = 0; i < stlist.Count; ++i)
             {
                 var prod = stlist[i] as IAPProduct_Diamond;

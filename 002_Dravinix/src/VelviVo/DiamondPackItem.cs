@@ -214,7 +214,7 @@ namespace VelviVo
                 bool canR = ProfileMgr.IAPRecordProfile.CanReceiveMonthlyCard();
                 // This takes the first monthly-card product in the config. If the list is empty,
                 // indexing throws; if the entry is not an IAPProduct_MonthlyCard, nothing happens.
-                var product = CfgDataCollection.GetIAPProductCfgData(true).Take(IAPType.MonthlyCard)[0] as IAPProduct_MonthlyCard;
+                var product = CfgDataCollection.GetIAPProductCfgData(true).Take(IAP.IAPType.MonthlyCard)[0] as IAPProduct_MonthlyCard;
                 if (product != null)
                 {
                     if (ioned && canR)
