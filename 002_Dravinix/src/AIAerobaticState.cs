@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using XLua;
-using XImage;
-using XData;
-using MSG;
 using Dravinix;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using AdColony;
 using Dravinix;
-using SdkWrapper.Common;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SdkWrapper.Platform;
 using UnityEngine;
 
 /// <summary>

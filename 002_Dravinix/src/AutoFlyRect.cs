@@ -1,5 +1,4 @@
 using UnityEngine;
-using SubjectNerd.MissilesWarning;
 
 /// <summary>
 /// Stays disabled until isAutoActionEnabled turns it on, so LateUpdate runs only while auto-fly is

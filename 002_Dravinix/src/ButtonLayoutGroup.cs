@@ -1,9 +1,7 @@
-using Waiting.UGUI.Collections;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UGUIExtend;
-using CustomUI;
 using UnityEngine.UI;
 
 

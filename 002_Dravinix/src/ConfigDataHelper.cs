@@ -1,5 +1,4 @@
 using UnityEngine;
-using prewarfare;
 
 public class ConfigDataHelper
 {

@@ -4,8 +4,6 @@ using UnityEngine;
 using Facebook.Unity;
 using System;
 using LeanCloud;
-using LM.Threading;
-using LM;
 
 public static class FBHelper
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using EZData;
-using NguiTools;
 using MyDebug;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using UDT;
 
 public class IconSize : MonoSingleton<IconSize>
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using MyDebug;
 using System.Collections.Generic;
-using Mogo.Util;
 using System.Linq;
 
 /// <summary>

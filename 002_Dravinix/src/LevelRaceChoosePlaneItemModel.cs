@@ -1,6 +1,5 @@
 using UnityEngine;
 using MyDebug;
-using Mogo.Util;
 
 public class LevelRaceChoosePlaneItemModel : BasicChoosePlaneItemModel
 {

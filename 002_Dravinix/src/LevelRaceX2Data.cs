@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using MiniJSON;
-using MiniJSON.Dravinix;
 using XLua;
 
 

@@ -1,6 +1,4 @@
-using Battle;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Crosstales.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,34 +4,12 @@ using System.Collections.Generic;
 using LeanCloud.Realtime;
 using Photon;
 
-using GraphBlackboard;
-using Plugins.Mono;
 using XLua;
 using Dravinix;
-using Dravinix.ItemInstance;
-using BDAF;
-using Admin;
 using Photon;
 using UnityEngine;
 using Dravinix;
-using Dravinix.ItemInstance;
 using DG.Tweening;
-using UIEffectInspector;
-using OpenInstaller;
-using EData;
-using PVR;
-using TableRow;
-using CSObjectWrapEditor;
-using UniRx;
-using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner;
-using JsonFx.Json;
-using Plugins.LuaFramework;
-using Plugins.Loom;
-using KeyWordFilter;
-using Plugins.Lua;
-using Plugins.LuaFramework.VObject;
-using Plugins.Lua.VObject;
 using UnityEngine.Events;
 
 [Hotfix]

@@ -1,4 +1,3 @@
-using WeldaNix;
 using UnityEngine;
 
 //关卡游戏评价

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using WeldaNix;
-using Ext;
 
 /// <summary>
 /// Scene-level controller for one match: picks the terrain, starts the timer, adds the mode

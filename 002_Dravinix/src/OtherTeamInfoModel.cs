@@ -1,5 +1,4 @@
 using EZData;
-using TeamDataStuct;
 using UnityEngine;
 
 /// <summary>

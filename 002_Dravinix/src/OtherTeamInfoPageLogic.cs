@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meta.Context.View;
-using TeamDataStuct;
 using UnityEngine;
 using EZData;
 

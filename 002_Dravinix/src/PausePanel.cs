@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using USocket.Messages;
-using Orbit.Projection;
 
 public class PausePanel : BasePage
 {

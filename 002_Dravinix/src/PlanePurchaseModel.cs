@@ -1,5 +1,3 @@
-using MyDataMgr;
-using MyUI;
 using UnityEngine;
 
 /// <summary>

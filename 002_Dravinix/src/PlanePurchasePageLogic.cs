@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MyUI;
-using MyDataMgr;
-using EnviromentUtils;
 using MyDebug;
 
 public class PushPlanePurchasePageLogic : PlanePurchasePageLogic

@@ -6,7 +6,6 @@ using UnityEngine.Assertions;
 
 using Dravinix;
 using GameFramework;
-using UnityCLI;
 using Common;
 
 /// <summary>

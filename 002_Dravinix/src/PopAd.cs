@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GoogleMobileAds.Api;
 
 
 using UnityEngine.UI;

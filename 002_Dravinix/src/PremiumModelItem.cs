@@ -1,6 +1,5 @@
 using System;
 using EZData;
-using UILib;
 using UnityEngine;
 /// <summary>
 /// One shop row for a booster. The selected price option is waresID, an index shared by

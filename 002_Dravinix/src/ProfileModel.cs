@@ -1,5 +1,4 @@
 using EZData;
-using UILib;
 using UnityEngine;
 /// <summary>
 /// Bindable state for the profile page. ProfilePageLogic fills the fields, and this class's own

@@ -1,5 +1,4 @@
 using System.Collections;
-using Foundation.Framework;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -1,9 +1,5 @@
-using com.tencent.pandora;
 using LeanCloud;
-using peak;
-using plyINT;
 using System;
-using RPCCommon;
 
 //仅仅本地测试用。
 public class RPCModelClient : MonoSingleton<RPCModelClient>

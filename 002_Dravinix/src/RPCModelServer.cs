@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using CYBEVIO;
 using MyDebug;
-using MyLib;
 using System.Reflection;
 
 

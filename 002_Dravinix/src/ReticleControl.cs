@@ -1,4 +1,3 @@
-using Core.Util;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using EventDispatcher.TinyMessenger;
 using EZData;
 
 /// <summary>

@@ -1,8 +1,5 @@
-using Holoville.HOTween;
-using Holoville.HOTween.Core.Easing;
 using UnityEngine;
 using EZData;
-using DalmetiaData;
 
 /// <summary>
 /// One shop entry, either a real-money product (ProductId) or a currency exchange (erData), chosen

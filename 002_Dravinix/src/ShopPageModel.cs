@@ -1,11 +1,7 @@
 using EZData;
 using UnityEngine;
-using DalmetiaData;
 using DG.Tweening;
-using Holoville.HOTween;
-using Holoville.HOTween.Core.Easing;
 using System.Data;
-using Logic;
 
 /// <summary>
 /// View model for the shop page: left panel with points wall, restore, monthly card and featured

@@ -4,7 +4,6 @@ using XLua;
 using UnityEngine;
 using Dravinix;
 using CustomAttribute;
-using Battle;
 using ObscuredTypes;
 
 /// <summary>

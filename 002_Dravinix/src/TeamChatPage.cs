@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LeanCloudUser;
 using MyDebug;
 using UnityEngine.UI;
 /// <summary>

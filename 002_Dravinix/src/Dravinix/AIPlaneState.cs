@@ -1,4 +1,3 @@
-using DEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

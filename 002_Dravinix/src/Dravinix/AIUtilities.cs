@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using XLua;
-using XImage;
-using XData;
-using MSG;
 
 namespace Dravinix
 {

@@ -3,7 +3,6 @@ namespace Dravinix
     using System.Collections;
     using UnityEngine;
     using Messegers;
-    using GameFramework.MobileMsg;
 
 
     /// <summary>

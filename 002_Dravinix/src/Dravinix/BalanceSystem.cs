@@ -1,7 +1,6 @@
 using Common;
 using System;
 using UnityEngine;
-using TinyTeam.UI;
 using UICallbackHandler = System.Action<System.Collections.Hashtable>;
 
 

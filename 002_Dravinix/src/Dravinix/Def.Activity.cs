@@ -2,7 +2,6 @@ using System;
 using GameFramework;
 using UnityEngine;
 using XLua;
-using SimpleJson;
 
 namespace Dravinix
 {

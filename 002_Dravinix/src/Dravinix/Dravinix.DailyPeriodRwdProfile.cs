@@ -1,16 +1,7 @@
-using Cfg;
-using DataUtility;
 using GameFramework;
-using Google.Protobuf.Collections;
-using LC.Newtonsoft.Json;
-using LC.Newtonsoft.Json.Linq;
-using Mono.Math;
-using Proto.Pirate;
-using RT.Codec;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using UI;
 using Dravinix;
 using XLua;
 

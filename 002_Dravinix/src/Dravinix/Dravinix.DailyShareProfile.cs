@@ -1,12 +1,7 @@
 using UnityEngine;
-using Cfg;
-using DataUtility;
-using GameKeywordFilter;
 using System.Collections.Generic;
 using System;
 using LeanCloud.Realtime;
-using LC.Newtonsoft.Json;
-using UI;
 using XLua;
 
 namespace Dravinix

@@ -1,10 +1,6 @@
-using Cfg;
-using DataUtility;
-using Proto.Pirate;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UI;
 using Dravinix;
 using XLua;
 

@@ -1,10 +1,6 @@
-using Cfg;
-using DataUtility;
-using LC.Newtonsoft.Json;
 using MiniJSON;
 using System;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using XLua;
 

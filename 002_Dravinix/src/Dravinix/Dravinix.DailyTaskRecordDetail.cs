@@ -1,11 +1,5 @@
 using UnityEngine;
-using Gen3.Assets.Scripts.Cfg;
-using DataUtility;
-using Cfg;
-using LC.Newtonsoft.Json;
-using Proto.Pirate;
 using GameFramework;
-using Google.Protobuf.Collections;
 using XLua;
 
 namespace Dravinix

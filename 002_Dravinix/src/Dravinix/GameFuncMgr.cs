@@ -1,8 +1,4 @@
-using StageBattle;
-using PVPMessageProtocol;
 using UnityEngine;
-using Services;
-using DeepMatch;
 
 
 

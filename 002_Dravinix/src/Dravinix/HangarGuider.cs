@@ -4,8 +4,6 @@ using System;
 using Messegers;
 using GA;
 using GameFramework;
-using GameFramework.UI;
-using Core;
 
 namespace Dravinix{
     public partial class HangarGuider : MonoSingletonAC<HangarGuider> {

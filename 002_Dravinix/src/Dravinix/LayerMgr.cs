@@ -1,4 +1,3 @@
-using LC.Newtonsoft.Json;
 
 namespace Dravinix
 {

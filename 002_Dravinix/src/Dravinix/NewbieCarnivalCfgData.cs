@@ -1,4 +1,3 @@
-using System.Runtime.Remoting.Messaging;
 using System.Collections.Generic;
 using MiniJSON;
 using System.Security.Cryptography.X509Certificates;

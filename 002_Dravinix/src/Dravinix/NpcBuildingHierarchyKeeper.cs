@@ -1,4 +1,3 @@
-using AssemblyCommon;
 using UnityEngine;
 
 namespace Dravinix

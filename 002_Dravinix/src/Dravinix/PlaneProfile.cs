@@ -1,4 +1,3 @@
-using Authoring;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

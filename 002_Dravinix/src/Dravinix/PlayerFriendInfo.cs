@@ -1,7 +1,5 @@
 namespace Dravinix {
-    using AssetPipeline;
     using UnityEngine;
-    using global;
 
     /// <summary>
     /// A小屋中的好友信息

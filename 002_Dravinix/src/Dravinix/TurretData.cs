@@ -1,6 +1,5 @@
 using System;
 using XLua;
-using MiniJSON.Dravinix;
 using UnityEngine;
 
 namespace Dravinix

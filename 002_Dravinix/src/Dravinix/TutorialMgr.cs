@@ -1,11 +1,8 @@
 using LeanCloud.Realtime;
-using Lockstep.Util;
 using Photon;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Thinksquirrel.CShellNet;
-using UIExtension;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using CoreUnity;
 using DG.Tweening;
 using ObscuredTypes;
 using System.Collections.Generic;

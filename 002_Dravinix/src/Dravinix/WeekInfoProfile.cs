@@ -1,6 +1,5 @@
 namespace Dravinix {
     using System.Collections.Generic;
-    using global;
     using MiniJSON;
     using System;
     using UnityEngine;

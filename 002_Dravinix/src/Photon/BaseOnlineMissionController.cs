@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PEUtils;
 using Dravinix;
-using Global;
 
 namespace Photon
 {

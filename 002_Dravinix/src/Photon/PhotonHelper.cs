@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 using System.Linq;
 using static System.Text.RegularExpressions.Regex;
-using Dravinix.CustomError;
 using ObscuredTypes;
 using ServerInt = System.Int32;
 using static Photon.PhotonParams;

@@ -1,6 +1,5 @@
 using UIBinding;
 using LeanCloud.Play;
-using DataCenter;
 using UnityEngine;
 
 /**

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UGUIBinding;
 using UIBinding;
 using UnityEngine;
 using DG.Tweening;

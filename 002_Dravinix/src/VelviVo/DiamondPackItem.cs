@@ -1,4 +1,3 @@
-using Client;
 using UIBinding;
 using UnityEngine;
 using GameFramework;

@@ -1,5 +1,3 @@
-using DarkTonic.MasterAudio;
-using DestMath;
 using DigitalRubyShared;
 using Messenger_1;
 using DG.Tweening;
@@ -11,11 +9,7 @@ using UnityEditor;
 #endif
 using System;
 using LeanCloud;
-using SkillShape;
-using UniRx;
-using UniRx.Triggers;
 using System.Security.Cryptography;
-using Thinksea.CryptRandom;
 using Newtonsoft.Json;
 using MiniJSON;
 using DG.Tweening.Core;

@@ -1,13 +1,9 @@
-using DarkTonic.MasterAudio;
-using DestMath;
 using DigitalRubyShared;
 using LeanCloud;
 using Messenger_1;
-using SkillShape;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Thinksea.CryptRandom;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
@@ -19,8 +15,6 @@ using DG.Tweening.Plugins.Options;
 
 using MiniJSON;
 using System.Numerics;
-using UniRx;
-using UniRx.Triggers;
 using DG.Tweening;
 #if UNITY_EDITOR
 using UnityEditor;

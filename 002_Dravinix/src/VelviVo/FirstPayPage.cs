@@ -2,7 +2,6 @@ using Messenger_1;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 #if UNITY_EDITOR
 using UnityEditor;

@@ -1,6 +1,4 @@
-using GameUI;
 using Photon;
-using Photon.Realtime;
 using UIBinding;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Photon.MsgPackV2;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;

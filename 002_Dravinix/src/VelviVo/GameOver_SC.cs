@@ -1,5 +1,4 @@
 using System;
-using Photon.MsgPackV2;
 using UIBinding;
 using Dravinix;
 

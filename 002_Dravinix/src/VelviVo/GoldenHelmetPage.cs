@@ -1,6 +1,4 @@
 using CustomAttribute;
-using DestMath;
-using ObjectPool;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using MessageCenterClient;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using BindingCore;
 using DG.Tweening;
 using UIBinding;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BindingCore;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using GameFramework;
-using UIWidgets;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using GUIBinding;
 using UnityEngine;
 using Dravinix;
 

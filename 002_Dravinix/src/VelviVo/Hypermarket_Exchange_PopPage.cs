@@ -1,5 +1,3 @@
-using GameUtils;
-using GUIBinding;
 using LeanCloud;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UIBinding;
 using UnityEngine.UI;
-using UIBinding.Component;
 using Dravinix;
 
 namespace VelviVo

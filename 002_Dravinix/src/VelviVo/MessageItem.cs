@@ -2,15 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
 using Dravinix;
-using Dravinix.ItemInstance;
 using UnityEngine.EventSystems;
-using GraphBlackboard;
-using KeyWordFilter;
-using Plugins.Lua;
-using Plugins.LuaFramework.VObject;
-using Plugins.Lua.VObject;
 using XLua;
-using BDAF;
 
 namespace VelviVo
 {

@@ -11,7 +11,6 @@ namespace VelviVo
     using UnityEngine.UI;
     using Dravinix;
     using VelviVo;
-    using VelviVo.MonoUtils.UI;
     public class NewbieActivePage : AbstractPage<NewbieActiveModel>
     {
         public ScrollRect mScrollRect;

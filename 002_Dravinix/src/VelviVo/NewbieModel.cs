@@ -1,5 +1,4 @@
 using GameFramework;
-using LuaInterface;
 using UIBinding;
 using Dravinix;
 using XLua;

@@ -1,5 +1,3 @@
-using EventSystemLib;
-using Hotfix_Lib;
 using Photon;
 using System;
 using System.Collections.Generic;
@@ -8,11 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using LitJson;
 using Common;
-using DravinixTable;
-using SA.Common.Collections;
 using Dravinix;
-using Chat;
-using Photon.GroupMatch;
 
 namespace VelviVo
 {

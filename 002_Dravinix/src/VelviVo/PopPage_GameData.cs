@@ -1,5 +1,4 @@
 using CustomAttribute;
-using GameUI;
 using Dravinix;
 
 namespace VelviVo

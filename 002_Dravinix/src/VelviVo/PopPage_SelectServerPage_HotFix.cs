@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Updater;
 using UnityEngine;
 using UIBinding;
 using GameFramework;

@@ -3,10 +3,8 @@ using Common;
 using UnityEngine;
 using BindingDelegateBridge = XLua.DelegateBridge;
 #if TalkingData
-using TalkingDataHelper;
 #endif
 #if DarkTonic_MasterAudio || MasterAudio
-using DarkTonic.MasterAudio;
 #endif
 
 namespace VelviVo

@@ -2,7 +2,6 @@ using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Dravinix.CSharpExt;
 
 namespace VelviVo
 {

@@ -1,4 +1,3 @@
-using GUIExpansion;
 using UIBinding;
 using UnityEngine;
 using XLua;

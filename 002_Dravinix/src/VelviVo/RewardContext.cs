@@ -5,8 +5,6 @@ using DG.Tweening;
 
 using UIBinding;
 
-using LCGUnity;
-using LCGUnity.Asset;
 
 namespace VelviVo
 {

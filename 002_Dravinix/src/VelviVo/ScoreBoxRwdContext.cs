@@ -1,6 +1,4 @@
 using MiniJSON;
-using OBSAlternative;
-using Updater;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameUI;
 using Photon;
 using UIBinding;
 using UnityEngine;

@@ -1,7 +1,5 @@
 namespace VelviVo
 {
-    using CustomUnity;
-    using DeepCore.Log;
     using System;
     using System.Runtime.CompilerServices;
     using UIBinding;

@@ -1,7 +1,6 @@
 using Loom;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UGUIBinding;
 using XLua;
 
 namespace VelviVo {

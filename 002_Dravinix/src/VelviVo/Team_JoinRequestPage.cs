@@ -1,6 +1,4 @@
-using Data;
 using UIBinding;
-using UIBinding.Component;
 using UnityEngine;
 using UnityEngine.UI;
 using Dravinix;

@@ -2,7 +2,6 @@
 namespace VelviVo
 {
 	using GameFramework;
-	using Labelary.Loom;
 	using LitJson;
 	using System;
 	using System.Threading.Tasks;

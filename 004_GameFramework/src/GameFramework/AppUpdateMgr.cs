@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using CustomAttribute;
-using LM;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.Networking;

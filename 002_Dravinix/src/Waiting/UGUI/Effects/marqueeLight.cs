@@ -5,7 +5,6 @@ namespace Waiting.UGUI.Effects
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;
-    using Waiting.UGUI.Collections;
 
     /// <summary>
     /// Draws four copies of the image mesh as light strips that slide along the rect's edges,
