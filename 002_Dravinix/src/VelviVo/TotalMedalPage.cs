@@ -3,7 +3,7 @@ using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Leaderboard = MatchingSchema.Leaderboard;
+using Leaderboard = VelviVo.Leaderboard;
 namespace VelviVo
 {
     using Dravinix;
