@@ -54,12 +54,13 @@ namespace UnityEngine
             logMessageReceived?.Invoke(condition, stackTrace, type);
         }
 
-        // Ends the run: scripts get OnApplicationQuit and EngineLoop.QuitRequested is set for the host.
+        // Ends the run: scripts get OnApplicationQuit, PlayerPrefs are saved and EngineLoop.QuitRequested is set for the host.
         public static void Quit()
         {
             if (EngineLoop.QuitRequested) return;
             EngineLoop.QuitRequested = true;
             EngineLoop.SendAll("OnApplicationQuit");
+            PlayerPrefs.Save();
         }
 
         // No browser here: the address is only logged.

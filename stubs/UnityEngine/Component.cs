@@ -14,6 +14,9 @@ namespace UnityEngine
         public override string name { get { return m_GameObject?.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
+        // Legacy shortcut.
+        public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
+
         public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }

@@ -32,7 +32,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message is Exception e ? e.GetType().Name + ": " + e.Message : message.ToString();
             string stack = message is Exception ex ? ex.StackTrace ?? "" : "";
-            string line = type == LogType.Log ? text : type + ": " + text;
+            string line = type == LogType.Log || type == LogType.Exception ? text : type + ": " + text;
             if (type == LogType.Log || type == LogType.Warning) Console.Out.WriteLine(line);
             else Console.Error.WriteLine(stack.Length > 0 ? line + "\n" + stack : line);
             Application.CallLogCallbacks(text, stack, type);

@@ -2,8 +2,9 @@
 //   EngineLoop.RegisterScene(string name, Action build)  - a scene by name (build index = order of registration);
 //                                                          build() creates its objects; SceneManager.LoadScene(name) runs it.
 //   EngineLoop.FrameStep                                 - seconds one frame advances Time by (default 1/30).
-//   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, Start, FixedUpdate,
-//                                                          Update, Invoke, coroutines, LateUpdate, end of frame, Destroy.
+//   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, finished web requests,
+//                                                          Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
+//                                                          end of frame, Destroy.
 //   EngineLoop.QuitRequested                             - set once Application.Quit() was called.
 using System;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<(MonoBehaviour mb, string method, float due, float rate)> s_Invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> s_Destroys = new List<(Object, float)>();
+        static readonly List<Func<bool>> s_Polls = new List<Func<bool>>();
         static bool s_InFrame, s_Initialized;
         static float s_FixedAcc;
         internal static float s_LevelLoadTime;
@@ -43,6 +45,7 @@ namespace UnityEngine
             {
                 if (!s_Initialized) RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
                 SceneManager.ProcessPending();
+                foreach (Func<bool> p in s_Polls.ToArray()) if (p()) s_Polls.Remove(p);
                 if (!s_Initialized) { s_Initialized = true; RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad); }
                 float step = FrameStep, dt = step * Time.timeScale, fdt = Time.fixedDeltaTime;
                 Time.unscaledDeltaTime = step;
@@ -122,6 +125,9 @@ namespace UnityEngine
                 if (!Messages.Send(v.mb, v.method)) Debug.LogError("Trying to Invoke method: " + v.mb.GetType().Name + "." + v.method + " couldn't be called.");
             }
         }
+
+        // A check run at the start of each frame until it returns true (web requests finishing).
+        internal static void AddPoll(Func<bool> poll) { s_Polls.Add(poll); }
 
         internal static void QueueDestroy(Object obj, float t)
         {

@@ -146,6 +146,9 @@ namespace UnityEngine
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return s_All.FindAll(go => go.activeInHierarchy && go.tag == tag).ToArray(); }
 
+        // A primitive shape object; no mesh or collider here (nothing is rendered or simulated).
+        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
+
         internal void MoveToScene(SceneData scene)
         {
             foreach (Transform t in m_Transform.Subtree(true)) t.gameObject.m_Scene = scene;
@@ -166,6 +169,8 @@ namespace UnityEngine
             }
         }
     }
+
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -61,7 +61,7 @@ namespace UnityEngine
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
         public static Object[] FindObjectsOfType(Type type) { return FindAll(type, false).ToArray(); }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindAll(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
+        internal static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindAll(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
 
         // Active objects (or every live one) of the loaded scenes that are of the given type.
         static List<Object> FindAll(Type type, bool includeInactive)

@@ -1,0 +1,45 @@
+// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch device here, so nothing is ever pressed or touched.
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly Touch[] s_NoTouches = new Touch[0];
+
+        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static float GetAxis(string axisName) { return 0f; }
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 acceleration { get { return Vector3.zero; } }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get { return s_NoTouches; } }
+        public static Touch GetTouch(int index) { return s_NoTouches[index]; }
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+}
