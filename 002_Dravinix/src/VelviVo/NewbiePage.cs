@@ -2,13 +2,13 @@ using UIBinding;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using Messegers = Messenger;
 using GF = GameFramework;
 
 
 namespace VelviVo
 {
     using Dravinix;
+    using Messegers = Messenger;
     /// <summary>
     /// Page for the seven-day beginner event: seven day buttons on the left, the selected day's
     /// tasks in the middle, and five milestone chests along a progress bar at the bottom.
