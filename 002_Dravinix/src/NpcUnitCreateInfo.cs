@@ -10,7 +10,7 @@ public class NpcUnitCreateInfo
     public int hashCode;
     public int unitId;
     public Camp camp = Camp.Red;
-    public UnitType unitType;
+    public Dravinix.UnitType unitType;
     public Vector3 position;
     public Quaternion rotation;
     public int unitFlag;

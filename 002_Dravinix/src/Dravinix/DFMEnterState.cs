@@ -26,7 +26,7 @@ namespace Dravinix
 	    {
 	        myTransform = machine.transform;
 			target = machine.PlayerPlaneAction.LockedTarget;
-	        DFMStateMachine.dfmStateEnum = DfmStateEnum.Entering;
+	        DFMStateMachine.dfmStateEnum = global::DfmStateEnum.Entering;
 	        beginTime = Time.time;
 	        if (target && myTransform)
 	        {

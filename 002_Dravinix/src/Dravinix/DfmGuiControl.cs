@@ -319,7 +319,7 @@ namespace Dravinix
             {
                 this.dfmFollowLeftTime -= Time.deltaTime;
                 // A state machine back at None ends the follow, whatever time is left.
-                if (DFMStateMachine.dfmStateEnum != DfmStateEnum.None)
+                if (DFMStateMachine.dfmStateEnum != global::DfmStateEnum.None)
                 {
                     PlayerPlaneHierarchyKeeper inst = BattleContext.PlayerUnitManager.Keeper as PlayerPlaneHierarchyKeeper;
                     if (inst == null)
