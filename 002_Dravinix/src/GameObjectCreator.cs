@@ -112,7 +112,7 @@ public static partial class GameObjectCreator
 
         EquipmentAttrWrapper equipParaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
         TechnologyParaWrapper techParaWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
-        PremiumSnapshot premiumSnapshot = ProfileMgr.PremiumProfile.Snapshot;
+        Dravinix.PremiumSnapshot premiumSnapshot = ProfileMgr.PremiumProfile.Snapshot;
         CoatAttrWrapper coatParaWrapper = new CoatAttrWrapper(ProfileMgr.CoatProfile.GetActiveCoat(planeId), CfgDataCollection.GetCoatAttrCfgData());
         PlaneCommonAttrCfgData planeCommonCfgData = CfgDataCollection.GetPlaneCommonAttrCfgData();
         PlaneParameterCfgData planeParameter = CfgDataCollection.GetPlaneParameterCfgData();

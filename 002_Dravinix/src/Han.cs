@@ -315,8 +315,8 @@ public class Han : MonoSingleton<Han>
 
         PlanePendantMgr.Keeper = node;
         PlanePendantMgr.CurrentPlaneId = planeId;
-        PlanePendantMgr.SetMissile(ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Missile));
-        PlanePendantMgr.SetMissile(ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.MissileGr));
+        PlanePendantMgr.SetMissile(ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile));
+        PlanePendantMgr.SetMissile(ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.MissileGr));
 
         PlanePivotTrans.localEulerAngles = CfgDataCollection.GetPlaneMiscCfgData().GetPlaneDisplayRotation(planeId);
 

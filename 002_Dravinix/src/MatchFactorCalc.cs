@@ -88,9 +88,9 @@ public class MatchFactorCalc
   /// </summary>
   private static float CombatPower(int planeId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
-    int missileWeaponid = CfgDataCollection.GetWeaponPriceCfgData(true).GetFreeWeapon(WeaponType.Missile);
+    int missileWeaponid = CfgDataCollection.GetWeaponPriceCfgData(true).GetFreeWeapon(Dravinix.WeaponType.Missile);
     float missileFactor = GetMissileFactor(planeId, missileWeaponid, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
-    int cannonWeaponid = CfgDataCollection.GetWeaponPriceCfgData(true).GetFreeWeapon(WeaponType.Cannon);
+    int cannonWeaponid = CfgDataCollection.GetWeaponPriceCfgData(true).GetFreeWeapon(Dravinix.WeaponType.Cannon);
     float cannonFactor = GetCannonFactor(planeId, cannonWeaponid, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
     float agilityFactor = GetAgilityFactor(planeId, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
     float armorFactor = GetArmorFactor(planeId, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
@@ -112,7 +112,7 @@ public class MatchFactorCalc
   private static float GetMissileFactor(int planeId, int weaponId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
-    WeaponAttr weaponAttr = _weaponAttrCfgData.GetWeaponAttr(weaponId);
+    Dravinix.WeaponAttr weaponAttr = _weaponAttrCfgData.GetWeaponAttr(weaponId);
     float missileDamage = PropertyCfg.GetMissileDamage(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);
     float missileReloadSpd = PropertyCfg.GetMissileReloadSpd(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);
     float missileLockSpd = PropertyCfg.GetMissileLockSpd(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);
@@ -158,7 +158,7 @@ public class MatchFactorCalc
       GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
-    WeaponAttr weaponAttr = _weaponAttrCfgData.GetWeaponAttr(weaponId);
+    Dravinix.WeaponAttr weaponAttr = _weaponAttrCfgData.GetWeaponAttr(weaponId);
     float cannonDamage = PropertyCfg.GetCannonDamage(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);
     float cannonPrecision = PropertyCfg.GetCannonPrecision(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);
     float hotTime = PropertyCfg.GetHotTime(parameter, weaponAttr, tpWrapper, coatAttrWrapper, _planeCommonAttrCfgData);

@@ -584,7 +584,7 @@ public class NavalBattleController : BaseMissionController
             Quaternion npcRotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcPosition);
 
             int planeUnitId = ProfileMgr.NavalBattlePlaneProfile.GetWingmanChoosedPlane(wingmanSlot);
-            PlaneEtcInfo planeEtcInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeUnitId);
+            Dravinix.PlaneEtcInfo planeEtcInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeUnitId);
             UnitHierarchyKeeper wingmanHierarchyKeeper = GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
             {
                 hashCode = HashCodeMgr.GetHashCode(),

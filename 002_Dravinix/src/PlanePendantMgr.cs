@@ -34,7 +34,7 @@ public class PlanePendantMgr : MonoBehaviour
         var wattr = CfgDataCollection.GetWeaponAttrCfgData(true).GetWeaponAttr(id);
         // Missiles and other weapon types are cached in separate dictionaries, and only the chosen
         // dictionary's entries are hidden below.
-        var dic = wattr.WType == WeaponType.Missile ? _missiles : _missileGrs;
+        var dic = wattr.WType == Dravinix.WeaponType.Missile ? _missiles : _missileGrs;
         if (!dic.ContainsKey(id))
         {
             var name = CfgDataCollection.GetPlaneMiscCfgData(true).GetWeaponId2Name(id);

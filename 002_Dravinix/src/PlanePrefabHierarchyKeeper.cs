@@ -185,11 +185,11 @@ public abstract class PlanePrefabHierarchyKeeper : MonoBehaviour
     /// </summary>
     public void SetMissile(int id, GameObject[] missiles)
     {
-        WeaponAttr itemAttr = CfgDataCollection.GetWeaponAttrCfgData().GetWeaponAttr(id);
+        Dravinix.WeaponAttr itemAttr = CfgDataCollection.GetWeaponAttrCfgData().GetWeaponAttr(id);
 
         Transform leftMissle;
         Transform rightMissle;
-        if (itemAttr.WType == WeaponType.Missile)
+        if (itemAttr.WType == Dravinix.WeaponType.Missile)
         {
             leftMissle = LeftMissiles[0];
             rightMissle = RightMissiles[0];

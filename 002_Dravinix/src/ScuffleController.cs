@@ -381,8 +381,8 @@ public class ScuffleController : BaseMissionController
                     return y.Kills - x.Kills;
                 }
 
-                PlaneEtcInfo leftPlaneInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(y.PlaneId);
-                PlaneEtcInfo rightPlaneInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(x.PlaneId);
+                Dravinix.PlaneEtcInfo leftPlaneInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(y.PlaneId);
+                Dravinix.PlaneEtcInfo rightPlaneInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(x.PlaneId);
 
                 // The last tie-breaks call config lookups inside the comparer, so every PlaneId in
                 // record must resolve to a PlaneEtcInfo or the sort fails.

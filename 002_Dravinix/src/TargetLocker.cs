@@ -11,12 +11,12 @@ using Dravinix;
 [Serializable]
 public class TargetLocker
 {
-    public TargetLocker(TargetLockerManager lockerManager, WeaponType weaponType, TargetType eType, float lockTime)
+    public TargetLocker(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, TargetType eType, float lockTime)
     {
         SetPara(lockerManager, weaponType, eType, lockTime);
     }
 
-    public void SetPara(TargetLockerManager lockerManager, WeaponType weaponType, TargetType eType, float lockTime)
+    public void SetPara(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, TargetType eType, float lockTime)
     {
         careTargetType = eType;
         this.lockTime = lockTime;
@@ -32,7 +32,7 @@ public class TargetLocker
     {
         // Ground missiles follow the plane's ground global target and every other weapon type
         // follows the air one, so each locker tracks exactly one candidate.
-        var unitManager = weaponType == WeaponType.MissileGr
+        var unitManager = weaponType == Dravinix.WeaponType.MissileGr
             ? lockerManager.playerPlaneAction.GroundMissileGlobalTarget
             : lockerManager.playerPlaneAction.AirMissileGlobalTarget;
         globalTarget = unitManager == null ? null : unitManager.Keeper.Root;
