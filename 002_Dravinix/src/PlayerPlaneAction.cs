@@ -465,11 +465,11 @@ public class PlayerPlaneAction : PlaneActionBase
 	/// Only missile hits taken during a stunt are reduced, by a flat amount and never below zero.
 	/// For example, 50 damage with reduce 20 becomes 30, with damageReduce 20.
 	/// </summary>
-	private float ModifyDamage(float originDamage, DamageSource damageSource, out float damageReduce)
+	private float ModifyDamage(float originDamage, Dravinix.DamageSource damageSource, out float damageReduce)
 	{
         damageReduce = 0f;
         float num = originDamage;
-        if (damageSource == DamageSource.Missile && flyController.isAerobatic)
+        if (damageSource == Dravinix.DamageSource.Missile && flyController.isAerobatic)
         {
             num = Mathf.Max(num - PlaneProperty.DamageReduce, 0f);
             damageReduce = originDamage - num;
@@ -480,7 +480,7 @@ public class PlayerPlaneAction : PlaneActionBase
 	/// <summary>
 	/// Reports the stunt reduction to the caller. The base class's own reduction is dropped.
 	/// </summary>
-	public override void ApplyDamage(int attackerHashCode, float damage, DamageSource damageSource, out float damageReduce)
+	public override void ApplyDamage(int attackerHashCode, float damage, Dravinix.DamageSource damageSource, out float damageReduce)
 	{
         damage = ModifyDamage(damage, damageSource, out damageReduce);
         float num = 0f;
