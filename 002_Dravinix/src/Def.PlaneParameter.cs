@@ -15,7 +15,7 @@ public class PlaneParameter
     /// Attr holds this plane's offsets added on top of the shared base values in
     /// PlaneCommonAttrCfgData.
     /// </summary>
-    public PlaneParameter(int id, PlaneNature nature, Dictionary<ParameterType, float> attr)
+    public PlaneParameter(int id, Dravinix.PlaneNature nature, Dictionary<Dravinix.ParameterType, float> attr)
     {
         this.Id = id;
         this.Nature = nature;
@@ -26,14 +26,14 @@ public class PlaneParameter
     /// </summary>
     /// <value>The identifier.</value>
     public int Id { get; private set; }
-    public PlaneNature Nature { get; private set; }
-    public Dictionary<ParameterType, float> Attr { get; private set; }
+    public Dravinix.PlaneNature Nature { get; private set; }
+    public Dictionary<Dravinix.ParameterType, float> Attr { get; private set; }
 
     /// <summary>
     /// 获取无偏移量的 某项属性值
     /// </summary>
     /// <param name="pType">P type.</param>
-    public float GetOffsetAttrOrDefault(ParameterType pType)
+    public float GetOffsetAttrOrDefault(Dravinix.ParameterType pType)
     {
         if (Attr.ContainsKey(pType))
         {
@@ -47,7 +47,7 @@ public class PlaneParameter
     /// </summary>
     /// <returns>The basic attr.</returns>
     /// <param name="pType">P type.</param>
-    public float GetBasicAttr(ParameterType pType, PlaneCommonAttrCfgData commonAttr)
+    public float GetBasicAttr(Dravinix.ParameterType pType, PlaneCommonAttrCfgData commonAttr)
     {
         // Passing a zero offset gives the shared base value alone, e.g. for multiplicative stats
         // the result is base times 1.
@@ -59,7 +59,7 @@ public class PlaneParameter
     /// </summary>
     /// <returns>The combine attr.</returns>
     /// <param name="pType">P type.</param>
-    public float GetCombineAttr(ParameterType pType, PlaneCommonAttrCfgData commonAttr)
+    public float GetCombineAttr(Dravinix.ParameterType pType, PlaneCommonAttrCfgData commonAttr)
     {
         float offsetAttr = GetOffsetAttrOrDefault(pType);
         return GetAttrWithOffset(pType, offsetAttr, commonAttr);
@@ -71,100 +71,100 @@ public class PlaneParameter
     /// <returns>The attr with offset.</returns>
     /// <param name="pType">P type.</param>
     /// <param name="offsetAttr">Offset attr.</param>
-    private float GetAttrWithOffset(ParameterType pType, float offsetAttr, PlaneCommonAttrCfgData commonAttr)
+    private float GetAttrWithOffset(Dravinix.ParameterType pType, float offsetAttr, PlaneCommonAttrCfgData commonAttr)
     {
         // Additive stats add the offset to the base; multiplicative ones treat it as a fraction,
         // so 0.2 means +20 percent.
         float attr = offsetAttr;
         switch(pType)
         {
-        case ParameterType.agility:
+        case Dravinix.ParameterType.agility:
             attr += commonAttr.Agility;
             break;
 
-        case ParameterType.armor:
+        case Dravinix.ParameterType.armor:
             attr += commonAttr.Armor;
             break;
 
-        case ParameterType.cannonDamage:
+        case Dravinix.ParameterType.cannonDamage:
             attr += commonAttr.CannonDamage;
             break;
 
-        case ParameterType.missileDamage:
+        case Dravinix.ParameterType.missileDamage:
             attr += commonAttr.MissileDamage;
             break;
 
-        case ParameterType.missileLockSpeed:
+        case Dravinix.ParameterType.missileLockSpeed:
             // Example: base lock speed 10 with offset 0.2 gives 10 * 1.2 = 12.
             attr = commonAttr.MissileLockSpeed * (1 + offsetAttr);
             break;
 
-        case ParameterType.missileLockRange:
+        case Dravinix.ParameterType.missileLockRange:
             attr = commonAttr.MissileLockRange * (1 + offsetAttr);
             break;
 
-        case ParameterType.reducedDamage:
+        case Dravinix.ParameterType.reducedDamage:
             attr = commonAttr.ReducedDamage + offsetAttr;
             break;
 
-        case ParameterType.missileTraceAngle:
+        case Dravinix.ParameterType.missileTraceAngle:
             attr = commonAttr.MissileTraceAngle * (1 + offsetAttr);
             break;
 
-        case ParameterType.reloadMissileTime:
+        case Dravinix.ParameterType.reloadMissileTime:
             attr = commonAttr.ReloadMissileTime * (1 + offsetAttr);
             break;
 
-        case ParameterType.criticalStrike:
+        case Dravinix.ParameterType.criticalStrike:
             // The base is in percent and scaled by 0.01; each point of agility offset adds 0.005,
             // e.g. base 5 and agility 10 give 0.05 + 0.05 = 0.1 plus the offset.
-            attr = commonAttr.CriticalStrike * 0.01f + GetOffsetAttrOrDefault(ParameterType.agility) * 0.005f + offsetAttr;
+            attr = commonAttr.CriticalStrike * 0.01f + GetOffsetAttrOrDefault(Dravinix.ParameterType.agility) * 0.005f + offsetAttr;
             break;
 
-        case ParameterType.cannonOverheatThreshold:
+        case Dravinix.ParameterType.cannonOverheatThreshold:
             attr = commonAttr.CannonOverheatThreshold * (1 + offsetAttr);
             break;
 
-        case ParameterType.energyRegeneration:
+        case Dravinix.ParameterType.energyRegeneration:
             attr = commonAttr.EnergyRegeneration * (1 + offsetAttr);
             break;
 
-        case ParameterType.planeSpeed:
+        case Dravinix.ParameterType.planeSpeed:
             // Agility offset raises base speed before the percentage offset applies, so agility
             // bonuses are also multiplied.
-            float planeSpeed = commonAttr.PlaneSpeed + GetOffsetAttrOrDefault(ParameterType.agility) * commonAttr.AgilityAddSpeedParam;
+            float planeSpeed = commonAttr.PlaneSpeed + GetOffsetAttrOrDefault(Dravinix.ParameterType.agility) * commonAttr.AgilityAddSpeedParam;
             attr = planeSpeed * (1 + offsetAttr);
             break;
 
-        case ParameterType.totalEnergy:
+        case Dravinix.ParameterType.totalEnergy:
             // Energy pool is twice total agility, e.g. base 30 plus offset 10 gives 80 before the
             // percentage offset.
-            float totalEnergy = (commonAttr.Agility + GetOffsetAttrOrDefault(ParameterType.agility)) * 2;
+            float totalEnergy = (commonAttr.Agility + GetOffsetAttrOrDefault(Dravinix.ParameterType.agility)) * 2;
             attr = totalEnergy * (1 + offsetAttr);
             break;
 
-        case ParameterType.cannonSpeed:
+        case Dravinix.ParameterType.cannonSpeed:
             attr = commonAttr.CannonSpeed * (1 + offsetAttr);
             break;
 
-        case ParameterType.cannonCoolingTime:
+        case Dravinix.ParameterType.cannonCoolingTime:
             attr = commonAttr.CannonCoolingTime * (1 + offsetAttr);
             break;
 
-        case ParameterType.cannonRange:
+        case Dravinix.ParameterType.cannonRange:
             attr = commonAttr.CannonRange * (1 + offsetAttr);
             break;
 
-        case ParameterType.cannonPrecision:
+        case Dravinix.ParameterType.cannonPrecision:
             attr = commonAttr.CannonPrecision * (1 + offsetAttr);
             break;
 
-        case ParameterType.motionConsumption:
+        case Dravinix.ParameterType.motionConsumption:
             // No shared base value; the plane's own offset is the whole value.
             attr = offsetAttr;//特殊运动消耗能量值
             break;
 
-        case ParameterType.dfmMaxTraceTime:
+        case Dravinix.ParameterType.dfmMaxTraceTime:
             attr = commonAttr.DfmMaxTraceTime * (1 + offsetAttr);
             break;
         }
