@@ -8,7 +8,7 @@ using Dravinix;
 public class MissileTarget : MonoBehaviour
 {
     public UnitManager UnitManager;
-    public TargetType targetType;
+    public Dravinix.TargetType targetType;
     private LockState lockState;
 
     void Awake()
@@ -40,7 +40,7 @@ public class MissileTarget : MonoBehaviour
         }
     }
 
-    public bool CanBeLockedBy(TargetType attackerCareType)
+    public bool CanBeLockedBy(Dravinix.TargetType attackerCareType)
     {
         return TargetLockerManager.IsMatchTarget(targetType, attackerCareType);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MissileTargetManager : MonoBehaviour {
-    public TargetType targetType;
+    public Dravinix.TargetType targetType;
     public float interferLockDistance;
     MissileTarget myTargets;
 
@@ -17,7 +17,7 @@ public class MissileTargetManager : MonoBehaviour {
         Messenger.RemoveListener("PlayerDestroy", OnPlayerDestroy);
 	}
 
-    public bool CanBeLockedBy(TargetType attackerCareType) {
+    public bool CanBeLockedBy(Dravinix.TargetType attackerCareType) {
         return TargetLockerManager.IsMatchTarget(targetType, attackerCareType);
     }
 

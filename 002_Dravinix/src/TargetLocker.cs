@@ -11,12 +11,12 @@ using Dravinix;
 [Serializable]
 public class TargetLocker
 {
-    public TargetLocker(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, TargetType eType, float lockTime)
+    public TargetLocker(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, Dravinix.TargetType eType, float lockTime)
     {
         SetPara(lockerManager, weaponType, eType, lockTime);
     }
 
-    public void SetPara(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, TargetType eType, float lockTime)
+    public void SetPara(TargetLockerManager lockerManager, Dravinix.WeaponType weaponType, Dravinix.TargetType eType, float lockTime)
     {
         careTargetType = eType;
         this.lockTime = lockTime;
@@ -196,7 +196,7 @@ public class TargetLocker
 
     List<MissileTarget> lockedTargetLists = new List<MissileTarget>();       //导弹当前锁定的目标信息
     List<MissileTarget> lockingTargetLists = new List<MissileTarget>();      //导弹当前正在锁定中的目标列表
-    TargetType careTargetType;    //关心要搜寻的目标类型
+    Dravinix.TargetType careTargetType;    //关心要搜寻的目标类型
     ObscuredFloat lockTime = 1; //导弹的锁定时间
     TargetLockerManager lockerManager;
     Transform globalTarget;

@@ -140,7 +140,7 @@ public class TargetLockerManager : MonoBehaviour
     /// <param name="tgt"></param>
     /// <param name="careTargetType"></param>
     /// <returns></returns>
-    public bool Canlock(Transform trans, MissileTarget tgt, TargetType careTargetType)
+    public bool Canlock(Transform trans, MissileTarget tgt, Dravinix.TargetType careTargetType)
     {
         try
         {
@@ -157,11 +157,11 @@ public class TargetLockerManager : MonoBehaviour
             }
 
             float distance;
-            if (tgt.targetType == TargetType.Ground)
+            if (tgt.targetType == Dravinix.TargetType.Ground)
             {
                 distance = lockDistanceGr;
             }
-            else if (tgt.targetType == TargetType.Air)
+            else if (tgt.targetType == Dravinix.TargetType.Air)
             {
                 distance = lockDistance;
             }
@@ -228,7 +228,7 @@ public class TargetLockerManager : MonoBehaviour
     /// <summary>
     /// An attacker type of All matches every target type.
     /// </summary>
-    public static bool IsMatchTarget(TargetType targetType, TargetType attackerCareType)
+    public static bool IsMatchTarget(Dravinix.TargetType targetType, Dravinix.TargetType attackerCareType)
     {
         if (attackerCareType == Dravinix.TargetType.All || attackerCareType == targetType)
         {
