@@ -1,4 +1,4 @@
-using SerializableDictionary;
+using static SerializableDictionary;
 using System;
 using System.Collections.Generic;
 

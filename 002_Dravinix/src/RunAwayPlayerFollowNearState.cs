@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System;
 using MyDebug;
+using Debug = MyDebug.Debug;
 
 /// <summary>
 /// Flee state used while the pursuer is close. An entity either circles through six waypoints first
