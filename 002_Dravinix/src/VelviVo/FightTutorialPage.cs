@@ -13,7 +13,6 @@ using System.Security.Cryptography;
 using Newtonsoft.Json;
 using MiniJSON;
 using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Core;
 using System.Collections;

@@ -7,10 +7,8 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Core;
-using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 
 using MiniJSON;
