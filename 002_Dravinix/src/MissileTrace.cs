@@ -287,13 +287,13 @@ public sealed class MissileTrace : MonoBehaviour
             if (Attacker != null && BattleContext.IsGroundUnit(Attacker.UnitType) && other.CompareTag("Building"))
                 return;
 
-            ExplosionManager.Inst.MissileExplosion_HitTerrain(transform.position);
+            Dravinix.ExplosionManager.Inst.MissileExplosion_HitTerrain(transform.position);
             Destroy();
         }
         else if (otherLayer == LayerMgr.Layer_Water)
         {
             var pos = transform.position;
-            ExplosionManager.Inst.MissileExplosion_HitWater(pos);
+            Dravinix.ExplosionManager.Inst.MissileExplosion_HitWater(pos);
             Destroy();
         }
         else if (otherLayer == LayerMgr.Layer_FightUnit)
@@ -461,12 +461,12 @@ public sealed class MissileTrace : MonoBehaviour
 
     private void MissileExplosionLong()
     {
-        ExplosionManager.Inst.MissileExplosion_HitOther(transform.position);
+        Dravinix.ExplosionManager.Inst.MissileExplosion_HitOther(transform.position);
     }
 
     private void MissileExplosionShort(Transform bindTrans)
     {
-        ExplosionManager.Inst.MissileExplosion_HitPlayer(bindTrans.position);
+        Dravinix.ExplosionManager.Inst.MissileExplosion_HitPlayer(bindTrans.position);
     }
 
     private void OnTriggerExit(Collider other)
