@@ -110,8 +110,8 @@ public static partial class GameObjectCreator
         int freeCannon = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Cannon);
         int freeDecoy = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Decoy);
 
-        EquipmentAttrWrapper equipParaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
-        TechnologyParaWrapper techParaWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
+        Dravinix.EquipmentAttrWrapper equipParaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
+        Dravinix.TechnologyParaWrapper techParaWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
         Dravinix.PremiumSnapshot premiumSnapshot = ProfileMgr.PremiumProfile.Snapshot;
         CoatAttrWrapper coatParaWrapper = new CoatAttrWrapper(ProfileMgr.CoatProfile.GetActiveCoat(planeId), CfgDataCollection.GetCoatAttrCfgData());
         PlaneCommonAttrCfgData planeCommonCfgData = CfgDataCollection.GetPlaneCommonAttrCfgData();

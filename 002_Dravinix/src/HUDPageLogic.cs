@@ -598,7 +598,7 @@ public class HUDPageLogic : MonoSingleton<HUDPageLogic>
         {
             // During the tutorial, the pause button opens calibration instead of the pause page,
             // except in the calibrate step itself.
-            if (TutorialController.CurFTState != FightTutorialState.s02_Calibrate)
+            if (TutorialController.CurFTState != Dravinix.FightTutorialState.s02_Calibrate)
             {
                 PageController.inst.ShowCalibratePage(true);
             }

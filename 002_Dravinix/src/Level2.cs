@@ -70,7 +70,7 @@ public class Level2 : MonoBehaviour
         // Pop takes the value out of TempData, so the mode screen is restored only once per stored
         // entry; null means MainPage is shown instead.
         var lastEnterMode = (string)MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
-        if (lastEnterMode != null && MonoSingletonAC<TutorialMgr>.Inst.IsWork == false)
+        if (lastEnterMode != null && MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsWork == false)
         {
             // Enum.Parse throws if the stored string is not a GameMode name.
             var lastMode = (GameMode)GameMode.Parse(typeof(GameMode), lastEnterMode);
@@ -222,11 +222,11 @@ public class Level2 : MonoBehaviour
     void EnterHangar()
     {
         // The tutorial hangar step runs until all three stages are complete.
-        if (!MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.PlaySuvive)
-            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyMissile)
-            || !MonoSingletonAC<TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyEngine))
+        if (!MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.PlaySuvive)
+            || !MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyMissile)
+            || !MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.BuyEngine))
         {
-            MonoSingletonAC<TutorialMgr>.Inst.EnterHangar();
+            MonoSingletonAC<Dravinix.TutorialMgr>.Inst.EnterHangar();
         }
         ProfileMgr.PushPlaneProfile.RefreshPushPlane();
 

@@ -33,14 +33,14 @@ public class MatchFactorCalc
     int planeCount = 0;
     // Equipment records are shared across all planes, so one wrapper is built per call; tech and
     // coat data are per plane.
-    var eaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
+    var eaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
     for (int i = 0; i < planeIds.Count; i++)
     {
       int planeId = planeIds[i];
       // A plane id of 0 is skipped and not counted, so empty slots do not drag the average down.
       if (planeId != 0)
       {
-        var tpWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic
+        var tpWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic
             (planeId), _techAttrCfgData);
         var coatAttrWrapper = new CoatAttrWrapper(ProfileMgr.CoatProfile.GetActiveCoat(planeId), _coatAttrCfgData);
         power += CombatPower(planeId, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
@@ -71,8 +71,8 @@ public class MatchFactorCalc
   /// </summary>
   public static float GetDisplayCombatPower(int planeId, int coatId = 0)
   {
-    var eaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
-    var tpWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId),
+    var eaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
+    var tpWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId),
         CfgDataCollection.GetTechAttrCfgData(useCopyInfo : true));
     if (coatId == 0)
     {
@@ -86,7 +86,7 @@ public class MatchFactorCalc
   /// Both modes take the 0.3 power of a product times 120, which compresses large stat gaps;
   /// example: a product of 1000 gives 1000^0.3 ≈ 7.94, times 120 ≈ 953.
   /// </summary>
-  private static float CombatPower(int planeId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
+  private static float CombatPower(int planeId, Dravinix.TechnologyParaWrapper tpWrapper, Dravinix.EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
     int missileWeaponid = CfgDataCollection.GetWeaponPriceCfgData(true).GetFreeWeapon(Dravinix.WeaponType.Missile);
     float missileFactor = GetMissileFactor(planeId, missileWeaponid, tpWrapper, eaWrapper, coatAttrWrapper, gameMode);
@@ -109,7 +109,7 @@ public class MatchFactorCalc
     }
     return power;
   }
-  private static float GetMissileFactor(int planeId, int weaponId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
+  private static float GetMissileFactor(int planeId, int weaponId, Dravinix.TechnologyParaWrapper tpWrapper, Dravinix.EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
     Dravinix.WeaponAttr weaponAttr = _weaponAttrCfgData.GetWeaponAttr(weaponId);
@@ -154,7 +154,7 @@ public class MatchFactorCalc
   }
 
 
-  private static float GetCannonFactor(int planeId, int weaponId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper,
+  private static float GetCannonFactor(int planeId, int weaponId, Dravinix.TechnologyParaWrapper tpWrapper, Dravinix.EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper,
       GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
@@ -193,7 +193,7 @@ public class MatchFactorCalc
     return power;
   }
 
-  private static float GetArmorFactor(int planeId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
+  private static float GetArmorFactor(int planeId, Dravinix.TechnologyParaWrapper tpWrapper, Dravinix.EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
     float hp = PropertyCfg.GetHP(planeId, parameter, tpWrapper, eaWrapper, coatAttrWrapper, _planeCommonAttrCfgData, _equipmentAttrCfgData);
@@ -230,7 +230,7 @@ public class MatchFactorCalc
     return power;
   }
 
-  private static float GetAgilityFactor(int planeId, TechnologyParaWrapper tpWrapper, EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
+  private static float GetAgilityFactor(int planeId, Dravinix.TechnologyParaWrapper tpWrapper, Dravinix.EquipmentAttrWrapper eaWrapper, CoatAttrWrapper coatAttrWrapper, GameMode gameMode)
   {
     PlaneParameter parameter = _planeParameterCfgData.GetPlaneParameter(planeId);
     float agility = PropertyCfg.GetAgility(planeId, parameter, tpWrapper, eaWrapper, coatAttrWrapper, _planeCommonAttrCfgData, _equipmentAttrCfgData);
