@@ -11,7 +11,9 @@ namespace UIBinding
 	public class UGUIDropdownOptionBinding : SingleBinding
 	{
 		public Dropdown Dropdown;
-		Property<List<OptionData>> _property;
+		Property<List<OptionData>> _property {
+			get { return BoundProperty as Property<List<OptionData>>; }
+		}
 		void Reset ()
 		{
 			OnValidate ();

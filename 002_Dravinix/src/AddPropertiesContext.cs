@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Photon;
 using Dravinix;
+using UIBinding;
 
 public partial class AddPropertiesContext : UGUIMonoContext
 {

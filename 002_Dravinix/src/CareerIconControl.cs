@@ -1,7 +1,7 @@
 using UnityEngine;
 using Ext;
 
-public class CareerIconControl : NguiBooleanBinding
+public class CareerIconControl : EZData.BooleanBinding
 {
     UITexture uitexture;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using CYBEVIO;
 using MyDebug;
+using EZData;
 
 public class HUDPageLogic : MonoSingleton<HUDPageLogic>
 {

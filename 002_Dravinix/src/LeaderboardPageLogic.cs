@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using MyDebug;
+using EZData;
 
 public abstract class LeaderboardPageLogic : SubPage
 {

@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 using GameFramework;
 using VelviVo;
+using UIBinding;
 using Common;
 using Photon;
 using ExitGames.Client.Photon;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UIBinding;
 
 [RequireComponent(typeof(RawImage))]
 public class PlaneDisplayTextureBinding : UGUIRawImageBinding

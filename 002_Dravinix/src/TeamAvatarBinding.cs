@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TeamAvatarBinding : NGUITextBinding
+public class TeamAvatarBinding : EZData.TextBinding
 {
 
     public UISprite sprite_F;

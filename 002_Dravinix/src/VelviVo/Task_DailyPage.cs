@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UIBinding;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,0 +1,25 @@
+using System;
+namespace UIBinding
+{
+	/// <summary>
+	/// Applies a value as a bool: a number is true when not 0, a text when not empty.
+	/// </summary>
+	public abstract class BooleanBinding : SingleBinding
+	{
+		protected abstract void ApplyNewValue (bool newValue);
+		public override void OnChange (bool forceChange)
+		{
+			if (IgnoreChanges && !forceChange) {
+				return;
+			}
+			object value = GetRawValue ();
+			if (value is string) {
+				ApplyNewValue (((string)value).Length > 0);
+			} else if (value is IConvertible) {
+				ApplyNewValue (Convert.ToDouble (value) != 0);
+			} else {
+				ApplyNewValue (value != null);
+			}
+		}
+	}
+}

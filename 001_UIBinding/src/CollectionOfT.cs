@@ -1,0 +1,24 @@
+namespace UIBinding
+{
+	/// <summary>
+	/// A list of item contexts of one type.
+	/// </summary>
+	public class Collection<T> : Collection where T : ItemContext
+	{
+		public int Count {
+			get { return _items.Count; }
+		}
+		public T GetItem (int index)
+		{
+			return (T)GetBaseItem (index);
+		}
+		public void Add (T item)
+		{
+			Insert (_items.Count, item);
+		}
+		public T SelectedItem {
+			get { return (T)SelectedBaseItem; }
+			set { SelectedBaseItem = value; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace UIBinding
+{
+	public class FloatProperty : Property<float>
+	{
+		public FloatProperty ()
+		{
+		}
+		public FloatProperty (float value) : base (value)
+		{
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+namespace UIBinding
+{
+	/// <summary>
+	/// Applies a value as an index: an int, or 0 and 1 for a bool.
+	/// </summary>
+	public abstract class IndexActiveBinding : SingleBinding
+	{
+		protected abstract void ApplyNewValue (int index);
+		public override void OnChange (bool forceChange)
+		{
+			if (IgnoreChanges && !forceChange) {
+				return;
+			}
+			ApplyNewValue (Convert.ToInt32 (GetRawValue ()));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace UIBinding
+{
+	public class LoopItemWrapperExtend : LoopItemWrapper
+	{
+	}
+}

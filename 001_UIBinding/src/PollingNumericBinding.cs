@@ -1,0 +1,6 @@
+namespace UIBinding
+{
+	public abstract class PollingNumericBinding : PollingBinding<double>
+	{
+	}
+}

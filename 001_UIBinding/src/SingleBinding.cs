@@ -1,0 +1,42 @@
+namespace UIBinding
+{
+	/// <summary>
+	/// A binding to one property: its value is applied at once and on each change.
+	/// </summary>
+	public abstract class SingleBinding : AbstractBinding
+	{
+		/// <summary>
+		/// Set while the binding writes its own value back, so that change is not applied again.
+		/// </summary>
+		public bool IgnoreChanges;
+		protected Property BoundProperty;
+		public abstract void OnChange (bool forceChange);
+		protected override void Bind (object target)
+		{
+			BoundProperty = target as Property;
+			if (BoundProperty != null) {
+				BoundProperty.OnChange += OnChange;
+				OnChange (true);
+			}
+		}
+		protected override void Unbind ()
+		{
+			if (BoundProperty != null) {
+				BoundProperty.OnChange -= OnChange;
+				BoundProperty = null;
+			}
+		}
+		protected object GetRawValue ()
+		{
+			return BoundProperty != null ? BoundProperty.GetRawValue () : null;
+		}
+		protected void SetRawValue (object value)
+		{
+			if (BoundProperty != null) {
+				IgnoreChanges = true;
+				BoundProperty.SetRawValue (value, false);
+				IgnoreChanges = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace UGUIBinding
+{
+	public class UGUILoopItemWrapper : UIBinding.LoopItemWrapper
+	{
+	}
+}

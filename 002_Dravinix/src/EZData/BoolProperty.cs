@@ -1,0 +1,6 @@
+namespace EZData
+{
+	public class BoolProperty : Property<bool>
+	{
+	}
+}

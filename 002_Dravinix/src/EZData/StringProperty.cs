@@ -1,0 +1,6 @@
+namespace EZData
+{
+	public class StringProperty : Property<string>
+	{
+	}
+}
