@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.AnimationState.
+namespace UnityEngine
+{
+	public class AnimationState
+	{
+	}
+}

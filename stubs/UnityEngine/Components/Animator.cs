@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Animator.
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+	}
+}

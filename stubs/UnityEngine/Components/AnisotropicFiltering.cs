@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.AnisotropicFiltering.
+namespace UnityEngine
+{
+	public enum AnisotropicFiltering
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.AudioClip.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+	}
+}

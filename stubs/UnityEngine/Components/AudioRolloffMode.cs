@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.AudioRolloffMode.
+namespace UnityEngine
+{
+	public enum AudioRolloffMode
+	{
+	}
+}

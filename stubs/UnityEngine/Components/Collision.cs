@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Collision.
+namespace UnityEngine
+{
+	public class Collision
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.FogMode.
+namespace UnityEngine
+{
+	public enum FogMode
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.LOD.
+namespace UnityEngine
+{
+	public struct LOD
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Light.
+namespace UnityEngine
+{
+	public class Light : Behaviour
+	{
+	}
+}

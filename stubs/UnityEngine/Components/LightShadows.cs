@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.LightShadows.
+namespace UnityEngine
+{
+	public enum LightShadows
+	{
+	}
+}

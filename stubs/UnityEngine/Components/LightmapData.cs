@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.LightmapData.
+namespace UnityEngine
+{
+	public class LightmapData
+	{
+	}
+}

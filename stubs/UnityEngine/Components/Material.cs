@@ -1,0 +1,50 @@
+// Stand-in for Unity's UnityEngine.Material: a shader and the property values set on it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		private readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
+
+		public Material(Shader shader)
+		{
+			this.shader = shader;
+		}
+
+		public Material(Material source)
+		{
+			shader = source.shader;
+			m_Values = new Dictionary<string, object>(source.m_Values);
+		}
+
+		public Shader shader { get; set; }
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+		public bool HasProperty(string name)
+		{
+			return m_Values.ContainsKey(name);
+		}
+
+		private T Get<T>(string name)
+		{
+			object v;
+			return m_Values.TryGetValue(name, out v) && v is T ? (T)v : default(T);
+		}
+
+		public void SetFloat(string name, float value) { m_Values[name] = value; }
+
+		public float GetFloat(string name) { return Get<float>(name); }
+
+		public void SetColor(string name, Color value) { m_Values[name] = value; }
+
+		public Color GetColor(string name) { return Get<Color>(name); }
+
+		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
+
+		public Texture GetTexture(string name) { return Get<Texture>(name); }
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.MaterialPropertyBlock.
+namespace UnityEngine
+{
+	public class MaterialPropertyBlock
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ParticleSystem.
+namespace UnityEngine
+{
+	public class ParticleSystem : Component
+	{
+	}
+}

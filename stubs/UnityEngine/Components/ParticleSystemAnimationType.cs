@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ParticleSystemAnimationType.
+namespace UnityEngine
+{
+	public enum ParticleSystemAnimationType
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ParticleSystemScalingMode.
+namespace UnityEngine
+{
+	public enum ParticleSystemScalingMode
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ParticleSystemSimulationSpace.
+namespace UnityEngine
+{
+	public enum ParticleSystemSimulationSpace
+	{
+	}
+}

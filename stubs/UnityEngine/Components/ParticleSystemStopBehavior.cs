@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ParticleSystemStopBehavior.
+namespace UnityEngine
+{
+	public enum ParticleSystemStopBehavior
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.PlayMode.
+namespace UnityEngine
+{
+	public enum PlayMode
+	{
+	}
+}

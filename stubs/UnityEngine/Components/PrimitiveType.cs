@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.PrimitiveType.
+namespace UnityEngine
+{
+	public enum PrimitiveType
+	{
+	}
+}

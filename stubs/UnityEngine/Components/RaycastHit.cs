@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.RaycastHit.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.RectOffset: left/right/top/bottom insets, as used by layout group padding.
+namespace UnityEngine
+{
+	public class RectOffset
+	{
+		public int left, right, top, bottom;
+
+		public int horizontal { get { return left + right; } }
+
+		public int vertical { get { return top + bottom; } }
+	}
+}

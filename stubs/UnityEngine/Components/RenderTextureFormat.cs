@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.RenderTextureFormat.
+namespace UnityEngine
+{
+	public enum RenderTextureFormat { ARGB32 = 0, RGB565 = 4, Default = 7 }
+}

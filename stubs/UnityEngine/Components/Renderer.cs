@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Renderer.
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.RuntimeAnimatorController.
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object
+	{
+	}
+}

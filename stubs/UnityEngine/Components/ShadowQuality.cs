@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ShadowQuality.
+namespace UnityEngine
+{
+	public enum ShadowQuality
+	{
+	}
+}

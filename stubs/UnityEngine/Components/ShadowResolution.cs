@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ShadowResolution.
+namespace UnityEngine
+{
+	public enum ShadowResolution
+	{
+	}
+}

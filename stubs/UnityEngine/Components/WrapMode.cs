@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.WrapMode.
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+	}
+}
