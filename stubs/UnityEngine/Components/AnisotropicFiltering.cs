@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.AnisotropicFiltering.
 namespace UnityEngine
 {
-	public enum AnisotropicFiltering
-	{
-	}
+	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.AudioRolloffMode.
 namespace UnityEngine
 {
-	public enum AudioRolloffMode
-	{
-	}
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Collider2D.
+// Stand-in for Unity's UnityEngine.Collider2D: a 2D physics shape (no physics runs here).
 namespace UnityEngine
 {
 	public class Collider2D : Behaviour

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.FogMode.
 namespace UnityEngine
 {
-	public enum FogMode
-	{
-	}
+	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 }

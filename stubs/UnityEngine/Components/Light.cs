@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Light.
+// Stand-in for Unity's UnityEngine.Light (lights nothing).
 namespace UnityEngine
 {
 	public class Light : Behaviour

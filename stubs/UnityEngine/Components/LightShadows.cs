@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.LightShadows.
 namespace UnityEngine
 {
-	public enum LightShadows
-	{
-	}
+	public enum LightShadows { None, Hard, Soft }
 }

@@ -1,7 +1,8 @@
-// Stand-in for Unity's UnityEngine.MeshCollider.
+// Stand-in for Unity's UnityEngine.MeshCollider: keeps its mesh.
 namespace UnityEngine
 {
 	public class MeshCollider : Collider
 	{
+		public Mesh sharedMesh { get; set; }
 	}
 }

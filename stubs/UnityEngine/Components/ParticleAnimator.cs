@@ -1,7 +1,8 @@
-// Stand-in for Unity's UnityEngine.ParticleAnimator.
+// Stand-in for Unity's legacy UnityEngine.ParticleAnimator: keeps the colours particles fade through.
 namespace UnityEngine
 {
 	public class ParticleAnimator : Component
 	{
+		public Color[] colorAnimation { get; set; } = new Color[5];
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.ParticleRenderer.
+// Stand-in for Unity's legacy UnityEngine.ParticleRenderer: the renderer of a ParticleEmitter (draws nothing).
 namespace UnityEngine
 {
 	public class ParticleRenderer : Renderer

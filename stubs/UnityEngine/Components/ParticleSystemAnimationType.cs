@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ParticleSystemAnimationType.
 namespace UnityEngine
 {
-	public enum ParticleSystemAnimationType
-	{
-	}
+	public enum ParticleSystemAnimationType { WholeSheet, SingleRow }
 }

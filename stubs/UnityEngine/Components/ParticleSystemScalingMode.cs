@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ParticleSystemScalingMode.
 namespace UnityEngine
 {
-	public enum ParticleSystemScalingMode
-	{
-	}
+	public enum ParticleSystemScalingMode { Hierarchy, Local, Shape }
 }

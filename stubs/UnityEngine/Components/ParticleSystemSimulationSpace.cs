@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ParticleSystemSimulationSpace.
 namespace UnityEngine
 {
-	public enum ParticleSystemSimulationSpace
-	{
-	}
+	public enum ParticleSystemSimulationSpace { Local, World }
 }

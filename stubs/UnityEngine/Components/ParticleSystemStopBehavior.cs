@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ParticleSystemStopBehavior.
 namespace UnityEngine
 {
-	public enum ParticleSystemStopBehavior
-	{
-	}
+	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.PlayMode.
 namespace UnityEngine
 {
-	public enum PlayMode
-	{
-	}
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 }

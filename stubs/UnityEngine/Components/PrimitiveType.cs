@@ -1,7 +1,5 @@
-// Stand-in for Unity's UnityEngine.PrimitiveType.
+// Stand-in for Unity's UnityEngine.PrimitiveType: the shapes GameObject.CreatePrimitive makes.
 namespace UnityEngine
 {
-	public enum PrimitiveType
-	{
-	}
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

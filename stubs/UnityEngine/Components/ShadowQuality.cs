@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ShadowQuality.
 namespace UnityEngine
 {
-	public enum ShadowQuality
-	{
-	}
+	public enum ShadowQuality { Disable, HardOnly, All }
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.ShadowResolution.
 namespace UnityEngine
 {
-	public enum ShadowResolution
-	{
-	}
+	public enum ShadowResolution { Low, Medium, High, VeryHigh }
 }
