@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.CanvasGroup: keeps the alpha and input flags of a UI subtree.
+// Stand-in for Unity's UnityEngine.CanvasGroup: keeps the alpha of a UI subtree.
 namespace UnityEngine
 {
 	public class CanvasGroup : Behaviour
@@ -6,9 +6,5 @@ namespace UnityEngine
 		private float m_Alpha = 1f;
 
 		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
-
-		public bool interactable { get; set; } = true;
-
-		public bool blocksRaycasts { get; set; } = true;
 	}
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
 			set { m_Materials = new[] { value }; m_Instanced = false; }
 		}
 
-		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value; m_Instanced = false; } }
-
 		// The renderer's own copies of its materials, made on first use.
 		public Material material
 		{

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 
 		[SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{

@@ -13,11 +13,7 @@ namespace UnityEngine.UI
 			public string text;
 			public Sprite image;
 
-			public OptionData() { }
-
 			public OptionData(string text) { this.text = text; }
-
-			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
 		}
 
 		public class DropdownEvent : UnityEvent<int> { }
@@ -25,14 +21,10 @@ namespace UnityEngine.UI
 		[SerializeField] private Text m_CaptionText;
 		[SerializeField] private Image m_CaptionImage;
 		[SerializeField] private int m_Value;
-		private List<OptionData> m_Options = new List<OptionData>();
-		private DropdownEvent m_OnValueChanged = new DropdownEvent();
+		private readonly List<OptionData> m_Options = new List<OptionData>();
+		private readonly DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-		public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
-
-		public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
-
-		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } }
 
 		public int value
 		{
@@ -61,12 +53,6 @@ namespace UnityEngine.UI
 		public void AddOptions(List<OptionData> options)
 		{
 			m_Options.AddRange(options);
-			RefreshShownValue();
-		}
-
-		public void AddOptions(List<string> options)
-		{
-			foreach (string s in options) m_Options.Add(new OptionData(s));
 			RefreshShownValue();
 		}
 

@@ -11,12 +11,12 @@ namespace UnityEngine.UI
 
 		[SerializeField] protected string m_Text = "";
 		[SerializeField] private int m_CharacterLimit;
-		private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-		private SubmitEvent m_OnEndEdit = new SubmitEvent();
+		private readonly OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+		private readonly SubmitEvent m_OnEndEdit = new SubmitEvent();
 
-		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } }
 
-		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
 
 		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Mathf.Max(0, value); text = m_Text; } }
 

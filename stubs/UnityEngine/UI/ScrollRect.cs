@@ -13,7 +13,7 @@ namespace UnityEngine.UI
 		[SerializeField] private RectTransform m_Viewport;
 		[SerializeField] private bool m_Horizontal = true;
 		[SerializeField] private bool m_Vertical = true;
-		private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
+		private readonly ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 		private Vector2 m_Velocity;
 
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
@@ -26,7 +26,7 @@ namespace UnityEngine.UI
 
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
-		public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+		public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } }
 
 		public Vector2 normalizedPosition
 		{
