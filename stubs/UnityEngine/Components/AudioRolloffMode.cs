@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.AudioRolloffMode.
+namespace UnityEngine
+{
+	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+}
