@@ -14,11 +14,11 @@ namespace UIBinding
 		protected virtual void OnValidate ()
 		{
 		}
-		protected virtual void OnEnable ()
+		void OnEnable ()
 		{
 			Rebind ();
 		}
-		protected virtual void OnDisable ()
+		void OnDisable ()
 		{
 			Unbind ();
 		}

@@ -7,12 +7,8 @@ namespace UIBinding
 	public abstract class BooleanBinding : SingleBinding
 	{
 		protected abstract void ApplyNewValue (bool newValue);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			object value = GetRawValue ();
 			if (value is string) {
 				ApplyNewValue (((string)value).Length > 0);
 			} else if (value is IConvertible) {

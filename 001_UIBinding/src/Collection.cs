@@ -4,7 +4,7 @@ namespace UIBinding
 {
 	/// <summary>
 	/// Untyped side of a collection of item contexts: the item-collection binding follows its
-	/// insert, remove and clear events.
+	/// insert and remove events.
 	/// </summary>
 	public abstract class Collection
 	{
@@ -12,7 +12,6 @@ namespace UIBinding
 		ItemContext _selectedItem;
 		public event Action<int, ItemContext> OnItemInsert;
 		public event Action<int> OnItemRemove;
-		public event Action OnItemsClear;
 		public event Action<ItemContext> OnItemSelect;
 		public int ItemsCount {
 			get { return _items.Count; }
@@ -47,31 +46,14 @@ namespace UIBinding
 				OnItemRemove (index);
 			}
 		}
-		public void Clear ()
+		internal void Select (ItemContext item)
 		{
-			foreach (ItemContext item in _items) {
-				item.ParentCollection = null;
+			if (item == _selectedItem) {
+				return;
 			}
-			_items.Clear ();
-			_selectedItem = null;
-			if (OnItemsClear != null) {
-				OnItemsClear ();
-			}
-		}
-		/// <summary>
-		/// Selecting another item raises OnItemSelect; null clears the selection without an event,
-		/// so the same item can be selected again.
-		/// </summary>
-		public ItemContext SelectedBaseItem {
-			get { return _selectedItem; }
-			set {
-				if (value == _selectedItem) {
-					return;
-				}
-				_selectedItem = value;
-				if (value != null && OnItemSelect != null) {
-					OnItemSelect (value);
-				}
+			_selectedItem = item;
+			if (item != null && OnItemSelect != null) {
+				OnItemSelect (item);
 			}
 		}
 	}

@@ -16,9 +16,12 @@ namespace UIBinding
 		{
 			Insert (_items.Count, item);
 		}
+		/// <summary>
+		/// Selecting another item raises OnItemSelect; null clears the selection without an event,
+		/// so the same item can be selected again.
+		/// </summary>
 		public T SelectedItem {
-			get { return (T)SelectedBaseItem; }
-			set { SelectedBaseItem = value; }
+			set { Select (value); }
 		}
 	}
 }

@@ -7,12 +7,8 @@ namespace UIBinding
 	public abstract class ColorBinding : SingleBinding
 	{
 		protected abstract void ApplyNewValue (Color newValue);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			object value = GetRawValue ();
 			ApplyNewValue (value is Color ? (Color)value : Color.white);
 		}
 	}

@@ -7,12 +7,9 @@ namespace UIBinding
 	public abstract class IndexActiveBinding : SingleBinding
 	{
 		protected abstract void ApplyNewValue (int index);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			ApplyNewValue (Convert.ToInt32 (GetRawValue ()));
+			ApplyNewValue (Convert.ToInt32 (value));
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace UIBinding
 		public virtual void Click ()
 		{
 			if (ParentCollection != null) {
-				ParentCollection.SelectedBaseItem = this;
+				ParentCollection.Select (this);
 			}
 		}
 	}

@@ -7,12 +7,9 @@ namespace UIBinding
 	public abstract class NumericBinding : SingleBinding
 	{
 		protected abstract void ApplyNewValue (double val);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			ApplyNewValue (Convert.ToDouble (GetRawValue ()));
+			ApplyNewValue (Convert.ToDouble (value));
 		}
 		protected void SetValue (double val)
 		{

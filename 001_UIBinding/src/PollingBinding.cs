@@ -9,12 +9,9 @@ namespace UIBinding
 		T _lastValue;
 		protected abstract T GetValue ();
 		protected abstract void ApplyNewPollingValue (T newValue);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			_lastValue = (T)UIBindingHelper.ChangeType (GetRawValue (), typeof(T));
+			_lastValue = (T)UIBindingHelper.ChangeType (value, typeof(T));
 			ApplyNewPollingValue (_lastValue);
 		}
 		void Update ()

@@ -10,7 +10,18 @@ namespace UIBinding
 		/// </summary>
 		public bool IgnoreChanges;
 		protected Property BoundProperty;
-		public abstract void OnChange (bool forceChange);
+		/// <summary>
+		/// Applies the property's value, unless the change is ignored and not forced.
+		/// </summary>
+		public virtual void OnChange (bool forceChange)
+		{
+			if (!IgnoreChanges || forceChange) {
+				Apply (BoundProperty != null ? BoundProperty.GetRawValue () : null);
+			}
+		}
+		protected virtual void Apply (object value)
+		{
+		}
 		protected override void Bind (object target)
 		{
 			BoundProperty = target as Property;
@@ -25,10 +36,6 @@ namespace UIBinding
 				BoundProperty.OnChange -= OnChange;
 				BoundProperty = null;
 			}
-		}
-		protected object GetRawValue ()
-		{
-			return BoundProperty != null ? BoundProperty.GetRawValue () : null;
 		}
 		protected void SetRawValue (object value)
 		{

@@ -6,12 +6,8 @@ namespace UIBinding
 	public abstract class StringBinding : SingleBinding
 	{
 		protected abstract void ApplyNewValue (string newValue);
-		public override void OnChange (bool forceChange)
+		protected override void Apply (object value)
 		{
-			if (IgnoreChanges && !forceChange) {
-				return;
-			}
-			object value = GetRawValue ();
 			ApplyNewValue (value != null ? value.ToString () : null);
 		}
 	}

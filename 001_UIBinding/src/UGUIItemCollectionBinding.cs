@@ -24,7 +24,6 @@ namespace UIBinding
 			if (_prefab != null) {
 				_collection.OnItemInsert += OnItemInsert;
 				_collection.OnItemRemove += OnItemRemove;
-				_collection.OnItemsClear += OnItemsClear;
 				for (int i = 0; i < _collection.ItemsCount; i++) {
 					OnItemInsert (i, _collection.GetBaseItem (i));
 				}
@@ -35,8 +34,7 @@ namespace UIBinding
 			if (_prefab != null) {
 				_collection.OnItemInsert -= OnItemInsert;
 				_collection.OnItemRemove -= OnItemRemove;
-				_collection.OnItemsClear -= OnItemsClear;
-				OnItemsClear ();
+				RemoveItemObjects ();
 			}
 			_collection = null;
 			_prefab = null;
@@ -64,7 +62,7 @@ namespace UIBinding
 				_itemObjects.RemoveAt (index);
 			}
 		}
-		void OnItemsClear ()
+		void RemoveItemObjects ()
 		{
 			foreach (GameObject itemObject in _itemObjects) {
 				Destroy (itemObject);

@@ -107,10 +107,6 @@ namespace Game.Tests
             Assert.Same(LoadSprite("b"), grid.GetChild(0).GetComponentInChildren<Image>().sprite);
             page.Items.GetItem(0).Icon = "c";
             Assert.Same(LoadSprite("c"), grid.GetChild(0).GetComponentInChildren<Image>().sprite);
-
-            page.Items.Clear();
-            EngineLoop.RunFrame();
-            Assert.Equal(0, grid.childCount);
             Object.DestroyImmediate(page.gameObject);
             Object.DestroyImmediate(prefab);
         }

@@ -33,24 +33,24 @@ namespace EZData
 			OnChange();
 		}
 
-		public virtual void Start()
+		private void Start()
 		{
 			started = true;
 			OnContextChange();
 		}
 
-		public virtual void OnEnable()
+		private void OnEnable()
 		{
 			if (started)
 				OnContextChange();
 		}
 
-		public virtual void OnDisable()
+		private void OnDisable()
 		{
 			Unbind();
 		}
 
-		public virtual void OnDestroy()
+		private void OnDestroy()
 		{
 			Unbind();
 		}

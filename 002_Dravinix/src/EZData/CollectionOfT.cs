@@ -11,6 +11,9 @@ namespace EZData
 		{
 		}
 
+		/// <summary>
+		/// These collections keep no selection, so autoSelect changes nothing.
+		/// </summary>
 		public Collection(bool autoSelect)
 		{
 		}
