@@ -8,7 +8,7 @@ namespace UIBinding
 	public class MonoBehaviourContext : MonoBehaviour
 	{
 		object _source;
-		public object Source {
+		internal object Source {
 			get { return _source ?? this; }
 		}
 		public void SetContext (object source)
@@ -21,7 +21,7 @@ namespace UIBinding
 		/// <summary>
 		/// The nearest context on the object or one of its parents.
 		/// </summary>
-		public static MonoBehaviourContext Find (Transform transform)
+		internal static MonoBehaviourContext Find (Transform transform)
 		{
 			for (; transform != null; transform = transform.parent) {
 				MonoBehaviourContext context = transform.GetComponent<MonoBehaviourContext> ();
