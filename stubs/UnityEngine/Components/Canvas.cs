@@ -3,6 +3,7 @@ namespace UnityEngine
 {
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
+	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode { get; set; }
