@@ -25,6 +25,9 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return m_States.Exists(s => s.playing); } }
 
+		// Whether the default clip starts by itself (nothing starts by itself here).
+		public bool playAutomatically { get; set; } = true;
+
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			m_States.RemoveAll(s => s.name == newName);
@@ -55,6 +58,19 @@ namespace UnityEngine
 			state.enabled = true;
 			state.time = 0f;
 			return true;
+		}
+
+		// PlayNow starts the state at once, beside the others; CompleteOthers starts it when they end.
+		public AnimationState PlayQueued(string animation, QueueMode queue)
+		{
+			AnimationState state = this[animation];
+			if (state == null) return null;
+			float wait = 0f;
+			if (queue == QueueMode.CompleteOthers)
+				foreach (AnimationState s in m_States) if (s != state && s.playing) wait = Mathf.Max(wait, s.length - s.time);
+			state.enabled = true;
+			state.time = -wait;
+			return state;
 		}
 
 		public void Stop()
