@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CareerIconControl : NguiBooleanBinding
+public class CareerIconControl : EZData.BooleanBinding
 {
     UITexture uitexture;
 

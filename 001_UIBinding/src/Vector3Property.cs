@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace UIBinding
+{
+	public class Vector3Property : Property<Vector3>
+	{
+	}
+}
