@@ -1,4 +1,4 @@
-// Stand-in for xLua's code-generation attributes: markers read only by xLua's generator, so they carry nothing at run time.
+// Stand-in for xLua's marker attributes (code generation, hotfix, native callbacks): read by xLua's generator and the AOT compiler, they carry nothing at run time.
 using System;
 
 namespace XLua
@@ -27,4 +27,10 @@ namespace XLua
 
     // Marks a type that Lua reaches by reflection.
     public class ReflectionUseAttribute : Attribute { }
+
+    // Marks a method handed to Lua as a native callback of the given delegate type.
+    public class MonoPInvokeCallbackAttribute : Attribute
+    {
+        public MonoPInvokeCallbackAttribute(Type delegateType) { }
+    }
 }
