@@ -338,6 +338,11 @@ public static class PhotonNetwork
 
     private static void Enter(Room target, int actorNumber)
     {
+        // The room left before holds no one else, so it closes once the client moves on.
+        if (_lastRoomName != null && _lastRoomName != target.name)
+        {
+            Rooms.Remove(_lastRoomName);
+        }
         player.ID = actorNumber;
         target.Players.Add(player);
         room = target;

@@ -31,17 +31,10 @@ public struct ConnectionStateValue
     public override string ToString() { return Names[_value]; }
 }
 
-// A custom lobby; its type is the game's LobbyType.
+// A custom lobby (its type is the game's LobbyType); rooms here are not split by lobby.
 public class TypedLobby
 {
-    public string Name { get; private set; }
-    public byte Type { get; private set; }
+    public TypedLobby() { }
 
-    public TypedLobby() : this(string.Empty, null) { }
-
-    public TypedLobby(string name, Enum type)
-    {
-        Name = name;
-        Type = type == null ? (byte)0 : Convert.ToByte(type);
-    }
+    public TypedLobby(string name, Enum type) { }
 }
