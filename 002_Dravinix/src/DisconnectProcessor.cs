@@ -9,7 +9,7 @@ using Dravinix;
 /// Retries the room rejoin in timed attempts after a disconnect during battle. It allows a first
 /// batch of attempts, then one optional second batch, then returns to Level1.
 /// </summary>
-public class DisconnectProcessor : MonoBehaviour
+public class DisconnectProcessor : UnityEngine.MonoBehaviour
 {
     ///floats for keeping the last time of the request and the reconnect interval
     float _lastReconnectTime = 0;

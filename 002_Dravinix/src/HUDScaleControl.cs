@@ -3,7 +3,7 @@ using Photon;
 using UnityEngine;
 using XLua;
 
-public class HUDScaleControl : MonoBehaviour
+public class HUDScaleControl : UnityEngine.MonoBehaviour
 {
     Transform myTransform;
 

@@ -9,7 +9,7 @@ using VelviVo;
 /// routes per-mode updates to it. Every update method is a no-op until the prefab exists or when
 /// the active bar is of another type.
 /// </summary>
-public class HUDTopDataAdapter : MonoBehaviour
+public class HUDTopDataAdapter : UnityEngine.MonoBehaviour
 {
     private InGameTopData topData;
     private TimeInGameTopData _timeInGameTopData;

@@ -12,7 +12,7 @@ using ExitGames.Client.Photon;
 /// Loading scene: prepares assets, waits for a network connection, runs the app and asset update
 /// checks, then loads Level1.
 /// </summary>
-public class Level0 : MonoBehaviour
+public class Level0 : UnityEngine.MonoBehaviour
 {
     public GameObject LoadingPagePrefab;
     public AppUpdateMgr AppUpdateMgr;

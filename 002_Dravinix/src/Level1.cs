@@ -16,7 +16,7 @@ using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
 /// Login scene: signs in, checks the linked social account, connects Photon and voice, then resumes
 /// a match or starts the tutorial.
 /// </summary>
-public class Level1 : MonoBehaviour
+public class Level1 : UnityEngine.MonoBehaviour
 {
     public GameObject LoadingPagePrefab;
     public PhotonPlugin PhotnPrefab;

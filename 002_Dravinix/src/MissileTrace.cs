@@ -8,7 +8,7 @@ using Dravinix;
 /// Pooled homing missile: it steers toward a target through LocalTrace, can be diverted by decoys,
 /// explodes on contact, and reports hits and target loss online.
 /// </summary>
-public sealed class MissileTrace : MonoBehaviour
+public sealed class MissileTrace : UnityEngine.MonoBehaviour
 {
     /// <summary>
     /// 0 always applies damage locally; 1 skips active remote players; 2 skips the current player.

@@ -2,7 +2,7 @@ using EZData;
 using Photon;
 using UnityEngine;
 
-public class OutEnergyIconTween : MonoBehaviour
+public class OutEnergyIconTween : UnityEngine.MonoBehaviour
 {
     [SerializeField]
     UISimplePlayTween playTween;

@@ -2,7 +2,7 @@ using EZData;
 using Photon;
 using UnityEngine;
 
-public class PlaneDestroyIconTween : MonoBehaviour
+public class PlaneDestroyIconTween : UnityEngine.MonoBehaviour
 {
     [SerializeField]
     UISimplePlayTween playTween;

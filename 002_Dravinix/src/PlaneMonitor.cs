@@ -8,7 +8,7 @@ using Dravinix;
 /// 飞机状态监测，采集飞行数据并上报服务端
 /// </summary>
 [DefaultExecutionOrder(int.MaxValue)]
-public class PlaneMonitor : MonoBehaviour {
+public class PlaneMonitor : UnityEngine.MonoBehaviour {
 	/// <summary>
 	/// 检测一次的时长
 	/// </summary>

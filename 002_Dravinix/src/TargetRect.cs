@@ -8,7 +8,7 @@ using Dravinix;
 /// Pooled marker over one unit: health bar, name, team colours, lock frames, score, rank, flag and
 /// network icons.
 /// </summary>
-public class TargetRect : MonoBehaviour
+public class TargetRect : UnityEngine.MonoBehaviour
 {
     /// <summary>
     /// Off-screen parking spot used instead of deactivating, so hiding costs no layout rebuild.

@@ -8,7 +8,7 @@ namespace Dravinix
     /// Self-destruction and flag handling for a flying unit. Every path acts only on the local
     /// owner; mirror copies never send events.
     /// </summary>
-    public class FighterOnTrigger : MonoBehaviour
+    public class FighterOnTrigger : UnityEngine.MonoBehaviour
     {
         private float _minY;
         private UnitManager _unitManager;

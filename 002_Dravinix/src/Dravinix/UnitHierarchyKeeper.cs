@@ -9,7 +9,7 @@ namespace Dravinix
     /// Base keeper. OnValidate fills only unset fields: Root and Model with this transform, and
     /// UnitManager and MissileTarget from this object.
     /// </summary>
-    public abstract class UnitHierarchyKeeper : MonoBehaviour
+    public abstract class UnitHierarchyKeeper : UnityEngine.MonoBehaviour
     {
         public Transform Root;
         public Transform Model;
