@@ -77,7 +77,7 @@ public class CachedEventMgr : MonoSingletonAC<CachedEventMgr>
 		enabled = (!PhotonNetwork.offlineMode);
 	}
 
-	protected override void Release()
+	public override void Release()
 	{
 	}
 }

@@ -52,7 +52,7 @@ public class CameraCloseUp : MonoSingleton<CameraCloseUp>
     }
 
 
-    protected override void Release()
+    public override void Release()
     {
         ExtFingerGestures.OnDoubleTapEvt -= OnDoubleTapEvt;
     }

@@ -91,7 +91,7 @@ public class CameraManager:MonoSingleton<CameraManager>
         Messenger<UnitManager>.AddListener("UnitInit", OnUnitInit);
         Messenger.AddListener("MSG_SwitchWatchCamera", OnSwitchWatchCamera);
     }
-    protected override void Release()
+    public override void Release()
     {
         Messenger<UnitManager>.RemoveListener("UnitInit", OnUnitInit);
         Messenger.RemoveListener("MSG_SwitchWatchCamera", OnSwitchWatchCamera);

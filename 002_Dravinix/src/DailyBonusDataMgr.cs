@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System;
-using MyDebug = MyDebug.Debug;
 using System.Linq;
 
 /// <summary>
@@ -140,7 +139,7 @@ public class DailyBonusDataMgr : DataMgrSingleton<DailyBonusDataMgr>
         }
         catch (Exception ex)
         {
-            MyDebug.Log(ex);
+            MyDebug.Debug.Log(ex);
         }
     }
 

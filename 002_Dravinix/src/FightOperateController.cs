@@ -31,7 +31,7 @@ public class FightOperateController : MonoSingletonAC<FightOperateController>
 		AddListener();
 	}
 
-	protected override void Release()
+	public override void Release()
 	{
 		RemoveListener();
 	}

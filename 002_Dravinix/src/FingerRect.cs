@@ -27,7 +27,7 @@ public class FingerRect:MonoSingleton<FingerRect>
         UpdateScreenPoint();
     }
 
-    protected override void Release()
+    public override void Release()
     {
 
     }

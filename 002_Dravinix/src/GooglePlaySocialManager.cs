@@ -122,7 +122,7 @@ public class GooglePlaySocialManager : MonoSingletonAC<GooglePlaySocialManager>,
    }
  }
  
- protected override void Release()
+ public override void Release()
  {
    Prime31.GPGManager.authenticationSucceededEvent -= SignInSucceededEvent;
    Prime31.GPGManager.authenticationFailedEvent -= SignInFailedEvent;

@@ -352,7 +352,7 @@ public class Han : MonoSingleton<Han>
             AppearanceControl.ActiveEngineInMenu(_planes[planeId].transform, newActive);
         }
     }
-    protected override void Release()
+    public override void Release()
     {
         // do nothing
     }

@@ -227,7 +227,7 @@ public partial class LanguageManager : MonoSingleton<LanguageManager>
         LoadBuildInLanguage();
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 }

@@ -78,7 +78,7 @@ public class LuckyChestManager : MonoSingleton<LuckyChestManager>
         ExitLuckyChestPage();
     }
 
-    protected override void Release()
+    public override void Release()
     {
 
     }

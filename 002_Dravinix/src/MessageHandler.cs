@@ -51,7 +51,7 @@ public partial class MessageHandler : MonoSingleton<MessageHandler>
 	public HashSet<string> AllMessageDbId = new HashSet<string> ();
 
 
-	protected override void Release()
+	public override void Release()
 	{
 		// Unhooks the handler attached in Construct so a released singleton no longer receives
 		// messages.

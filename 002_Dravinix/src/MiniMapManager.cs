@@ -156,7 +156,7 @@ public class MiniMapManager : MonoSingleton<MiniMapManager>
         _centerTransform = new GameObject("CenterTrans").transform;
     }
 
-    protected override void Release()
+    public override void Release()
     {
 
     }

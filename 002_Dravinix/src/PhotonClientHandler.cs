@@ -31,7 +31,7 @@ public class PhotonClientHandler : MonoSingletonAC<PhotonClientHandler>
         }
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 }

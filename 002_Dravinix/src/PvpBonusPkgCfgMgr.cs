@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MyDebug = MyDebug.Debug;
 
 /// <summary>
 /// Config for the competitive reward pack. If parsing fails, target and interval stay at 0 because
@@ -52,7 +51,7 @@ public class PvpBonusPkgCfgMgr : DataMgrSingleton<PvpBonusPkgCfgMgr>
         }
         catch(Exception ex)
         {
-            MyDebug.LogError(ex);
+            MyDebug.Debug.LogError(ex);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MyDebug = MyDebug.Debug;
 
 /// <summary>
 /// Per-player progress toward the competitive reward pack. Values from the saved record override
@@ -193,13 +192,13 @@ public class PvpBonusPkgRecordMgr : Singleton<PvpBonusPkgRecordMgr>
             }
             catch(Exception ex)
             {
-                MyDebug.LogWarning(record["bonus"].ToString());
-                MyDebug.LogWarning(" 奖励数据格式不对" + ex);
+                MyDebug.Debug.LogWarning(record["bonus"].ToString());
+                MyDebug.Debug.LogWarning(" 奖励数据格式不对" + ex);
             }
         }
         catch(Exception ex)
         {
-            MyDebug.LogError(ex);
+            MyDebug.Debug.LogError(ex);
         }
     }
 

@@ -38,7 +38,7 @@ public class ScreenHelper : MonoSingleton<ScreenHelper>
         ScreenCenter = new Vector3(ScreenSize.x * 0.5f, ScreenSize.y * 0.5f, 0);
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 

@@ -89,7 +89,7 @@ public class ServerMgr : MonoSingletonAC<ServerMgr>
     {
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 }

@@ -133,7 +133,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
     {
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 }

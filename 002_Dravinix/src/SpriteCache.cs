@@ -33,7 +33,7 @@ public class SpriteCache : MonoSingletonAC<SpriteCache>
 
     }
 
-    protected override void Release()
+    public override void Release()
     {
         _caches.Clear();
     }

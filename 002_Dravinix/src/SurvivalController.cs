@@ -1,4 +1,4 @@
-using Messenger_1 = Messegers.Messenger;
+using Messenger_1 = Messenger;
 using System;
 using XLua;
 using UnityEngine;

@@ -141,7 +141,7 @@ public class TargetRectMgr : MonoSingleton<TargetRectMgr>
         return rect;
     }
 
-    protected override void Release()
+    public override void Release()
     {
     }
 }

@@ -115,7 +115,7 @@ public class TerrainManager : MonoSingleton<TerrainManager>
 
         if (terrainObj == null)
         {
-            MyDebug.LogRed(terrainName + "没有准备");
+            MyDebug.Debug.LogRed(terrainName + "没有准备");
             yield return StartCoroutine(PreLoadTerrain(terrainName));
         }
 
@@ -189,7 +189,7 @@ public class TerrainManager : MonoSingleton<TerrainManager>
             loadingModel.Progress = progressDegree;
         }
 
-        MyDebug.LogYellow("加载主地图progressValue= " + loadingModel.Progress);
+        MyDebug.Debug.LogYellow("加载主地图progressValue= " + loadingModel.Progress);
 
         yield return null;
     }

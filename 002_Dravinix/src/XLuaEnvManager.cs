@@ -121,7 +121,7 @@ public class XLuaEnvManager : MonoSingleton<XLuaEnvManager>
     protected override void Construct()
     { }
 
-    protected override void Release()
+    public override void Release()
     { }
 
     private float _lastUpdateTime = 0;

@@ -1,8 +1,8 @@
 /// <summary>
-/// DontRequireListener comes first, so it is value 0 and default(MessengerMode).
+/// DONT_REQUIRE_LISTENER comes first, so it is value 0 and default(MessengerMode).
 /// </summary>
 public enum MessengerMode {
-	DontRequireListener,
+	DONT_REQUIRE_LISTENER,
 	
-	RequireListener,
+	REQUIRE_LISTENER,
 }

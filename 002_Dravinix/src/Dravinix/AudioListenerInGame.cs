@@ -67,7 +67,7 @@ namespace Dravinix {
             audioListener.enabled = enable;
         }
 
-        protected override void Release() {
+        public override void Release() {
             if (audioListenerTrans != null) {
                 audioListenerTrans.position = audioListenerInitPosition;
                 // Rotation goes back to identity, not to the starting rotation.

@@ -45,7 +45,7 @@ namespace Dravinix {
             guiAudioSourcePool = new Dictionary<string, MyBaseAudioSource>();
         }
 
-        protected override void Release() {
+        public override void Release() {
             audioClip_ht.Clear();
             audioClip_ht = null;
 

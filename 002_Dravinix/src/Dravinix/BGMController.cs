@@ -23,7 +23,7 @@ namespace Dravinix
             Messenger<bool>.AddListener("SwitchMusic", OnSwitchMusic);
         }
 
-        protected override void Release()
+        public override void Release()
         {
             Messenger<bool>.RemoveListener("SwitchMusic", OnSwitchMusic);
         }

@@ -407,7 +407,7 @@ public class BattleUIAgent : MonoSingleton<BattleUIAgent>
 
     #region IManager implemtation
 
-    protected override void Release()
+    public override void Release()
     {
     }
 

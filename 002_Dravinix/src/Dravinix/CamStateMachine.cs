@@ -49,7 +49,7 @@ namespace Dravinix
 
         }
 
-        protected override void Release() { }
+        public override void Release() { }
 
         protected override void Construct() { }
 

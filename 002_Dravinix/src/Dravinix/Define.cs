@@ -258,6 +258,9 @@ public static class MessengerName
     public const string MSG_UpdateActiveCoat = "UpdateActiveCoat";
     public const string MSG_UpdateArmorIngame = "UpdateArmorIngame";
     public const string MSG_CloseExpanded = "CloseExpanded";
+    public const string MSG_SwitchActiveWeapon = "SwitchActiveWeapon";
+    public const string MSG_SwitchMissileInMenu = "SwitchMissileInMenu";
+    public const string MSG_TutorialMgrStopWork = "TutorialMgrStopWork";
 }
 
 /// <summary>

@@ -201,7 +201,7 @@ namespace Dravinix
         /// Cancels every pending pool return. Effects still playing at that point are not returned
         /// by these invokes.
         /// </summary>
-        protected override void Release()
+        public override void Release()
         {
             CancelDelayInvokerGroup();
         }

@@ -16,7 +16,7 @@ namespace Dravinix
         public FacilityRef[] items;
 
         protected override void Construct() { }
-        protected override void Release() { }
+        public override void Release() { }
 
         /// <summary>
         /// Linear scan that returns the first entry with this id, or null when none matches.

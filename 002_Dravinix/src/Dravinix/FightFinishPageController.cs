@@ -19,7 +19,7 @@ namespace Dravinix
 		{
 		}
 
-		protected override void Release()
+		public override void Release()
 		{
 		}
 

@@ -20,7 +20,7 @@ namespace Dravinix
 
         }
 
-        protected override void Release()
+        public override void Release()
         {
 
         }

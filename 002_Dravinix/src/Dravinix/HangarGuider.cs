@@ -25,7 +25,7 @@ namespace Dravinix{
             AddListener();
         }
 
-		protected override void Release() {
+		public override void Release() {
             RemoveListener();
         }
 

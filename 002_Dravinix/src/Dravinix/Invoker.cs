@@ -29,7 +29,7 @@ namespace Dravinix
             DontDestroyOnLoad(gameObject);
         }
 
-        protected override void Release()
+        public override void Release()
         {
         }
 

@@ -471,14 +471,14 @@ namespace Dravinix
 
         void BroadcastMsgAfterSwitch(int weaponId)
         {
-            Messenger.Broadcast(MessageString.SwitchActiveWeapon);
+            Messenger.Broadcast(MessengerName.MSG_SwitchActiveWeapon);
             var weaponAttr = CfgDataCollection.GetWeaponAttrCfgData().GetWeaponAttr(weaponId);
             if (weaponAttr != null)
             {
                 // Both missile types also get the menu message that carries the weapon id.
                 if (weaponAttr.WType == WeaponType.Missile || weaponAttr.WType == WeaponType.MissileGr)
                 {
-                    Messenger<int>.Broadcast(MessageString.SwitchMissileInMenu, weaponId);
+                    Messenger<int>.Broadcast(MessengerName.MSG_SwitchMissileInMenu, weaponId);
                 }
             }
         }

@@ -183,7 +183,7 @@ namespace Dravinix
         {
         }
 
-        protected override void Release()
+        public override void Release()
         {
             // Scene data is dropped with the instance. Game-scope data is kept.
             sceneScopeDataDic = null;

@@ -38,7 +38,7 @@ namespace Dravinix
             rectTf = transform.GetComponentsInChildren<RectTransform>();
         }
 
-        protected override void Release()
+        public override void Release()
         {
         }
 

@@ -23,7 +23,7 @@ namespace Dravinix
 		{
 		}
 
-		protected override void Release()
+		public override void Release()
 		{
 			// Undoes the subscriptions made in Start.
 			RemoveListener();

@@ -34,7 +34,7 @@ namespace Dravinix
         {
             UnityEngine.Object.DontDestroyOnLoad(this);
         }
-        protected override void Release()
+        public override void Release()
         {
         }
         public static void Reset()
@@ -131,7 +131,7 @@ namespace Dravinix
             isWork = false;
             PageMgr.Hide("GuideRewardPage");
             PageMgr.Hide("HangarTutorialPage");
-            Messenger.Broadcast(MessageName.TutorialMgrStopWork);
+            Messenger.Broadcast(MessengerName.MSG_TutorialMgrStopWork);
             // Also cancels a ReadyStartWork that is still waiting for MainPage.
             StopAllCoroutines();
         }

@@ -175,7 +175,7 @@ namespace Dravinix
 
         #endregion
         
-        protected override void Release()
+        public override void Release()
         {
         }
 

@@ -210,7 +210,7 @@ namespace Photon
 			GamePlayTime = GameTime;
 		}
 
-		protected override void Release()
+		public override void Release()
 		{
 		}
 	}

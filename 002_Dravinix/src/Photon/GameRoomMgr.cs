@@ -233,7 +233,7 @@ namespace Photon
             yield break;
         }
 
-        protected override void Release()
+        public override void Release()
         {
             SceneManager.sceneLoaded -= this.OnSceneLoaded;
             SceneManager.sceneUnloaded -= this.OnSceneUnloaded;

@@ -209,7 +209,7 @@ namespace UIMark
         /// <summary>
         /// cacheVipClickedDic and the last-seen lists are not cleared here.
         /// </summary>
-        protected override void Release()
+        public override void Release()
         {
             updateList.Clear();
             notUpdateList.Clear();

@@ -27,7 +27,7 @@ namespace VelviVo
         {
         }
 
-        protected override void Release()
+        public override void Release()
         {
             StopAllCoroutines();
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Messenger = GameFramework.Messenger;
 using XLua;
 using UI = UIBinding;
 
@@ -392,7 +391,7 @@ namespace VelviVo
         {
             base.OnDestroy();
 
-            GameFramework.Messenger.RemoveListener("UpdateFriendMsg", UpdateMsg);
+            Messenger.RemoveListener("UpdateFriendMsg", UpdateMsg);
 
             FriendItemList.OnItemSelect -= SelectFriend;
         }

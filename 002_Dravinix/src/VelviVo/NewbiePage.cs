@@ -3,7 +3,6 @@ using Dravinix;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using Messegers = Messenger;
 using GF = GameFramework;
 
 
@@ -41,7 +40,7 @@ namespace VelviVo
         {
             //注册回调
 
-            Messegers.AddListener("UserProfileUpdated", RefreshItems);
+            Messenger.AddListener("UserProfileUpdated", RefreshItems);
 
 
             SetLeftBtn();
@@ -86,7 +85,7 @@ namespace VelviVo
         {
             // Every subscription made in OnBringIn is undone here, so bringing the page in again
             // does not register a second handler.
-            Messegers.RemoveListener("UserProfileUpdated", RefreshItems);
+            Messenger.RemoveListener("UserProfileUpdated", RefreshItems);
             StandardModel.LeftBtnList.OnItemSelect -= BtnList_Click;
             CancelInvoke("RefreshTimeInfo");
 

@@ -51,7 +51,7 @@ namespace VelviVo {
             Messenger.AddListener("ScrollNotice", OnBroadcast);
         }
     
-        protected override void Release()
+        public override void Release()
         {
             // StopAllCoroutines skips the coroutine's own reset at its end, so the flag is cleared
             // here or no run could start again.
