@@ -119,12 +119,12 @@ public class GeneralMsgDialog : BasePage
 	{
 		if (isActive) {
 			if (flag != 0) {
-				Hide (PageData.Hash (
+				Hide (UIDataUtils.HashArgs(
 						"scaleFrom", new Vector3 (0.2f, 0.2f, 0.2f), 
 						"scaleTo", new Vector3 (1, 1, 1), 
 						"dontTweenOnDismiss", false));
 			} else {
-				Hide (PageData.Hash (
+				Hide (UIDataUtils.HashArgs(
 						"scaleFrom", new Vector3 (0.2f, 0.2f, 0.2f), 
 						"scaleTo", new Vector3 (1, 1, 1), 
 						"dontTweenOnDismiss", true));
@@ -208,7 +208,7 @@ public class GeneralMsgDialog : BasePage
 		// Closes any other open tip at once, without a tween, before the new one is shown.
 		Messenger<int>.Broadcast ("CloseGeneralMsgDialog", 0);
 		var pageObj = MonoSingleton<PageController>.inst.ShowPopPage ("GeneralMsgDialog", 
-			              PageData.Hash (
+			              UIDataUtils.HashArgs(
 					"scaleFrom", new Vector3 (0.2f, 0.2f, 0.2f), 
 					"scaleTo", new Vector3 (1, 1, 1), 
 					"title", title, 

@@ -223,7 +223,7 @@ public class UIStorePushPlaneModel
 	{
 		if (PushPlaneData != null)
 		{
-			Hashtable o = PageData.Hash("storePushPlaneData", PushPlaneData);
+			Hashtable o = UIDataUtils.HashArgs("storePushPlaneData", PushPlaneData);
 			MonoSingleton<PageController>.inst.ShowPopPage("StorePushPlanePurchasePage", o);
 		}
 	}

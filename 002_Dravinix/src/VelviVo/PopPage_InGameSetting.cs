@@ -151,7 +151,7 @@ namespace VelviVo
             donotTurnOnAudioWhenDismiss = true;
             keepPause = true;
             this.Hide();
-            VelviVo.PageMgr.ShowPopPage("PopPage_Instructions");
+            PageMgr.ShowPopPage("PopPage_Instructions");
             CustomButton.PlayDefaultButtonSound();
         }
 
@@ -167,7 +167,7 @@ namespace VelviVo
             if(Dravinix.BattleUIAgent.Exist())
                 Dravinix.BattleUIAgent.BringOutHUD();
             this.Hide();
-            VelviVo.PageMgr.ShowPopPage("KeyPositionSettingPage");
+            PageMgr.ShowPopPage("KeyPositionSettingPage");
             CustomButton.PlayDefaultButtonSound();
         }
 
@@ -179,7 +179,7 @@ namespace VelviVo
             keepPause = true;
             donotTurnOnAudioWhenDismiss = true;
             this.Hide();
-            VelviVo.PageMgr.ShowPopPage("PopPage_InGameHelp");
+            PageMgr.ShowPopPage("PopPage_InGameHelp");
             CustomButton.PlayDefaultButtonSound();
         }
 

@@ -1,0 +1,137 @@
+using System;
+using UIBinding;
+using UnityEngine;
+
+/// <summary>
+/// A UGUI page that PageMgr shows and hides by name. Show runs OnCreate the first time, then
+/// OnBringIn, and OnFinishBringIn once the page's DoTweenPageTweeners have played in; Hide runs
+/// OnDismiss, plays the tweeners back and then deactivates the page and runs OnFinishDismiss.
+/// </summary>
+public abstract class AbstractPage : UGUIMonoContext
+{
+    public string PageName { get; private set; }
+
+    public PageType PageType { get; private set; }
+
+    /// <summary>
+    /// The PageParam of the last Show; never null while shown.
+    /// </summary>
+    public PageParam Param { get; private set; }
+
+    public bool Shown { get; private set; }
+
+    bool _created;
+
+    AbstractPage _tabPage;
+
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    public void Show(string pageName, PageType pageType, PageParam param)
+    {
+        PageName = pageName;
+        PageType = pageType;
+        Param = param ?? new PageParam();
+        gameObject.SetActive(true);
+        if (!_created)
+        {
+            _created = true;
+            OnCreate();
+        }
+        Shown = true;
+        OnBringIn();
+        PlayTweeners(true, OnFinishBringIn);
+    }
+
+    /// <summary>
+    /// Does nothing when the page is not shown.
+    /// </summary>
+    public void Hide()
+    {
+        if (!Shown)
+        {
+            return;
+        }
+        Shown = false;
+        OnDismiss();
+        PlayTweeners(false, () =>
+        {
+            // A Show during the tween back keeps the page up.
+            if (!Shown)
+            {
+                gameObject.SetActive(false);
+                OnFinishDismiss();
+            }
+        });
+    }
+
+    /// <summary>
+    /// Shows a child page of this one in its tab slot, hiding the tab shown there before.
+    /// </summary>
+    public AbstractPage ShowTabPage(string pageName, PageParam param)
+    {
+        if (_tabPage != null && _tabPage.PageName != pageName)
+        {
+            _tabPage.Hide();
+        }
+        var page = PageMgr.GetPage(pageName, transform);
+        if (page != null)
+        {
+            page.Show(pageName, PageType.TabPage, param);
+            _tabPage = page;
+        }
+        return page;
+    }
+
+    // Plays every tweener of the page forward (show) or back (hide), then calls done once.
+    void PlayTweeners(bool forward, Action done)
+    {
+        var tweeners = GetComponents<DoTweenPageTweener>();
+        int left = tweeners.Length;
+        if (left == 0)
+        {
+            done();
+            return;
+        }
+        foreach (var tweener in tweeners)
+        {
+            tweener.Play(forward, () =>
+            {
+                if (--left == 0)
+                {
+                    done();
+                }
+            });
+        }
+    }
+
+    public virtual void OnCreate()
+    {
+    }
+
+    public virtual void OnBringIn()
+    {
+    }
+
+    public virtual void OnFinishBringIn()
+    {
+    }
+
+    public virtual void OnDismiss()
+    {
+    }
+
+    public virtual void OnFinishDismiss()
+    {
+    }
+
+    public virtual void OnRefresh()
+    {
+    }
+
+    public virtual void OnDestroy()
+    {
+    }
+}
