@@ -20,6 +20,24 @@ public abstract class AbstractPage : UGUIMonoContext
 
     public bool Shown { get; private set; }
 
+    /// <summary>
+    /// True from OnFinishBringIn until the page starts to hide.
+    /// </summary>
+    public bool IsFinishedBringIn { get; private set; }
+
+    /// <summary>
+    /// Where this page's tab and child pages go; the page itself when not set.
+    /// </summary>
+    public Transform ChildrenPageParent;
+
+    /// <summary>
+    /// The page that this one sits under, if any.
+    /// </summary>
+    public AbstractPage ParentPage
+    {
+        get { return transform.parent != null ? transform.parent.GetComponentInParent<AbstractPage>() : null; }
+    }
+
     bool _created;
 
     AbstractPage _tabPage;
@@ -42,7 +60,11 @@ public abstract class AbstractPage : UGUIMonoContext
         }
         Shown = true;
         OnBringIn();
-        PlayTweeners(true, OnFinishBringIn);
+        PlayTweeners(true, () =>
+        {
+            IsFinishedBringIn = true;
+            OnFinishBringIn();
+        });
     }
 
     /// <summary>
@@ -55,6 +77,7 @@ public abstract class AbstractPage : UGUIMonoContext
             return;
         }
         Shown = false;
+        IsFinishedBringIn = false;
         OnDismiss();
         PlayTweeners(false, () =>
         {
@@ -76,7 +99,7 @@ public abstract class AbstractPage : UGUIMonoContext
         {
             _tabPage.Hide();
         }
-        var page = PageMgr.GetPage(pageName, transform);
+        var page = PageMgr.GetPage(pageName, ChildrenPageParent != null ? ChildrenPageParent : transform);
         if (page != null)
         {
             page.Show(pageName, PageType.TabPage, param);

@@ -17,6 +17,13 @@ public abstract class BasePage : MonoBehaviourContext
 
     protected int currentSubPageId;
 
+    /// <summary>
+    /// The data of the last show.
+    /// </summary>
+    protected Hashtable data;
+
+    protected UIPanel panel;
+
     bool _created;
 
     bool _shown;
@@ -42,7 +49,10 @@ public abstract class BasePage : MonoBehaviourContext
     {
         this.pageName = pageName;
         this.depth = depth;
-        var panel = GetComponent<UIPanel>();
+        if (panel == null)
+        {
+            panel = GetComponent<UIPanel>();
+        }
         if (panel != null)
         {
             panel.depth = depth;
@@ -67,6 +77,7 @@ public abstract class BasePage : MonoBehaviourContext
 
     void BringIn(Hashtable data)
     {
+        this.data = data;
         gameObject.SetActive(true);
         if (!_created)
         {

@@ -67,6 +67,13 @@ public static class Messenger
 
     public static void AddListener(string eventType, Callback handler) { Add(eventType, handler); }
     public static void RemoveListener(string eventType, Callback handler) { Remove(eventType, handler); }
+
+    // Drops every listener of eventType, whatever its signature.
+    public static void ClearListener(string eventType)
+    {
+        eventTable.Remove(eventType);
+    }
+
     public static void Broadcast(string eventType, MessengerMode mode = default(MessengerMode))
     {
         Callback c = Get<Callback>(eventType, mode);
