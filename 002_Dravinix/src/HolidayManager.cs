@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class HolidayManager : Singleton<HolidayManager>
 {
     /// <summary>
-    /// startTime and endTime are compared with ServersTime.Inst.ServerTime, so they use the same
+    /// startTime and endTime are compared with TimeManager.Inst.ServerTime, so they use the same
     /// time unit.
     /// </summary>
     public class Holiday
@@ -98,7 +98,7 @@ public class HolidayManager : Singleton<HolidayManager>
             {
                 // Here the bounds are exclusive, while IsInSpecialHoliday counts both the start
                 // and end instant as inside.
-                if(ServersTime.Inst.ServerTime > pair.Value.startTime && ServersTime.Inst.ServerTime < pair.Value.endTime)
+                if(TimeManager.Inst.ServerTime > pair.Value.startTime && TimeManager.Inst.ServerTime < pair.Value.endTime)
                 {
                     return true;
                 }
@@ -113,7 +113,7 @@ public class HolidayManager : Singleton<HolidayManager>
         {
             foreach (var pair in holidayTimes)
             {
-                if (ServersTime.Inst.ServerTime > pair.Value.startTime && ServersTime.Inst.ServerTime < pair.Value.endTime)
+                if (TimeManager.Inst.ServerTime > pair.Value.startTime && TimeManager.Inst.ServerTime < pair.Value.endTime)
                 {
                     return pair.Key;
                 }
@@ -128,7 +128,7 @@ public class HolidayManager : Singleton<HolidayManager>
         {
             // Time left until the end; it is 0 outside the window, including at the exact end
             // instant.
-            return (int)(holidayTimes[holidayName].endTime - ServersTime.Inst.ServerTime);
+            return (int)(holidayTimes[holidayName].endTime - TimeManager.Inst.ServerTime);
         }
         else
         {
@@ -193,7 +193,7 @@ public class HolidayManager : Singleton<HolidayManager>
     {
         if (holidayTimes.ContainsKey(holidayName))
         {
-            return ServersTime.Inst.ServerTime < holidayTimes[holidayName].startTime;
+            return TimeManager.Inst.ServerTime < holidayTimes[holidayName].startTime;
         }
         return false;
     }
@@ -202,7 +202,7 @@ public class HolidayManager : Singleton<HolidayManager>
     {
         if (holidayTimes.ContainsKey(holidayName))
         {
-            return ServersTime.Inst.ServerTime <= holidayTimes[holidayName].endTime && ServersTime.Inst.ServerTime >= holidayTimes[holidayName].startTime;
+            return TimeManager.Inst.ServerTime <= holidayTimes[holidayName].endTime && TimeManager.Inst.ServerTime >= holidayTimes[holidayName].startTime;
         }
         return false;
     }
@@ -211,7 +211,7 @@ public class HolidayManager : Singleton<HolidayManager>
     {
         if (holidayTimes.ContainsKey(holidayName))
         {
-            return ServersTime.Inst.ServerTime > holidayTimes[holidayName].endTime;
+            return TimeManager.Inst.ServerTime > holidayTimes[holidayName].endTime;
         }
         return false;
     }
@@ -274,7 +274,7 @@ public class HolidayManager : Singleton<HolidayManager>
             DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPurchaseInfo(SpecialPlane, ref UP, ref cost);
             // The activity price applies only for the first 86400 seconds (one day) after the
             // start, the start included.
-            if(ServersTime.Inst.ServerTime <= holidayTimes[SpecialPlaneHolidayName].startTime+86400)
+            if(TimeManager.Inst.ServerTime <= holidayTimes[SpecialPlaneHolidayName].startTime+86400)
             {
                 cost.SetValue(cost.CostType, planeEtcInfo.ActivityCost);
             }
@@ -287,7 +287,7 @@ public class HolidayManager : Singleton<HolidayManager>
         {
             // Can go negative once the discount day has passed; for example, start 1000 and now
             // 90000 gives -2600.
-            return (int)(holidayTimes[SpecialPlaneHolidayName].startTime + 86400 - ServersTime.Inst.ServerTime);
+            return (int)(holidayTimes[SpecialPlaneHolidayName].startTime + 86400 - TimeManager.Inst.ServerTime);
         }
     }
 }

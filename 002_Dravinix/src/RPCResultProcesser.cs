@@ -94,7 +94,7 @@ public static partial class RPCResultProcesser
     {
         if (result.ContainsKey("ServerTime"))
         {
-            MonoSingleton<Dravinix.TimeManager>.Inst.ResetServerTime
+            MonoSingleton<TimeManager>.Inst.ResetServerTime
                 (
                     Convert.ToDouble(result["ServerTime"])
                 );

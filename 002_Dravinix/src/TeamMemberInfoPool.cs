@@ -21,10 +21,10 @@ public class TeamMemberInfoPool : Singleton<TeamMemberInfoPool>
         {
             var profile = TeamMembersPool[id];
             Debug.Log(profile.UpdateTime + updateInterval);
-            Debug.Log(ServersTime.Inst.ServerTime);
+            Debug.Log(TimeManager.Inst.ServerTime);
             // Example: updated at 1000, it is reused until server time reaches 1300, after which a
             // fresh request is made.
-            if (profile.UpdateTime + updateInterval > ServersTime.Inst.ServerTime)
+            if (profile.UpdateTime + updateInterval > TimeManager.Inst.ServerTime)
             {
 
                 MonoSingleton<PageController>.inst.ShowTeamMemberProfilePage();
@@ -69,7 +69,7 @@ public class TeamMemberInfoPool : Singleton<TeamMemberInfoPool>
             }
 
             // Stamped after the copy, so a reply key named UpdateTime cannot set the cache age.
-            profile.UpdateTime = ServersTime.Inst.ServerTime;
+            profile.UpdateTime = TimeManager.Inst.ServerTime;
             Debug.Log(profile.UpdateTime);
 
             MonoSingleton<PageController>.inst.ShowTeamMemberProfilePage();

@@ -189,7 +189,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 		// Otherwise the new weapon's stored time would be reduced by the old weapon's elapsed
 		// time.
 		cannonTimeLeft[activeCannon] = 0;
-		activeCannonTime = ServersTime.Inst.ServerTime;
+		activeCannonTime = TimeManager.Inst.ServerTime;
 		activeCannon = _newCannonName;
 		Messenger.Broadcast("SwitchActiveWeapon");
 	}
@@ -199,7 +199,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 	/// </summary>
 	private void SwitchMissile(string _newMissileName) {
 		missileTimeLeft[activeMissile] = 0;
-		activeMissileTime = ServersTime.Inst.ServerTime;
+		activeMissileTime = TimeManager.Inst.ServerTime;
 		activeMissile = _newMissileName;
 		Messenger.Broadcast("SwitchActiveWeapon");
 		Messenger<string>.Broadcast("SwitchMissileInMenu", _newMissileName);
@@ -294,7 +294,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 		if(IsWeaponActive(_weaponName)) {
 			// Elapsed time is the server time since the timestamp. With 600 s stored and 200 s
 			// passed, 400 s is left. The result is floored at zero.
-			double timePassed = ServersTime.Inst.ServerTime - tempSavedTime;
+			double timePassed = TimeManager.Inst.ServerTime - tempSavedTime;
 			timeLeft = tempSavedTimeLeft - timePassed;
 		}
 		else {
@@ -371,11 +371,11 @@ public class WeaponRecordMgr : MonoBehaviour {
             weaponTimeLeft[weaponName] = GetWeaponTimeLeft(weaponName) + time;
             if (weaponAttr.WType == WeaponType.Cannon)
             {
-                activeCannonTime = ServersTime.Inst.ServerTime;
+                activeCannonTime = TimeManager.Inst.ServerTime;
             }
             else if (weaponAttr.WType == WeaponType.Missile)
             {
-                activeMissileTime = ServersTime.Inst.ServerTime;
+                activeMissileTime = TimeManager.Inst.ServerTime;
             }
         }
 

@@ -225,7 +225,7 @@ namespace VelviVo
 
             // Only currentWeekIndex is updated; WeekIndex is left alone so the player keeps
             // viewing the week they moved to.
-            currentWeekIndex = goldenHelmetCfg.GetWeekIdxAtGivenTime(Dravinix.TimeManager.Inst.ServerTimestamp);
+            currentWeekIndex = goldenHelmetCfg.GetWeekIdxAtGivenTime(TimeManager.Inst.ServerTimestamp);
             for (int i = 0, iMax = TaskList.Count; i < iMax; i++)
             {
                 var taskItem = TaskList.GetItem(i);
@@ -319,7 +319,7 @@ namespace VelviVo
                 ProgressStr = (score - minScore) + "/" + needNum;
                 LevProgress = goldenHelmetCfg.CalcLevelProgress(score);
             }
-            var time = Dravinix.TimeManager.Inst.ServerTimestamp;
+            var time = TimeManager.Inst.ServerTimestamp;
             this.WeekIndex = goldenHelmetCfg.GetWeekIdxAtGivenTime(time);
             currentWeekIndex = this.WeekIndex;
             this.WeekStr = LanguageManager.GetValue("CurrentWeek");
@@ -581,7 +581,7 @@ namespace VelviVo
         /// </summary>
         public void OnTapGo()
         {
-            var curWeekIdx = Dravinix.CfgDataCollection.GetGoldenHelmetCfgData(true).GetWeekIdxAtGivenTime(Dravinix.TimeManager.Inst.ServerTimestamp);
+            var curWeekIdx = Dravinix.CfgDataCollection.GetGoldenHelmetCfgData(true).GetWeekIdxAtGivenTime(TimeManager.Inst.ServerTimestamp);
             if (curWeekIdx < this.weekIndex)
             {
                 TipsMar.Inst.Create("NotOpenYet", TipsType.Warning);

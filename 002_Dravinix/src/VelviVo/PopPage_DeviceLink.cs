@@ -210,7 +210,7 @@ namespace VelviVo
                 // effectiveTime and ServerTimestamp must be in the same unit, because their
                 // difference is shown as remaining seconds. For example, an expiry of 1000 against
                 // a server time of 940 shows 60 and counts down by one on each tick.
-                EffectiveTime = (int)(effectiveTime - MonoSingleton<Dravinix.TimeManager>.Inst.ServerTimestamp);
+                EffectiveTime = (int)(effectiveTime - MonoSingleton<TimeManager>.Inst.ServerTimestamp);
                 EffectiveTimeStr = Dravinix.TimeFormatter.FormatTimeForPvpBounds(EffectiveTime, Dravinix.TimeFormatter.TimeUnitType.t1);
                 // Once the remaining time reaches zero or less, the timer is stopped before the
                 // dialog opens, so the expiry dialog appears only once. Confirming it restarts the

@@ -139,7 +139,7 @@ namespace VelviVo
 			GiftItem item = UIBinding.UIBindingHelper.GetItem<GiftItem>(pIndex++, StandardModel.ItemList);
 			SetItemInfo(item, iAPProduct_HolidayOffer.productId, IAP.IAPType.HolidayOffer, Dravinix.LocalizeUtils.GetOfferName(activeFestivalGift.tag), Dravinix.UIDataUtils.GetOfferIcon(activeFestivalGift.tag), iAPProduct_HolidayOffer.price, true, true, iAPProduct_HolidayOffer.scale);
 			// Seconds left until the festival ends, measured against the trusted client clock.
-			item.mTotalTime = (activeFestivalGift.EndTime - MonoSingleton<Dravinix.TimeManager>.Inst.ClientTrustyNowTime).TotalSeconds;
+			item.mTotalTime = (activeFestivalGift.EndTime - MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime).TotalSeconds;
 			// mOfferList gets only rows that show a countdown, so SetGiftTime ticks just those.
 			// Nothing here clears the list, so each rebuild appends to it again.
 			mOfferList.Add(item);
@@ -156,7 +156,7 @@ namespace VelviVo
 			double noviceExpireTime = Dravinix.ProfileMgr.IAPRecordProfile.GetNoviceExpireTime();
 			// Past the novice expiry time, no novice pack is shown at all, even ones not yet
 			// bought.
-			if (MonoSingleton<Dravinix.TimeManager>.Inst.ServerTimestamp > noviceExpireTime)
+			if (MonoSingleton<TimeManager>.Inst.ServerTimestamp > noviceExpireTime)
 			{
 				return pIndex;
 			}
@@ -171,7 +171,7 @@ namespace VelviVo
 					// on a key that is not numeric.
 					SetItemInfo(item, iAPProduct_NoviceOffer.productId, IAP.IAPType.NoviceOffer, Dravinix.LocalizeUtils.GetIAPName(iAPProduct_NoviceOffer.primaryKey), Dravinix.UIDataUtils.GetDiamondIcon(int.Parse(iAPProduct_NoviceOffer.primaryKey)), iAPProduct_NoviceOffer.price, true, true, iAPProduct_NoviceOffer.scale);
 					// Every novice pack shares the same remaining time, in server seconds.
-					item.mTotalTime = noviceExpireTime - MonoSingleton<Dravinix.TimeManager>.Inst.ServerTimestamp;
+					item.mTotalTime = noviceExpireTime - MonoSingleton<TimeManager>.Inst.ServerTimestamp;
 					mOfferList.Add(item);
 				}
 			}
@@ -202,7 +202,7 @@ namespace VelviVo
 					SetItemInfo(item, iAPProduct_WeekendOffer.productId, IAP.IAPType.WeekendOffer, Dravinix.LocalizeUtils.GetIAPName(iAPProduct_WeekendOffer.primaryKey), Dravinix.UIDataUtils.GetDiamondIcon(int.Parse(iAPProduct_WeekendOffer.primaryKey)), iAPProduct_WeekendOffer.price, true, true, iAPProduct_WeekendOffer.scale);
 					// Counts down to the Sunday date returned by GetSundayDate, taken from the
 					// trusted client time.
-					item.mTotalTime = (Dravinix.TimeManager.GetSundayDate(MonoSingleton<Dravinix.TimeManager>.Inst.ClientTrustyNowTime) - MonoSingleton<Dravinix.TimeManager>.Inst.ClientTrustyNowTime).TotalSeconds;
+					item.mTotalTime = (TimeManager.GetSundayDate(MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime) - MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime).TotalSeconds;
 					mOfferList.Add(item);
 				}
 			}
