@@ -13,7 +13,6 @@ using ServerInt = System.Int32;
 using static Photon.PhotonParams;
 using Dravinix;
 using LitJson;
-using Loom = GameFramework.Loom;
 using static Dravinix.GameFuncMgr;
 
 namespace Photon
