@@ -27,6 +27,21 @@ public static class InputFilter
 	}
 
 	/// <summary>
+	/// Filter with newlines first removed when removeNewline is set (single-line names).
+	/// </summary>
+	public static string Filter(string text, int maxLength, bool removeNewline)
+	{
+		return Filter(removeNewline && text != null ? RemoveNewline(text) : text, maxLength);
+	}
+
+	public static string Filter(string text, InputFilterType type)
+	{
+		return string.IsNullOrEmpty(text) ? string.Empty : IllegalSymbolRegex.Replace(text, string.Empty);
+	}
+
+	private static readonly Regex IllegalSymbolRegex = new Regex(@"[^\p{L}\p{N}_ ]");
+
+	/// <summary>
 	/// Matches each surrogate code unit separately, so one character outside the BMP becomes "**".
 	/// </summary>
 	private static readonly Regex WordRegex = new Regex( @"\p{Cs}");

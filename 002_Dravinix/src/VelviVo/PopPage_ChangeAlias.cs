@@ -60,7 +60,7 @@ namespace VelviVo
                // Trimmed and newline-free copy used for the empty and banned-word checks.
                var tempNewName = string.IsNullOrEmpty(NewAlias) ? string.Empty : NewAlias.Trim();
 
-               tempNewName = Common.Filter.InputFilter.RemoveNewline(tempNewName);
+               tempNewName = InputFilter.RemoveNewline(tempNewName);
 
                if (string.IsNullOrEmpty(tempNewName))
                {
@@ -80,7 +80,7 @@ namespace VelviVo
 
                // Any banned word rejects the name outright; the filtered text is used only when
                // none were found.
-               var filterName = Common.Filter.FilterWordManager.Filter(tempNewName, out hasSensitiveWords);
+               var filterName = FilterWordManager.Filter(tempNewName, out hasSensitiveWords);
 
                if (hasSensitiveWords)
                {
