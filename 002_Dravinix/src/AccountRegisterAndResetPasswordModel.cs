@@ -162,7 +162,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
             if ( string.IsNullOrEmpty( PhoneNumber ) ) {
                 return;
             }
-            if ( !CYBEVIO.Utils.IsPhoneNumber( PhoneNumber ) ) {
+            if ( !Utils.IsPhoneNumber( PhoneNumber ) ) {
                 ConfirmDialogPage.Show("Error" , "IncorrectPhoneNumber" , "OK" ,
                     delegate {
                         PhoneNumber = string.Empty;
@@ -247,7 +247,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
             ToStep2();
         } else {
             Debug.LogError( txt );
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg(txt);
+            Utils.ShowLeanCloudErrorMsg(txt);
         }
     }
 
@@ -258,7 +258,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
             ResendText = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("SMSCodeLeftTime" , SMSCodeResendTime);
         } else {
             Debug.LogError( txt );
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg(txt);
+            Utils.ShowLeanCloudErrorMsg(txt);
         }
     }
 
@@ -272,7 +272,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
         } else {
             MonoSingleton<PageController>.inst.HidePage("MaskPage" , null );
             Debug.LogError( msg );
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg(msg);
+            Utils.ShowLeanCloudErrorMsg(msg);
         }
     }
     /// <summary>
@@ -296,7 +296,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
             Debug.LogError( msg );
             // The retry callback repeats the same password update with the same arguments and the
             // same completion handler.
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg2( msg ,
+            Utils.ShowLeanCloudErrorMsg2( msg ,
                 delegate {
                     UserManager.inst.UpdatePassword( UserManager.inst.user.password , Password , UpdatePasswordCompleted );
                 });
@@ -310,7 +310,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
         } else {
             Debug.LogError( msg );
             // The retry callback repeats the binding with the same number, password and user id.
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg2( msg ,
+            Utils.ShowLeanCloudErrorMsg2( msg ,
                 delegate {
                     UserManager.inst.BindingUser( PhoneNumber , Password , Identifys.UserId , BindingUserCompleted );
                 });
@@ -331,7 +331,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
             );
         } else {
             Debug.LogError( msg );
-            CYBEVIO.Utils.ShowLeanCloudErrorMsg(msg);
+            Utils.ShowLeanCloudErrorMsg(msg);
         }
     }
 

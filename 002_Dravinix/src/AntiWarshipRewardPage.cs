@@ -52,7 +52,7 @@ public class AntiWarshipRewardPage : CommonPage {
 
 	public void OnTapMenu() {
 		MyDebug.Debug.Log("OnTapMenu");
-		CYBEVIO.Utils.LoadLevel("Level2");
+		Utils.LoadLevel("Level2");
 	}
 
 	public void OnTapPlayAgain() {
@@ -62,7 +62,7 @@ public class AntiWarshipRewardPage : CommonPage {
 			return;
 		}
 		UserProfile.inst.TakeSnapshot();
-		CYBEVIO.Utils.LoadLevel("Level4");
+		Utils.LoadLevel("Level4");
 	}
 
 	/// <summary>

@@ -20,6 +20,6 @@ public abstract class BaseGameOverRewardPage : BasePage {
 		}
 		// One more frame after the wait ends before loading the hangar level.
 		yield return new WaitForEndOfFrame();
-		CYBEVIO.Utils.LoadLevel("Level2");
+		Utils.LoadLevel("Level2");
 	}
 }

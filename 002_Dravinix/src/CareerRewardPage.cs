@@ -229,6 +229,6 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 			return;
 		}
 		UserProfile.inst.TakeSnapshot();
-		CYBEVIO.Utils.LoadLevel("Level4");
+		Utils.LoadLevel("Level4");
 	}
 }

@@ -370,7 +370,7 @@ public class CareerTaskItem : Context
     private void DelayLoad()
     {
         // Every campaign mission runs in the same scene; which mission comes from BeforeGameInfo.
-        CYBEVIO.Utils.LoadLevel("Level4");
+        Utils.LoadLevel("Level4");
     }
      
     

@@ -174,7 +174,7 @@ public class CrystalExchangePage : BasePage
         TargetCrystalIcon = UIDataUtils.GetCostSprite(erData.targetType);
         // The NGUI color tag shows the reward amount in green. "[-]" restores the previous color.
         Hint = GetCrystalName(erData.targetType) + "[5CFF6A] +" + erData.targetAmount * chunk + "[-]";
-        FromCrystal = CYBEVIO.Utils.IsCrystal(erData.fromType);
+        FromCrystal = Utils.IsCrystal(erData.fromType);
         Titile = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Synthesis");
         BtnTxt = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Ok");
 

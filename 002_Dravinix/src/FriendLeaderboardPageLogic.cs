@@ -130,7 +130,7 @@ public class FriendLeaderboardModel : Context
                             // is left out, and the remaining ids are sent only as MD5 hashes.
                             if (userDict != null && userDict["id"].ToString() != Singleton<FBHelper>.inst.UserId)
                             {
-                                frds.Add(CYBEVIO.Utils.Md5Sum(userDict["id"].ToString()));
+                                frds.Add(Utils.Md5Sum(userDict["id"].ToString()));
                             }
                         }
                     }
@@ -141,7 +141,7 @@ public class FriendLeaderboardModel : Context
                 // matching the hashed friend ids.
                 if (!string.IsNullOrEmpty(Singleton<FBHelper>.inst.UserId))
                 {
-                    MonoSingleton<Client>.inst.RequestWithoutMask("BindFaceBook", CYBEVIO.Utils.Md5Sum(Singleton<FBHelper>.inst.UserId));
+                    MonoSingleton<Client>.inst.RequestWithoutMask("BindFaceBook", Utils.Md5Sum(Singleton<FBHelper>.inst.UserId));
                 }
                 RefreshConnectStatus(true);
                 MonoSingleton<LocalUserProfileManager>.inst.FBConnected = true;

@@ -43,7 +43,7 @@ public class LanguageItemModel : CommonItemModel
 	public void Click()
 	{
 		if (this.SupportedLanguage != MonoBehaviourSingleton<LanguageManager>.inst.Language) {
-			ConfirmDialogPage.Show("ChangeLanguageTitle", "ChangeLanguageMsg", "Cancel", null, "Ok", () => CYBEVIO.Utils.ChangeLanguage(this.SupportedLanguage));
+			ConfirmDialogPage.Show("ChangeLanguageTitle", "ChangeLanguageMsg", "Cancel", null, "Ok", () => Utils.ChangeLanguage(this.SupportedLanguage));
 		}
 	}
 }

@@ -56,7 +56,7 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
                 Leaderboard item = new Leaderboard();
                 ParseLeaderboardItemData(ref item, tempDict);
                 tempTopPlayers.Add(item);
-                CYBEVIO.Utils.QuikSort(tempTopPlayers, CompareRank);
+                Sort.QuikSort(tempTopPlayers, CompareRank);
             }
             // The list is built separately and then swapped in, so a receiver holding the old list
             // never sees it half filled.
@@ -77,7 +77,7 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
              Leaderboard item = new Leaderboard();
             ParseLeaderboardItemData(ref item, tempDict);
             cachedLastSeasonRelatePlayers.Add(item);
-            CYBEVIO.Utils.QuikSort(cachedLastSeasonRelatePlayers, CompareRank);
+            Sort.QuikSort(cachedLastSeasonRelatePlayers, CompareRank);
         }
 		Messenger<List<Leaderboard>>.Broadcast("UpdateLastSeasonLeaderboard", cachedLastSeasonRelatePlayers);
     }
@@ -94,7 +94,7 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
                 Leaderboard item = new Leaderboard();
                 ParseLeaderboardItemData(ref item, tempDict);
                 tempTopPlayers.Add(item);
-                CYBEVIO.Utils.QuikSort(tempTopPlayers, CompareRank);
+                Sort.QuikSort(tempTopPlayers, CompareRank);
             }
             cachedSeasonTopPlayers = tempTopPlayers;
         }
@@ -108,7 +108,7 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
                 Leaderboard item = new Leaderboard();
                 ParseLeaderboardItemData(ref item, tempDict);
                 tempRelatePlayers.Add(item);
-                CYBEVIO.Utils.QuikSort(tempRelatePlayers, CompareRank);
+                Sort.QuikSort(tempRelatePlayers, CompareRank);
             }
             cachedSeasonRelatePlayers = tempRelatePlayers;
         }
@@ -132,7 +132,7 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
                 ParseLeaderboardItemData(ref item, tempDict);
                 friendPlayers.Add(item);
             }
-            CYBEVIO.Utils.QuikSort(friendPlayers, CompareRank);
+            Sort.QuikSort(friendPlayers, CompareRank);
             // Ranks are replaced by sorted positions 1..n, so they count only among friends.
             for(int i=0;i<friendPlayers.Count;i++)
             {

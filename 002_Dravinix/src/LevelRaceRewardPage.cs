@@ -263,8 +263,8 @@ public class LevelRaceRewardPage : BaseGameOverRewardPage
                 // The snapshot is taken before the level load, which replays the race scene with a
                 // new random terrain.
                 UserProfile.inst.TakeSnapshot();
-                MonoSingleton<BeforeGameInfo>.inst.TerrainName = CYBEVIO.Utils.GenerateRandomTerrain();
-                CYBEVIO.Utils.LoadLevel("Level4");
+                MonoSingleton<BeforeGameInfo>.inst.TerrainName = Utils.GenerateRandomTerrain();
+                Utils.LoadLevel("Level4");
             }
         }
         else

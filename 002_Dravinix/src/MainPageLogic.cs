@@ -555,17 +555,17 @@ public class MainPageLogic : BasePage
         if (category == PlaneCategory.X2 && DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(planeName).Duration != 0)
         {
             mainModel.IsHirePlane = true;
-            mainModel.HirePlaneTech = $": {CYBEVIO.Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
+            mainModel.HirePlaneTech = $": {Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
         }
         else if (category == PlaneCategory.X3 && DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(planeName).Duration != 0)
         {
             mainModel.IsHirePlane = true;
-            mainModel.HirePlaneTech = $": {CYBEVIO.Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
+            mainModel.HirePlaneTech = $": {Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
         }
         else if (category == PlaneCategory.X4 && DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(planeName).Duration != 0)
         {
             mainModel.IsHirePlane = true;
-            mainModel.HirePlaneTech = $": {CYBEVIO.Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
+            mainModel.HirePlaneTech = $": {Utils.CaclTechProgress(mainModel.CurrentPlane) * 100:F0}%";
         }
         else
         {

@@ -186,7 +186,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 		roomOptions.isOpen = true;
 		roomOptions.isVisible = true;
 		roomOptions.maxPlayers = GetMaxPlayerCount(gameMode);
-		var terrain = CYBEVIO.Utils.GenerateRandomTerrain();  
+		var terrain = Utils.GenerateRandomTerrain();  
 		if (terrain == TerrainNames.HL || terrain == TerrainNames.HG) {
 			terrain = TerrainNames.HY;
 		}
@@ -315,7 +315,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 		if(startError) {
 			Messenger.Broadcast("LoadGameError");
 		} else {
-			CYBEVIO.Utils.LoadLevel("Level4");
+			Utils.LoadLevel("Level4");
 		}
 
 	}

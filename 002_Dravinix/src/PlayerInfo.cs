@@ -100,7 +100,7 @@ public class PlayerInfo
 
     public PlayerInfo(string json)
     {
-        CYBEVIO.Utils.NetStringConstruct(this, json);
+        Utils.NetStringConstruct(this, json);
     }
 
     public string GetActivePlane()
@@ -124,6 +124,6 @@ public class PlayerInfo
 
     public override string ToString()
     {
-        return CYBEVIO.Utils.NetToString(this);
+        return Utils.NetToString(this);
     }
 }

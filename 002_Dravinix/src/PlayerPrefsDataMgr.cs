@@ -32,11 +32,11 @@ public class XFloat
     {
         get
         {
-            return CYBEVIO.Utils.DecodeInt(__value) * INT2FLAOT;
+            return Utils.DecodeInt(__value) * INT2FLAOT;
         }
         set
         {
-            __value = CYBEVIO.Utils.EncodeInt((int)(value * FLOAT2INT));
+            __value = Utils.EncodeInt((int)(value * FLOAT2INT));
         }
     }
 }
@@ -63,12 +63,12 @@ public class XInt
     {
         get
         {
-            return CYBEVIO.Utils.DecodeInt(__value);
+            return Utils.DecodeInt(__value);
         }
 
         set
         {
-            __value = CYBEVIO.Utils.EncodeInt(value);
+            __value = Utils.EncodeInt(value);
         }
     }
 }

@@ -150,7 +150,7 @@ public class PremiumPageLogic : BasePage
 				// Every profile update resets each row to the first price option.
 				premiumModelItem.SwitchWares(0);
 				premiumModelItem.Desc = PremiumModelItem.GetDesc(premium);
-				premiumModelItem.UseCrystal = CYBEVIO.Utils.IsCrystal(premium.costType);
+				premiumModelItem.UseCrystal = Utils.IsCrystal(premium.costType);
 			}
 		}
 	}

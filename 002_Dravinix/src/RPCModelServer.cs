@@ -591,7 +591,7 @@ public class RPCModelServer : MonoSingleton<RPCModelServer>
             }, "Ok", () =>
             {
                 // Confirming switches the client to the user id of the bound account.
-                CYBEVIO.Utils.SwitchAccount(UserId);
+                Dravinix.Utils.SwitchAccount(UserId);
             }, false, null, true, true);
         }
     }
@@ -602,7 +602,7 @@ public class RPCModelServer : MonoSingleton<RPCModelServer>
         if (dict != null)
         {
             string UserId = dict["UserId"].ToString();
-            CYBEVIO.Utils.SwitchAccount(UserId);
+            Dravinix.Utils.SwitchAccount(UserId);
         }
     }
 
@@ -612,7 +612,7 @@ public class RPCModelServer : MonoSingleton<RPCModelServer>
         if (dict != null)
         {
             string UserId = dict["UserId"].ToString();
-            CYBEVIO.Utils.SwitchAccount(UserId);
+            Dravinix.Utils.SwitchAccount(UserId);
         }
     }
 

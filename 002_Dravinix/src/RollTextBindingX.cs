@@ -189,11 +189,11 @@ public class RollTextBindingX : EZData.BaseBinding
                     {
                         if (sign && newValue > 0)
                         {
-                            _UiLabelReceiver.text = "+" + CYBEVIO.Utils.SecondToMinSecFormate(newValue);
+                            _UiLabelReceiver.text = "+" + Utils.SecondToMinSecFormate(newValue);
                         }
                         else
                         {
-                            _UiLabelReceiver.text = CYBEVIO.Utils.SecondToMinSecFormate(newValue);
+                            _UiLabelReceiver.text = Utils.SecondToMinSecFormate(newValue);
                         }
                     }
                     break;

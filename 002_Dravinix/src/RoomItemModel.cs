@@ -221,7 +221,7 @@ public class RoomItemModel : CommonItemModel
     /// </summary>
     public void JoinRoom()
     {
-        if (!CYBEVIO.Utils.CheckReputation())
+        if (!Utils.CheckReputation())
         {
             return;
         }

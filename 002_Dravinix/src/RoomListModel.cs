@@ -69,7 +69,7 @@ public class RoomListModel : Context
     /// </summary>
     public void CreateRoom()
     {
-        if(!CYBEVIO.Utils.CheckReputation())
+        if(!Utils.CheckReputation())
         {
             return;
         }

@@ -184,7 +184,7 @@ public class ShopPageLogic : BasePage
 			orCreateItem.Price = iAPProduct.price;
 			orCreateItem.ProductId = iAPProduct.productId;
 			orCreateItem.IsExchange = false;
-			orCreateItem.IsTargetCrystal = CYBEVIO.Utils.IsCrystal(CostType.diamond);
+			orCreateItem.IsTargetCrystal = Utils.IsCrystal(CostType.diamond);
 			num++;
 		}
 		// The exchange rows always come after the IAP rows, in the order e4, e5, e6.
@@ -223,7 +223,7 @@ public class ShopPageLogic : BasePage
 			orCreateItem2.PriceIcon = UIDataUtils.GetCostSprite(exchangeRateData.fromType);
 			orCreateItem2.ProductId = string.Empty;
 			orCreateItem2.IsExchange = true;
-			orCreateItem2.IsTargetCrystal = CYBEVIO.Utils.IsCrystal(exchangeRateData.targetType);
+			orCreateItem2.IsTargetCrystal = Utils.IsCrystal(exchangeRateData.targetType);
 			num++;
 		}
 		grid.repositionNow = true;

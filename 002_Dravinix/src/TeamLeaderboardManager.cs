@@ -30,7 +30,7 @@ public class TeamLeaderboardManager : Singleton<TeamLeaderboardManager>
 
 				// Sorting runs after every insert rather than once after the loop; the final order
 				// is the same, ascending by Rank.
-				CYBEVIO.Utils.BubbleSort<SearchTeam>(topTeams, CompareRank);
+				Utils.BubbleSort<SearchTeam>(topTeams, CompareRank);
 			}
 		}	
 

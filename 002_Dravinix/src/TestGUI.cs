@@ -64,7 +64,7 @@ public class TestGUI : MonoBehaviour
     [ContextMenu("MD5")]
     public void MD5()
     {
-        Debug.Log(CYBEVIO.Utils.Md5Sum(s));
+        Debug.Log(Utils.Md5Sum(s));
         string str = "{\"status\":\"ok\",\"data\":{\"gender\":-1,\"languageCode\":\"zh\",\"userID\":\"100000000000000001\",\"userName\":\"player**@mail.example\",\"userState\":1,\"userTypeFlags\":\"0\",\"userValidStatus\":1},\"common\":{\"channel\":\"000054\",\"user_sdk\":\"huawei\",\"uid\":\"100000000000000001\",\"server_id\":\"1\"},\"ext\":\"\"}";
         Dictionary<string, object> dic = Json.Deserialize(str) as Dictionary<string, object>;
         Dictionary<string, object> _data = dic["data"] as Dictionary<string, object>;

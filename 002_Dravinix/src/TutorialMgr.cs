@@ -182,7 +182,7 @@ public class TutorialMgr : MonoBehaviour
         MonoSingleton<BeforeGameInfo>.inst.TerrainName = TerrainNames.HD;
         StartWork( TutorialStage.LearnFight );
         
-        CYBEVIO.Utils.LoadLevel("Level4");
+        Utils.LoadLevel("Level4");
     }
     
     public bool AfterService_Rename()

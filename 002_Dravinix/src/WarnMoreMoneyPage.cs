@@ -109,7 +109,7 @@ public class WarnMoreMoneyPage : BasePage
         missCostValue = _missingValue;
         LeftBtnTxt = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Cancel");
         RightBtnTxt = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Store");
-        IsCrystal = CYBEVIO.Utils.IsCrystal(missCostType);
+        IsCrystal = Utils.IsCrystal(missCostType);
         string costStr = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Cost_" + missCostType.ToString());
         Warn = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("BuyMiss", new object[] { missCostValue, costStr });
         MissCostIcon = UIDataUtils.GetCostSprite(_costType);
