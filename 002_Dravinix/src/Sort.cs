@@ -20,8 +20,8 @@ public static class Sort
             int i = low, j = high;
             while (i <= j)
             {
-                while (before(list[i], pivot)) i++;
-                while (before(pivot, list[j])) j--;
+                while (i < high && before(list[i], pivot)) i++;
+                while (j > low && before(pivot, list[j])) j--;
                 if (i <= j)
                 {
                     T t = list[i];
