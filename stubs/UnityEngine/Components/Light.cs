@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.Light (lights nothing).
+namespace UnityEngine
+{
+	public class Light : Behaviour
+	{
+	}
+}
