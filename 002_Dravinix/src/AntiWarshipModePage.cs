@@ -1,5 +1,6 @@
 using System.Collections;
 using EZData;
+using Messegers;
 
 
 public class AntiWarshipModePage : BasePage

@@ -1,4 +1,5 @@
 using GA;
+using GameFramework;
 
 /// <summary>
 /// The store channel the game was built for, from GameConfig.

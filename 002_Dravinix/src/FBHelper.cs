@@ -6,6 +6,7 @@ using System;
 using LeanCloud;
 using LM.Threading;
 using LM;
+using GameFramework;
 
 public static class FBHelper
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Text;
 using System.Collections;
+using GameFramework;
 
 public class FilterWordsFileAssetManager : MonoSingleton<FilterWordsFileAssetManager>
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameFramework;
 
 /// <summary>
 /// Google key

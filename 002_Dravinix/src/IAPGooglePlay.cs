@@ -4,6 +4,7 @@ using MiniJSON;
 using UnityEngine;
 using Dravinix;
 using Prime31;
+using GameFramework;
 
 public class IAPGooglePlay : AbstractIAP
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using EZData;
+using GameFramework;
 
 /// <summary>
 /// Data context for the loading screen: progress, text, tip, icon and version.

@@ -4,6 +4,7 @@ using System.IO;
 using MyDebug;
 using System.Text;
 using System.Reflection;
+using GameFramework;
 #if UNITY_IPHONE
 using UnityEngine.iOS;
 #endif

@@ -1,6 +1,7 @@
 using UnityEngine;
 using XLua;
 using MyDebug;
+using GameFramework;
 
 
 public class LuaScriptMgr : DataMgrSingleton<LuaScriptMgr>

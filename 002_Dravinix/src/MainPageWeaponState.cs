@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Messegers;
 
 /// <summary>
 /// Binds the cannon, missile and MissileGr slots of the main page to icon, name, ammo text and glow

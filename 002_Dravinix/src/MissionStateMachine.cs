@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using WeldaNix;
 using Ext;
+using GameFramework;
 
 /// <summary>
 /// Scene-level controller for one match: picks the terrain, starts the timer, adds the mode

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using MyDebug;
 using Debug = MyDebug.Debug;
+using Messegers;
 
 /// <summary>
 /// Base for components that track the event types they listen to, so leftovers can be reported when

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EZData;
 using UnityEngine;
+using Messegers;
 
 /// <summary>
 /// Fills five progress bars for the bound plane: base value, value with owned tech and equipment,

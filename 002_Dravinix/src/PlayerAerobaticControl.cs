@@ -1,4 +1,5 @@
 using UnityEngine;
+using Messegers;
 
 public partial class PlayerAerobaticControl : MonoBehaviour {
 

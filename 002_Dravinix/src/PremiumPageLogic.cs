@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Messegers;
 /// <summary>
 /// Booster shop page. Each lifecycle method first checks for a registered Lua hotfix, and if there
 /// is one, it replaces the whole C# body.

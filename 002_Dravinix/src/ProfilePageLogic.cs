@@ -2,6 +2,7 @@ using System.Collections;
 using Foundation.Framework;
 using UnityEngine;
 using UnityEngine.UI;
+using Messegers;
 /// <summary>
 /// Profile info panel. It refreshes on every UserProfileUpdated and runs a one-second reputation
 /// timer while shown.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using CYBEVIO;
 using MiniJSON;
 using Debug = MyDebug.Debug;
+using GameFramework;
 
 public class RPCModel : MonoSingleton<RPCModel>
 {

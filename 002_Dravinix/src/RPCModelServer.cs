@@ -7,6 +7,7 @@ using CYBEVIO;
 using MyDebug;
 using MyLib;
 using System.Reflection;
+using GameFramework;
 
 
 public class RPCModelServer : MonoSingleton<RPCModelServer>

@@ -1,4 +1,5 @@
 using System.Collections;
+using Messegers;
 /// <summary>
 /// Page showing a reward notice; its four bound string properties are set only from the parameters
 /// passed when the page is brought in.

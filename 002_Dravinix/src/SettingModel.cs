@@ -1,5 +1,6 @@
 using EventDispatcher.TinyMessenger;
 using EZData;
+using GameFramework;
 
 /// <summary>
 /// Binding context for the settings list. The On/Off labels are kept in sync through the MusicOn

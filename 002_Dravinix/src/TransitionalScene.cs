@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using EZData;
+using GameFramework;
 
 /// <summary>
 /// Loading scene that preloads resources for the next level, drives the progress bar and swaps

@@ -979,7 +979,7 @@ public static class Utils
     /// 显示leancloud的返回code的错误
     /// </summary>
     /// <param name="text"></param>
-    public static void ShowLeanCloudErrorMsg(string text, Action Callback)
+    public static void ShowLeanCloudErrorMsg(string text, Action Callback = null)
     {
         // The text is expected to be a JSON array of [code, message]. Any other shape throws here.
         List<object> list = Json.Deserialize(text) as List<object>;

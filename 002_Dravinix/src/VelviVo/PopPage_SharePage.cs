@@ -5,6 +5,7 @@ using Dravinix;
 using GA;
 using UnityEngine;
 using UnityEngine.UI;
+using GameFramework;
 
 namespace VelviVo
 {
