@@ -16,6 +16,8 @@ public class Client : MonoSingleton<Client>
 {
     static int _masked;
 
+    int _requesting;
+
     /// <summary>
     /// Id of the next instance call.
     /// </summary>
@@ -76,6 +78,14 @@ public class Client : MonoSingleton<Client>
     }
 
     /// <summary>
+    /// True while an instance call waits for its answer.
+    /// </summary>
+    public bool IsRequesting()
+    {
+        return _requesting > 0;
+    }
+
+    /// <summary>
     /// Posts a built call and hands the answer to RPCModel; mask blocks input meanwhile.
     /// </summary>
     public IEnumerator JSONRPC_Coroutine(string json, int id, bool mask)
@@ -84,11 +94,13 @@ public class Client : MonoSingleton<Client>
         {
             VelviVo.PageHepler.InputEnabled = false;
         }
+        _requesting++;
         var task = HttpClient.ExecuteAsync(new HttpRequest { Uri = ServerConfig.Url, Method = "POST", Data = Encoding.UTF8.GetBytes(json), Timeout = ServerConfig.TimeOut });
         while (!task.IsCompleted)
         {
             yield return null;
         }
+        _requesting--;
         if (mask)
         {
             VelviVo.PageHepler.InputEnabled = true;

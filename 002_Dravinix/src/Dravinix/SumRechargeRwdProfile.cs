@@ -39,7 +39,7 @@ namespace Dravinix {
             } else {
                 // The continuation runs after the server replies, so the popup and analytics only
                 // happen on success; a failed request leaves no client-side change.
-                this.Client.Request("ReceiveSumRechargeRwd", new object[] { periodId, taskIdx }).ContinueWith(task => {
+                Client.Request("ReceiveSumRechargeRwd", new object[] { periodId, taskIdx }).ContinueWith(task => {
                     try {
                         if (task.Result.Success) {
                             this.HandleAfter_ReceiveSumRechargeRwd(periodId, taskIdx);

@@ -154,7 +154,7 @@ namespace Dravinix {
             // The request is sent only when the local progress already meets the target; otherwise
             // the call does nothing.
             if (taskProgress >= targetAmount) {
-                this.Client.Request("ReceiveTeamCarnivalReward", new object[] { taskId }).ContinueWith(delegate (Task<JsonRPCResult> task) {
+                Client.Request("ReceiveTeamCarnivalReward", new object[] { taskId }).ContinueWith(delegate (Task<JsonRPCResult> task) {
                     // task.Result throws here if the request faulted, and this continuation has no
                     // catch.
                     if (task.Result.Success) {

@@ -146,7 +146,7 @@ namespace Dravinix {
                 // validated against config.
                 this.FleetPlaneId = planeId;
                 this.FleetCoatId = coatId;
-                this.Client.Request("SetTeamFleetPlane", new object[] { planeId, coatId });
+                Client.Request("SetTeamFleetPlane", new object[] { planeId, coatId });
             }
         }
     }
