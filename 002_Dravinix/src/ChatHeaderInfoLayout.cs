@@ -11,8 +11,8 @@ public class ChatHeaderInfoLayout : MonoBehaviour
     [InspectorButton]
     public void Set(string teamName, string userAlias, long time)
     {
-        string teamNameEll = TextComponentUtils.GetTextEllipsis(Text, teamName, MaxTeamNameWidth);
-        string userAliasEll = TextComponentUtils.GetTextEllipsis(Text, userAlias, MaxUserAliasWidth);
+        string teamNameEll = GetTruncateText(teamName, MaxTeamNameWidth, out _);
+        string userAliasEll = GetTruncateText(userAlias, MaxUserAliasWidth, out _);
         // time is in milliseconds counted from 0001-01-01 UTC, not from the Unix epoch. Values
         // outside DateTime's range throw.
         System.DateTime dt = new System.DateTime(time * System.TimeSpan.TicksPerMillisecond, System.DateTimeKind.Utc);

@@ -102,7 +102,7 @@ public class FightFinishPageController : MonoBehaviour //Logic
             msg = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Result_" + result.ToString());
         }
 
-        MonoSingleton<BGMController>.inst.FadeOut();
+        MonoSingleton<Dravinix.BGMController>.inst.FadeOut();
         Messenger<bool>.Broadcast("TurnInGameAudio", false);
 
         // Only these four modes take the score-screen path. This list differs from the reward-page

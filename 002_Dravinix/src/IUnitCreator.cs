@@ -43,7 +43,7 @@ public abstract class IUnitCreator
         }
 
         //添加声音淡入效果
-        plane.AddComponent<AudioSourceExtend>();
+        plane.AddComponent<Dravinix.AudioSourceExtend>();
         return flyAudio;
     }
 }

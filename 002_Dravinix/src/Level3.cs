@@ -19,7 +19,7 @@ public class Level3 : MonoBehaviour {
         DOTween.Clear();
         // DOTween is cleared so tweens from the previous scene do not run on destroyed objects.
         TimeEx.ResumeTime();//有可能上一个场景是回放场景，回放场景禁用了时间的流逝，必须在这里放开。
-        MonoSingleton<BGMController>.Inst.FadeOut();
+        MonoSingleton<Dravinix.BGMController>.Inst.FadeOut();
 
         if (NextLevel == "Level4")
         {
@@ -51,7 +51,7 @@ public class Level3 : MonoBehaviour {
                 }
                 MonoSingletonAC<Photon.GameRoomMgr>.Inst.LoadingScnenDisplyEnd = true;
             }
-            MonoSingleton<BGMController>.Inst.PlayInGameMusic();
+            MonoSingleton<Dravinix.BGMController>.Inst.PlayInGameMusic();
 
         }
 
@@ -65,7 +65,7 @@ public class Level3 : MonoBehaviour {
             PageMgr.ShowBasePage("LoadingPage", prefab: LoadingPagePrefab);
             yield return Yielders.GetWaitForSeconds(0.5f);
             SceneManager.LoadSceneAsync(NextLevel, LoadSceneMode.Additive);
-            MonoSingleton<BGMController>.Inst.PlayMainMenuMusic();
+            MonoSingleton<Dravinix.BGMController>.Inst.PlayMainMenuMusic();
 
         }
         else if (NextLevel == "JCPD")
@@ -73,7 +73,7 @@ public class Level3 : MonoBehaviour {
             PageMgr.ShowBasePage("LoadingPage", prefab: LoadingPagePrefab);
             yield return Yielders.GetWaitForSeconds(0.5f);
             SceneManager.LoadSceneAsync(NextLevel, LoadSceneMode.Additive);
-            MonoSingleton<BGMController>.Inst.PlayAirportMusic();
+            MonoSingleton<Dravinix.BGMController>.Inst.PlayAirportMusic();
         }
     }
 }

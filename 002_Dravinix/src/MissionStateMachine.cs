@@ -475,7 +475,7 @@ public class MissionStateMachine : MonoBehaviour
             gameInfoText = MonoSingleton<LanguageManager>.inst.GetValue("Result_" + result.ToString());
         }
 
-        MonoSingleton<BGMController>.inst.FadeOut();
+        MonoSingleton<Dravinix.BGMController>.inst.FadeOut();
         Messenger<bool>.Broadcast("TurnInGameAudio", false);
         if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.DUEL ||
             MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.SCUFFLE ||

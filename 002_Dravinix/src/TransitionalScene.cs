@@ -34,7 +34,7 @@ public class TransitionalScene : MonoBehaviour
 	{
 		loadingModel.SetLoading(config, "Loading");
 
-		MonoSingleton<BGMController>.inst.FadeOut ();
+		MonoSingleton<Dravinix.BGMController>.inst.FadeOut ();
 		if (Utils.NextLevel == "Level2") 
         {
             MonoSingleton<PhotonMatchingManager>.inst.Disconnect();
@@ -42,7 +42,7 @@ public class TransitionalScene : MonoBehaviour
 			Screen.autorotateToLandscapeLeft = true;
 			Screen.autorotateToLandscapeRight = true;
 
-			MonoSingleton<BGMController>.inst.PlayMainMenuMusic();
+			MonoSingleton<Dravinix.BGMController>.inst.PlayMainMenuMusic();
 
 			loadingModel.LoadingProgress = 0.2f;
 			
@@ -128,7 +128,7 @@ public class TransitionalScene : MonoBehaviour
 			
 			loadingModel.LoadingProgress = 1;
 			
-			MonoSingleton<BGMController>.inst.PlayInGameMusic ();
+			MonoSingleton<Dravinix.BGMController>.inst.PlayInGameMusic ();
 			
 			MyDebug.Debug.LogWarning("TransitioncakScene Load Finish >>>> " + System.DateTime.Now.Millisecond); 
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The UITable of a chat page.
+/// </summary>
+public class UIChatTableExtend : UITableExtend
+{
+}

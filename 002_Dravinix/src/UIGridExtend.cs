@@ -1,0 +1,6 @@
+/// <summary>
+/// The UIGrid of the reward pages.
+/// </summary>
+public class UIGridExtend : UIGrid
+{
+}

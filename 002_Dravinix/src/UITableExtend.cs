@@ -1,0 +1,6 @@
+/// <summary>
+/// The UITable of the chat lists.
+/// </summary>
+public class UITableExtend : UITable
+{
+}
