@@ -11,10 +11,10 @@ public static class NguiUtilsExtend
         {
             return;
         }
-        var panel = scrollView.panel;
-        Vector3 offset = -panel.cachedTransform.InverseTransformPoint(child.position);
-        if (!scrollView.canMoveHorizontally) offset.x = panel.cachedTransform.localPosition.x;
-        if (!scrollView.canMoveVertically) offset.y = panel.cachedTransform.localPosition.y;
-        SpringPanel.Begin(panel.cachedGameObject, offset, 8f);
+        Transform view = scrollView.transform;
+        Vector3 offset = -view.InverseTransformPoint(child.position);
+        if (!scrollView.canMoveHorizontally) offset.x = view.localPosition.x;
+        if (!scrollView.canMoveVertically) offset.y = view.localPosition.y;
+        SpringPanel.Begin(scrollView.gameObject, offset, 13f);
     }
 }
