@@ -1,5 +1,6 @@
 using UnityEngine;
 using Dravinix;
+using GameFramework;
 
 public class RudderAnimation : MonoBehaviour {
 
