@@ -86,6 +86,7 @@ public partial class LanguageManager : MonoSingleton<LanguageManager>
         if (language != null)
         {
             I18N.LoadLanguage(language.Dict);
+            RaiseLanguageLoaded();
         }
     }
 
@@ -110,6 +111,7 @@ public partial class LanguageManager : MonoSingleton<LanguageManager>
         if (languageAsset != null)
         {
             I18N.LoadLanguage(languageAsset.text);
+            RaiseLanguageLoaded();
 
             var platformStr = GameConfig.Platform.ToString();
             // Tip keys are collected only here, from the built-in table.

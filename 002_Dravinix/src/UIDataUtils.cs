@@ -488,7 +488,7 @@ public static class UIDataUtils
     public static string GetLoadingIcon()
     {
         string loadingIcon = "loading_logo_EN";
-        if (LanguageManager.inst.Language == LanguageEnum.Chinese)
+        if (LanguageManager.inst.Language == SupportedLanguage.Chinese)
         {
             loadingIcon = "loading_logo_ZH";
         }
