@@ -1,0 +1,11 @@
+namespace UIBinding
+{
+	/// <summary>
+	/// The way a progress bar fills.
+	/// </summary>
+	public enum ProgressBarDirection
+	{
+		LeftToRight,
+		TopToBottom,
+	}
+}
