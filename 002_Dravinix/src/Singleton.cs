@@ -15,6 +15,14 @@ public abstract class Singleton<T> where T : Singleton<T>, new() {
     private static T _Instance = null;
 
     /// <summary>
+    /// The same object as inst.
+    /// </summary>
+    public static T Inst
+    {
+        get { return inst; }
+    }
+
+    /// <summary>
     /// Built lazily on first access with new() and never released here; T must have a public
     /// parameterless constructor.
     /// </summary>

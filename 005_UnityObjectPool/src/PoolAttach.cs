@@ -1,4 +1,3 @@
-using CustomAttribute;
 using UnityEngine;
 
 namespace UnityObjectPool

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using CustomAttribute;
-using LM;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.Networking;
