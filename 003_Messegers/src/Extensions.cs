@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using System.Security.Cryptography;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Common.Extensions;
 
 /// <summary>
 /// 扩展类
