@@ -35,7 +35,7 @@ public class PopupButtonsPage : MonoBehaviourContext
         {
             return false;
         }
-        var hit = Physics2D.OverlapPoint(camera.ScreenToWorldPoint(screenPosition));
+        var hit = Physics2D.OverlapPoint(camera.ScreenToWorldPoint(screenPosition), -1);
         return hit != null && (hit == collider || hit.CompareTag(tag));
     }
 }

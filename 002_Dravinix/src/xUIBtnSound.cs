@@ -31,6 +31,7 @@ public class xUIBtnSound : MonoBehaviour
             DontDestroyOnLoad(go);
             _source = go.AddComponent<AudioSource>();
         }
-        _source.PlayOneShot(audioClip);
+        _source.clip = audioClip;
+        _source.Play();
     }
 }

@@ -21,7 +21,9 @@ namespace Dravinix
                 Object.DontDestroyOnLoad(go);
                 _source = go.AddComponent<AudioSource>();
             }
-            _source.PlayOneShot(clip, volume);
+            _source.clip = clip;
+            _source.volume = volume;
+            _source.Play();
             return _source;
         }
     }
