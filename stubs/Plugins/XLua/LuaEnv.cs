@@ -33,6 +33,11 @@ namespace XLua
             return new object[0];
         }
 
+        public object[] DoString(byte[] chunk, string chunkName = "chunk", LuaTable env = null)
+        {
+            return new object[0];
+        }
+
         // Nothing is collected between frames.
         public void Tick() { }
 
