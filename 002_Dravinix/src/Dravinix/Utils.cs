@@ -288,6 +288,12 @@ namespace Dravinix
             return val;
         }
 
+        // Converts a value handed over from Lua (numbers come as double) to the given type.
+        public static object ConvertToType(object value, Type type)
+        {
+            return Convert.ChangeType(value, type);
+        }
+
         /// <summary>
         /// 获取本地存储的服务器区域ID
         /// </summary>
