@@ -5,21 +5,21 @@ namespace UnityEngine
     {
         [SerializeField] internal bool m_Enabled = true;
         // True between the OnEnable and the OnDisable message.
-        internal bool m_IsOn;
+        internal bool m_ActiveAndEnabled;
 
         public bool enabled
         {
             get { return m_Enabled; }
             set { if (m_Enabled == value) return; m_Enabled = value; Refresh(); }
         }
-        public bool isActiveAndEnabled { get { return m_IsOn; } }
+        public bool isActiveAndEnabled { get { return m_ActiveAndEnabled; } }
 
         internal override void Refresh()
         {
             base.Refresh();
             bool on = m_Enabled && !m_Destroyed && m_GameObject.activeInHierarchy;
-            if (on == m_IsOn || on && !m_Awoken) return;
-            m_IsOn = on;
+            if (on == m_ActiveAndEnabled || on && !m_Awoken) return;
+            m_ActiveAndEnabled = on;
             Messages.Send(this, on ? "OnEnable" : "OnDisable");
         }
     }

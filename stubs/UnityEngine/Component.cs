@@ -24,6 +24,7 @@ namespace UnityEngine
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return transform.ComponentsOf<T>(false, 0); }
         public Component[] GetComponents(Type type) { return transform.ComponentsOf<Component>(false, 0).FilterType(type); }
+        public void GetComponents(Type type, List<Component> results) { results.Clear(); results.AddRange(GetComponents(type)); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return First(transform.ComponentsOf<T>(includeInactive, 1)); }
         public Component GetComponentInChildren(Type type) { return First(GetComponentsInChildren(type, false)); }

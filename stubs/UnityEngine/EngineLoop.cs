@@ -92,9 +92,9 @@ namespace UnityEngine
         {
             MonoBehaviour[] all = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in all)
-                if (mb.m_IsOn && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
+                if (mb.m_ActiveAndEnabled && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
             foreach (MonoBehaviour mb in all)
-                if (mb.m_IsOn && mb.m_Started) Messages.Send(mb, message);
+                if (mb.m_ActiveAndEnabled && mb.m_Started) Messages.Send(mb, message);
         }
 
         // Sends a message to every live script (OnApplicationQuit, OnApplicationPause ...).

@@ -8,6 +8,9 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKey(string name) { return false; }
+        public static bool GetKeyDown(string name) { return false; }
+        public static bool GetKeyUp(string name) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
