@@ -33,25 +33,21 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static string unityVersion { get { return "2018.4.0f1"; } }
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.game.app";
-        public static string productName { get; set; } = "Game";
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
-        public static event LogCallback logMessageReceived;
         public static event LowMemoryCallback lowMemory;
 
         [Obsolete] public static void RegisterLogCallback(LogCallback handler) { s_LegacyLogCallback = handler; }
         internal static void CallLogCallbacks(string condition, string stackTrace, LogType type)
         {
             s_LegacyLogCallback?.Invoke(condition, stackTrace, type);
-            logMessageReceived?.Invoke(condition, stackTrace, type);
         }
 
         // Ends the run: scripts get OnApplicationQuit, PlayerPrefs are saved and EngineLoop.QuitRequested is set for the host.
@@ -69,7 +65,6 @@ namespace UnityEngine
         [Obsolete] public static bool isLoadingLevel { get { return false; } }
         [Obsolete] public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
         [Obsolete] public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
-        [Obsolete] public static AsyncOperation LoadLevelAsync(string levelName) { return SceneManager.LoadSceneAsync(levelName); }
         [Obsolete] public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return SceneManager.LoadSceneAsync(levelName, LoadSceneMode.Additive); }
     }
 

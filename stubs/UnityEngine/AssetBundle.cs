@@ -31,12 +31,10 @@ namespace UnityEngine
             catch (InvalidDataException) { Debug.LogError("Failed to read data for the AssetBundle."); return null; }
             return ab;
         }
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(LoadFromFile(path)); }
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(LoadFromMemory(binary)); }
         [Obsolete] public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
 
         public Object mainAsset { get { return m_First == null ? null : Asset(m_First, typeof(Object)); } }
-        public string[] GetAllAssetNames() { return new List<string>(m_Entries.Keys).ToArray(); }
         public bool Contains(string name) { return Find(name) != null; }
 
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
@@ -45,12 +43,6 @@ namespace UnityEngine
         {
             string entry = Find(name, type);
             return entry == null ? null : Asset(entry, type);
-        }
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            List<T> all = new List<T>();
-            foreach (string e in m_Entries.Keys) if (Asset(e, typeof(T)) is T t) all.Add(t);
-            return all.ToArray();
         }
 
         public void Unload(bool unloadAllLoadedObjects) { m_Entries.Clear(); m_Destroyed = true; }

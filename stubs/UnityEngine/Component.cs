@@ -35,8 +35,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.ComponentsOf<Component>(includeInactive, 1).FilterType(type); }
         public T GetComponentInParent<T>() { return First(transform.ComponentsOf<T>(false, -1)); }
         public Component GetComponentInParent(Type type) { return First(transform.ComponentsOf<Component>(false, -1).FilterType(type)); }
-        public T[] GetComponentsInParent<T>() { return transform.ComponentsOf<T>(false, -1); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return transform.ComponentsOf<T>(includeInactive, -1); }
 
         static T First<T>(T[] all) { return all.Length > 0 ? all[0] : default; }
 

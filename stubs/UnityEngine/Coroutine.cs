@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { Now, Fixed, Update, EndOfFrame }
+        internal enum Phase { Now, Update, EndOfFrame }
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
@@ -32,7 +32,6 @@ namespace UnityEngine
         {
             object w = m_Wait;
             if (phase == Phase.Now) return true;
-            if (w is WaitForFixedUpdate) return phase == Phase.Fixed;
             if (w is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
             if (phase != Phase.Update || Time.frameCount <= m_YieldFrame) return false;
             if (w is WaitForSeconds) return Time.time >= m_ResumeAt;
@@ -50,6 +49,7 @@ namespace UnityEngine
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); Stop(); return; }
+                if (m_Done) return;
                 if (!more) { m_Stack.Pop(); continue; }
                 object cur = top.Current;
                 if (cur is IEnumerator nested) { m_Stack.Push(nested); continue; }
@@ -73,8 +73,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -97,13 +95,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     // An operation that completes over frames (scene and asset loading, web requests).
     public class AsyncOperation : YieldInstruction
     {
@@ -111,7 +102,6 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public float progress { get; internal set; }
         public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
         internal void Complete()

@@ -18,8 +18,6 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
         public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
 
         // Lines are drawn in the scene view only: nothing to draw here.
         public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -56,10 +56,8 @@ namespace UnityEngine
                 while (fdt > 0f && s_FixedAcc >= fdt)
                 {
                     s_FixedAcc -= fdt;
-                    Time.fixedTime += fdt;
                     Time.deltaTime = fdt;
                     Each("FixedUpdate");
-                    Coroutines(Coroutine.Phase.Fixed);
                 }
                 Time.deltaTime = dt;
                 Each("Update");

@@ -8,16 +8,12 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKey(string name) { return false; }
         public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(string name) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return s_NoTouches; } }
         public static Touch GetTouch(int index) { return s_NoTouches[index]; }
@@ -29,7 +25,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 

@@ -59,8 +59,6 @@ namespace UnityEngine
             foreach (Object o in FindAll(type, false)) return o;
             return null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
-        public static Object[] FindObjectsOfType(Type type) { return FindAll(type, false).ToArray(); }
         internal static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindAll(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
 
         // Active objects (or every live one) of the loaded scenes that are of the given type.

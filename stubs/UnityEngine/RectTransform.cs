@@ -77,7 +77,7 @@ namespace UnityEngine
             LocalPos = old.LocalPos;
         }
 
-        public void GetLocalCorners(Vector3[] corners)
+        void GetLocalCorners(Vector3[] corners)
         {
             Rect r = rect;
             corners[0] = new Vector3(r.xMin, r.yMin);

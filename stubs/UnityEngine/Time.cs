@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }

@@ -51,7 +51,6 @@ namespace UnityEngine
         }
         public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -65,16 +64,6 @@ namespace UnityEngine
             return Unscale(Quaternion.Inverse(m_LocalRotation) * (p - LocalPos));
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformVector(Vector3 v)
-        {
-            v = m_LocalRotation * Vector3.Scale(m_LocalScale, v);
-            return m_Parent == null ? v : m_Parent.TransformVector(v);
-        }
-        public Vector3 InverseTransformVector(Vector3 v)
-        {
-            if (m_Parent != null) v = m_Parent.InverseTransformVector(v);
-            return Unscale(Quaternion.Inverse(m_LocalRotation) * v);
-        }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
@@ -106,12 +95,6 @@ namespace UnityEngine
         {
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
@@ -177,15 +160,9 @@ namespace UnityEngine
         }
         public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
 
-        List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : null; } }
-        public int GetSiblingIndex()
-        {
-            if (m_Parent != null) return m_Parent.m_Children.IndexOf(this);
-            return GameObject.s_All.FindAll(g => g.m_Transform.m_Parent == null && g.m_Scene == m_GameObject.m_Scene).FindIndex(g => g == m_GameObject);
-        }
         public void SetSiblingIndex(int index)
         {
-            List<Transform> s = Siblings;
+            List<Transform> s = m_Parent?.m_Children;
             if (s == null) return;
             s.Remove(this);
             s.Insert(Mathf.Clamp(index, 0, s.Count), this);

@@ -29,9 +29,6 @@ namespace UnityEngine
             m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
         }
 
-        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
-
         public Keyframe[] keys
         {
             get { return m_Keys.ToArray(); }
@@ -66,9 +63,6 @@ namespace UnityEngine
             if (n == 0) return 0f;
             Keyframe first = m_Keys[0], last = m_Keys[n - 1];
             if (n == 1) return first.value;
-            float len = last.time - first.time;
-            if (time < first.time) time = Wrap(preWrapMode, time, first.time, len);
-            else if (time > last.time) time = Wrap(postWrapMode, time, first.time, len);
             if (time <= first.time) return first.value;
             if (time >= last.time) return last.value;
             int i = 1;
@@ -81,12 +75,5 @@ namespace UnityEngine
             return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * m0 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * m1;
         }
 
-        static float Wrap(WrapMode mode, float time, float start, float len)
-        {
-            if (len <= 0f) return start;
-            if (mode == WrapMode.Loop) return start + Mathf.Repeat(time - start, len);
-            if (mode == WrapMode.PingPong) { float t = Mathf.Repeat(time - start, len * 2f); return start + len - Mathf.Abs(t - len); }
-            return time;
-        }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         ulong m_Hi, m_Lo;
 
-        public bool isValid { get { return m_Hi != 0 || m_Lo != 0; } }
 
         public static Hash128 Parse(string hashString)
         {

@@ -84,8 +84,6 @@ namespace UnityEngine
             return FromBasis(r, u, f);
         }
 
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
         // Quaternion of the rotation matrix whose columns are r, u, f.
         internal static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)

@@ -40,28 +40,22 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler { get; set; }
 
         public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
-        public string GetRequestHeader(string name) { return m_Headers.TryGetValue(name, out string v) ? v : null; }
-        public string GetResponseHeader(string name) { return m_Completed && m_Job.m_Headers.TryGetValue(name, out string v) ? v : null; }
-        public Dictionary<string, string> GetResponseHeaders() { return m_Completed ? new Dictionary<string, string>(m_Job.m_Headers) : null; }
 
         public bool isDone { get { return m_Completed; } }
         public bool isNetworkError { get { return isDone && m_Job.m_Error != null; } }
-        public bool isHttpError { get { return isDone && m_Job.m_Code >= 400; } }
         public bool isError { get { return isNetworkError; } }
         public long responseCode { get { return isDone ? m_Job.m_Code : -1; } }
         public string error
         {
             get { return !isDone ? null : m_Job.m_Error ?? (m_Job.m_Code >= 400 ? "HTTP/1.1 " + m_Job.m_Code + " " + (System.Net.HttpStatusCode)m_Job.m_Code : null); }
         }
-        public float downloadProgress { get { return isDone ? 1f : m_Job == null ? -1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : m_Job == null ? -1f : 0f; } }
 
         public AsyncOperation Send() { return SendWebRequest(); }
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
             if (m_Job != null) throw new InvalidOperationException("UnityWebRequest has already been sent");
             m_Job = new HttpJob(url, method, uploadHandler?.data, uploadHandler?.contentType, m_Headers, timeout);
-            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation(this);
+            AsyncOperation op = new AsyncOperation();
             // The operation completes on the main thread, at the first frame after the response.
             EngineLoop.AddPoll(() =>
             {
@@ -76,12 +70,6 @@ namespace UnityEngine.Networking
 
         public void Abort() { m_Job?.Abort(); }
         public void Dispose() { if (m_Job != null && !m_Job.done) m_Job.Abort(); }
-    }
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-        public UnityWebRequest webRequest { get; }
     }
 
     public abstract class DownloadHandler : IDisposable

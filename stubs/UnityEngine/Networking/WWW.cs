@@ -42,7 +42,6 @@ namespace UnityEngine
         }
         public byte[] bytes { get { return isDone ? m_Job.m_Body : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(m_Job.m_Body) : ""; } }
-        public Dictionary<string, string> responseHeaders { get { return m_Job.m_Headers; } }
         public AssetBundle assetBundle { get { return m_Bundle ?? (m_Bundle = isDone ? AssetBundle.LoadFromMemory(bytes) : null); } }
 
         public void Dispose() { if (!isDone) m_Job.Abort(); }

@@ -18,17 +18,15 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return m_Data?.m_Name; } }
         public string path { get { return m_Data == null ? null : "Assets/Scenes/" + m_Data.m_Name + ".unity"; } }
-        public int buildIndex { get { return m_Data?.m_BuildIndex ?? -1; } }
         public bool isLoaded { get { return m_Data != null && m_Data.m_Loaded; } }
         public int handle { get { return m_Data?.GetHashCode() ?? 0; } }
         public bool IsValid() { return m_Data != null; }
 
-        public GameObject[] GetRootGameObjects()
+        internal GameObject[] GetRootGameObjects()
         {
             SceneData d = m_Data;
             return GameObject.s_All.FindAll(g => g.m_Scene == d && g.m_Transform.m_Parent == null).ToArray();
         }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public static bool operator ==(Scene a, Scene b) { return a.m_Data == b.m_Data; }
         public static bool operator !=(Scene a, Scene b) { return a.m_Data != b.m_Data; }

@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         // The scene new objects go to (a scene being built first).
         internal static SceneData ActiveData
@@ -25,16 +24,12 @@ namespace UnityEngine.SceneManagement
 
         static SceneData Add(SceneData d) { s_Loaded.Add(d); return d; }
 
-        public static int sceneCount { get { return s_Loaded.Count; } }
         public static Scene GetActiveScene() { return new Scene(ActiveData); }
-        public static Scene GetSceneAt(int index) { return new Scene(s_Loaded[index]); }
         public static Scene GetSceneByName(string name) { return new Scene(s_Loaded.Find(d => d.m_Name == name)); }
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.isLoaded || !s_Loaded.Contains(scene.m_Data)) return false;
-            Scene old = GetActiveScene();
             s_Active = scene.m_Data;
-            activeSceneChanged?.Invoke(old, scene);
             return true;
         }
 
@@ -63,13 +58,12 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
 
-        // Called by EngineLoop at the start of each frame; a load waits while its allowSceneActivation is off.
+        // Called by EngineLoop at the start of each frame.
         internal static void ProcessPending()
         {
             while (s_Pending.Count > 0)
             {
                 var p = s_Pending[0];
-                if (p.unload == null && !p.op.allowSceneActivation) { p.op.progress = 0.9f; return; }
                 s_Pending.RemoveAt(0);
                 if (p.unload != null) Unload(p.unload);
                 else Load(p.name, p.mode);
@@ -81,7 +75,6 @@ namespace UnityEngine.SceneManagement
         {
             if (mode == LoadSceneMode.Single) foreach (SceneData d in s_Loaded.ToArray()) Unload(d);
             SceneData scene = Add(new SceneData { m_Name = name, m_BuildIndex = EngineLoop.SceneIndex(name) });
-            Scene old = new Scene(s_Active);
             if (mode == LoadSceneMode.Single || s_Active == null) s_Active = scene;
             s_Building = scene;
             try { EngineLoop.SceneBuilder(name)(); }
@@ -89,7 +82,6 @@ namespace UnityEngine.SceneManagement
             finally { s_Building = null; }
             scene.m_Loaded = true;
             if (mode == LoadSceneMode.Single) EngineLoop.s_LevelLoadTime = Time.time;
-            if (s_Active == scene) activeSceneChanged?.Invoke(old, new Scene(scene));
             sceneLoaded?.Invoke(new Scene(scene), mode);
         }
 
