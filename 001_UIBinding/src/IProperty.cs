@@ -1,0 +1,8 @@
+namespace UIBinding
+{
+	public interface IProperty<T>
+	{
+		T GetValue ();
+		void SetValue (T value, bool forceChange = false);
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.LightShadows.
+namespace UnityEngine
+{
+	public enum LightShadows { None, Hard, Soft }
+}
