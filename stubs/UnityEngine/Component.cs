@@ -14,8 +14,11 @@ namespace UnityEngine
         public override string name { get { return m_GameObject?.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
-        // Legacy shortcut.
+        // Legacy shortcuts to a component of the object.
         public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
 
         public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 

@@ -40,6 +40,10 @@ namespace UnityEngine
         public bool isStatic { get; set; }
         public Scene scene { get { return new Scene(m_Scene); } }
 
+        // Legacy shortcuts to a component of the object.
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+
         public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
@@ -138,8 +142,8 @@ namespace UnityEngine
             return null;
         }
 
-        // A primitive shape object; no mesh or collider here (nothing is rendered or simulated).
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
+        // A primitive shape object with its mesh filter and renderer (no shape mesh or collider here).
+        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer)); }
 
         internal void MoveToScene(SceneData scene)
         {

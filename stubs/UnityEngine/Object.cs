@@ -61,6 +61,8 @@ namespace UnityEngine
         }
         internal static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindAll(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
 
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T), false).ConvertAll(o => (T)o).ToArray(); }
+
         // Active objects (or every live one) of the loaded scenes that are of the given type.
         static List<Object> FindAll(Type type, bool includeInactive)
         {
