@@ -83,9 +83,20 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
+        readonly float m_Time;
+        float m_Until = -1f;
+        public WaitForSecondsRealtime(float time) { m_Time = time; }
+        // The wait starts when first asked; the instance can be yielded again afterwards.
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (m_Until < 0f) m_Until = Time.realtimeSinceStartup + m_Time;
+                if (Time.realtimeSinceStartup < m_Until) return true;
+                m_Until = -1f;
+                return false;
+            }
+        }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -98,18 +109,7 @@ namespace UnityEngine
     // An operation that completes over frames (scene and asset loading, web requests).
     public class AsyncOperation : YieldInstruction
     {
-        bool m_Done;
-        public bool isDone { get { return m_Done; } }
-        public float progress { get; internal set; }
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-
-        internal void Complete()
-        {
-            if (m_Done) return;
-            m_Done = true;
-            progress = 1f;
-            completed?.Invoke(this);
-        }
+        public bool isDone { get; private set; }
+        internal void Complete() { isDone = true; }
     }
 }

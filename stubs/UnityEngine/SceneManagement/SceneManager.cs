@@ -82,7 +82,8 @@ namespace UnityEngine.SceneManagement
             finally { s_Building = null; }
             scene.m_Loaded = true;
             if (mode == LoadSceneMode.Single) EngineLoop.s_LevelLoadTime = Time.time;
-            sceneLoaded?.Invoke(new Scene(scene), mode);
+            try { sceneLoaded?.Invoke(new Scene(scene), mode); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         static void Unload(SceneData d)
@@ -91,7 +92,8 @@ namespace UnityEngine.SceneManagement
             d.m_Loaded = false;
             s_Loaded.Remove(d);
             if (s_Active == d) s_Active = s_Loaded.Count > 0 ? s_Loaded[0] : null;
-            if (d.m_Name != "") sceneUnloaded?.Invoke(new Scene(d));
+            try { if (d.m_Name != "") sceneUnloaded?.Invoke(new Scene(d)); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 }
