@@ -9,7 +9,7 @@ public abstract class AbstractPage<T> : AbstractPage where T : AbstractMode
 
     protected override void Awake()
     {
-        StandardModel = (T)Activator.CreateInstance(typeof(T), this);
+        StandardModel = (T)Activator.CreateInstance(typeof(T), new object[] { this });
         base.Awake();
     }
 }
