@@ -13,7 +13,7 @@ public class IconSizeDataManager : MonoSingleton<IconSizeDataManager> {
 		if (dictionary != null) {
 			iconSieData = new Dictionary<string, Vector2>(dictionary.Count);
 			foreach (KeyValuePair<string, object> item in dictionary) {
-				iconSieData.Add(item.Key, Utils.StringToVector2(item.Value.ToString()));
+				iconSieData.Add(item.Key, item.Value.ToString().ToVector2());
 			}
 		}
 	}

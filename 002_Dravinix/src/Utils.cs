@@ -875,6 +875,25 @@ public static class Utils
         return color;
     }
 
+    /// <summary>
+    /// Whether the player's reputation still allows battles.
+    /// </summary>
+    public static bool CheckReputation()
+    {
+        return Dravinix.ProfileMgr.ReputationProfile.CanBattle();
+    }
+
+    /// <summary>
+    /// Switches the game to the language the language page offers.
+    /// </summary>
+    public static void ChangeLanguage(SupportedLanguage language)
+    {
+        SystemLanguage systemLanguage = language == SupportedLanguage.Simplified_Chinese ? SystemLanguage.ChineseSimplified
+            : language == SupportedLanguage.Traditional_Chinese ? SystemLanguage.ChineseTraditional
+            : (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language.ToString());
+        MonoSingleton<LanguageManager>.Inst.SetLanguage(systemLanguage);
+    }
+
     //Bubble排序：这个有什么用途？目前看貌似只和武器界面的排序有关系,已经解耦
     public static void BubbleSort<T>(IList<T> sortArray, Func<T, T, bool> comparison)
     {
