@@ -13,8 +13,26 @@ public class ResourcePool : MonoSingleton<ResourcePool>
     const string ExplosionFolder = "Prefabs/ExplosionPrefabs";
     const string PlayerPlaneFolder = "Prefabs/PlayerPlanePrefabs";
     const string MissileFolder = "Prefabs/MissilePrefabs";
+    const string BossAnimationFolder = "Animations/Boss";
 
     readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
+
+    AnimationClip[] _bossAnimations;
+
+    /// <summary>
+    /// The clips a boss plane picks its animation from.
+    /// </summary>
+    public AnimationClip[] BossAnimations
+    {
+        get
+        {
+            if (_bossAnimations == null)
+            {
+                _bossAnimations = Resources.LoadAll<AnimationClip>(BossAnimationFolder);
+            }
+            return _bossAnimations;
+        }
+    }
 
     /// <summary>
     /// Null when there is no resource at path.

@@ -38,4 +38,9 @@ public abstract class Singleton<T> where T : Singleton<T>, new() {
         }
     }
 
+    public static bool Exist()
+    {
+        return _Instance != null;
+    }
+
 }

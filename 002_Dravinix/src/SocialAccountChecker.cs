@@ -89,7 +89,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                             {
                                 // Switching stores the other account's UserId and returns to
                                 // Level1.
-                                Utils.SwitchAccount(userId);
+                                Dravinix.Utils.SwitchAccount(userId);
                             }, hideSubPage: true);
                         }
                     }

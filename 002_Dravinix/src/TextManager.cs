@@ -11,6 +11,7 @@ public class TextManager : MonoSingleton<TextManager>
     public string GameTitle { get; private set; }
     public string GameSubTitle { get; private set; }
     public string TaskInfo { get; private set; }
+    public string CommandInfo { get; private set; }
     public string DFMTip { get; private set; }
     public string AutoPilotInfo { get; private set; }
     public string WarningTime { get; private set; }
@@ -33,6 +34,11 @@ public class TextManager : MonoSingleton<TextManager>
     public void ShowTaskInfo(string text)
     {
         TaskInfo = text;
+    }
+
+    public void ShowCommandInfo(string text)
+    {
+        CommandInfo = text;
     }
 
     public void ShowDFMTip(string text)
