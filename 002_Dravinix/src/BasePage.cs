@@ -18,6 +18,11 @@ public abstract class BasePage : MonoBehaviourContext
     protected int currentSubPageId;
 
     /// <summary>
+    /// The number this page was last shown as among its parent's tabs or inner pages.
+    /// </summary>
+    protected int subPageId;
+
+    /// <summary>
     /// The data of the last show.
     /// </summary>
     protected Hashtable data;
@@ -125,6 +130,7 @@ public abstract class BasePage : MonoBehaviourContext
             }
             if (++n == id)
             {
+                child.subPageId = n;
                 child.BringIn(data);
             }
             else
