@@ -4,6 +4,7 @@ using UnityEngine;
 using Facebook.Unity;
 using System;
 using LeanCloud;
+using GameFramework;
 
 public static class FBHelper
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using GameFramework;
 
 /// <summary>
 /// Scene-level controller for one match: picks the terrain, starts the timer, adds the mode
@@ -472,7 +473,7 @@ public class MissionStateMachine : MonoBehaviour
             gameInfoText = MonoSingleton<LanguageManager>.inst.GetValue("Result_" + result.ToString());
         }
 
-        MonoSingleton<BGMController>.inst.FadeOut();
+        MonoSingleton<Dravinix.BGMController>.inst.FadeOut();
         Messenger<bool>.Broadcast("TurnInGameAudio", false);
         if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.DUEL ||
             MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.SCUFFLE ||

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using Messegers;
 /// <summary>
 /// Profile info panel. It refreshes on every UserProfileUpdated and runs a one-second reputation
 /// timer while shown.

@@ -1,4 +1,5 @@
 using EZData;
+using GameFramework;
 
 /// <summary>
 /// Binding context for the settings list. The On/Off labels are kept in sync through the MusicOn

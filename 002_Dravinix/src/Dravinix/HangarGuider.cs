@@ -23,7 +23,7 @@ namespace Dravinix{
             AddListener();
         }
 
-		protected override void Release() {
+		public override void Release() {
             RemoveListener();
         }
 

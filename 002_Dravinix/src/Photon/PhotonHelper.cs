@@ -11,7 +11,6 @@ using ObscuredTypes;
 using ServerInt = System.Int32;
 using static Photon.PhotonParams;
 using LitJson;
-using Loom = GameFramework.Loom;
 using static Dravinix.GameFuncMgr;
 
 namespace Photon

@@ -41,7 +41,7 @@ namespace VelviVo
         {
             //注册回调
 
-            Messegers.AddListener("UserProfileUpdated", RefreshItems);
+            Messenger.AddListener("UserProfileUpdated", RefreshItems);
 
 
             SetLeftBtn();
@@ -86,7 +86,7 @@ namespace VelviVo
         {
             // Every subscription made in OnBringIn is undone here, so bringing the page in again
             // does not register a second handler.
-            Messegers.RemoveListener("UserProfileUpdated", RefreshItems);
+            Messenger.RemoveListener("UserProfileUpdated", RefreshItems);
             StandardModel.LeftBtnList.OnItemSelect -= BtnList_Click;
             CancelInvoke("RefreshTimeInfo");
 
