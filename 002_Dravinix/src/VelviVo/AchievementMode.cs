@@ -1,5 +1,4 @@
 using UIBinding;
-using LeanCloud.Play;
 using UnityEngine;
 
 /**

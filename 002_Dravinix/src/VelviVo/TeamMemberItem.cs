@@ -1,4 +1,3 @@
-using Loom;
 using UnityEngine;
 using UnityEngine.Serialization;
 using XLua;
