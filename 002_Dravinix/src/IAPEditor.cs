@@ -28,7 +28,7 @@ public class IAPEditor : AbstractIAP
             IAPManager.Inst.IAPPurchaseState = IAPPurchaseState.PurchaseEnd;
             if (t.Result.Success)
             {
-                Debugger.Log("PurchaseSuccess");
+                Dravinix.Debugger.Log("PurchaseSuccess");
                 if (OnPurchaseSuccess != null)
                     OnPurchaseSuccess(productIdentifier, productIdentifier, true);
             }
