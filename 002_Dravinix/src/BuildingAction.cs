@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 public class BuildingAction : UnitActionBase {
   public BuildingAction() {

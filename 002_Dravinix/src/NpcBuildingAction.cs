@@ -1,3 +1,5 @@
+using Dravinix;
+
 /**
  * NPC建筑单位的动作实现
  */

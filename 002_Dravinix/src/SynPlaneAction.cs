@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Mirrors a remote player's plane. Missiles and cannon fire arrive by RPC and are replayed here.

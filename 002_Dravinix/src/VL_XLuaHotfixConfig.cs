@@ -136,7 +136,7 @@ public static class VL_XLuaHotfixConfig
         typeof(UnitManager),
         typeof(PlayerPlaneAction),
         typeof(MirrorPlaneAction),
-        typeof(UnitActionBase),
+        typeof(Dravinix.UnitActionBase),
         typeof(OffensiveUnitActionBase),
         typeof(NpcBuildingAction),
         typeof(MirrorActionBase),

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Dravinix;
+
+public class AIPlaneAction : PlaneActionBase
+{
+}

@@ -1,0 +1,5 @@
+using ObscuredTypes;
+
+public class CannonProperty
+{
+}

@@ -1,0 +1,6 @@
+namespace Dravinix
+{
+    public class AIPlaneBonusCfgData : ITextCfgData, IAIPlaneBonusCfgData
+    {
+    }
+}

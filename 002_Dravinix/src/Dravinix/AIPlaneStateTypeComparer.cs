@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Dravinix
+{
+    public struct AIPlaneStateTypeComparer : IEqualityComparer<AIPlaneStateType>
+    {
+    }
+}

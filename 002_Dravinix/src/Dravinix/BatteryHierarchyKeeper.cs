@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Dravinix
+{
+    public abstract class BatteryHierarchyKeeper : UnitHierarchyKeeper
+    {
+    }
+}

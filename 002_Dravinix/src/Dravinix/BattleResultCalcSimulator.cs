@@ -1,0 +1,6 @@
+namespace Dravinix
+{
+    public static class BattleResultCalcSimulator
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Dravinix
+{
+    public class GiftCodeExchangeProfile : JsonProfile, IGiftCodeExchangeProfile
+    {
+    }
+}

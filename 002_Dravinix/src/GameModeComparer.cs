@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+using Dravinix;
+
+public class GameModeComparer : IEqualityComparer<GameMode>
+{
+}

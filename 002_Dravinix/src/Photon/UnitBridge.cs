@@ -1,0 +1,6 @@
+namespace Photon
+{
+    public class UnitBridge
+    {
+    }
+}

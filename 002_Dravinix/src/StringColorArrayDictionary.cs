@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class StringColorArrayDictionary : SerializableDictionary<string, Color[]>
+{
+}

@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public class StringFloatDictionary : SerializableDictionary<string, float>
+{
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class StringVector2Dictionary : SerializableDictionary<string, Vector2>
+{
+}
