@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Boss开场、玩家开场2个动画控制

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Dravinix;
 
 public class CareerRewardPage : BaseGameOverRewardPage {
 	private CareerRewardModel rootDataModel;

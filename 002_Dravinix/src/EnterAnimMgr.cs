@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 //战机的进场动画
 public class EnterAnimMgr : MonoBehaviour

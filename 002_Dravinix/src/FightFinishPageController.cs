@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Runs the end-of-battle sequence: result banner, score page for versus modes, then the reward,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Steers the player aircraft each frame: reads tilt or joystick input, runs stunt manoeuvres or

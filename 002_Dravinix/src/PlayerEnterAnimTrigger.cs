@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Dravinix;
 
 public class PlayerEnterAnimTrigger : MonoBehaviour
 {

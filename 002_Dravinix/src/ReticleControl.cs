@@ -1,5 +1,6 @@
 using Core.Util;
 using UnityEngine;
+using Dravinix;
 using System.Collections;
 using System.Collections.Generic;
 

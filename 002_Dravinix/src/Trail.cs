@@ -1,3 +1,4 @@
+using Dravinix;
 /// <summary>
 /// Draws one wing-tip trail as a LineRenderer whose vertices are sampled from a ring buffer of
 /// recent tip positions; a left and a right trail read each other to bend toward a shared centre.
