@@ -1,5 +1,13 @@
 using ObscuredTypes;
 
+/// <summary>
+/// A plane's decoys as the battle uses them; PropertyCfg fills it from config.
+/// </summary>
 public class DecoyProperty
 {
+    public ObscuredInt Id;
+    public ObscuredInt Count;
+    public ObscuredFloat ColdTime;
+    public ObscuredFloat Sustain;
+    public ObscuredFloat Effect;
 }

@@ -1,0 +1,18 @@
+using ObscuredTypes;
+
+namespace Dravinix
+{
+    /// <summary>
+    /// What every battle unit has: armour and its resistance to missiles and locks.
+    /// </summary>
+    public class UnitProperty
+    {
+        public ObscuredInt Id;
+        public ObscuredFloat HP;
+        public ObscuredFloat AntiInterference;
+        public ObscuredFloat InterferMissileAngle;
+        public ObscuredFloat InterferLockSpeed;
+        public ObscuredFloat InterferLockDistance;
+        public ObscuredFloat ArmorRecoverPerSec;
+    }
+}
