@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.ParticleSystemScalingMode.
+namespace UnityEngine
+{
+	public enum ParticleSystemScalingMode { Hierarchy, Local, Shape }
+}
