@@ -1,3 +1,9 @@
+/// <summary>
+/// What an edge-of-screen arrow points at.
+/// </summary>
 public enum ArrowType
 {
+    BasicArrow,
+    MissileArrow,
+    RadarArrow,
 }

@@ -1,3 +1,13 @@
+/// <summary>
+/// Goals of a career mission; config names them.
+/// </summary>
 public enum CareerSubtaskType
 {
+    None,
+    Victory,
+    HpLimit,
+    KillNum,
+    TimeLimit,
+    HitRate,
+    Rank,
 }

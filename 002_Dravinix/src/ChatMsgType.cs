@@ -1,3 +1,9 @@
+/// <summary>
+/// Chat channels.
+/// </summary>
 public enum ChatMsgType
 {
+    world,
+    team,
+    group,
 }
