@@ -145,7 +145,7 @@ public class UnitManager : MonoBehaviour
         if (!IsAlive)
             return;
         float damageReduce;
-        unitAction.ApplyDamage(0, damage, damageSource, out damageReduce);
+        unitAction.ApplyDamage(0, damage, (Dravinix.DamageSource)damageSource, out damageReduce);
         if (!IsAlive)
         {
             unitAction.LifeCount--;

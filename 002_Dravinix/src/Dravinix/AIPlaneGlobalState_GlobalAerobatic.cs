@@ -22,7 +22,6 @@ public class AIPlaneGlobalState_GlobalAerobatic : IAIPlaneState, IAIBasicState
         private static float PerceiveMissileSqrDis = 640000f;
         private static float PerceiveMissileMinHeight = 600f;
         private AIAerobaticType aerobaticType = AIAerobaticType.none;
-        public AIAerobaticType AerobaticType { get { return aerobaticType; } }
         private Vector3 specialRotated;
         private float horizSpeed = 200f;
         private Quaternion reverseRotation = Quaternion.identity;

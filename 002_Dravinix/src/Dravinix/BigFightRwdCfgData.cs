@@ -1,6 +1,13 @@
 namespace Dravinix
 {
-    public class BigFightRwdCfgData : ITextCfgData, IOAFightRwdCfgData
+    /// <summary>
+    /// Big fight reward campaigns read from the "bigFightRwd" file.
+    /// </summary>
+    public class BigFightRwdCfgData : OAFightRwdCfgData
     {
+        public override string ConfigFileName
+        {
+            get { return "bigFightRwd"; }
+        }
     }
 }
