@@ -89,9 +89,9 @@ public class TeamChatPage : ChatPage
 
             item.SenderVSPoint = message.medal;
 
-            // Only Administrator rank and above get the accept and refuse buttons; this depends on
-            // how the TeamTitle enum is ordered.
-            if (Singleton<TeamManager>.inst.TeamTitle >= TeamTitle.Administrator)
+            // Only officer rank and above get the accept and refuse buttons; this depends on
+            // how the TeamTitleEnum enum is ordered.
+            if (Singleton<TeamManager>.inst.TeamTitle >= Dravinix.TeamTitleEnum.TITLE_OFFICER)
             {
                 item.ButtonVisible = true;
             }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dravinix;
 using System.Collections;
 using System.Collections.Generic;
 
