@@ -3,6 +3,7 @@ using Dravinix;
 using System.Collections;
 using CYBEVIO;
 using MyDebug;
+using EZData;
 
 public class HUDPageLogic : MonoSingleton<HUDPageLogic>
 {

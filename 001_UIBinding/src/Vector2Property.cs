@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace UIBinding
+{
+	public class Vector2Property : Property<Vector2>
+	{
+	}
+}
