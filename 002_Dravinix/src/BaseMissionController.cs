@@ -263,7 +263,7 @@ public abstract partial class BaseMissionController : MonoBehaviour
         if (BattleContext.IsPvpMode && HashCodeMgr.IsPlayer(lastAttackHashCode))
         {
             GameMode gameMode = BattleContext.GameMode;
-            PlayerAgent playerAgent = MonoSingleton<Photon.BattlefieldMgr>.Inst.GetPlayerAgent(unitManager.HashCode);
+            Photon.PlayerAgent playerAgent = MonoSingleton<Photon.BattlefieldMgr>.Inst.GetPlayerAgent(unitManager.HashCode);
             if (playerAgent != null)
             {
                 int exp = 0;

@@ -7,9 +7,9 @@ namespace VelviVo
     /// </summary>
     public interface IOnlineItemDataContext
     {
-        void SetUp(PlayerAgent playerAgent);
+        void SetUp(Photon.PlayerAgent playerAgent);
         void Update();
         Vector3 ItemPos {get;}
-        PlayerAgent PlayerAgent { get;}
+        Photon.PlayerAgent PlayerAgent { get;}
     }
 }

@@ -59,7 +59,7 @@ namespace VelviVo
 				_privateItemPosProperty.SetValue(value, false);
 			}
 		}
-		public PlayerAgent PlayerAgent
+		public Photon.PlayerAgent PlayerAgent
 		{
 			get;
 			private set;
@@ -76,7 +76,7 @@ namespace VelviVo
             }
         }
 
-        public virtual void SetUp(PlayerAgent playerAgent)
+        public virtual void SetUp(Photon.PlayerAgent playerAgent)
         {
             PlayerAgent = playerAgent;
             Alias = playerAgent.NickName;
