@@ -55,6 +55,14 @@ public class UserProfile : Singleton<UserProfile>
     public float CareerFlyTime { get; set; }
     public int SurvivalMaxWave { get; set; }
 
+    /// <summary>
+    /// The career records of each mode, which the career stars are read from.
+    /// </summary>
+    public string TaskBoss { set { CareerRecordMgr.Inst.LoadRecord(GameModes.BOSS, value); } }
+    public string TaskCannonOnly { set { CareerRecordMgr.Inst.LoadRecord(GameModes.CANNON_ONLY, value); } }
+    public string TaskDuel { set { CareerRecordMgr.Inst.LoadRecord(GameModes.DUEL, value); } }
+    public string TaskScuffle { set { CareerRecordMgr.Inst.LoadRecord(GameModes.SCUFFLE, value); } }
+
     public int TeamId { get; set; }
     public double ForbiddenChatTime { get; set; }
     public string LastChangeYearMonth { get; set; }
