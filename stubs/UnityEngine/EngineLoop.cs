@@ -56,10 +56,8 @@ namespace UnityEngine
                 while (fdt > 0f && s_FixedAcc >= fdt)
                 {
                     s_FixedAcc -= fdt;
-                    Time.fixedTime += fdt;
                     Time.deltaTime = fdt;
                     Each("FixedUpdate");
-                    Coroutines(Coroutine.Phase.Fixed);
                 }
                 Time.deltaTime = dt;
                 Each("Update");
@@ -92,9 +90,9 @@ namespace UnityEngine
         {
             MonoBehaviour[] all = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in all)
-                if (mb.m_IsOn && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
+                if (mb.m_ActiveAndEnabled && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
             foreach (MonoBehaviour mb in all)
-                if (mb.m_IsOn && mb.m_Started) Messages.Send(mb, message);
+                if (mb.m_ActiveAndEnabled && mb.m_Started) Messages.Send(mb, message);
         }
 
         // Sends a message to every live script (OnApplicationQuit, OnApplicationPause ...).
