@@ -1,3 +1,4 @@
+using Dravinix;
 using EZData;
 using LitJson;
 using MyDebug;

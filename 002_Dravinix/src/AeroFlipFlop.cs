@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Back flip: the plane pitches -180° and rolls 180° over args.totalTime while the camera rig is

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Sideways barrel roll: the model rolls 720° (sign by direction) while the plane slides along its

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Dravinix;
 
 public class ArrowBehaviour : MonoBehaviour
 {

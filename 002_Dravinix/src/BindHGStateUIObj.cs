@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Links a UI object to the hangar guide states it reacts to, and forwards its clicks to the guider

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 
 public class DFMEnterState: DFMState

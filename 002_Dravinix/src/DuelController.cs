@@ -20,12 +20,12 @@ public class DuelController : BaseMissionController
     {
         if (!isFighting) return;
 
-        if (Dravinix.FightTimeMgr.Inst.IsTimeOut())
+        if (FightTimeMgr.Inst.IsTimeOut())
         {
             Timeout();
         }
 
-        float passedTime = Dravinix.FightTimeMgr.Inst.DisplayTime;
+        float passedTime = FightTimeMgr.Inst.DisplayTime;
         if (!Mathf.Approximately(passedTime, lastGameTime))
         {
             MonoSingleton<Dravinix.BattleUIAgent>.Inst.UpdateTime_Duel(passedTime);
@@ -87,7 +87,7 @@ public class DuelController : BaseMissionController
         // The NPC appears 3 s after start. It is placed near the birth point closest to the player
         // within 3500, plus up to 300 of random spread on X and Z, and faces the player.
         Invoke("CreateNPC", 3f);
-        Dravinix.FightTimeMgr.Inst.Timing(duelData.GameTime);
+        FightTimeMgr.Inst.Timing(duelData.GameTime);
 
         MonoSingleton<Dravinix.BattleUIAgent>.Inst.UpdateScore_Duel(0, 0);
         MonoSingleton<Dravinix.BattleUIAgent>.Inst.UpdateKillCount_Duel(0);
@@ -183,7 +183,7 @@ public class DuelController : BaseMissionController
         {
             scoreData.killedTimes++;
             Invoke("CreatePlayerPlane", 3f);
-            MonoSingletonAC<Dravinix.FadeControl>.Inst.FadeoutThenFadein(2.5f);
+            MonoSingletonAC<FadeControl>.Inst.FadeoutThenFadein(2.5f);
         }
         else
         {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Sets up the player plane's parts, camera and flight scripts, then drives flight and engine sound

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// 爆炸管理器, 请挂载到场景内的物体

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Shows this object only while the fight tutorial is in one of careState, or outside them when

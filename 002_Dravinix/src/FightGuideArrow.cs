@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Bouncing arrow shown only while the fight tutorial is in one of careState.

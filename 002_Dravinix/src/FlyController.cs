@@ -38,7 +38,7 @@ public class FlyController : MonoBehaviour
     public FlipFlopArgs flipFlopArgs;
     public ClimboutArgs climboutArgs;
 
-    private Dravinix.DFMStateMachine dfmStateMachine;
+    private DFMStateMachine dfmStateMachine;
 
 
     [Range(36,56)]

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 /// <summary>
 /// 箭头
 /// </summary>

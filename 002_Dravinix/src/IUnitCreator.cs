@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Base for all unit creators; holds the shared camp tagging and flying sound setup.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Linq;

@@ -27,12 +27,12 @@ public class LevelRaceController : BaseMissionController
     {
         if (!isFighting) return;
 
-        if (Dravinix.FightTimeMgr.Inst.IsTimeOut())
+        if (FightTimeMgr.Inst.IsTimeOut())
         {
             Timeout();
         }
 
-        float passedTime = Dravinix.FightTimeMgr.Inst.DisplayTime;
+        float passedTime = FightTimeMgr.Inst.DisplayTime;
         if (!Mathf.Approximately(passedTime, lastGameTime))
         {
             MonoSingleton<Dravinix.BattleUIAgent>.Inst.UpdateTime_LevelRace(passedTime);
@@ -65,7 +65,7 @@ public class LevelRaceController : BaseMissionController
         // The first wave waits for the sum of the three base delays before spawning.
         Invoke("CreateNPC", FirstWaveWaitTime + InfoTotalTime + WaveStartDelayTime);
 
-        Dravinix.FightTimeMgr.Inst.Timing(raceData.Time);
+        FightTimeMgr.Inst.Timing(raceData.Time);
 
         for (int i = 0; i < MaxPlaneCount; i++)
         {
@@ -171,7 +171,7 @@ public class LevelRaceController : BaseMissionController
             else
             {
                 Invoke("CreatePlayerPlane", 3f);
-                MonoSingletonAC<Dravinix.FadeControl>.Inst.FadeoutThenFadein(2.5f);
+                MonoSingletonAC<FadeControl>.Inst.FadeoutThenFadein(2.5f);
             }
         }
         else

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Restarts a UI tween and plays the clock sound each time the "NearTheTime" message is broadcast.

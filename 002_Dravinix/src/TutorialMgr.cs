@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 using System;
 using System.Collections.Generic;
 using MiniJSON;

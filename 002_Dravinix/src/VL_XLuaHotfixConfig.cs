@@ -144,7 +144,7 @@ public static class VL_XLuaHotfixConfig
         typeof(BatteryActionBase),
         typeof(CannonBatteryAction),
         typeof(MissileBatteryAction),
-        typeof(PropertyCfg),
+        typeof(Dravinix.PropertyCfg),
         typeof(CanvasPaddingHelper),
         typeof(CanvasPadding),
         typeof(LanguageManager),

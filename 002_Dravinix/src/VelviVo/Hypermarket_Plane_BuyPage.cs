@@ -356,7 +356,7 @@ namespace VelviVo
             this.PlaneName = Dravinix.LocalizeUtils.GetPlaneName(this.planeId);
             // Checked against the charged price in the charged currency, not the list price.
             this.IsEnough = Dravinix.ResHelper.IsResEnough(this.costId, this.Price, false);
-            Dravinix.PlaneParameter planeParameter = Dravinix.CfgDataCollection.GetPlaneParameterCfgData().GetPlaneParameter(this.planeId);
+            PlaneParameter planeParameter = Dravinix.CfgDataCollection.GetPlaneParameterCfgData().GetPlaneParameter(this.planeId);
             Dravinix.PlaneCommonAttrCfgData planeCommonAttrCfgData = Dravinix.CfgDataCollection.GetPlaneCommonAttrCfgData();
             int i = 0;
             // These four stats are always shown, in this order, in the first four list slots.

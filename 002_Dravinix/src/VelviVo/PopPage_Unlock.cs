@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using Dravinix;
 using UnityEngine.UI;
 
 namespace VelviVo
