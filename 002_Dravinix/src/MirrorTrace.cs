@@ -1,5 +1,7 @@
-using UnityEngine;
-
+/// <summary>
+/// The flight of a missile that another client simulates; MissileTrace keeps one beside its
+/// LocalTrace.
+/// </summary>
 public class MirrorTrace
 {
 }
