@@ -4,6 +4,7 @@ using UnityEngine;
 using Dravinix;
 using WeldaNix;
 using Ext;
+using GameFramework;
 
 /// <summary>
 /// Scene-level controller for one match: picks the terrain, starts the timer, adds the mode
@@ -475,7 +476,7 @@ public class MissionStateMachine : MonoBehaviour
             gameInfoText = MonoSingleton<LanguageManager>.inst.GetValue("Result_" + result.ToString());
         }
 
-        MonoSingleton<BGMController>.inst.FadeOut();
+        MonoSingleton<Dravinix.BGMController>.inst.FadeOut();
         Messenger<bool>.Broadcast("TurnInGameAudio", false);
         if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.DUEL ||
             MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.SCUFFLE ||
