@@ -42,7 +42,7 @@ public class AirFlowControl : MonoBehaviour
 
             // During a movie the airflow renderer is switched off. Update never switches it back
             // on.
-            if(BattleManager.Inst.isInMovie)
+            if(BattleManager.Inst.IsInMovie)
             {
                 if(myRenderer.enabled)
                 {

@@ -31,7 +31,7 @@ public class BossAnimation : MonoBehaviour
         // The movie camera is parented to the boss so it follows the entry animation.
         myCamera.transform.parent = transform;
 
-        BattleManager.Inst.isInMovie = true;
+        BattleManager.Inst.IsInMovie = true;
 
         MonoBehaviourSingleton<CameraManager>.inst.ShowMovieCamera(true);
         MonoSingleton<FadeControl>.inst.ToTransparent();
@@ -46,7 +46,7 @@ public class BossAnimation : MonoBehaviour
             if(MonoBehaviourSingleton<CameraManager>.Exist())
             {
                 MonoBehaviourSingleton<CameraManager>.inst.UnShowMovieCamera(true);
-                BattleManager.Inst.isInMovie = false;
+                BattleManager.Inst.IsInMovie = false;
                 enabled = false;
                 MonoSingleton<FadeControl>.inst.ToTransparent();
                 // Puts the Fighter model back at the root's origin after the animation moved it.

@@ -21,4 +21,21 @@ public class CannonProperty
     /// Seconds between two shots.
     /// </summary>
     public ObscuredFloat SparkInterval;
+
+    /// <summary>
+    /// Renews the keys of the obscured values, so that their memory keeps changing.
+    /// </summary>
+    public void ObscuredUpdate()
+    {
+        Id.RandomizeCryptoKey();
+        Damage.RandomizeCryptoKey();
+        Distance.RandomizeCryptoKey();
+        ColliderSize.RandomizeCryptoKey();
+        Speed.RandomizeCryptoKey();
+        CannonPierceDamage.RandomizeCryptoKey();
+        Count.RandomizeCryptoKey();
+        HotTime.RandomizeCryptoKey();
+        ColdTime.RandomizeCryptoKey();
+        SparkInterval.RandomizeCryptoKey();
+    }
 }

@@ -10,4 +10,16 @@ public class DecoyProperty
     public ObscuredFloat ColdTime;
     public ObscuredFloat Sustain;
     public ObscuredFloat Effect;
+
+    /// <summary>
+    /// Renews the keys of the obscured values, so that their memory keeps changing.
+    /// </summary>
+    public void ObscuredUpdate()
+    {
+        Id.RandomizeCryptoKey();
+        Count.RandomizeCryptoKey();
+        ColdTime.RandomizeCryptoKey();
+        Sustain.RandomizeCryptoKey();
+        Effect.RandomizeCryptoKey();
+    }
 }

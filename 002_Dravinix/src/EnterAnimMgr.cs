@@ -147,7 +147,7 @@ public class EnterAnimMgr : MonoBehaviour
       begainPlayTime = Time.time;
 
       animState = AnimState.Playing;
-      BattleManager.Inst.isInMovie = true;
+      BattleManager.Inst.IsInMovie = true;
     }
   }
   //重置场景层次结构
@@ -175,6 +175,6 @@ public class EnterAnimMgr : MonoBehaviour
     CameraManager.inst.UnShowMovieCamera(false);
 
     animState = AnimState.None;
-    BattleManager.Inst.isInMovie = false;
+    BattleManager.Inst.IsInMovie = false;
   }
 }

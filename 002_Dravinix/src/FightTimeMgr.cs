@@ -163,7 +163,7 @@ public class FightTimeMgr : MonoBehaviour
             if (BattleManager.Inst != null)
             {
                 // Time is frozen during a cutscene, but displayTime is still refreshed.
-                if (!BattleManager.Inst.isInMovie)
+                if (!BattleManager.Inst.IsInMovie)
                 {
                     gameTime += 1.0f;
                 }

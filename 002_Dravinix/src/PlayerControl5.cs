@@ -208,7 +208,7 @@ public class PlayerControl5 : MonoBehaviour
 
             // No forward movement while the entry cinematic plays; returning here also skips the
             // translate below.
-            if (BattleManager.Inst.isInMovie)
+            if (BattleManager.Inst.IsInMovie)
             {
                 //飞机进场时不执行位移
                 return;

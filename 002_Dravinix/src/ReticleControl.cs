@@ -53,7 +53,7 @@ public class ReticleControl : MonoBehaviour
 
     void Update()
     {
-        if (player && MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera && !BattleManager.Inst.isInMovie)
+        if (player && MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera && !BattleManager.Inst.IsInMovie)
         {
             myTransform.localPosition = Vector3.zero;
             Vector3 worldPos = realModel.TransformPoint(pos1);

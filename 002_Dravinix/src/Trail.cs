@@ -244,7 +244,7 @@ public class Trail : UnityEngine.MonoBehaviour {
 	private void LateUpdate ()
 	{
 		this.freshPoints ();
-		if ((BattleManager.Exist () && BattleManager.Inst.isInMovie) || this.isAutoPilot) {
+		if ((BattleManager.Exist () && BattleManager.Inst.IsInMovie) || this.isAutoPilot) {
 			this.lineRenderer.enabled = false;
 			return;
 		}

@@ -30,7 +30,7 @@ public class TrailControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Glow is forced to 0 during movies, but a is kept so the glow resumes afterwards.
-        if (!BattleManager.Inst.isInMovie)
+        if (!BattleManager.Inst.IsInMovie)
             renderer.sharedMaterial.SetFloat("_IlluminCol", a);
         else
             renderer.sharedMaterial.SetFloat("_IlluminCol", 0f);

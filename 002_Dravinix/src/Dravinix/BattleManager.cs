@@ -13,6 +13,9 @@ namespace Dravinix
         public bool IsFinished { get; private set; }
         public bool IsInMovie { get; set; }
         public bool OverPageReady { get; private set; }
+        public Color winColor;
+        public Color loseColor;
+        public Color drawColor;
 
         public static bool IsGameOver
         {
@@ -81,6 +84,17 @@ namespace Dravinix
             var status = BattleStatusMgr.BattleStatus as BattleStatus_Offline;
             if (status != null)
                 Client.Request("HandleGameResult", Json.Serialize(status.ExportStatus()));
+        }
+
+        public Color GetColorByPvpResult(PvpResult result)
+        {
+            switch (result)
+            {
+                case PvpResult.Win: return winColor;
+                case PvpResult.Planish: return drawColor;
+                case PvpResult.Lose: return loseColor;
+            }
+            return Color.white;
         }
 
         public void PvpOver(PvpResult result)

@@ -22,5 +22,26 @@ namespace Dravinix
         public ObscuredFloat MissileBurnDamage;
         public ObscuredFloat ReloadTime;
         public TargetType TargetType;
+
+        /// <summary>
+        /// Renews the keys of the obscured values, so that their memory keeps changing.
+        /// </summary>
+        public void ObscuredUpdate()
+        {
+            Id.RandomizeCryptoKey();
+            Damage.RandomizeCryptoKey();
+            ColliderSize.RandomizeCryptoKey();
+            Speed.RandomizeCryptoKey();
+            SpeedUp.RandomizeCryptoKey();
+            LockTime.RandomizeCryptoKey();
+            LockDistance.RandomizeCryptoKey();
+            LiveTime.RandomizeCryptoKey();
+            MaxRotateAngle.RandomizeCryptoKey();
+            TraceAbility.RandomizeCryptoKey();
+            X2DamageProbability.RandomizeCryptoKey();
+            Count.RandomizeCryptoKey();
+            MissileBurnDamage.RandomizeCryptoKey();
+            ReloadTime.RandomizeCryptoKey();
+        }
     }
 }

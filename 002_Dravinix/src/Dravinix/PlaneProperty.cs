@@ -19,5 +19,22 @@ namespace Dravinix
         public ObscuredFloat DFMFollowAngle;
         public ObscuredFloat DFMMissileAngleAdd;
         public ObscuredInt CoatId;
+
+        public override void ObscuredUpdate()
+        {
+            base.ObscuredUpdate();
+            MaxSpeed.RandomizeCryptoKey();
+            NormalSpeed.RandomizeCryptoKey();
+            MinSpeed.RandomizeCryptoKey();
+            RotateSpeed.RandomizeCryptoKey();
+            MaxEnergy.RandomizeCryptoKey();
+            EnergyAddPerSec.RandomizeCryptoKey();
+            MotionConsumeReduce.RandomizeCryptoKey();
+            DamageReduce.RandomizeCryptoKey();
+            DFMFollowTime.RandomizeCryptoKey();
+            DFMFollowAngle.RandomizeCryptoKey();
+            DFMMissileAngleAdd.RandomizeCryptoKey();
+            CoatId.RandomizeCryptoKey();
+        }
     }
 }

@@ -14,5 +14,19 @@ namespace Dravinix
         public ObscuredFloat InterferLockSpeed;
         public ObscuredFloat InterferLockDistance;
         public ObscuredFloat ArmorRecoverPerSec;
+
+        /// <summary>
+        /// Renews the keys of the obscured values, so that their memory keeps changing.
+        /// </summary>
+        public virtual void ObscuredUpdate()
+        {
+            Id.RandomizeCryptoKey();
+            HP.RandomizeCryptoKey();
+            AntiInterference.RandomizeCryptoKey();
+            InterferMissileAngle.RandomizeCryptoKey();
+            InterferLockSpeed.RandomizeCryptoKey();
+            InterferLockDistance.RandomizeCryptoKey();
+            ArmorRecoverPerSec.RandomizeCryptoKey();
+        }
     }
 }

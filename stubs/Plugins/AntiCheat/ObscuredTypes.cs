@@ -15,6 +15,8 @@ namespace ObscuredTypes
         public static ObscuredInt operator --(ObscuredInt value) { return value._value - 1; }
 
         public int GetDecrypted() { return _value; }
+        // No key is kept, so there is none to renew.
+        public void RandomizeCryptoKey() { }
 
         public bool Equals(ObscuredInt other) { return _value == other._value; }
         public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
@@ -46,6 +48,7 @@ namespace ObscuredTypes
         public static implicit operator float(ObscuredFloat value) { return value._value; }
 
         public float ToFloat() { return _value; }
+        public void RandomizeCryptoKey() { }
 
         public bool Equals(ObscuredFloat other) { return _value.Equals(other._value); }
         public override bool Equals(object obj) { return obj is ObscuredFloat o && Equals(o); }
