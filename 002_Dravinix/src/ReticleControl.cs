@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -51,7 +52,7 @@ public class ReticleControl : MonoBehaviour
 
     void Update()
     {
-        if (player && MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera && !BattleManager.Inst.isInMovie)
+        if (player && MonoBehaviourSingleton<CameraManager>.inst.CurrentCamera && !BattleManager.Inst.IsInMovie)
         {
             myTransform.localPosition = Vector3.zero;
             Vector3 worldPos = realModel.TransformPoint(pos1);

@@ -1,3 +1,4 @@
+using Dravinix;
 using Messegers;
 /// <summary>
 /// Draws one wing-tip trail as a LineRenderer whose vertices are sampled from a ring buffer of
@@ -243,7 +244,7 @@ public class Trail : UnityEngine.MonoBehaviour {
 	private void LateUpdate ()
 	{
 		this.freshPoints ();
-		if ((BattleManager.Exist () && BattleManager.Inst.isInMovie) || this.isAutoPilot) {
+		if ((BattleManager.Exist () && BattleManager.Inst.IsInMovie) || this.isAutoPilot) {
 			this.lineRenderer.enabled = false;
 			return;
 		}
