@@ -1,0 +1,52 @@
+// Stand-in for FingerGestures' gesture types (Gesture, DiscreteGesture, ContinuousGesture, Drag/Swipe/LongPress/Pinch/Twist): what a recognizer reports.
+using UnityEngine;
+
+public abstract class Gesture
+{
+    public Vector2 Position { get; set; }
+    public Vector2 StartPosition { get; set; }
+    public int ClusterId { get; set; }
+}
+
+public abstract class DiscreteGesture : Gesture
+{
+}
+
+public enum ContinuousGesturePhase { None, Started, Updated, Ended }
+
+public abstract class ContinuousGesture : Gesture
+{
+    public ContinuousGesturePhase Phase { get; set; }
+}
+
+namespace DigitalRubyShared
+{
+    // The game names the drag gesture also by this name; the global DragGesture derives from it.
+    public class DragGesture : ContinuousGesture
+    {
+        public Vector2 DeltaMove { get; set; }
+    }
+}
+
+public class DragGesture : DigitalRubyShared.DragGesture
+{
+}
+
+public class SwipeGesture : DiscreteGesture
+{
+    public Vector2 Move { get; set; }
+    public float Velocity { get; set; }
+    public FingerGestures.SwipeDirection Direction { get; set; }
+}
+
+public class LongPressGesture : DiscreteGesture
+{
+}
+
+public class PinchGesture : ContinuousGesture
+{
+}
+
+public class TwistGesture : ContinuousGesture
+{
+}

@@ -1,0 +1,13 @@
+// Stand-in for NGUI's BetterList: a list with an item count named size.
+using System.Collections.Generic;
+
+public class BetterList<T>
+{
+    readonly List<T> mList = new List<T>();
+
+    public int size { get { return mList.Count; } }
+
+    public T this[int i] { get { return mList[i]; } set { mList[i] = value; } }
+
+    public void Add(T item) { mList.Add(item); }
+}

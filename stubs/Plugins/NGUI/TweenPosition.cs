@@ -1,0 +1,12 @@
+// Stand-in for NGUI's TweenPosition: tweens the local position.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
+    public override void SetCurrentValueToStart() { transform.localPosition = from; }
+    public override void SetCurrentValueToEnd() { transform.localPosition = to; }
+}

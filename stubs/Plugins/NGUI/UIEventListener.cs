@@ -1,0 +1,21 @@
+// Stand-in for NGUI's UIEventListener: hands an object's click and press messages to delegates.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+
+    void OnClick() { if (onClick != null) onClick(gameObject); }
+
+    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        return listener != null ? listener : go.AddComponent<UIEventListener>();
+    }
+}
