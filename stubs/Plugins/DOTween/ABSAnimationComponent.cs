@@ -1,4 +1,4 @@
-// Stand-in for DOTween Pro's DG.Tweening.Core.ABSAnimationComponent and DOTween's Debugger: base of animation components.
+// Stand-in for DOTween Pro's DG.Tweening.Core.ABSAnimationComponent (base of animation components) and DOTween's Debugger.
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -20,7 +20,11 @@ namespace DG.Tweening.Core
         public abstract void DOComplete();
         public abstract void DOKill();
     }
+}
 
+namespace DG.Tweening
+{
+    // In DG.Tweening (not .Core) so that code in DG.Tweening finds it before the game's own global Debugger.
     public static class Debugger
     {
         public static int logPriority;

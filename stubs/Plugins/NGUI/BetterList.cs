@@ -10,4 +10,6 @@ public class BetterList<T>
     public T this[int i] { get { return mList[i]; } set { mList[i] = value; } }
 
     public void Add(T item) { mList.Add(item); }
+
+    public bool Contains(T item) { return mList.Contains(item); }
 }

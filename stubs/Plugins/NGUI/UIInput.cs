@@ -6,5 +6,6 @@ public class UIInput : MonoBehaviour
 {
     public string value = "";
     public string defaultText = "";
+    public int characterLimit;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 }

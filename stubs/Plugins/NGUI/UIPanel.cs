@@ -6,6 +6,9 @@ public class UIPanel : MonoBehaviour
     public Vector4 baseClipRegion;
     public Vector2 clipOffset;
 
+    // Asks for the panel's draw calls to be rebuilt; the stand-in draws nothing, so there is nothing to rebuild.
+    public void SetDirty() { }
+
     // Centre (x, y) and size (z, w) of the clip region in the panel's space.
     public Vector4 finalClipRegion
     {
