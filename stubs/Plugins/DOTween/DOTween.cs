@@ -14,14 +14,10 @@ namespace DG.Tweening
         static readonly List<Tween> s_Tweens = new List<Tween>();
         static GameObject s_Driver;
         static readonly LerpPlugin<float, FloatOptions> s_Float = new LerpPlugin<float, FloatOptions>((a, b, e) => a + (b - a) * e);
-        static readonly LerpPlugin<Vector2, VectorOptions> s_Vector2 = new LerpPlugin<Vector2, VectorOptions>((a, b, e) => a + (b - a) * e);
         static readonly LerpPlugin<Vector3, VectorOptions> s_Vector3 = new LerpPlugin<Vector3, VectorOptions>((a, b, e) => a + (b - a) * e);
-        static readonly LerpPlugin<Color, ColorOptions> s_Color = new LerpPlugin<Color, ColorOptions>((a, b, e) => a + (b - a) * e);
 
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) { return To(s_Float, getter, setter, endValue, duration); }
-        public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration) { return To(s_Vector2, getter, setter, endValue, duration); }
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) { return To(s_Vector3, getter, setter, endValue, duration); }
-        public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) { return To(s_Color, getter, setter, endValue, duration); }
 
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration) where TPlugOptions : struct
         {

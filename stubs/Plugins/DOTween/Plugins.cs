@@ -16,7 +16,6 @@ namespace DG.Tweening.Plugins.Options
 {
     public struct FloatOptions { }
     public struct VectorOptions { }
-    public struct ColorOptions { }
 
     public struct SpiralOptions
     {

@@ -36,13 +36,7 @@ namespace DG.Tweening
 
         static float Span(Tween t) { return t.delay + (t.loops < 0 ? t.duration : t.FullDuration); }
 
-        internal override void Startup()
-        {
-            started = true;
-            foreach (Item i in items) if (i.tween != null && !i.tween.started) i.tween.Startup();
-        }
-
-        // Moves every nested tween whose span was crossed since the last position, then fires crossed callbacks.
+        // Moves every nested tween whose span was crossed since the last position (taking its start value when first reached) and fires crossed callbacks.
         internal override void Apply(float t, int loop)
         {
             float to = t * duration, from = pos;
