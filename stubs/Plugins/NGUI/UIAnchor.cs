@@ -5,17 +5,15 @@ public class UIAnchor : MonoBehaviour
 {
     public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
-    public Camera uiCamera;
     public Side side = Side.Center;
-    public Vector2 relativeOffset = Vector2.zero;
 
     void Update()
     {
-        Camera cam = uiCamera != null ? uiCamera : NGUITools.FindCameraForLayer(gameObject.layer);
+        Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
         if (cam == null) return;
         float x = side == Side.BottomLeft || side == Side.Left || side == Side.TopLeft ? 0f : side == Side.TopRight || side == Side.Right || side == Side.BottomRight ? 1f : 0.5f;
         float y = side == Side.TopLeft || side == Side.Top || side == Side.TopRight ? 1f : side == Side.BottomLeft || side == Side.Bottom || side == Side.BottomRight ? 0f : 0.5f;
-        Vector3 p = cam.ViewportToWorldPoint(new Vector3(x + relativeOffset.x, y + relativeOffset.y, 0f));
+        Vector3 p = cam.ViewportToWorldPoint(new Vector3(x, y, 0f));
         transform.position = new Vector3(p.x, p.y, transform.position.z);
     }
 }

@@ -1,18 +1,13 @@
-// Stand-in for NGUI's UITweener: base of the Tween* components; moves a factor 0..1 over frame time and calls onFinished at the end.
+// Stand-in for NGUI's UITweener: base of the Tween* components; moves a factor 0..1 over real frame time and calls onFinished at the end.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-    public enum Style { Once, Loop, PingPong }
-
-    public static UITweener current;
 
     public Method method = Method.Linear;
-    public Style style = Style.Once;
     public AnimationCurve animationCurve;
-    public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
     public int tweenGroup;
@@ -26,24 +21,16 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float time = ignoreTimeScale ? RealTime.time : Time.time;
+        float time = RealTime.time;
         if (!mStarted) { mStarted = true; mStartTime = time + delay; }
         if (time < mStartTime) return;
-        tweenFactor += (duration > 0f ? mDirection / duration : mDirection * 1000f) * (ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime);
-        if (style == Style.Loop && tweenFactor > 1f) tweenFactor -= Mathf.Floor(tweenFactor);
-        else if (style == Style.PingPong && (tweenFactor > 1f || tweenFactor < 0f))
-        {
-            tweenFactor = tweenFactor > 1f ? 2f - tweenFactor : -tweenFactor;
-            mDirection = -mDirection;
-        }
-        if (style == Style.Once && (duration == 0f || tweenFactor > 1f || tweenFactor < 0f))
+        tweenFactor += (duration > 0f ? mDirection / duration : mDirection * 1000f) * RealTime.deltaTime;
+        if (duration == 0f || tweenFactor > 1f || tweenFactor < 0f)
         {
             tweenFactor = Mathf.Clamp01(tweenFactor);
             Sample(tweenFactor, true);
             enabled = false;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = null;
         }
         else Sample(tweenFactor, false);
     }
@@ -99,7 +86,6 @@ public abstract class UITweener : MonoBehaviour
         comp.duration = duration;
         comp.tweenFactor = 0f;
         comp.mDirection = 1f;
-        comp.style = Style.Once;
         comp.enabled = true;
         return comp;
     }
