@@ -27,6 +27,8 @@ namespace DG.Tweening
         internal void Step(float dt)
         {
             if (!active || !playing) return;
+            // A tween whose target object was destroyed is killed.
+            if (target is Object o && o == null) { DoKill(false); return; }
             if (!backwards && delayElapsed < delay)
             {
                 delayElapsed += dt;
