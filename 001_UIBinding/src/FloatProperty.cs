@@ -1,0 +1,6 @@
+namespace UIBinding
+{
+	public class FloatProperty : Property<float>
+	{
+	}
+}
