@@ -30,6 +30,14 @@ public interface IMessageHandler
     void OnUpdate();
 }
 
+public enum ContinuousGesturePhase
+{
+    None,
+    Started,
+    Updated,
+    Ended,
+}
+
 /// <summary>
 /// None is set to 100 rather than following VersusBtn, which leaves room to add sounds below it
 /// without renumbering None.

@@ -1,4 +1,5 @@
 // Stand-in for FingerGestures' gesture types (Gesture, DiscreteGesture, ContinuousGesture, Drag/Swipe/LongPress/Pinch/Twist): what a recognizer reports.
+// Compiled with the game: ContinuousGesture's phase is the game's own ContinuousGesturePhase (Dravinix/Define.cs).
 using UnityEngine;
 
 public abstract class Gesture
@@ -11,8 +12,6 @@ public abstract class Gesture
 public abstract class DiscreteGesture : Gesture
 {
 }
-
-public enum ContinuousGesturePhase { None, Started, Updated, Ended }
 
 public abstract class ContinuousGesture : Gesture
 {
