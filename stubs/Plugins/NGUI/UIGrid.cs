@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UIGrid: places its children on a grid of fixed cells.
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
     public enum Arrangement { Horizontal, Vertical }
 
@@ -9,17 +9,6 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
-    public bool repositionNow;
-
-    protected virtual void Start() { Reposition(); }
-
-    protected virtual void Update()
-    {
-        if (!repositionNow) return;
-        repositionNow = false;
-        Reposition();
-    }
 
     // The children in order, inactive ones left out when hideInactive.
     public BetterList<Transform> GetChildList()
@@ -34,7 +23,7 @@ public class UIGrid : MonoBehaviour
     }
 
     // Row by row (or column by column when vertical), maxPerLine cells per line (0: one line).
-    public virtual void Reposition()
+    public override void Reposition()
     {
         BetterList<Transform> list = GetChildList();
         int x = 0, y = 0;

@@ -1,24 +1,13 @@
 // Stand-in for NGUI's UITable: places its children in rows and columns sized by each child's widgets.
 using UnityEngine;
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
-    public bool repositionNow;
-
-    protected virtual void Start() { Reposition(); }
-
-    protected virtual void Update()
-    {
-        if (!repositionNow) return;
-        repositionNow = false;
-        Reposition();
-    }
 
     // Top to bottom, columns children per row (0: one column).
-    public virtual void Reposition()
+    public override void Reposition()
     {
         float x = 0, y = 0, rowHeight = 0;
         int col = 0;
