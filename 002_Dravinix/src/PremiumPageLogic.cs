@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Messegers;
 /// <summary>
 /// Booster shop page. Each lifecycle method first checks for a registered Lua hotfix, and if there
 /// is one, it replaces the whole C# body.
@@ -150,7 +151,7 @@ public class PremiumPageLogic : BasePage
 				// Every profile update resets each row to the first price option.
 				premiumModelItem.SwitchWares(0);
 				premiumModelItem.Desc = PremiumModelItem.GetDesc(premium);
-				premiumModelItem.UseCrystal = CYBEVIO.Utils.IsCrystal(premium.costType);
+				premiumModelItem.UseCrystal = Utils.IsCrystal(premium.costType);
 			}
 		}
 	}

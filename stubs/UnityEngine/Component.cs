@@ -14,8 +14,11 @@ namespace UnityEngine
         public override string name { get { return m_GameObject?.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
-        // Legacy shortcut.
+        // Legacy shortcuts to a component of the object.
         public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
 
         public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
@@ -24,6 +27,7 @@ namespace UnityEngine
         public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return transform.ComponentsOf<T>(false, 0); }
         public Component[] GetComponents(Type type) { return transform.ComponentsOf<Component>(false, 0).FilterType(type); }
+        public void GetComponents(Type type, List<Component> results) { results.Clear(); results.AddRange(GetComponents(type)); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return First(transform.ComponentsOf<T>(includeInactive, 1)); }
         public Component GetComponentInChildren(Type type) { return First(GetComponentsInChildren(type, false)); }
@@ -34,8 +38,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.ComponentsOf<Component>(includeInactive, 1).FilterType(type); }
         public T GetComponentInParent<T>() { return First(transform.ComponentsOf<T>(false, -1)); }
         public Component GetComponentInParent(Type type) { return First(transform.ComponentsOf<Component>(false, -1).FilterType(type)); }
-        public T[] GetComponentsInParent<T>() { return transform.ComponentsOf<T>(false, -1); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return transform.ComponentsOf<T>(includeInactive, -1); }
 
         static T First<T>(T[] all) { return all.Length > 0 ? all[0] : default; }
 
