@@ -1,10 +1,11 @@
-// Stand-in for NGUI's UIPanel: the clip region of its widgets, shifted by the clip offset as the panel scrolls.
+// Stand-in for NGUI's UIPanel: the draw depth and clip region of its widgets, the region shifted by the clip offset as the panel scrolls.
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
     public Vector4 baseClipRegion;
     public Vector2 clipOffset;
+    public int depth;
 
     // Asks for the panel's draw calls to be rebuilt; the stand-in draws nothing, so there is nothing to rebuild.
     public void SetDirty() { }

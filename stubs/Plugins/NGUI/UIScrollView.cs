@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
+    public enum Movement { Horizontal, Vertical, Unrestricted }
+
+    public Movement movement = Movement.Horizontal;
     UIPanel mPanel;
 
     public UIPanel panel { get { return mPanel != null ? mPanel : (mPanel = GetComponent<UIPanel>()); } }
@@ -10,15 +13,18 @@ public class UIScrollView : MonoBehaviour
     // True while a touch drags the content; the stand-in receives no drags.
     public bool isDragging { get { return false; } }
 
-    // Moves the content back inside the clip region (content smaller than the view keeps to its left and top edges).
+    public bool canMoveHorizontally { get { return movement != Movement.Vertical; } }
+    public bool canMoveVertically { get { return movement != Movement.Horizontal; } }
+
+    // Moves the content back inside the clip region along the directions it scrolls (content smaller than the view keeps to its left and top edges).
     public bool RestrictWithinBounds(bool instant, bool horizontal = true, bool vertical = true)
     {
         if (panel == null) return false;
         Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
         Vector4 clip = panel.finalClipRegion;
         Vector3 offset = Vector3.zero;
-        if (horizontal) offset.x = Constrain(b.min.x, b.max.x, clip.x - clip.z / 2, clip.x + clip.z / 2, true);
-        if (vertical) offset.y = Constrain(b.min.y, b.max.y, clip.y - clip.w / 2, clip.y + clip.w / 2, false);
+        if (horizontal && canMoveHorizontally) offset.x = Constrain(b.min.x, b.max.x, clip.x - clip.z / 2, clip.x + clip.z / 2, true);
+        if (vertical && canMoveVertically) offset.y = Constrain(b.min.y, b.max.y, clip.y - clip.w / 2, clip.y + clip.w / 2, false);
         if (offset.sqrMagnitude < 0.1f) return false;
         if (instant)
         {
