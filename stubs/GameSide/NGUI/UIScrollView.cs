@@ -1,4 +1,5 @@
 // Stand-in for NGUI's UIScrollView: content scrolled inside its panel and kept within the panel's clip region.
+// Compiled with the game beside SpringPanel, through which it springs.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
