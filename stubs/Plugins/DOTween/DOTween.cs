@@ -14,9 +14,11 @@ namespace DG.Tweening
         static readonly List<Tween> s_Tweens = new List<Tween>();
         static GameObject s_Driver;
         static readonly LerpPlugin<float, FloatOptions> s_Float = new LerpPlugin<float, FloatOptions>((a, b, e) => a + (b - a) * e);
+        static readonly LerpPlugin<int, NoOptions> s_Int = new LerpPlugin<int, NoOptions>((a, b, e) => (int)Math.Round(a + (b - a) * (double)e));
         static readonly LerpPlugin<Vector3, VectorOptions> s_Vector3 = new LerpPlugin<Vector3, VectorOptions>((a, b, e) => a + (b - a) * e);
 
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) { return To(s_Float, getter, setter, endValue, duration); }
+        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) { return To(s_Int, getter, setter, endValue, duration); }
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) { return To(s_Vector3, getter, setter, endValue, duration); }
 
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration) where TPlugOptions : struct

@@ -14,6 +14,7 @@ namespace DG.Tweening.Plugins.Core
 
 namespace DG.Tweening.Plugins.Options
 {
+    public struct NoOptions { }
     public struct FloatOptions { }
     public struct VectorOptions { }
 
