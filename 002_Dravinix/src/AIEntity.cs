@@ -21,7 +21,7 @@ public class AIEntity : IAIPlaneEntity
         // 载入 AI 属性
         AIPlaneAttr aiAttr = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(planeAction.AiID);
         // 载入 飞机属性
-        PlaneProperty planeProp = planeAction.PlaneProperty;
+        Dravinix.PlaneProperty planeProp = planeAction.PlaneProperty;
         // 读取 AI 智能行为参数
         SetIntelligent(planeAction.AiID);
         // 飞机初始速度

@@ -31,11 +31,11 @@ public class AIPlaneAction : PlaneActionBase
             AiID = Convert.ToInt32(value);
         if (parameters.TryGetValue((byte)HashCodeMgr.NetEventParam.Index.BindScore, out value))
             BindScore = Convert.ToInt32(value);
-        PlaneProperty = UnitProperty as PlaneProperty;
+        PlaneProperty = UnitProperty as Dravinix.PlaneProperty;
         if (parameters.TryGetValue((byte)HashCodeMgr.NetEventParam.Index.CannonProperty, out value))
             CannonProperty = value as CannonProperty;
         if (parameters.TryGetValue((byte)HashCodeMgr.NetEventParam.Index.MissileProperty, out value))
-            MissilePropertyToAir = value as MissileProperty;
+            MissilePropertyToAir = value as Dravinix.MissileProperty;
         if (parameters.TryGetValue((byte)HashCodeMgr.NetEventParam.Index.DecoyProperty, out value))
             DecoyProperty = value as DecoyProperty;
     }

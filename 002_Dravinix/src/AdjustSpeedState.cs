@@ -48,7 +48,7 @@ public class AdjustSpeedState : State
                 preUnitManager = preTarget.GetComponent<UnitManager>();
             }
         }
-        PlaneProperty planeProperty = entity.aiPlaneAction.PlaneProperty;
+        Dravinix.PlaneProperty planeProperty = entity.aiPlaneAction.PlaneProperty;
         if (preTarget == null) {
             // Without a target the speed eases back to normal over about 2 seconds, slower than
             // the 0.5 seconds used below.

@@ -31,7 +31,7 @@ public class CareerTaskMgr : DataMgrSingleton<CareerTaskMgr>
 
     public string GetBossMilitaryRank(int bossLevel)
     {
-        return LocalizeUtils.GetBossMilitaryRank(bossLevel);
+        return Dravinix.LocalizeUtils.GetBossMilitaryRank(bossLevel);
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using Dravinix;
 /// </summary>
 public class LocalTrace
 {
-    private MissileProperty property;
+    private Dravinix.MissileProperty property;
     private Transform missile;
     private Transform target;
     private float rotateTime;
@@ -20,7 +20,7 @@ public class LocalTrace
     private Vector3 lastTargetPosition;
     private MissileTrace owner;
 
-    public void SetUp(MissileProperty missileProperty, UnitManager attacker, Transform missileTransform, Transform targetTransform,
+    public void SetUp(Dravinix.MissileProperty missileProperty, UnitManager attacker, Transform missileTransform, Transform targetTransform,
         float targetInitDistance, float rotateTime, float downTime, float startSpeed, Vector3 rotateSpeed, float traceAbility, MissileTrace owner)
     {
         property = missileProperty;

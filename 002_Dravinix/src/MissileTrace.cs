@@ -19,7 +19,7 @@ public sealed class MissileTrace : UnityEngine.MonoBehaviour
     public BoxCollider MyCollider;
     private MissileChunk _chunk;
 
-    public MissileProperty MissileProperty;
+    public Dravinix.MissileProperty MissileProperty;
 
     public ObscuredFloat FlyTime;
     public ObscuredFloat LiveTime;
@@ -99,7 +99,7 @@ public sealed class MissileTrace : UnityEngine.MonoBehaviour
         Destroy();
     }
 
-    public void SetUp(int fireId, UnitManager attackerUnitManager, MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, UnitManager targetUnitManager, bool isLocal)
+    public void SetUp(int fireId, UnitManager attackerUnitManager, Dravinix.MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, UnitManager targetUnitManager, bool isLocal)
     {
         if (planeCommonAttrCfgData == null)
         {

@@ -13,12 +13,12 @@ public abstract class OffensiveUnitActionBase : UnitActionBase
     /// <summary>
     /// 对空导弹属性
     /// </summary>
-    public MissileProperty MissilePropertyToAir;
+    public Dravinix.MissileProperty MissilePropertyToAir;
 
     /// <summary>
     /// 对地导弹属性
     /// </summary>
-    public MissileProperty MissilePropertyToGround;
+    public Dravinix.MissileProperty MissilePropertyToGround;
 
     /// <summary>
     /// 主炮属性
@@ -82,7 +82,7 @@ public abstract class OffensiveUnitActionBase : UnitActionBase
     /// <summary>
     /// 发射导弹基础实现
     /// </summary>
-    protected void MissileFire_Base( int fireId,UnitManager unitManager, MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, Vector3 postion, Quaternion rotation, UnitManager missileTarget, bool isLocal)
+    protected void MissileFire_Base( int fireId,UnitManager unitManager, Dravinix.MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, Vector3 postion, Quaternion rotation, UnitManager missileTarget, bool isLocal)
     {
         // Missiles come from a pool, so SetUp must fully reset the state of any reused instance.
         var missile = UnityObjectPool.GenericPoolManager<MissileTrace>

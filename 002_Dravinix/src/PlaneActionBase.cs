@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class PlaneActionBase : MirrorActionBase
 {
     public int PlaneId;
-    public PlaneProperty PlaneProperty;
+    public Dravinix.PlaneProperty PlaneProperty;
     public ObscuredInt LastDecoyFireId;
 
     #region Abstract Methods

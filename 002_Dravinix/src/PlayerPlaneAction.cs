@@ -10,8 +10,8 @@ public class PlayerPlaneAction : PlaneActionBase
 	private ObscuredFloat nowEnergy;
 	private Transform[] _leftMissiles;
 	private Transform[] _rightMissiles;
-	private MissileProperty freeMissilePropertyToAir;
-	private MissileProperty freeMissilePropertyToGround;
+	private Dravinix.MissileProperty freeMissilePropertyToAir;
+	private Dravinix.MissileProperty freeMissilePropertyToGround;
 	private CannonProperty freeCannonProperty;
 	private DecoyProperty freeDecoyProperty;
 	private float lastSynArmorRecoverTime;
@@ -782,7 +782,7 @@ public class PlayerPlaneAction : PlaneActionBase
         {
             float currentSpeed = flyController.powerSystem.currentSpeed;
             Vector3 currentRotateSpeed = flyController.flySystem.currentRotateSpeed;
-            MissileProperty missileProperty = ((missileType == WeaponType.MissileGr) ? MissilePropertyToGround : MissilePropertyToAir);
+            Dravinix.MissileProperty missileProperty = ((missileType == WeaponType.MissileGr) ? MissilePropertyToGround : MissilePropertyToAir);
             // Index 0 of the rack arrays is the air rack and index 1 is the ground rack. These are
             // the same indexes SetMissileModeVisible uses in ReloadMissile.
             if (missileType == WeaponType.Missile)
