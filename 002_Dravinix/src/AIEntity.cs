@@ -29,11 +29,11 @@ public class AIEntity : IAIPlaneEntity
         // 载入 飞机敏捷度
         SetAgility(planeProp.RotateSpeed);
         // 载入 锁定目标距离
-        float lockR = aiAttr.GetAttrValueOrDefault(ParameterType.missileLockRange);
+        float lockR = aiAttr.GetAttrValueOrDefault(Dravinix.ParameterType.missileLockRange);
         // Stored squared so that it can be compared with squared distances without a square root.
         sqrLockDistance = Mathf.Pow(lockR, 2);
         // 载入 最大搜寻角度
-        canSeeAngle = aiAttr.GetAttrValueOrDefault(ParameterType.reactionAngle);
+        canSeeAngle = aiAttr.GetAttrValueOrDefault(Dravinix.ParameterType.reactionAngle);
         // 设置行为切换参数
         AIUtilities.ChangeStateByDistance(this);
     }

@@ -45,7 +45,7 @@ public class AIPlaneAttr
 	/// <summary>
 	/// 飞机属性
 	/// </summary>
-	public Dictionary<ParameterType, float> Attr;
+	public Dictionary<Dravinix.ParameterType, float> Attr;
 
 	//随机获得飞机型号
 	public int GetPlaneId(){
@@ -54,7 +54,7 @@ public class AIPlaneAttr
 		return value;
 	}
 
-	public float GetAttrValueOrDefault(ParameterType pType){
+	public float GetAttrValueOrDefault(Dravinix.ParameterType pType){
 		// Missing attribute types read as 0 instead of throwing.
 		if (Attr.ContainsKey (pType)) {
 			return Attr[pType];

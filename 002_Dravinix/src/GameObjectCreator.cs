@@ -123,22 +123,22 @@ public static partial class GameObjectCreator
 
         // 取属性
         var gameMode = BattleContext.GameMode;
-        PlaneProperty planeProperty = PropertyCfg.ConfigPlaneProperty(planeId, coatId, equipParaWrapper, techParaWrapper, coatParaWrapper, premiumSnapshot, planeParameter, planeCommonCfgData, CfgDataCollection.GetEquipmentAttrCfgData(), CfgDataCollection.GetPremiumCfgData());
+        Dravinix.PlaneProperty planeProperty = PropertyCfg.ConfigPlaneProperty(planeId, coatId, equipParaWrapper, techParaWrapper, coatParaWrapper, premiumSnapshot, planeParameter, planeCommonCfgData, CfgDataCollection.GetEquipmentAttrCfgData(), CfgDataCollection.GetPremiumCfgData());
         var propertyCfg = ProfileMgr.WeaponProfile;
 
-        MissileProperty activeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
-        MissileProperty activeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
+        Dravinix.MissileProperty activeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
+        Dravinix.MissileProperty activeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
         CannonProperty activeCannonProperty = PropertyCfg.ConfigCannonProperty(planeId, activeCannon, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, propertyCfg);
         DecoyProperty activeDecoyProperty = PropertyCfg.ConfigDecoyPropery(planeId, activeDecoy, weaponAttrCfgData, propertyCfg);
 
         // When the free weapon id equals the active id, the same property object is reused instead
         // of configuring it a second time. Both parameter slots then point at one instance.
-        MissileProperty freeMissileProperty = activeMissileProperty;
+        Dravinix.MissileProperty freeMissileProperty = activeMissileProperty;
         if (freeMissile != activeMissile)
         {
             freeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, freeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
         }
-        MissileProperty freeMissileGrProperty = activeMissileGrProperty;
+        Dravinix.MissileProperty freeMissileGrProperty = activeMissileGrProperty;
         if (freeMissileGr != activeMissileGr)
         {
             freeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, freeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
@@ -243,9 +243,9 @@ public static partial class GameObjectCreator
             MissileColliderSizeCfgData missileColliderSizeCfgData = CfgDataCollection.GetMissileColliderSizeCfgData();
             WeaponAttrCfgData weaponAttrCfgData = CfgDataCollection.GetWeaponAttrCfgData();
 
-            PlaneProperty property = PropertyCfg.ConfigNpcPlane_PlaneProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, gameMode);
+            Dravinix.PlaneProperty property = PropertyCfg.ConfigNpcPlane_PlaneProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, gameMode);
             CannonProperty cannonProperty = PropertyCfg.ConfigNpcPlane_CannonProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, planeCommonCfgData, gameMode);
-            MissileProperty missileProperty = PropertyCfg.ConfigNpcPlane_MissileProperty(aiId, unitId, false, weaponAttrCfgData, aiPlaneAttrCfgData, missileColliderSizeCfgData, planeParameter, planeCommonCfgData, gameMode);
+            Dravinix.MissileProperty missileProperty = PropertyCfg.ConfigNpcPlane_MissileProperty(aiId, unitId, false, weaponAttrCfgData, aiPlaneAttrCfgData, missileColliderSizeCfgData, planeParameter, planeCommonCfgData, gameMode);
             DecoyProperty decoyProperty = PropertyCfg.ConfigNpcPlane_DecoyProperty(aiId, aiPlaneAttrCfgData,weaponAttrCfgData);
 
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, property);
@@ -261,7 +261,7 @@ public static partial class GameObjectCreator
         {
             // Buildings and batteries store their UnitProperty under the PlaneProperty key. That
             // one slot holds the base stats for every unit type.
-            UnitProperty unitProperty;
+            Dravinix.UnitProperty unitProperty;
             PropertyCfg.ConfigBuilding(createInfo.aiID, out unitProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData());
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, unitProperty);
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.CurrentHP, (float)unitProperty.HP);
@@ -272,8 +272,8 @@ public static partial class GameObjectCreator
         else if (createInfo.unitType == Dravinix.UnitType.MissileBattery)
         {
             // 配置属性
-            UnitProperty property;
-            MissileProperty missileProperty;
+            Dravinix.UnitProperty property;
+            Dravinix.MissileProperty missileProperty;
 
             PropertyCfg.ConfigMissileBattery(createInfo.aiID, out property, out missileProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData(), CfgDataCollection.GetPlaneCommonAttrCfgData());
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, property);
@@ -287,7 +287,7 @@ public static partial class GameObjectCreator
         else if (createInfo.unitType == Dravinix.UnitType.CannonBattery)
         {
             // 配置属性
-            UnitProperty property;
+            Dravinix.UnitProperty property;
             CannonProperty cannonProperty;
 
             PropertyCfg.ConfigCannonBattery(createInfo.aiID, out property, out cannonProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData());

@@ -548,7 +548,7 @@ public class NavalBattleController : BaseMissionController
         NavalBattleSubtaskBean firstSubtaskBean = nbLevBean.GetSubtaskBean(1);
         // The player always spawns at the first stage's first player coordinate, and respawns in
         // later stages use that same point.
-        NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(firstSubtaskBean.playerCoordList[0]);
+        Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(firstSubtaskBean.playerCoordList[0]);
 
         // activePlaneIdx moves one slot forward per spawn. Once it runs past the chosen squad, it
         // falls back to slot 0.
@@ -616,7 +616,7 @@ public class NavalBattleController : BaseMissionController
         {
             // All enemy planes use the first enemy coordinate, scattered on a sphere of 150 units
             // around it.
-            NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(curSubtaskBean.enemyPlaneCoordList[0]);
+            Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(curSubtaskBean.enemyPlaneCoordList[0]);
             Vector3 npcPosition = ubc.position + Random.onUnitSphere * 150;
             Quaternion npcRotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcPosition);
             GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
@@ -654,7 +654,7 @@ public class NavalBattleController : BaseMissionController
             for (int i = 0; i < cnt; i++)
             {
                 string prefabName = CfgDataCollection.GetNavalBattleCfgData().GetWarshipPrefabName(taskBean.enemyWarshipList[i]);
-                NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(taskBean.enemyWarshipCoordList[i]);
+                Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(taskBean.enemyWarshipCoordList[i]);
 
                 GameObject warshipPrefab = Loader.GameEctPrefabLoader(prefabName);
                 GameObject warshipGO = (GameObject)GameObject.Instantiate(warshipPrefab, ubc.position, ubc.rotation);
