@@ -1,5 +1,6 @@
 /// <summary>
-/// NULL is last (11), and adding a mode before it shifts that value; default is SURVIVAL.
+/// NULL is 11, and adding a mode before it shifts that value; default is SURVIVAL. ARCADE and
+/// NORMAL_MODE, still read by older screens, come after it.
 /// </summary>
 public enum GameModes
 {
@@ -14,5 +15,7 @@ public enum GameModes
     LEVEL_RACE_X2,
     LABS_NAVAL_BATTLE,
     TUTORIAL,
-    NULL
+    NULL,
+    ARCADE,
+    NORMAL_MODE
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Prime31;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 public class GooglePlaySocialManager : MonoSingletonAC<GooglePlaySocialManager>, 
     ISocial

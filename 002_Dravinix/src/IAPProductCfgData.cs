@@ -2,7 +2,6 @@ using MiniJSON;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomAttribute;
 using GameFramework;
 using IAP;
 using Dravinix;

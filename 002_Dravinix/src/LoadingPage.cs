@@ -5,7 +5,6 @@ using System.Text;
 using DG.Tweening;
 using GameFramework;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Dravinix;

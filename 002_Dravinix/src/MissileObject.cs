@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.Networking;
 /// <summary>
 /// Missile configuration asset. colliderSize starts at 30 on new assets, while CannonObject's

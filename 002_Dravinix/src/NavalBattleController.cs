@@ -1,5 +1,4 @@
 using Common;
-using CustomAttribute;
 using GameFramework;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Dravinix;
+using Messegers;
 
 /// <summary>
 /// Restarts a UI tween and plays the clock sound each time the "NearTheTime" message is broadcast.

@@ -615,6 +615,85 @@ public class PageController : MonoSingleton<PageController> {
         ShowBasePage("MainPage");
     }
 
+    public void ShowProfilePage()
+    {
+        ShowPopPage("ProfilePage");
+    }
+
+    public void ShowSettingPage()
+    {
+        ShowPopPage("SettingPage");
+    }
+
+    public void ShowEditTeamPage()
+    {
+        ShowPopPage("EditTeamPage");
+    }
+
+    public void ShowSearchTeamPage()
+    {
+        ShowPopPage("SearchTeamPage");
+    }
+
+    public void ShowTeamLeaderboardPage()
+    {
+        ShowPopPage("TeamLeaderboardPage");
+    }
+
+    public void ShowUpgradeTeamScaleConfirmPage()
+    {
+        ShowPopPage("UpgradeTeamScaleConfirmPage");
+    }
+
+    public void ShowOtherTeamInfoPage()
+    {
+        ShowPopPage("OtherTeamInfoPage");
+    }
+
+    public void ShowTeamMemberProfilePage()
+    {
+        ShowPopPage("TeamMemberProfilePage");
+    }
+
+    public void ShowWeaponRefundPage(string activeWeaponName, string wantPurchaseWeapon, int waresID)
+    {
+        ShowPopPage("WeaponRefundPage").GetComponent<WeaponRefundPageLogic>().RefreshPage(activeWeaponName, wantPurchaseWeapon, waresID);
+    }
+
+    public void ShowPvpResultDetailPage(bool isBlock)
+    {
+        ShowPopPage("PvpResultDetailPage", UIDataUtils.HashArgs("block", isBlock)).GetComponent<PvpResultDetailPage>().OnBringInPvpResultDetailPage(isBlock);
+    }
+
+    /// <summary>
+    /// A MaskPage at TopDepth over everything; ClickTopMask takes it away.
+    /// </summary>
+    public void BringInTopMask(bool block, bool circle = false)
+    {
+        ShowPopPage("MaskPage", UIDataUtils.HashArgs("depth", TopDepth, "block", block, "circle", circle));
+    }
+
+    public void ClickTopMask()
+    {
+        HidePage("MaskPage");
+    }
+
+    // Clicking the mask of the n-th pop level closes the pages of that level and of those above it.
+    public void ClickFirstMask() { ClickMask(1); }
+    public void ClickSecondMask() { ClickMask(2); }
+    public void ClickThirdMask() { ClickMask(3); }
+
+    void ClickMask(int level)
+    {
+        foreach (var page in currentPages.ToArray())
+        {
+            if (page.depth >= level * depthInterval && page.depth < TopDepth)
+            {
+                HidePage(page.pageName);
+            }
+        }
+    }
+
     public override void Release()
     {
 

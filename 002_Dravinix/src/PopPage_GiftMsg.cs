@@ -1,7 +1,6 @@
 using UnityEngine;
 using XLua;
 using LC = LeanCloud;
-using LeanCloud.Storage;
 
 /// <summary>
 /// Message shown when a gift arrives; on close it tells the main page about a newly received plane

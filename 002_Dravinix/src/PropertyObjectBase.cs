@@ -1,7 +1,6 @@
 using System;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.Networking;
 /// <summary>
 /// Shared base for priced assets. It declares nothing but price.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using EZData;
-using Common.Utils;
 
 /// <summary>
 /// Pop-up for the PvP supply pack. The pack's cost entries become BonusItems so the shared binder
