@@ -8,7 +8,7 @@ public class ExtFingerGestures : MonoBehaviour
 {
     public static event Action<TapGesture> OnTapEvt;
     public static event Action<TapGesture> OnDoubleTapEvt;
-    public static event Action<SwipeGesture> OnPresentSwipeEvt;
+    public static event Action<PresentSwipeGesture> OnPresentSwipeEvt;
     public static event Action<DragGesture> OnDragEvt;
 
     void OnTap(TapGesture gesture)
@@ -21,7 +21,7 @@ public class ExtFingerGestures : MonoBehaviour
         if (OnDoubleTapEvt != null) OnDoubleTapEvt(gesture);
     }
 
-    void OnSwipe(SwipeGesture gesture)
+    void OnPresentSwipe(PresentSwipeGesture gesture)
     {
         if (OnPresentSwipeEvt != null) OnPresentSwipeEvt(gesture);
     }

@@ -70,7 +70,7 @@ public static partial class GameObjectCreator
         // once, because Dictionary.Add throws on a duplicate key.
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitType, (byte)Dravinix.UnitType.Plane);
-        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.Player);
+        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)UnitManType.Player);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.CampId, Camp.Blue);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitName, Singleton<UserProfile>.Inst.UserAlias);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.HashCode, HashCodeMgr.GetHashCode(Identifys.UserId));
@@ -213,7 +213,7 @@ public static partial class GameObjectCreator
     }
 
     /// <summary>
-    /// Creates an offline NPC of the given unit type with ControlType.NPC. Any unit type not
+    /// Creates an offline NPC of the given unit type with UnitManType.Npc. Any unit type not
     /// handled below returns null without adding anything to the scene.
     /// </summary>
     public static UnitHierarchyKeeper CreateOfflineNpcUnit(NpcUnitCreateInfo createInfo)
@@ -227,7 +227,7 @@ public static partial class GameObjectCreator
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.CampId, createInfo.camp);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.Position, createInfo.position);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.EulerAngles, createInfo.rotation.eulerAngles);
-        dict.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.NPC);
+        dict.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)UnitManType.Npc);
         if (createInfo.unitType == Dravinix.UnitType.Plane)
         {
             // An empty or null alias is replaced by the localized "EnemyPlane" name.

@@ -97,7 +97,7 @@ public class HUDPageLogic : MonoSingleton<HUDPageLogic>
             {
                 // While the boss entry animation plays, the plane's normal speed is shown in place
                 // of the live speed, so the readout stays steady during the sequence.
-                aTemp = (int)(playerPlaneAction.unitProperty.normalSpeed * DataMgrSingleton<EtcParam>.Inst.planeSpeedDisplayScale);
+                aTemp = (int)(playerPlaneAction.PlaneProperty.NormalSpeed * DataMgrSingleton<EtcParam>.Inst.planeSpeedDisplayScale);
             }
             else
             {
@@ -621,7 +621,7 @@ public class HUDPageLogic : MonoSingleton<HUDPageLogic>
 
     #region InputControl
 
-    private void FingerGestures_OnFingerSwipe(SwipeGesture gesture)
+    private void FingerGestures_OnFingerSwipe(PresentSwipeGesture gesture)
     {
         FightOperateController.Inst.FingerSwipe(gesture);
     }
@@ -788,7 +788,7 @@ public class HUDPageLogic : MonoSingleton<HUDPageLogic>
         Context.RightMissileGrIconColor = Context.LeftMissileGrIconColor = COLOR_MISSILE_GR_READY;
 
         Context.CannonHeatBarVal = 1f;
-        OnSwitchReticleDFM(playerPlaneAction.CanDfm());
+        OnSwitchReticleDFM(playerPlaneAction.CanDFM());
 
         // After a respawn, PlaneInitAfterPlaneDestroy carries the respawn index: 0 for the first
         // respawn, when restLifeCnt is 2, and 1 for the second.

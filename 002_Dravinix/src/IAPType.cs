@@ -1,5 +1,5 @@
 /// <summary>
-/// Implicit values 0 to 5; Disposable is the default.
+/// Implicit values 0 to 6; Disposable is the default.
 /// </summary>
 public enum IAPType
 {
@@ -8,5 +8,6 @@ public enum IAPType
     Starter,
     Weekend,
     Special,
-    StorePushPlane
+    StorePushPlane,
+    Gold
 }

@@ -1,19 +1,17 @@
 using System.Collections.Generic;
-using IAP;
 
 /// <summary>
-/// Compares enum values directly so dictionaries keyed by IAPType avoid the default comparer and
-/// boxing.
+/// Compares IAP types as numbers, so dictionaries keyed by them do not box.
 /// </summary>
-public struct IAPTypeComparer : IEqualityComparer<IAPType>
+public class IAPTypeComparer : IEqualityComparer<IAP.IAPType>
 {
-    public bool Equals(IAPType x, IAPType y)
+    public bool Equals(IAP.IAPType x, IAP.IAPType y)
     {
         return x == y;
     }
 
-    public int GetHashCode(IAPType x)
+    public int GetHashCode(IAP.IAPType obj)
     {
-        return (int)x;
+        return (int)obj;
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.Serialization;
 /// <summary>
 /// Battle scene setup: points PageMgr at this scene's UI and prefills the battle object pools.
 /// </summary>
-public class Level4 : MonoBehaviour
+public class Level4 : MonoSingleton<Level4>
 {
     /// <summary>
     /// Keeps values serialised under the old field name.
@@ -13,6 +13,14 @@ public class Level4 : MonoBehaviour
     [FormerlySerializedAs("uiCam")]
     public Camera UICam;
     public Transform UIParent;
+
+    /// <summary>
+    /// The battle is shown once the loading scene has finished its display.
+    /// </summary>
+    public bool LevelFullReady
+    {
+        get { return MonoSingletonAC<Photon.GameRoomMgr>.Inst.LoadingScnenDisplyEnd; }
+    }
 
     void Awake()
     {

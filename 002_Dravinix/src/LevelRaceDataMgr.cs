@@ -114,7 +114,7 @@ public class LevelRaceDataMgr : DataMgrSingleton<LevelRaceDataMgr>
                     planeList.Add(int.Parse(planeIdStrList[i]));
                 }
 
-                LevelRaceData data = new LevelRaceData(type, id, exp, diamond, gold, powerFragment, powerShard, powerCrystal, repeatGold, npcLimit, time, planeList);
+                LevelRaceData data = new LevelRaceData(type, id, diamond, gold, powerFragment, powerShard, powerCrystal, npcLimit, time, planeList);
                 dataList.Add(data);
             }
         }

@@ -146,20 +146,20 @@ public class LevelRaceRewardPage : BaseGameOverRewardPage
         FightStatusDataMgr fbDataMgr = MonoSingleton<FightStatusDataMgr>.inst;
         GameModes gameMode = MonoSingleton<BeforeGameInfo>.inst.GameMode;
         int levelRaceStep = MonoSingleton<BeforeGameInfo>.inst.missionIndex;
-        // Any mode other than LEVEL_RACE reads the X2 controller's pass flag.
-        int passedFlag = gameMode == GameModes.LEVEL_RACE? LevelRaceController.Passed : LevelRaceX2Controller.Passed;
+        // Both race controllers record the result in the level race battle status.
+        var raceStatus = (BattleStatus_LevelRace)BattleStatusMgr.BattleStatus;
+        int passedFlag = raceStatus.gameResult == Dravinix.GameResult.Win ? 1 : 0;
         rootDataModel.Title = passedFlag == 1
             ? MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Win")
             : MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Result_Lose");
-        // Uses LevelRaceController.Passed even in X2 mode, and line 805 replaces this colour with
-        // winColor in every case.
-        rootDataModel.TitleColor = LevelRaceController.Passed == 1 ? manager.winColor : manager.loseColor;
+        // Line 805 replaces this colour with winColor in every case.
+        rootDataModel.TitleColor = passedFlag == 1 ? manager.winColor : manager.loseColor;
         
         LevelRaceType raceType = MonoSingleton<BeforeGameInfo>.inst.levelRaceType;
-        GameModes GameModes = MonoSingleton<BeforeGameInfo>.inst.GameMode;
+        GameModes mode = MonoSingleton<BeforeGameInfo>.inst.GameMode;
         rootDataModel.RewardHint = string.Empty;
-        bool isInOpenTime = LevelRaceRecordHelper.IsInOpenTime(GameModes);
-        bool isPassedFullStep = LevelRaceRecordHelper.IsFullPassed(GameModes, raceType);
+        bool isInOpenTime = LevelRaceRecordHelper.IsInOpenTime(mode);
+        bool isPassedFullStep = LevelRaceRecordHelper.IsFullPassed(mode, raceType);
         // Retry is offered only while the race is open and not every step has been passed.
         if (isInOpenTime && !isPassedFullStep)
         {
@@ -205,7 +205,7 @@ public class LevelRaceRewardPage : BaseGameOverRewardPage
         if (gameMode == GameModes.LEVEL_RACE_X2)
         {
             scoreObj.SetActive(true);
-            rootDataModel.Score = LevelRaceX2Controller.Score;
+            rootDataModel.Score = raceStatus.score;
         }
         else
         {

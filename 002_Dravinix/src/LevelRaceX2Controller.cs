@@ -98,18 +98,18 @@ public class LevelRaceX2Controller : BaseMissionController
         FightTimeMgr.Inst.Timing(raceData.time);
         BattleUIAgent.Inst.UpdateScore_LevelRace2(battleStatus.score, raceData.targetScore);
 
-        battleStatus.planes.Add(ProfileMgr.LevelRacePlaneProfile.GetChoosePlane(BattleContext.LevelRaceType));
+        battleStatus.planes.Add(ProfileMgr.LevelRacePlaneProfile.GetChoosePlane(BattleContext.LevelRaceType, 0));
     }
 
     private void CreatePlayerPlane()
     {
         var planeID = GetCurrentActivePlane();
-        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(planeID, NpcBirthPointMgr.GetPlayerDefaultBirthPos());
+        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(planeID, NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Vector3.zero);
     }
 
     private int GetCurrentActivePlane()
     {
-        return ProfileMgr.LevelRacePlaneProfile.GetChoosePlane(BattleContext.LevelRaceType);
+        return ProfileMgr.LevelRacePlaneProfile.GetChoosePlane(BattleContext.LevelRaceType, 0);
     }
 
     private void CreateNPC()

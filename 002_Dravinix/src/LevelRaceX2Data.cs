@@ -44,6 +44,11 @@ public class LevelRaceX2LevelData
 	/// </summary>
 	public int aiMaxScore;
 	/// <summary>
+	/// AI level and the exp a kill gives, in the older race table
+	/// </summary>
+	public int aiLev;
+	public int aiExp;
+	/// <summary>
 	/// 钻石奖励
 	/// </summary>
 	public int diamond;

@@ -22,7 +22,7 @@ public class LevelRaceX2DataMgr : DataMgrSingleton<LevelRaceX2DataMgr>
 				Dictionary<string, object> levelDic = level as Dictionary<string, object>;
 				LevelRaceX2LevelData x2Data = new LevelRaceX2LevelData();
 				// Every field is required; a missing key or bad number throws and stops the load.
-				x2Data.time = ReadFloat("time", levelDic);
+				x2Data.time = (int)ReadFloat("time", levelDic);
 				x2Data.targetScore = ReadInt("targetScore", levelDic);
 				x2Data.aiAmt = ReadInt("aiAmt", levelDic);
 				x2Data.scoreProb = ReadFloat("scoreProb", levelDic);

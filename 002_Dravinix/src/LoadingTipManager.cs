@@ -16,11 +16,11 @@ public class LoadingTipManager : MonoBehaviourSingleton<LoadingTipManager>
     /// <summary>
     /// Rebuilt on every language load, so keys from a previous language never survive.
     /// </summary>
-    private void OnLanguageLoaded(Dictionary<string, string>.KeyCollection keys)
+    private void OnLanguageLoaded()
     {
         var platform = MonoSingleton<GameConfigManager>.inst.Config.currentPlatform.ToString();
         loadingTipKeys.Clear();
-        foreach (var key in keys)
+        foreach (var key in I18N.AllKeys)
         {
             if (key.StartsWith("LoadingTip"))
             {

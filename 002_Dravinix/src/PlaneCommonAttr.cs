@@ -149,7 +149,7 @@ public class PlaneCommonAttr : DataMgrSingleton<PlaneCommonAttr>
         }
         else
         {
-            result = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetMissileColliderSize(gameMode, missilePrecision);
+            result = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetMissileColliderSize(CareerTaskMgr.ToGameMode(gameMode), missilePrecision);
             missileColliderSizeDic[gameMode] = result;
         }
         return result;

@@ -97,7 +97,7 @@ public class PlayerEnterAnimTrigger : MonoBehaviour
 	{
 		this.playerControl = base.GetComponent<FlyController>();
 		// The clip index depends on game mode, death count and how many player clips exist.
-		int playerEnterAnimIdx = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPlayerEnterAnimIdx(MonoSingleton<BeforeGameInfo>.inst.GameMode, MonoSingleton<FightStatusDataMgr>.inst.PlayerKilledCnt, EnterAnimMgr.Inst.PlayerAnimClipsCount);
+		int playerEnterAnimIdx = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPlayerEnterAnimIdx(CareerTaskMgr.ToGameMode(MonoSingleton<BeforeGameInfo>.inst.GameMode), MonoSingleton<FightStatusDataMgr>.inst.PlayerKilledCnt, EnterAnimMgr.Inst.PlayerAnimClipsCount);
 		EnterAnimMgr.Inst.PlayPlayerBeginAnim(playerEnterAnimIdx);
 		this.isPlaying = true;
 	}

@@ -9,4 +9,14 @@ public static class RectTransformExtend
     {
         return RectTransformUtility.WorldToScreenPoint(null, rectTransform.position);
     }
+
+    /// <summary>
+    /// Sets the edges of a stretched rect against its parent, as the inspector's Left, Right, Top
+    /// and Bottom.
+    /// </summary>
+    public static void Set(this RectTransform rectTransform, float left, float right, float top, float bottom)
+    {
+        rectTransform.offsetMin = new Vector2(left, bottom);
+        rectTransform.offsetMax = new Vector2(-right, -top);
+    }
 }

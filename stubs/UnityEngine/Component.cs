@@ -19,6 +19,7 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 
         public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
