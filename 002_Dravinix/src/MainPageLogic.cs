@@ -182,7 +182,7 @@ public class MainPageLogic : BasePage
 
         if (!string.IsNullOrEmpty(MonoSingleton<PushPlaneManager>.inst.pushPlaneName))
         {
-            mainModel.ExpireTime = TimeFormatter.ConvertToTime(MonoSingleton<PushPlaneManager>.inst.leftSeconds);
+            mainModel.ExpireTime = TimeFormatter.ConvertToTime((float)MonoSingleton<PushPlaneManager>.inst.leftSeconds);
         }
     }
 

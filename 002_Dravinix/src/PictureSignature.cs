@@ -48,7 +48,7 @@ public class PictureSignature : MonoBehaviourContext
         NGUITools.SetActive(gameObject, close);
         if (close)
         {
-            PlaneName = LocalizeUtils.GetPlaneName(Han.inst.currentPlaneName);
+            PlaneName = Dravinix.LocalizeUtils.GetPlaneName(Han.inst.CurrentPlaneId);
             Owner = LanguageManager.inst.GetValue("Owner") + UserProfile.inst.UserAlias;
         }
     }

@@ -13,10 +13,10 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
     /// <summary>
     /// Per-plane flight parameters plus per-parameter reference values used for normalisation.
     /// </summary>
-    private List<PlaneParameter> dataList = new List<PlaneParameter>();
+    private Dictionary<string, PlaneParameter> dataDic = new Dictionary<string, PlaneParameter>();
 
     //参数归一化映射
-    private Dictionary<ParameterType, float> paraRelateRef = new Dictionary<ParameterType, float>();
+    private Dictionary<Dravinix.ParameterType, float> paraRelateRef = new Dictionary<Dravinix.ParameterType, float>();
 
     protected override void LoadConfig()
     {
@@ -27,28 +27,29 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
 
     private void LoadplaneParameter()
     {
-        dataList.Clear();
+        dataDic.Clear();
         string jsonData = ConfigDataHelper.ReadFileContent("planeParameter");
         XDocument root = XDocument.Parse(jsonData);
-        Type paraEnumType = typeof(ParameterType);
+        Type paraEnumType = typeof(Dravinix.ParameterType);
         foreach (var el in root.Root.Elements())
         {
             string name = el.Name.ToString();
-            PlaneNature nature = (PlaneNature)Enum.Parse(typeof(PlaneNature), el.Attribute("nature").Value);
+            Dravinix.PlaneNature nature = (Dravinix.PlaneNature)Enum.Parse(typeof(Dravinix.PlaneNature), el.Attribute("nature").Value);
 
-            Dictionary<ParameterType, float> pais = new Dictionary<ParameterType, float>();
+            Dictionary<Dravinix.ParameterType, float> pais = new Dictionary<Dravinix.ParameterType, float>();
             foreach (var pa in el.Elements())
             {
                 string parName = pa.Name.ToString();
                 float parValue = ParseFloat(pa.Attribute("value").Value);
-                ParameterType pType = (ParameterType)Enum.Parse(paraEnumType, parName);
+                Dravinix.ParameterType pType = (Dravinix.ParameterType)Enum.Parse(paraEnumType, parName);
                 // Dictionary.Add throws if a plane lists the same parameter twice; unknown
                 // parameter names throw in Enum.Parse.
                 pais.Add(pType, parValue);
             }
 
-            PlaneParameter info = new PlaneParameter(name, nature, pais);
-            dataList.Add(info);
+            // This table knows its planes by name; the id is the plane's place in it.
+            PlaneParameter info = new PlaneParameter(dataDic.Count, nature, pais);
+            dataDic[name] = info;
         }
     }
 
@@ -59,7 +60,7 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
         var dicR = Json.Deserialize(jsonData) as Dictionary<string, object>;
         foreach (var di in dicR)
         {
-            ParameterType pType = (ParameterType)Enum.Parse(typeof(ParameterType), di.Key);
+            Dravinix.ParameterType pType = (Dravinix.ParameterType)Enum.Parse(typeof(Dravinix.ParameterType), di.Key);
             float val = float.Parse(di.Value.ToString());
             // Indexer assignment, so a repeated key keeps the last value rather than throwing.
             this.paraRelateRef[pType] = val;
@@ -93,20 +94,20 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
     /// </summary>
     public PlaneParameter GetPlaneParameter(string _planeName)
     {
-        return (from item in dataList
-                where item.Name == _planeName
-                select item).FirstOrDefault<PlaneParameter>();
+        PlaneParameter info;
+        dataDic.TryGetValue(_planeName, out info);
+        return info;
     }
 
     //飞机未配置参数时返回0
-    public float GetAttrValue(string _planeName, ParameterType _paraType)
+    public float GetAttrValue(string _planeName, Dravinix.ParameterType _paraType)
     {
         PlaneParameter info = GetPlaneParameter(_planeName);
         return (info == null)? 0 : info.GetOffsetAttrOrDefault(_paraType);
     }
 
     //未配置参考值时返回100
-    public float GetRefVal(ParameterType _paraType)
+    public float GetRefVal(Dravinix.ParameterType _paraType)
     {
         // TryGetValue resets refV on a miss, so the fallback of 100 has to be set again.
         float refV = 100;

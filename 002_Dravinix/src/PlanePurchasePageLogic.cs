@@ -41,7 +41,7 @@ public class PushPlanePurchasePageLogic : PlanePurchasePageLogic
 
 	private void UpdateExpireTime()
 	{
-		planePurchaseModel.ExpireTime = TimeFormatter.ConvertToTime(MonoSingleton<PushPlaneManager>.inst.leftSeconds);
+		planePurchaseModel.ExpireTime = TimeFormatter.ConvertToTime((float)MonoSingleton<PushPlaneManager>.inst.leftSeconds);
 	}
 }
 
@@ -103,7 +103,7 @@ public class PlanePurchasePageLogic : BasePage
         planePurchaseModel.CostIcon = UIDataUtils.GetCostSprite(cost.CostType);
         planePurchaseModel.Discount = MonoBehaviourSingleton<LanguageManager>.inst.GetValue(planeEtcInfo.Scale.ToString());
         planePurchaseModel.PlaneClass = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Class") + ":" + planeEtcInfo.Category;
-        planePurchaseModel.PlaneType = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Type") + ":" + LocalizeUtils.GetPlaneNature(planeParam.Nature);
+        planePurchaseModel.PlaneType = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Type") + ":" + Dravinix.LocalizeUtils.GetPlaneNature(planeParam.Nature);
     }
 
 }

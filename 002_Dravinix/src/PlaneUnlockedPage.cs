@@ -211,7 +211,7 @@ public class PlaneUnlockedPage : BasePage
         var parameter = DataMgrSingleton<PlaneParameterMgr>.Inst.GetPlaneParameter(_planeCode);
 
         this.PlaneClass = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Class") + ":" + info.Category;
-        this.PlaneType = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Type") + ":" + LocalizeUtils.GetPlaneNature(parameter.Nature);
+        this.PlaneType = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Type") + ":" + Dravinix.LocalizeUtils.GetPlaneNature(parameter.Nature);
         this.Title = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("NewPlaneUnlocked");
         this.PlaneName = LocalizeUtils.GetPlaneName(_planeCode);
         this.PlaneIcon = UIDataUtils.GetPlaneTexture(_planeCode);

@@ -554,15 +554,15 @@ public static class UIDataUtils
         return "SPD";
     }
 
-	static Dictionary<PlaneNature, string> PlaneNatureIconDic = new Dictionary<PlaneNature, string> ()
+	static Dictionary<Dravinix.PlaneNature, string> PlaneNatureIconDic = new Dictionary<Dravinix.PlaneNature, string> ()
 	{
-		{ PlaneNature.Agility, "Icon_AgileType" },
-		{ PlaneNature.Attack, "Icon_AttackType" },
-		{ PlaneNature.Defense, "Icon_DefenseType" },
-		{ PlaneNature.Blance, "Icon_BalanceType" }
+		{ Dravinix.PlaneNature.Agility, "Icon_AgileType" },
+		{ Dravinix.PlaneNature.Attack, "Icon_AttackType" },
+		{ Dravinix.PlaneNature.Defense, "Icon_DefenseType" },
+		{ Dravinix.PlaneNature.Blance, "Icon_BalanceType" }
 	};
 
-	public static string GetPlaneNatureIcon(PlaneNature nature)
+	public static string GetPlaneNatureIcon(Dravinix.PlaneNature nature)
 	{
 		string iconName = null;
 		// When the nature is not in the table, iconName stays null, so callers get null.
