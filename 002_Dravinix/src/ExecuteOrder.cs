@@ -155,14 +155,14 @@ public class ExecuteOrder : MonoBehaviour
     //飞行参数统一修改入口
     void SetFlyParams()
     {
-        flyController.planeSpeed = playerPlaneAction.planeProperty.normalSpeed;
-        flyController.agility = playerPlaneAction.planeProperty.rotateSpeed;
+        flyController.planeSpeed = playerPlaneAction.PlaneProperty.NormalSpeed;
+        flyController.agility = playerPlaneAction.PlaneProperty.RotateSpeed;
 
         FlySystemParamsSetter paramSetter = new FlySystemParamsSetter(new EFFlyCfgDataProvider());
         paramSetter.ApplyArgsFromConfigFile(flyController);
         paramSetter.ApplyDynamicArgs(flyController);
 
-        flyController.flyParams.planeRotateSpeed = Vector2.one * playerPlaneAction.unitProperty.rotateSpeed;
+        flyController.flyParams.planeRotateSpeed = Vector2.one * playerPlaneAction.PlaneProperty.RotateSpeed;
     }
 
     void initScript()

@@ -13,8 +13,8 @@ public static class Mathfx
         return MathUtil.PruneAngleTo_0_360(angle + 180f) - 180f;
     }
 
-    public static float Min(float a, float b)
+    public static float Min(float a, float b, float c)
     {
-        return a < b ? a : b;
+        return a < b ? (a < c ? a : c) : (b < c ? b : c);
     }
 }

@@ -139,7 +139,7 @@ public class MirrorPlaneAction : PlaneActionBase
         {
             // Created only when no smoke exists, so only one pooled smoke is held per plane.
             _planeSmokeControl =
-                UnityObjectPool.GenericPoolManager<PlaneSmokeControl>.CreatePooled(this.transform.position);
+                UnityObjectPool.GenericPoolManager<PlaneSmokeControl>.CreatePooled(this.transform.position, Quaternion.identity);
             _planeSmokeControl.Target = Keeper.Model;
         }
 

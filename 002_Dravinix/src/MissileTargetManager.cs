@@ -22,7 +22,7 @@ public class MissileTargetManager : MonoBehaviour {
     }
 
     public LockState GetLockState() {
-        return myTargets.lockState;
+        return myTargets.GetLockState();
     }
 
     public void BeLocking(float distance, float time) {

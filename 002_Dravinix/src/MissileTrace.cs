@@ -391,7 +391,7 @@ public sealed class MissileTrace : UnityEngine.MonoBehaviour
                 case 1:
 
                     // Damage on an active remote player is left to that player's own client.
-                    if (targetUnitManager.UnitManType == UnitType.Player && !targetUnitManager.IsCurrentPlayer)
+                    if (targetUnitManager.UnitManType == UnitManType.Player && !targetUnitManager.IsCurrentPlayer)
                     {
                         var photonUnitAgent = MonoSingleton<Photon.BattlefieldMgr>.Inst.GetUnit(targetUnitManager.HashCode) as PlayerAgent;
                         if (photonUnitAgent != null && !photonUnitAgent.IsInactive)
@@ -416,7 +416,7 @@ public sealed class MissileTrace : UnityEngine.MonoBehaviour
 
         _applyDamageParameters[(byte)207] = targetUnitManager.HashCode;
 
-        _applyDamageParameters[(byte)113] = (byte)UnitType.Missile;
+        _applyDamageParameters[(byte)113] = (byte)DamageSource.Missile;
         _applyDamageParameters[(byte)120] = (int)MissileProperty.Id;
         _applyDamageParameters[(byte)106] = damage;
         _applyDamageParameters[(byte)107] = critMultiplier;

@@ -98,7 +98,7 @@ public class NavalBattleRewardPage : BaseGameOverRewardPage
         int levelIdx = MonoSingleton<BeforeGameInfo>.inst.missionIndex;
         // levelIdx is the battle (missionIndex) and levelIndex is the step inside it; both are
         // needed for the lookups below.
-        int levelIndex = NavalBattleController.MISSION_LEV;
+        int levelIndex = ((BattleStatus_NavalBattle)BattleStatusMgr.BattleStatus).mLev;
         NavalBattleBean tNavalBattleBean = DataMgrSingleton<NavalBattleDataMgr>.Inst.GetNavalBattleBean(levelIdx);
         NavalBattleLevelBean tLevelBean = tNavalBattleBean.GetLevelBean(levelIndex);
         rootDataModel.BattleName = UIDataUtils.GetNavalBattleMissionName(levelIdx) + ": " +

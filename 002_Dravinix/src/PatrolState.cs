@@ -19,7 +19,7 @@ public class PatrolState : State {
 		
 	}
 	
-	public bool AIExcute(ref AIEntity entity){
+	public bool AIExcute(AIEntity entity){
 		// Always claims the frame without doing anything, so lower-priority states never run while
 		// it is active.
 		return true;

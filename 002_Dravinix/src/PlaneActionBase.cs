@@ -78,7 +78,7 @@ public abstract class PlaneActionBase : MirrorActionBase
             // The direct cast throws if the keeper is not a PlaneHierarchyKeeper.
             var targetPoint = ((PlaneHierarchyKeeper) Keeper).SP;
             targetPoint = targetPoint == null ? transform : targetPoint;
-            colorsmoke = UnityObjectPool.GenericPoolManager<ColorSmoke>.CreatePooled(this.transform.position);
+            colorsmoke = UnityObjectPool.GenericPoolManager<ColorSmoke>.CreatePooled(this.transform.position, Quaternion.identity);
             colorSmokeDic[colorId] = colorsmoke;
             colorsmoke.StartEffect(UnitManager, targetPoint, colorId, effectSustain);
         }

@@ -135,7 +135,7 @@ public class ReticleControl : MonoBehaviour
             return;
         }
 
-        bool canDfm = executeOrder.playerPlaneAction.CanDfm();
+        bool canDfm = executeOrder.playerPlaneAction.CanDFM();
 
         if (lastCanDfm != canDfm)
         {

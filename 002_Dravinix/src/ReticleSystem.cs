@@ -178,7 +178,7 @@ public class ReticleSystem : MonoBehaviour
             lastCanDfm = false;
             return;
         }
-        bool canDfm = executeOrder != null ? executeOrder.playerPlaneAction.CanDfm() : false;
+        bool canDfm = executeOrder != null ? executeOrder.playerPlaneAction.CanDFM() : false;
         // Broadcast only on change, not every frame.
         if (lastCanDfm != canDfm)
         {

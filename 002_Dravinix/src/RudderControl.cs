@@ -163,7 +163,7 @@ public class RudderControl : MonoBehaviour
             maxRotateAngleTail = float.Parse(DataMgrSingleton<PlaneRudderAngleDataMgr>.Inst.planeAngles[p.PlaneName][rudderType.ToString()]["AgnleTail"].ToString());
             speedDownAngle = float.Parse(DataMgrSingleton<PlaneRudderAngleDataMgr>.Inst.planeAngles[p.PlaneName][rudderType.ToString()]["SpeedAngle"].ToString());
 
-            inputSys = p.FlyController.inputSystem;
+            inputSys = p.flyController.inputSystem;
         }
     }
 

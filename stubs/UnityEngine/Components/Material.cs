@@ -44,6 +44,7 @@ namespace UnityEngine
 		public Color GetColor(string name) { return Get<Color>(name); }
 
 		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
+		public void SetMatrix(string name, Matrix4x4 value) { m_Values[name] = value; }
 
 		public Texture GetTexture(string name) { return Get<Texture>(name); }
 	}

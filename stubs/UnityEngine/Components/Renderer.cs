@@ -18,6 +18,10 @@ namespace UnityEngine
 
 		public bool receiveShadows { get; set; } = true;
 
+		public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
+
+		public Matrix4x4 worldToLocalMatrix { get { return transform.worldToLocalMatrix; } }
+
 		public Material sharedMaterial
 		{
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
