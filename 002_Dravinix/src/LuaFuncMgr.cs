@@ -13,6 +13,7 @@ public class LuaFuncMgr
     private Delegate_GetPvpTerrain luaFunc_GetPvpTerrain;
     private Delegate_GetMissileColliderSize luaFunc_GetMissileColliderSize;
     private Delegate_CalcMedal luaFunc_CalcMedal;
+    private Delegate_GetPhotonIdentity luaFunc_GetPhotonIdentity;
     private Delegate_LuaTest luaFun_LuaTest;
 
     #region Funcs
@@ -37,6 +38,10 @@ public class LuaFuncMgr
     public int CalcMedal(int gameResult, float myTeamMedal, float opponentMedal) {
         return luaFunc_CalcMedal (gameResult, myTeamMedal, opponentMedal);
     }
+
+    public string GetPhotonIdentity() {
+        return luaFunc_GetPhotonIdentity ();
+    }
     #endregion Funcs
 
     #region Tools
@@ -46,6 +51,7 @@ public class LuaFuncMgr
         luaFunc_GetPlayerEnterAnimIdx = env.Global.Get<Delegate_GetPlayerEnterAnimIdx> ("GetPlayerEnterAnimIdx");
         luaFunc_GetPvpTerrain = env.Global.Get<Delegate_GetPvpTerrain> ("GetPvpTerrain");
         luaFunc_CalcMedal = env.Global.Get<Delegate_CalcMedal> ("CalcMedal");
+        luaFunc_GetPhotonIdentity = env.Global.Get<Delegate_GetPhotonIdentity> ("GetPhotonIdentity");
     }
 
     #endregion Tools
@@ -63,6 +69,9 @@ public class LuaFuncMgr
 
     [CSharpCallLua]
     public delegate int Delegate_CalcMedal(int gameResult, float myTeamMedal, float opponentMedal);
+
+    [CSharpCallLua]
+    public delegate string Delegate_GetPhotonIdentity();
 
     [CSharpCallLua]
     public delegate void Delegate_LuaTest();

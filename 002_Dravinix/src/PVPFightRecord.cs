@@ -29,11 +29,11 @@ public class PVPFightRecord
     public PVPFightRecord(string json)
     {
         // Builds the record from the string that ToString writes; the two must stay in step.
-        Utils.NetStringConstruct(this, json);
+        Utils.NetStringConstruct(this, json, ' ');
     }
 
     public override string ToString()
     {
-        return Utils.NetToString(this);
+        return Utils.NetToString(this, ' ');
     }
 }

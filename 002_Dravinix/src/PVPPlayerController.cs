@@ -259,8 +259,8 @@ public class PVPPlayerController : MonoBehaviour
         go.AddComponent<PlaneTransformSync>();
 
         UnitManager um = go.GetComponent<UnitManager>();
-        interferLockDistance = um.unitAction.unitProperty.interferLockDistance;
-        interferMissileAngle = um.unitAction.unitProperty.interferMissileAngle;
+        interferLockDistance = um.unitAction.UnitProperty.InterferLockDistance;
+        interferMissileAngle = um.unitAction.UnitProperty.InterferMissileAngle;
 
         info.activePlaneIdx++;
     }
@@ -279,8 +279,8 @@ public class PVPPlayerController : MonoBehaviour
         go.AddComponent<PlaneTransformSync>();
 
         UnitManager um = go.GetComponent<UnitManager>();
-        interferLockDistance = um.unitAction.unitProperty.interferLockDistance;
-        interferMissileAngle = um.unitAction.unitProperty.interferMissileAngle;
+        interferLockDistance = um.unitAction.UnitProperty.InterferLockDistance;
+        interferMissileAngle = um.unitAction.UnitProperty.InterferMissileAngle;
 
         info.activePlaneIdx++;
     }
@@ -391,8 +391,8 @@ public class PVPPlayerController : MonoBehaviour
         pts.othersideping = otherSidePing;
 
         UnitManager um = go.GetComponent<UnitManager>();
-        um.unitAction.unitProperty.interferLockDistance = interferLockDistance;
-        um.unitAction.unitProperty.interferMissileAngle = interferMissileAngle;
+        um.unitAction.UnitProperty.InterferLockDistance = interferLockDistance;
+        um.unitAction.UnitProperty.InterferMissileAngle = interferMissileAngle;
 
         info.activePlaneIdx++;
     }
@@ -417,8 +417,8 @@ public class PVPPlayerController : MonoBehaviour
         pts.othersideping = otherSidePing;
 
         UnitManager um = go.GetComponent<UnitManager>();
-        um.unitAction.unitProperty.interferLockDistance = interferLockDistance;
-        um.unitAction.unitProperty.interferMissileAngle = interferMissileAngle;
+        um.unitAction.UnitProperty.InterferLockDistance = interferLockDistance;
+        um.unitAction.UnitProperty.InterferMissileAngle = interferMissileAngle;
 
         info.activePlaneIdx++;
     }

@@ -363,7 +363,10 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 				 missileAttr2.Code,
 				 UnityEngine.Random.Range(robotPara.lowExp, robotPara.highExp + 1),
 				 UnityEngine.Random.Range(robotPara.lowRobotMedal, robotPara.highRobotMedal + 1),
-				 area);
+				 area,
+				 String.Empty,
+				 String.Empty,
+				 String.Empty);
 		virtulPlayInfo.viewID = AllocateViewID(true);
 		MyDebug.Debug.Log(virtulPlayInfo.photonId);
 		OnRequestJoinRoom(null, virtulPlayInfo.ToString(), true);

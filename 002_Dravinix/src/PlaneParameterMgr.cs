@@ -47,8 +47,9 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
                 pais.Add(pType, parValue);
             }
 
-            // This table knows its planes by name; the id is the plane's place in it.
-            PlaneParameter info = new PlaneParameter(dataDic.Count, nature, pais);
+            // This table knows its planes by name; the plane info table gives the id.
+            PlaneEtcInfo etcInfo = DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(name);
+            PlaneParameter info = new PlaneParameter(etcInfo != null ? etcInfo.Id : 0, nature, pais);
             dataDic[name] = info;
         }
     }

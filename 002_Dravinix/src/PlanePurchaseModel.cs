@@ -176,7 +176,7 @@ public class PlanePurchaseModel : CommonModel
 	            if (enough)
 	            {
                     MonoSingleton<Client>.inst.Request("PurchasePlane", PlaneCode, value);
-                    MonoSingleton<Han>.inst.FocusPlane(PlaneCode);
+                    MonoSingleton<Han>.inst.FocusPlane(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(PlaneCode).Id);
                     MonoSingleton<LocalUserProfileManager>.inst.SetNewPlaneForPvp(true);
 
 
@@ -237,7 +237,7 @@ public class PlanePurchaseModel : CommonModel
                 CostHelper.ConsumeCost(cost);
                 //购买飞机
                 MonoSingleton<Client>.inst.Request("PurchasePlane", PlaneCode, value);
-                MonoSingleton<Han>.inst.FocusPlane(PlaneCode);
+                MonoSingleton<Han>.inst.FocusPlane(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(PlaneCode).Id);
                 MonoSingleton<LocalUserProfileManager>.inst.SetNewPlaneForPvp(true);
 
 

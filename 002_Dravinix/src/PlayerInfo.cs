@@ -100,7 +100,7 @@ public class PlayerInfo
 
     public PlayerInfo(string json)
     {
-        Utils.NetStringConstruct(this, json);
+        Utils.NetStringConstruct(this, json, ' ');
     }
 
     public string GetActivePlane()
@@ -124,6 +124,6 @@ public class PlayerInfo
 
     public override string ToString()
     {
-        return Utils.NetToString(this);
+        return Utils.NetToString(this, ' ');
     }
 }

@@ -82,7 +82,7 @@ public class PvpController : BaseMissionController
         get { return isFighting; }
     }
 
-    PvpEtcResultStatus pvpEtcResultStatus = PvpEtcResultStatus.None;
+    PvpEtcResultStatus pvpEtcResultStatus = PvpEtcResultStatus.Other;
     bool isSurrend = false;
     bool isRemoteSurrend = false;
     int pauseTimes = 0;
@@ -213,15 +213,15 @@ public class PvpController : BaseMissionController
             UpdateShowTime();
             if (FightTimeMgr.Inst.GameTime <= 20f)
             {
-                PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___LESS_THAN_20S);
+                PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___LESS_THAN_20S);
             }
             else if (FightTimeMgr.Inst.GameTime <= 60f)
             {
-                PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___LESS_THAN_60S);
+                PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___LESS_THAN_60S);
             }
             else
             {
-                PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___MORE_THAN_60S);
+                PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___MORE_THAN_60S);
             }
         }
     }
@@ -261,7 +261,7 @@ public class PvpController : BaseMissionController
         }
         else
         {
-            PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___MORE_THAN_60S);
+            PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___MORE_THAN_60S);
             FinishPvp(PvpResult.None);
         }
 
@@ -352,7 +352,7 @@ public class PvpController : BaseMissionController
 
         isDisconnect = true;
         TextManager.inst.ShowGameInfo(LanguageManager.inst.GetValue("OpponentDisconnected"));
-        PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___MORE_THAN_60S);
+        PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___MORE_THAN_60S);
         FinishPvp(pvpResult);
 
         PhotonNetwork.Disconnect();
@@ -398,7 +398,7 @@ public class PvpController : BaseMissionController
                 result = PvpResult.Planish;
             }
         }
-        PVPReputationRecordManager.inst.Record(EReputationType.DICONNECTTIME___MORE_THAN_60S);
+        PVPReputationRecordManager.inst.Record((int)EReputationType.DICONNECTTIME___MORE_THAN_60S);
         FinishPvp(result);
 
         PhotonNetwork.Disconnect();
@@ -415,13 +415,13 @@ public class PvpController : BaseMissionController
 
     public void FinishPvpWithTimeUp()
     {
-        PVPReputationRecordManager.inst.Record(EReputationType.TIMEOUT);
+        PVPReputationRecordManager.inst.Record((int)EReputationType.TIMEOUT);
         FinishPvp(PvpResult.None);
     }
 
     public void FinishPvpWithNoLife()
     {
-        PVPReputationRecordManager.inst.Record(EReputationType.TIMEOUT);
+        PVPReputationRecordManager.inst.Record((int)EReputationType.TIMEOUT);
         FinishPvp(PvpResult.None);
 
         if (BeforeGameInfo.inst.GameMode == GameModes.PHOTON_VER_2V2)
@@ -455,7 +455,7 @@ public class PvpController : BaseMissionController
     public void FinishPvpWithRemoteSurrender(string param = "")
     {
         Debug.Log("FinishPvpWithRemoteSurrender");
-        PVPReputationRecordManager.inst.Record(EReputationType.TIMEOUT);
+        PVPReputationRecordManager.inst.Record((int)EReputationType.TIMEOUT);
         isRemoteSurrend = true;
         FinishPvp(PvpResult.Win);
     }
@@ -673,6 +673,32 @@ public class PvpController : BaseMissionController
 
         battleMgr.PostGameResult();
         battleMgr.PvpOver(result);
+    }
+
+    /// <summary>
+    /// The battle's record of kills and rewards.
+    /// </summary>
+    FightStatusDataMgr fightStatus
+    {
+        get { return MonoSingleton<FightStatusDataMgr>.inst; }
+    }
+
+    /// <summary>
+    /// Keeps the chance of reward tier index within 0 to 1.
+    /// </summary>
+    float AdjustCrystalProb(float prob, int index)
+    {
+        return Mathf.Clamp01(prob);
+    }
+
+    /// <summary>
+    /// The three tiers are power fragments, shards and crystals.
+    /// </summary>
+    void AddKillEnemyCraystalReward(int[] rewardAmount)
+    {
+        fightStatus.AddRewardPowerFragment(rewardAmount[0]);
+        fightStatus.AddRewardPowerShard(rewardAmount[1]);
+        fightStatus.AddRewardPowerCrystal(rewardAmount[2]);
     }
 
     void RewardCraystal(int otherLev)

@@ -449,7 +449,7 @@ public class PvpResultDetailPage : MonoBehaviourContext
                             enemyDead += one.deadNum;
                             item.BackSprite = sprite_enemy;
                         }
-                        if (MonoSingleton<PhotonMatchingManager>.inst.disconnectedPlayerIds.Contains(one.id))
+                        if (MonoBehaviourSingleton<PhotonDataMgr>.inst.IsDisconnectedPlayer(one.id))
                         {
                             item.StateColor = grayColor;
                         }
