@@ -47,6 +47,14 @@ public class Han : MonoSingleton<Han>
     [UnityEngine.Serialization.FormerlySerializedAs("currentPlaneId")]
     public int CurrentPlaneId = 0;
 
+    /// <summary>
+    /// The shown plane by the name the plane info table gives it.
+    /// </summary>
+    public string currentPlaneName
+    {
+        get { return DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(CurrentPlaneId); }
+    }
+
     public PlanePendantMgr PlanePendantMgr;
 
     private ShadowManagerV5 shadowManagerV5;
@@ -311,7 +319,7 @@ public class Han : MonoSingleton<Han>
         if (coatId == 0)
             coatId = ProfileMgr.CoatProfile.GetActiveCoat(planeId);
 
-        node.SetUp(planeId, coatId, showBooster: true, showMissile: true, showEngine: false, AllSkill: true);
+        node.SetUp(planeId, coatId, true, true, false, true);
 
         PlanePendantMgr.Keeper = node;
         PlanePendantMgr.CurrentPlaneId = planeId;

@@ -126,7 +126,7 @@ public partial class MessageHandler : MonoSingleton<MessageHandler>
 		{
 			// Does nothing while SystemConvId is null, so UpdateSetting must supply "SysConvId"
 			// before this can subscribe.
-			string request = Client.Request("SubscribeSysConv", SystemConvId, Singleton<UserProfile>.Inst.id);
+			var request = Client.Request("SubscribeSysConv", SystemConvId, Singleton<UserProfile>.Inst.id);
 			AsyncJsonRPC.OnRequestSuccess(request, result =>
 				{
 					Dravinix.ProfileMgr.LocalUserProfile.SetBool("SubscribeSysConv", true);
@@ -140,7 +140,7 @@ public partial class MessageHandler : MonoSingleton<MessageHandler>
 		{
 			// Uses the same server request as the system channel, with the broadcast service
 			// conversation id, and keeps its own profile flag.
-			string request = Client.Request("SubscribeSysConv", BroadcastServiceConvId, Singleton<UserProfile>.Inst.id);
+			var request = Client.Request("SubscribeSysConv", BroadcastServiceConvId, Singleton<UserProfile>.Inst.id);
 			AsyncJsonRPC.OnRequestSuccess(request, result =>
 				{
 					Dravinix.ProfileMgr.LocalUserProfile.SetBool("SubscribeBroadcastServiceConv", true);
@@ -237,9 +237,9 @@ public partial class MessageHandler : MonoSingleton<MessageHandler>
 		};
 		ProcessMessage(AV.SendChatMessage(msg, false, Dravinix.ProfileMgr.TeamProfile.TeamConvId, null));
 		// Counts sent team messages in game-scoped data.
-		int sendCount = SGData.GetInt("@sendTeamMsgCount", 0, SGData.DataScope.Game);
+		int sendCount = Dravinix.SGData.GetInt("@sendTeamMsgCount", 0, Dravinix.SGData.DataScope.Game);
 		sendCount++;
-		SGData.Put("@sendTeamMsgCount", sendCount, SGData.DataScope.Game);
+		Dravinix.SGData.Put("@sendTeamMsgCount", sendCount, Dravinix.SGData.DataScope.Game);
 	}
 
 	public void SendFriendChatMsg(string text, int friendId)
@@ -267,9 +267,9 @@ public partial class MessageHandler : MonoSingleton<MessageHandler>
 			MsgSN = DateTime.Now.Ticks,
 		};
 		ProcessMessage(AV.SendChatMessage(msg, false, friend.convId, null));
-		int sendCount = SGData.GetInt("@sendFriendMsgCount", 0, SGData.DataScope.Game);
+		int sendCount = Dravinix.SGData.GetInt("@sendFriendMsgCount", 0, Dravinix.SGData.DataScope.Game);
 		sendCount++;
-		SGData.Put("@sendFriendMsgCount", sendCount, SGData.DataScope.Game);
+		Dravinix.SGData.Put("@sendFriendMsgCount", sendCount, Dravinix.SGData.DataScope.Game);
 	}
 
 	public void SendBattleInviteMsg(string groupId, int position, int[] alternativePositions, Dravinix.GameMode gameMode, int toId)
