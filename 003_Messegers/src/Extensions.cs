@@ -993,5 +993,31 @@ public static class Extensions
         return defaultValue;
     }
 
+    // The TryGet forms read a saved dictionary with Dravinix.DataUtil's fallbacks.
+    public static int TryGetInt(this Dictionary<string, object> dic, string key, int defaultVal = 0)
+    {
+        return Dravinix.DataUtil.TryGetInt(dic, key, defaultVal);
+    }
+
+    public static double TryGetDouble(this Dictionary<string, object> dic, string key, double defaultVal = 0)
+    {
+        return Dravinix.DataUtil.TryGetDouble(dic, key, defaultVal);
+    }
+
+    public static string TryGetString(this Dictionary<string, object> dic, string key, string defaultVal = "")
+    {
+        return Dravinix.DataUtil.TryGetString(dic, key, defaultVal);
+    }
+
+    public static Dictionary<string, object> TryGetDictionary(this Dictionary<string, object> dic, string key)
+    {
+        return Dravinix.DataUtil.TryGetDictionary(dic, key);
+    }
+
+    public static List<object> TryGetList(this Dictionary<string, object> dic, string key)
+    {
+        return Dravinix.DataUtil.TryGetList(dic, key);
+    }
+
     #endregion
 }

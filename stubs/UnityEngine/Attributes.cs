@@ -56,6 +56,7 @@ namespace UnityEngine
     public class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
+        public AddComponentMenu(string menuName, int order) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

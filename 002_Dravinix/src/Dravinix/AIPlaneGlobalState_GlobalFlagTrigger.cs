@@ -61,7 +61,7 @@ public class AIPlaneGlobalState_GlobalFlagTrigger : IAIPlaneState, IAIBasicState
                                 return false;
                             }
                         }
-                        else if (ownFlag.flagStatus == BattleFlagStatus.Normal && entity.MajorStateMachine.CurrentStateType != AIPlaneStateType.Flag_Holding)
+                        else if (ownFlag.flagStatus == BattleFlagStatus.AtTheBase && entity.MajorStateMachine.CurrentStateType != AIPlaneStateType.Flag_Holding)
                         {
                             entity.MajorStateMachine.EnterState(entity.InstanceState<AIPlaneState_Flag_Holding>());
                             return false;

@@ -43,7 +43,7 @@ namespace Dravinix
 			if (myFlag == null) {
 				entity.MajorStateMachine.ReselectState();
 				return false;	
-			} else if (myFlag.flagStatus == BattleFlagStatus.None) {
+			} else if (myFlag.flagStatus == BattleFlagStatus.AtTheBase) {
 				entity.MajorStateMachine.ReselectState();
 				return false;
 			}

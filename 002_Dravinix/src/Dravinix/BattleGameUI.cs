@@ -23,14 +23,14 @@ public struct EquipmentTypeComparer : IEqualityComparer<EquipmentType>
     }
 }
 
-public struct ParameterTypeComparer : IEqualityComparer<ParameterType>
+public struct ParameterTypeComparer : IEqualityComparer<Dravinix.ParameterType>
 {
-    public bool Equals(ParameterType x, ParameterType y)
+    public bool Equals(Dravinix.ParameterType x, Dravinix.ParameterType y)
     {
         return x == y;
     }
 
-    public int GetHashCode(ParameterType x)
+    public int GetHashCode(Dravinix.ParameterType x)
     {
         return (int)x;
     }

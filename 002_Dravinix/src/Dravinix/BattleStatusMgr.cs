@@ -27,7 +27,7 @@ namespace Dravinix
 
             // Any mode not listed leaves BattleStatus null, so FinishBattle then computes no
             // result and BattleResult keeps its previous value.
-            if (gameMode == GameMode.GLORY)
+            if (gameMode == GameMode.SURVIVAL)
                 BattleStatus = new BattleStatus_Survival();
             else if (gameMode == GameMode.BOSS || gameMode == GameMode.CANNON_ONLY || gameMode == GameMode.DUEL || gameMode == GameMode.SCUFFLE)
                 BattleStatus = new BattleStatus_Career();

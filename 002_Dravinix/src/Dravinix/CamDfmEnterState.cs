@@ -1,6 +1,6 @@
 using DG.Tweening;
-using CustomAttribute;
 using UnityEngine;
+using XLua;
 using MiniJSON;
 
 namespace Dravinix

@@ -91,9 +91,9 @@ namespace Dravinix {
 				toPositionZ = flyParams.cameraSpeedDownPositionZ;
 				cameraTransitionTime = flyParams.cameraSpeedDownTime;
 
-			} else if (state == PowerState.AdjustFromSpeedDown || state == PowerState.AdjustFromSpeedUp || state == PowerState.None) {
+			} else if (state == PowerState.AdjustFromSpeedDown || state == PowerState.AdjustFromSpeedUp || state == PowerState.Normal) {
 				toPositionZ = 0;
-				// None uses the speed-up reset time.
+				// Normal uses the speed-up reset time.
 				cameraTransitionTime = state == PowerState.AdjustFromSpeedDown ? flyParams.cameraAdjustSpeedDownTime : flyParams.cameraAdjustSpeedUpTime;
 			}
 

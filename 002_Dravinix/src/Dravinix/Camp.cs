@@ -8,5 +8,6 @@ namespace Dravinix
         Null = 0,
         Red = 1,
         Blue = 2,
+        NONE = Null,
     }
 }

@@ -9,5 +9,6 @@ namespace Dravinix
         CanReceive = 1,
         Received = 2,
         Passed = 3,
+        NotArrive = TimeNotArrived,
     }
 }

@@ -24,6 +24,19 @@ namespace Dravinix
             this.CostValue = costValue;
         }
 
+        // Parses "type:amount", e.g. "diamond:50".
+        public ResCost(string costStr)
+        {
+            string[] parts = costStr.Split(':');
+            this.CostType = parts[0];
+            this.CostValue = int.Parse(parts[1]);
+        }
+
+        public bool IsResEnough()
+        {
+            return ResHelper.IsResEnough(this);
+        }
+
         public void SetValue(string costType, int costValue)
         {
             this.CostType = costType;

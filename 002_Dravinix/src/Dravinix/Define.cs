@@ -123,6 +123,10 @@ public enum LockState
     Unlocked,
     Locking,
     Locked,
+    // Names the older lockers use.
+    UnLock = Unlocked,
+    UNLOCKED = Unlocked,
+    LOCKED = Locked,
 }
 
 /// <summary>
@@ -162,7 +166,17 @@ public enum PlaneCategory
     B,
     A,
     S,
+    Air,
+    Army,
+    Navy,
     X,
+    X2,
+    X3,
+    X4,
+    Count,
+    // The filters' "all categories" entry is 0.
+    All = None,
+    ALL = None,
 }
 
 /// <summary>

@@ -96,7 +96,7 @@ namespace Dravinix
 			if (timeOffset > period.startOffset + period.sustain)
 			{
 				// 已过期，已经领取【已完成】,没有领取【已过期】
-				return received ? DailyPeriodRwdState.Received : DailyPeriodRwdState.CanNotReceive;
+				return received ? DailyPeriodRwdState.Received : DailyPeriodRwdState.Passed;
 			}
 
 			// 没领取【可领取】,已领取【已完成】

@@ -286,7 +286,12 @@ namespace Dravinix
     {
         Unfinish = 0,
         CanReceive = 1,
-        Received = 2
+        Received = 2,
+        // Other names the pages use for Unfinish.
+        Processing = Unfinish,
+        InProgress = Unfinish,
+        NotCompleted = Unfinish,
+        UnFinish = Unfinish
     }
 
     /// <summary>
@@ -309,6 +314,7 @@ namespace Dravinix
         Owner = 1,
         Unlocked = 2,
         BuyEarly = 3,
-        Locked = 4
+        Locked = 4,
+        Own = Owner
     }
 }

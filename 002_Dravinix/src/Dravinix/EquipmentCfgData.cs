@@ -85,7 +85,7 @@ namespace Dravinix
 			return level;
         }
 
-        public ResCost GetEquipmentPrice(int planeId, int equipId, int star, int level)
+        public ResCost GetEquipmentPrice(int planeId, int equipId, int star, int level = 0)
         {
 			var key = equipId * 10000 + star * 100 + level;
 			ResCost oriPrice;

@@ -53,7 +53,7 @@ namespace Dravinix
 				if (openStatus != null)
 				{
 					bool playerWin = (openStatus.gameResult == GameResult.Win);
-					if (BattleContext.GameMode == GameMode.TRAINEE)
+					if (BattleContext.GameMode == GameMode.SURVIVAL)
 					{
 						txt = LanguageManager.GetValue("GAMEOVER");
 					}

@@ -33,6 +33,7 @@ namespace Dravinix
         /// NULL is 200, not 0; the default value 0 is SURVIVAL.
         /// </summary>
         NULL = 200,
+        Invalid = NULL,
         Demo_AI_CFB = 201,
         Demo_AI_Melee4v4 = 202,
         Demo_BDB = 203,

@@ -46,7 +46,7 @@ namespace Dravinix
         {
             var symbol = ProfileUtils.GetCurrencySymbol();
             // Every currency other than RMB uses the USD target.
-            if(symbol == CurrencySymbol.RMB)
+            if(symbol == CurrencySymbol.CNY)
             {
                 return target_CNY;
             }

@@ -73,7 +73,7 @@ namespace Dravinix
         public float GetCurrentRechargeAmount()
         {
             CurrencySymbol symbol = ProfileUtils.GetCurrencySymbol();
-            return symbol == CurrencySymbol.RMB ? amount_CNY : amount_USD;
+            return symbol == CurrencySymbol.CNY ? amount_CNY : amount_USD;
         }
 
         private int GetLevel()

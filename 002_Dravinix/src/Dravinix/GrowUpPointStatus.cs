@@ -8,5 +8,6 @@ namespace Dravinix
         Lock = 0,
         Achieve = 1,
         Recieved = 2,
+        Unable = Lock,
     }
 }

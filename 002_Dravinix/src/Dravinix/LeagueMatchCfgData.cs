@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiniJSON;
-using CustomAttribute;
 
 namespace Dravinix
 {

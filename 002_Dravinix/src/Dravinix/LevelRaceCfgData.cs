@@ -1,4 +1,3 @@
-using CustomAttribute;
 using MiniJSON;
 using System;
 using System.Collections.Generic;

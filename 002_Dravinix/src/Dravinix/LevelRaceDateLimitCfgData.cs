@@ -1,4 +1,3 @@
-using CustomAttribute;
 using GameFramework;
 using MiniJSON;
 using System.Collections.Generic;

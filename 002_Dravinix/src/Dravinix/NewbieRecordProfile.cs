@@ -343,7 +343,7 @@ namespace Dravinix
                 var complete = ProfileMgr.NewbieRecord.GetCompleteTaskNum();
                 // Total rewards depend only on how many task rewards were claimed (value 1), not
                 // on the day. taskDetail is null when the id is not configured.
-                return complete >= taskDetail.targetAmount ? RewardTaskState.CanReceive : RewardTaskState.Unlocked;
+                return complete >= taskDetail.targetAmount ? RewardTaskState.CanReceive : RewardTaskState.Unfinish;
             }
         }
 

@@ -125,7 +125,7 @@ namespace Dravinix {
                 if (found)
                 {
                     var infoTemp = dataList[i];
-                    if (infoTemp.AvailableLimit == PlaneAvailableLimit.free)
+                    if (infoTemp.AvailableLimit == PlaneAvailableLimit.unlock)
                     {
                         if (infoTemp.UnlockType == PlaneUnlockType.level ||
                             infoTemp.UnlockType == PlaneUnlockType.starNum)

@@ -601,7 +601,7 @@ namespace Dravinix
             if (IsOrdinaryNpcPlane(aiID))
             {
                 var planePara = planeParameterCfgData.GetPlaneParameter(planeId);
-                if (planePara.Nature == PlaneNature.Comprehensive)
+                if (planePara.Nature == PlaneNature.Blance)
                 {
                     // For ordinary NPCs the last two digits of aiID act as a scale step. For
                     // example, aiID 11205 gives 0.02 * 5 = 0.10, so agility becomes base * 1.10.

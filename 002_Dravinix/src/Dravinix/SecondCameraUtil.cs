@@ -7,7 +7,7 @@ namespace Dravinix
 	/// Runs before every other script so Awake can read the camera placement before anything moves
 	/// the camera.
 	/// </summary>
-	[DefaultExecutionOrderAttribute(Int32.MinValue)]
+	[DefaultExecutionOrder(Int32.MinValue)]
 	public class SecondCameraUtil : MonoBehaviour
 	{
 		public Transform planeTf = null;

@@ -217,7 +217,7 @@ namespace Dravinix
                     string[] costs = kvPair.Value.ToString().Split(':');
 
                     int costValue = int.Parse(costs[1]);
-                    CostType costType = costs[0] == "g" ? CostType.Gold : CostType.Diamond;
+                    CostType costType = costs[0] == "g" ? CostType.gold : CostType.diamond;
                     priceList.Add(new ResCost(costType.ToString(), costValue));
                 }
                 techPriceDic.Add(pos, priceList);

@@ -424,7 +424,7 @@ namespace Dravinix
 		{
 			// Wing bonuses show as a plain number, e.g. 2.5 gives "+2.5"; other equipment treats
 			// the value as a fraction, so 0.125 gives "+12.5%".
-			if (equipId == (int)EquipmentType.WING) {
+			if (equipId == (int)EquipmentType.Airfoil) {
 				return colouring ? "<color=#EB63FCFF>+" + UIDataUtils.FormatFloat_D1 (addVal) + "</color>" : "+" + UIDataUtils.FormatFloat_D1 (addVal);
 			} else {
 				return colouring ? "<color=#EB63FCFF>+" + UIDataUtils.FormatFloat_D1 (addVal * 100) + "%</color>" : "+" + UIDataUtils.FormatFloat_D1 (addVal * 100) + "%";

@@ -675,7 +675,7 @@ namespace Dravinix
             for (int i = 0; i < allUnits.Count; i++)
             {
                 var unit = allUnits[i];
-                if(unit.UnitType != UnitType.Aircraft )
+                if(unit.UnitType != UnitType.Plane )
                     continue;
 
                 // The player's own plane is never a watch candidate.

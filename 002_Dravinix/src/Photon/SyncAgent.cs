@@ -1,5 +1,4 @@
 using System;
-using CustomAttribute;
 using UnityEngine;
 
 namespace Photon
