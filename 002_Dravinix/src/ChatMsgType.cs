@@ -1,9 +1,9 @@
 /// <summary>
-/// Chat channels.
+/// Chat channels, by the names the chat messages carry.
 /// </summary>
-public enum ChatMsgType
+public static class ChatMsgType
 {
-    world,
-    team,
-    group,
+    public const string world = "world";
+    public const string team = "team";
+    public const string group = "group";
 }

@@ -13,4 +13,9 @@ public struct Threshold
     {
         return new Threshold { Min = v.x, Max = v.y };
     }
+
+    public float Clamp(float value)
+    {
+        return Mathf.Clamp(value, Min, Max);
+    }
 }

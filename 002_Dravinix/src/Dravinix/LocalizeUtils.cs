@@ -18,14 +18,14 @@ namespace Dravinix {
         
         // 飞机名
         
-        public static string GetPlaneName(int planeId)
+        public static string GetPlaneName(this int planeId)
         {
             // Id 0 means no plane and returns null, not a lookup; GetPlaneIntro has no such check.
             if (planeId == 0)
             {
                 return null;
             }
-            PlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
+            IPlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
             return LanguageManager.GetValue("planeName_" + planeMiscCfgData.GetPlanePrefabName(planeId));
         }
         
@@ -37,7 +37,7 @@ namespace Dravinix {
             {
                 return null;
             }
-            PlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
+            IPlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
             return LanguageManager.GetValue("planeCode_" + planeMiscCfgData.GetPlanePrefabName(planeId));
         }
         
@@ -45,14 +45,14 @@ namespace Dravinix {
         
         public static string GetPlaneIntro(int planeId)
         {
-            PlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
+            IPlaneMiscCfgData planeMiscCfgData = CfgDataCollection.GetPlaneMiscCfgData(true);
             string text = "planeIntro_" + planeMiscCfgData.GetPlanePrefabName(planeId);
             return LanguageManager.GetValue(text);
         }
         
         // 飞机属性
         
-        public static string GetPlanePara(ParameterType pType)
+        public static string GetPlanePara(this ParameterType pType)
         {
             return LanguageManager.GetValue("para_" + pType.ToString());
         }
@@ -650,7 +650,7 @@ namespace Dravinix {
 
         // 获取涂装名称本地化
 
-        public static string GetCoatName(int coatId)
+        public static string GetCoatName(this int coatId)
         {
             // 获取序列号
             int sn = coatId % 10;
@@ -669,7 +669,7 @@ namespace Dravinix {
             // Only ids of this shape have their looked-up key split on commas.
             Regex regex = new Regex("^S\\d+_\\d+$");
 
-            UIMiscCfgData uIMiscCfgData = CfgDataCollection.GetUIMiscCfgData(true);
+            IUIMiscCfgData uIMiscCfgData = CfgDataCollection.GetUIMiscCfgData(true);
 
             string resNameKeyWithResId = uIMiscCfgData.GetResNameKeyWithResId(resId);
             if (regex.IsMatch(resId))

@@ -11,6 +11,7 @@ namespace Dravinix {
         public string name;
         public string avatar;
         public int exp;
+        public int vspoint;
         private static DelegateBridge _c__Hotfix0_ctor;
 
         public PendingData() {

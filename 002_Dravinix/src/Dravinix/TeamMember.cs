@@ -19,6 +19,9 @@ namespace Dravinix {
         public TeamTitleEnum TeamTitle;
         public long Vip;
         public long JoinTeamTime;
+        // Versus points and unclaimed season reward, which the server sends under these names.
+        public int VSPoint;
+        public int Reward;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int fleetPlaneId;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -52,6 +55,12 @@ namespace Dravinix {
                 }
                 if (dict.ContainsKey("HV")) {
                     this.HonorValue = Convert.ToInt32(dict["HV"]);
+                }
+                if (dict.ContainsKey("VSPoint")) {
+                    this.VSPoint = Convert.ToInt32(dict["VSPoint"]);
+                }
+                if (dict.ContainsKey("Reward")) {
+                    this.Reward = Convert.ToInt32(dict["Reward"]);
                 }
                 if (dict.ContainsKey("Vip")) {
                     this.Vip = DataUtil.TryGetLong(dict, "Vip", 0L);

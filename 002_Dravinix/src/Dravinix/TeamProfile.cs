@@ -28,6 +28,15 @@ namespace Dravinix
         public long SN;
         public int TeamMemberCount;
 
+        /// <summary>
+        /// Takes the player's team from the "Team" entry of a server reply, ordered by server time.
+        /// </summary>
+        public void LoadProfile(Dictionary<string, object> dict)
+        {
+            if (dict.ContainsKey("Team"))
+                LoadTeam(dict["Team"] as Dictionary<string, object>, (long)TimeManager.Inst.ServerTime_MS);
+        }
+
         public void LoadTeam(Dictionary<string, object> dict, long sn)
         {
             // A positive sn that is not newer than the stored one means a stale or repeated push,

@@ -18,6 +18,8 @@ namespace Dravinix
         /// 炮台ID
         /// </summary>
         public int CannonId;
+        // The "mdl" config value under the name LabWeaponAttrMgr gives it.
+        public int Model { get { return CannonId; } set { CannonId = value; } }
         /// <summary>
         /// 总生命值
         /// </summary>
@@ -66,6 +68,8 @@ namespace Dravinix
         /// 导弹发射器ID
         /// </summary>
         public int MissileId;
+        // The "mdl" config value under the name LabWeaponAttrMgr gives it.
+        public int Model { get { return MissileId; } set { MissileId = value; } }
         /// <summary>
         /// 总生命值
         /// </summary>

@@ -1,4 +1,5 @@
 using Dravinix;
+using GameFramework;
 
 namespace Photon
 {
@@ -57,6 +58,12 @@ namespace Photon
         public int SendRateOnSerialize = 10;
         public int SlowSendRateOnSerialize = 5;
         public int SlowPing = 300;
+
+        /// <summary>
+        /// Reconnect tries after a drop, and after the first round of tries has failed.
+        /// </summary>
+        public int FirstReconnectTime = 3;
+        public int SecondReconnectTime = 1;
 
         /// <summary>
         /// Seconds of quick match after which the player is matched in the fallback mode.

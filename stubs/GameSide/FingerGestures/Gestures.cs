@@ -1,5 +1,5 @@
 // Stand-in for FingerGestures' gesture types (Gesture, DiscreteGesture, ContinuousGesture, Drag/Swipe/LongPress/Pinch/Twist): what a recognizer reports.
-// Compiled with the game: ContinuousGesture's phase is the game's own ContinuousGesturePhase (Dravinix/Define.cs).
+// Compiled with the game: ContinuousGesture's phase is the game's own ContinuousGesturePhase (Dravinix/Define.cs), SwipeGesture is a PresentSwipeGesture.
 using UnityEngine;
 
 public abstract class Gesture
@@ -31,11 +31,9 @@ public class DragGesture : DigitalRubyShared.DragGesture
 {
 }
 
-public class SwipeGesture : DiscreteGesture
+// The game's swipe handlers take it as the project's PresentSwipeGesture, which holds its values.
+public class SwipeGesture : PresentSwipeGesture
 {
-    public Vector2 Move { get; set; }
-    public float Velocity { get; set; }
-    public FingerGestures.SwipeDirection Direction { get; set; }
 }
 
 public class LongPressGesture : DiscreteGesture
