@@ -14,6 +14,17 @@ namespace Dravinix
 
         protected AIPlaneEntity entity;
         protected float exitTime;
+        protected float enterStateTime;
+        protected float duration;
+
+        /// <summary>
+        /// The entity's speed choice while this state runs.
+        /// </summary>
+        protected AIPlaneSpeedStatus SpeedStatus
+        {
+            get { return entity.SpeedStatus; }
+            set { entity.SpeedStatus = value; }
+        }
 
         public AIPlaneStateType StateType
         {
@@ -36,7 +47,9 @@ namespace Dravinix
         {
             this.entity = entity;
             var param = AIStatePicker.GetAIStateFixedParam(StateType);
-            exitTime = Time.time + (param != null ? param.Sustain : DefaultSustain);
+            enterStateTime = Time.time;
+            duration = param != null ? param.Sustain : DefaultSustain;
+            exitTime = enterStateTime + duration;
             if (param != null && param.Cooldown > 0)
                 entity.BlockStates[StateType] = Time.time + param.Cooldown;
         }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using MiniJSON;
 
 namespace Dravinix
     {
@@ -15,6 +17,28 @@ namespace Dravinix
                 get
                 {
                     return "birthPointData";
+                }
+            }
+
+            /// <summary>
+            /// Game mode name, then map name, then a list of points with "Position" and "Angle"
+            /// written "(x,y,z)".
+            /// </summary>
+            protected override void Load(string cfgDataContent)
+            {
+                _data.Clear();
+                var json = Json.Deserialize(cfgDataContent) as Dictionary<string, object>;
+                foreach (var modePair in json)
+                {
+                    var maps = new Dictionary<TerrainName, List<Coord>>();
+                    foreach (var mapPair in (Dictionary<string, object>)modePair.Value)
+                    {
+                        var coords = new List<Coord>();
+                        foreach (Dictionary<string, object> point in (List<object>)mapPair.Value)
+                            coords.Add(new Coord { Position = DataUtil.ParseVector3(DataUtil.TryGetString(point, "Position")), Angle = DataUtil.ParseVector3(DataUtil.TryGetString(point, "Angle")) });
+                        maps[(TerrainName)Enum.Parse(typeof(TerrainName), mapPair.Key)] = coords;
+                    }
+                    _data[(GameMode)Enum.Parse(typeof(GameMode), modePair.Key)] = maps;
                 }
             }
 

@@ -18,6 +18,30 @@ namespace Dravinix
 		}
 
         /// <summary>
+        /// Keyed by plane id, then by equipment id, each a [star, level] pair.
+        /// </summary>
+        protected override void Load(string jsonContent)
+        {
+            this.dataDic.Clear();
+            this.rawDataDic = MiniJSON.Json.Deserialize(jsonContent) as Dictionary<string, object>;
+            if (this.rawDataDic != null)
+            {
+                foreach (var planePair in this.rawDataDic)
+                {
+                    var equips = planePair.Value as Dictionary<string, object>;
+                    if (equips == null)
+                        continue;
+                    foreach (var equipPair in equips)
+                    {
+                        var pair = (List<object>)equipPair.Value;
+                        this.dataDic[planePair.Key + "@" + equipPair.Key] = new EquipmentRecordItem(Convert.ToInt32(pair[0]), Convert.ToInt32(pair[1]));
+                    }
+                }
+            }
+            Messenger.Broadcast("EquipmentUpdate", MessengerMode.DONT_REQUIRE_LISTENER);
+        }
+
+        /// <summary>
         /// Builds a JSON object holding only the raw entries of the listed planes; planes with no
         /// raw entry are left out, and a null raw store gives "{}".
         /// </summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using MiniJSON;
 
 namespace Dravinix
 {
@@ -9,6 +11,23 @@ namespace Dravinix
 			get
 			{
 				return "planeParameter";
+			}
+		}
+
+		/// <summary>
+		/// Keyed by plane id; each entry gives "Nature" and "Attr", parameter ids to offsets.
+		/// </summary>
+		protected override void Load(string cfgDataContent)
+		{
+			_dataList.Clear();
+			var json = Json.Deserialize(cfgDataContent) as Dictionary<string, object>;
+			foreach (var pair in json)
+			{
+				var data = pair.Value as Dictionary<string, object>;
+				var attr = new Dictionary<ParameterType, float>(new ParameterTypeComparer());
+				foreach (var attrPair in DataUtil.TryGetDictionary(data, "Attr") ?? new Dictionary<string, object>())
+					attr[CfgDataUtils.ParamId2Type(int.Parse(attrPair.Key))] = Convert.ToSingle(attrPair.Value);
+				_dataList.Add(new PlaneParameter(int.Parse(pair.Key), DataUtil.TryGetEnum<PlaneNature>(data, "Nature"), attr));
 			}
 		}
 
@@ -29,7 +48,7 @@ namespace Dravinix
 			}
 			if (planeParameter == null)
 			{
-				Debugger.LogError("飞机没有配置参数,请检核对置文件, 飞机id = " + planeId, new object[0]);
+				Debugger.LogErrorFormat("飞机没有配置参数,请检核对置文件, 飞机id = " + planeId, new object[0]);
 				planeParameter = this._dataList[0];
 			}
 			return planeParameter;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MiniJSON;
 
 namespace Dravinix
 {
@@ -46,6 +47,25 @@ namespace Dravinix
 			get
 			{
 				return "premiumData";
+			}
+		}
+
+		/// <summary>
+		/// Keyed by premium id; each entry gives "Type" and "Affect" ("5%" reads as 0.05).
+		/// </summary>
+		protected override void Load(string cfgDataContent)
+		{
+			PremiumList.Clear();
+			var json = Json.Deserialize(cfgDataContent) as Dictionary<string, object>;
+			foreach (var pair in json)
+			{
+				var data = pair.Value as Dictionary<string, object>;
+				PremiumList.Add(new Premium
+				{
+					Id = int.Parse(pair.Key),
+					Type = DataUtil.TryGetEnum<PremiumType>(data, "Type"),
+					Affect = DataUtil.ParseFloat(DataUtil.TryGetString(data, "Affect"))
+				});
 			}
 		}
 

@@ -22,6 +22,16 @@ namespace Dravinix
         }
 
         /// <summary>
+        /// A list of points with "Point" written "(x,y,z)" and "Weight".
+        /// </summary>
+        protected override void Load(string cfgDataContent)
+        {
+            _revivePointDatas = new List<RevivePointData>();
+            foreach (Dictionary<string, object> data in (List<object>)MiniJSON.Json.Deserialize(cfgDataContent))
+                _revivePointDatas.Add(new RevivePointData { Point = DataUtil.ParseVector3(DataUtil.TryGetString(data, "Point")), Weight = DataUtil.TryGetInt(data, "Weight") });
+        }
+
+        /// <summary>
         /// Scores every spawn point by its squared distance to the nearest enemy and picks randomly
         /// among the five heaviest survivors.
         /// </summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MiniJSON;
 
 namespace Dravinix
 {
@@ -16,6 +17,26 @@ namespace Dravinix
             get
             {
                 return "weaponPrice";
+            }
+        }
+
+        /// <summary>
+        /// Keyed by weapon id; each entry gives "Amount" and "Price" ("type:amount"). A weapon
+        /// priced 0 is the free weapon of its type.
+        /// </summary>
+        protected override void Load(string cfgDataContent)
+        {
+            weaponWaresDic.Clear();
+            freeWeaponDic.Clear();
+            var json = Json.Deserialize(cfgDataContent) as Dictionary<string, object>;
+            foreach (var pair in json)
+            {
+                var data = pair.Value as Dictionary<string, object>;
+                int weaponId = int.Parse(pair.Key);
+                var wares = new WeaponWares(DataUtil.TryGetInt(data, "Amount"), new ResCost(DataUtil.TryGetString(data, "Price")));
+                weaponWaresDic[weaponId] = wares;
+                if (wares.IsFree)
+                    freeWeaponDic[CfgDataUtils.GetWeaponType(weaponId)] = weaponId;
             }
         }
 

@@ -39,6 +39,12 @@ namespace UnityEngine
 
 		public float GetFloat(string name) { return Get<float>(name); }
 
+		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
+
+		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
+
+		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
+
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
 
 		public Color GetColor(string name) { return Get<Color>(name); }

@@ -15,6 +15,13 @@ namespace UnityEngine
 			return id;
 		}
 
+		// The name an id was made from ("" for an id never handed out).
+		internal static string NameOf(int id)
+		{
+			foreach (KeyValuePair<string, int> kv in s_Ids) if (kv.Value == id) return kv.Key;
+			return "";
+		}
+
 		// Nothing to compile ahead.
 		public static void WarmupAllShaders() { }
 	}
