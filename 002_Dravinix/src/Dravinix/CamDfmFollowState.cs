@@ -63,7 +63,7 @@ namespace Dravinix
 
             float t = Time.time - beginTime;
 
-            bool isCannonFiring = dfmStateMachine.PlayerPlaneAction.IsCannonFiring;
+            bool isCannonFiring = dfmStateMachine.playerPlaneAction.IsCannonFiring;
             if (isCannonFiring)
             {
                 // Both branches share one velocity, so switching between 20 and 40 while firing

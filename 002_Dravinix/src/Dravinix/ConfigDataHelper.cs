@@ -1,4 +1,3 @@
-using Common.Helper;
 using UnityEngine;
 using XLua;
 

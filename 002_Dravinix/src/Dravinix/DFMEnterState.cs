@@ -25,7 +25,7 @@ namespace Dravinix
         public override void Enter()
 	    {
 	        myTransform = machine.transform;
-			target = machine.PlayerPlaneAction.LockedTarget;
+			target = machine.playerPlaneAction.LockedTarget;
 	        DFMStateMachine.dfmStateEnum = global::DfmStateEnum.Entering;
 	        beginTime = Time.time;
 	        if (target && myTransform)
@@ -46,7 +46,7 @@ namespace Dravinix
 #endif
         public override void Execute()
 	    {
-	        target = machine.PlayerPlaneAction.LockedTarget;
+	        target = machine.playerPlaneAction.LockedTarget;
 	        if (Time.time - beginTime > needTime)
 	        {
 	            machine.ChangeState(DFMFollowState.GetInstacne());

@@ -24,7 +24,7 @@ namespace Dravinix {
         currentScore = 0;
         ticket = 0;
         taskRecordDic.Clear();
-        receivedMaskDic.Clear();
+        this.receivedMaskDic.Clear();
         var dic = Json.Deserialize(jsonContent) as Dictionary<string, object>;
         if (null == dic) {
           return;

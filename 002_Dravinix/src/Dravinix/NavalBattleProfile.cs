@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LeanCloud;
-using LeanCloud.Storage;
 using Debug = UnityEngine.Debug;
 
 namespace Dravinix

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LeanCloud.Storage;
 using System.Threading.Tasks;
 
 namespace Dravinix

@@ -191,7 +191,7 @@ namespace Dravinix
                                 // through the lucky chest message.
                                 if (planeCategory == PlaneCategory.S || planeCategory == PlaneCategory.X)
                                 {
-                                    MonoSingleton<MessageHandler>.Inst.SendLuckyChestMsg(Singleton<UserProfile>.Inst.UserAlias, planeId);
+                                    MonoSingleton<MessageHandler>.Inst.SendLuckyChestMsg(Singleton<UserProfile>.Inst.UserAlias, planeId, true);
                                 }
                             }
 

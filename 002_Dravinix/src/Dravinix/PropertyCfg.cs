@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using LitJson;
-using ObscuredTypes = CodeStage.AntiCheat.ObscuredTypes;
 using GameFramework;
 using DG.Tweening;
 using XLua;

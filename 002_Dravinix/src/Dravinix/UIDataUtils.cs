@@ -533,6 +533,41 @@ namespace Dravinix
 			return GetRewardIcon (rewardId, ref eulers, ref scale, 0, true);
 		}
 
+		/// <summary>
+		/// The icon of a reward id, by its prefix as GetRewardName reads it: currencies by their
+		/// resource icon (with adapter also their scale), weapons (DD_id), planes (FJ_id) and coats
+		/// (TZ_id) by their pictures, liveness by the activity icon, anything else from the UI
+		/// table. The rotation is left as given; kind picks no other icon.
+		/// </summary>
+		public static string GetRewardIcon (this string rewardId, ref Vector3 eulers, ref Vector3 scale, int kind = 0, bool adapter = false)
+		{
+			string[] args = rewardId.Split ('_');
+			switch (args [0]) {
+			case "gold":
+			case "diamond":
+			case "powerFragment":
+			case "powerShard":
+			case "powerCrystal":
+			case "darkCrystal":
+			case "coinF":
+			case "coinL":
+			case "keyC":
+				if (adapter)
+					scale = GetIconScale (rewardId);
+				return GetResIcon (rewardId);
+			case "DD":
+				return GetWeaponSprite (int.Parse (args [1]));
+			case "FJ":
+				return GetPlaneSamllSprite (int.Parse (args [1]));
+			case "TZ":
+				return GetRewardCoatIcon (int.Parse (args [1]));
+			case "liveness":
+				return "Icon_Activity";
+			default:
+				return GetRespositoryResIcon (rewardId);
+			}
+		}
+
 		public static string GetRankIcon (int rank)
 		{
 			string icon = string.Empty;

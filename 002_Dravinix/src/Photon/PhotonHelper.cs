@@ -23,7 +23,7 @@ namespace Photon
     {
         private const byte SeasonVsPointKey = 118;
 
-        public static void OfflineMode(GameMode gameMode, TerrainName? terrainName, Dictionary<byte, object> groupProperties = null)
+        public static void OfflineMode(GameMode gameMode, TerrainName? terrainName = null, Dictionary<byte, object> groupProperties = null)
         {
             // An offline practice room still needs internet access. Without it, the disconnect
             // page is shown and no room is created.
