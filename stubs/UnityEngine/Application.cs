@@ -33,6 +33,8 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
+        // The program runs as it was built; nothing here alters it afterwards.
+        public static bool genuine { get { return true; } }
         public static string unityVersion { get { return "2018.4.0f1"; } }
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.game.app";

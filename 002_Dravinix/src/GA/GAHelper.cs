@@ -18,7 +18,7 @@ namespace GA
         /// </summary>
         static GAHelper()
         {
-            _gameAnalysName = Binding.Loader.ScriptableConfigLoader<GameAnalysName>("GameAnalysName");
+            _gameAnalysName = Loader.ScriptableConfigLoader<GameAnalysName>("GameAnalysName");
             CommonTxtDic = _gameAnalysName.CommonTxtDic;
             MissionNameDic = _gameAnalysName.MissionNameDic;
             OAEventName = _gameAnalysName.OAEventName;

@@ -161,6 +161,20 @@ namespace Photon
 			}
 		}
 
+		/// <summary>
+		/// A joining unit gets its own object: a plane a PlayerAgent, any other unit an
+		/// OffensiveUnit, named and filed by the data it came with.
+		/// </summary>
+		private void OnJoinedBattlefield(Dictionary<byte, object> data)
+		{
+			UnitType unitType = (UnitType)Convert.ToInt32(data[CloudMsgKey.UnitType]);
+			GameObject obj = new GameObject();
+			Unit unit = unitType == UnitType.Plane ? obj.AddComponent<PlayerAgent>() : obj.AddComponent<OffensiveUnit>();
+			unit.Init(Convert.ToInt32(data[CloudMsgKey.ActorNr]), Convert.ToInt32(data[CloudMsgKey.HashCode]), (Camp)Convert.ToInt32(data[CloudMsgKey.Camp]), unitType, data);
+			unit.UnitData = data;
+			AddUnit(unit);
+		}
+
 		private void AddUnit(Unit unit)
 		{
 			AllUnits.Add(unit);
