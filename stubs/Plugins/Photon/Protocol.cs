@@ -1,6 +1,7 @@
 // Stand-in for Photon's ExitGames.Client.Photon.Protocol: writes and reads numbers big-endian into a byte buffer at a moving index.
 using System;
 using System.Buffers.Binary;
+using ObscuredTypes;
 
 namespace ExitGames.Client.Photon
 {
@@ -50,6 +51,21 @@ namespace ExitGames.Client.Photon
         {
             value = BinaryPrimitives.ReadSingleBigEndian(source.AsSpan(offset));
             offset += 4;
+        }
+
+        // The game reads straight into its obscured fields.
+        public static void Deserialize(out ObscuredInt value, byte[] source, ref int offset)
+        {
+            int v;
+            Deserialize(out v, source, ref offset);
+            value = v;
+        }
+
+        public static void Deserialize(out ObscuredFloat value, byte[] source, ref int offset)
+        {
+            float v;
+            Deserialize(out v, source, ref offset);
+            value = v;
         }
     }
 }

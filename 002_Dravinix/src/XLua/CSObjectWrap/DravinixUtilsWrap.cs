@@ -7,7 +7,6 @@ using XLua;
 
 namespace XLua.CSObjectWrap
 {
-    using Dravinix;
     /// <summary>
     /// Exposes the static helpers of Dravinix.Utils to Lua; every entry point turns a C# exception into
     /// a Lua error, so Lua sees a raised error instead of a crashed host.
