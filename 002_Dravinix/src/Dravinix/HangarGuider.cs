@@ -80,7 +80,7 @@ namespace Dravinix{
                     if (guidePage != null && guidePage.Shown) {
                         AbstractPage mainPage = PageMgr.GetPage("MainPage");
                         VelviVo.MainPage mainPageRef = mainPage as VelviVo.MainPage;
-                        guidePage.UpdateClickableArea(mainPageRef.fightBtn);
+                        guidePage.UpdateClickableArea(mainPageRef.fightBtn, true);
                     }
                 }
                 break;
@@ -94,7 +94,7 @@ namespace Dravinix{
                             "Hypermarket_Plane_BuyPage",
                             PageParam.Hash("planeId", residentPlaneId)
                         ) as VelviVo.Hypermarket_Plane_BuyPage;
-                    guidePage.UpdateClickableArea(page.buyBtn);
+                    guidePage.UpdateClickableArea(page.buyBtn, true);
                 }
                 break;
             case HangarGuideState.Sa04_WaitPurchasePlaneComplete:
@@ -142,13 +142,13 @@ namespace Dravinix{
                 PageMgr.Hide("GuideRewardPage");
                 if (guidePage != null && guidePage.Shown) {
                     VelviVo.MainPage mainPage = PageMgr.GetPage("MainPage") as VelviVo.MainPage;
-                    guidePage.UpdateClickableArea(mainPage.fightBtn);
+                    guidePage.UpdateClickableArea(mainPage.fightBtn, true);
                 }
                 break;
             case HangarGuideState.Sa09_WaitTapSingleBtn:
                 if (guidePage != null && guidePage.Shown) {
                     VelviVo.MainPage mainPage = PageMgr.GetPage("MainPage") as VelviVo.MainPage;
-                    guidePage.UpdateClickableArea(mainPage.singleBtn);
+                    guidePage.UpdateClickableArea(mainPage.singleBtn, true);
                 }
                 break;
             case HangarGuideState.Sa10_WaitTapSurvivalBtn:
@@ -159,7 +159,7 @@ namespace Dravinix{
                     if (singleModePage != null && singleModePage.Shown) {
                         VelviVo.SinglePersonModeSelectionPage page
                             = PageMgr.GetPage("SinglePersonModeSelectionPage", singleModePage.ChildrenPageParent) as VelviVo.SinglePersonModeSelectionPage;
-                        guidePage.UpdateClickableArea(page.surviveBtn);
+                        guidePage.UpdateClickableArea(page.surviveBtn, true);
                     }
                 }
                 break;
@@ -182,7 +182,7 @@ namespace Dravinix{
                 PageMgr.Hide("GuideRewardPage");
                 if (guidePage != null && guidePage.Shown) {
                     VelviVo.MainPage mainPage = PageMgr.GetPage("MainPage") as VelviVo.MainPage;
-                    guidePage.UpdateClickableArea(mainPage.missileBtn);
+                    guidePage.UpdateClickableArea(mainPage.missileBtn, true);
                 }
                 break;
 			case HangarGuideState.Sb04_WaitPurchaseMissile:
@@ -206,7 +206,7 @@ namespace Dravinix{
             case HangarGuideState.Sb05_WaitConfirmPurchaseMissile:
                 if (guidePage != null && guidePage.Shown) {
                     VelviVo.PopPage_BuyWeapon page = PageMgr.GetPage("PopPage_BuyWeapon") as VelviVo.PopPage_BuyWeapon;
-                    guidePage.UpdateClickableArea(page.buyBtn);
+                    guidePage.UpdateClickableArea(page.buyBtn, true);
                 }
                 break;
             case HangarGuideState.Sb06_DialogPurchaseComplete1:
@@ -241,7 +241,7 @@ namespace Dravinix{
                 PageMgr.Hide("GuideRewardPage");
                 if (guidePage != null && guidePage.Shown) {
                     VelviVo.MainPage mainPage = PageMgr.GetPage("MainPage") as VelviVo.MainPage;
-                    guidePage.UpdateClickableArea(mainPage.refitBtn);
+                    guidePage.UpdateClickableArea(mainPage.refitBtn, true);
                 }
                 break;
             case HangarGuideState.Sc04_WaitGetReward:
@@ -272,7 +272,7 @@ namespace Dravinix{
                         VelviVo.Refit_EquipPage equipPage = PageMgr.GetPage("Refit_EquipPage") as VelviVo.Refit_EquipPage;
                         // The first child of equipRoot is taken as the item to craft, so the order
                         // of that list decides what the tutorial targets.
-                        guidePage.UpdateClickableArea(equipPage.equipRoot.GetChild(0).GetComponent<RectTransform>());
+                        guidePage.UpdateClickableArea(equipPage.equipRoot.GetChild(0).GetComponent<RectTransform>(), true);
                     }
                 }
                 break;
@@ -282,7 +282,7 @@ namespace Dravinix{
                     // The upgrade popup is a child of Refit_EquipPage, so it is looked up under
                     // that page's ChildrenPageParent.
                     VelviVo.PopPage_UpgradeEquipment popPage = PageMgr.GetPage("PopPage_UpgradeEquipment", refitEquipPage.ChildrenPageParent) as VelviVo.PopPage_UpgradeEquipment;
-                    guidePage.UpdateClickableArea(popPage.createBtn);
+                    guidePage.UpdateClickableArea(popPage.createBtn, true);
                 }
                 break;
             case HangarGuideState.Sc08_DialogCongratulate:

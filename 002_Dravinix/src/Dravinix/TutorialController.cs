@@ -422,6 +422,21 @@ namespace Dravinix
 		}
 
 		/// <summary>
+		/// Shows or hides the HUD part at path under root; a shown part also shows the parents that
+		/// InitUI hid.
+		/// </summary>
+		private void VisibleUI(Transform root, string path, bool visible)
+		{
+			Transform trans = root != null ? root.Find(path) : null;
+			if (trans == null)
+			{
+				return;
+			}
+			trans.gameObject.SetActive(visible);
+			EnsureParentVisible(trans);
+		}
+
+		/// <summary>
 		/// Walks upward from an active object, activating each inactive parent until one is already
 		/// active in the hierarchy. Returns at once if trans is null, inactive itself, or a root.
 		/// </summary>
