@@ -162,7 +162,7 @@ namespace Dravinix
             return StringBuilder.ToString().TrimEnd(' ');
         }
 
-        public static string FormatTimeForPvpBounds(double _totalSeconds, TimeUnitType tType = TimeUnitType.t1)
+        public static string FormatTimeForPvpBounds(this double _totalSeconds, TimeUnitType tType = TimeUnitType.t1)
         {
             return FormatTime(_totalSeconds, tType);
         }
@@ -224,6 +224,11 @@ namespace Dravinix
             return string.Format("{0:D2}:{1:D2}", minute, second);
         }
 
+        public static string ConvertToTimeIgnoreHours(this int time)
+        {
+            return ConvertToTimeIgnoreHours((float)time);
+        }
+
         /// <summary>
         /// 分解时间到小时、分、秒
         /// </summary>
@@ -250,7 +255,7 @@ namespace Dravinix
             ParseHMS((long)time, out hour, out minute, out second);
         }
 
-        public static string SecondToMinSecFormate(float timer)
+        public static string SecondToMinSecFormate(this float timer)
         {
             return GameModeTimeFormate(timer);
         }

@@ -167,9 +167,9 @@ namespace Photon
 		/// </summary>
 		private void OnJoinedBattlefield(Dictionary<byte, object> data)
 		{
-			UnitType unitType = (UnitType)Convert.ToInt32(data[CloudMsgKey.UnitType]);
+			Dravinix.UnitType unitType = (Dravinix.UnitType)Convert.ToInt32(data[CloudMsgKey.UnitType]);
 			GameObject obj = new GameObject();
-			Unit unit = unitType == UnitType.Plane ? obj.AddComponent<PlayerAgent>() : obj.AddComponent<OffensiveUnit>();
+			Unit unit = unitType == Dravinix.UnitType.Plane ? obj.AddComponent<PlayerAgent>() : obj.AddComponent<OffensiveUnit>();
 			unit.Init(Convert.ToInt32(data[CloudMsgKey.ActorNr]), Convert.ToInt32(data[CloudMsgKey.HashCode]), (Camp)Convert.ToInt32(data[CloudMsgKey.Camp]), unitType, data);
 			unit.UnitData = data;
 			AddUnit(unit);
