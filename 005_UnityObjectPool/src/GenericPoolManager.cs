@@ -61,6 +61,11 @@ namespace UnityObjectPool
             return Inst._pool != null ? Inst._pool.Instantiate(position, rotation, Vector3.one) : null;
         }
 
+        public static T CreatePooled(Vector3 position)
+        {
+            return CreatePooled(position, Quaternion.identity);
+        }
+
         public static T CreatePooled(Vector3 position, Vector3 angle)
         {
             return CreatePooled(position, Quaternion.Euler(angle));

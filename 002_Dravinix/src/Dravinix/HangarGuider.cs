@@ -470,9 +470,9 @@ namespace Dravinix{
 		/// <summary>
 		/// Called when the highlighted UI object is clicked, and acts on the current state. Sa00
 		/// and Sb01 ignore clicks because they advance only on their timer, while Sc01 advances on
-		/// either a click or its timer.
+		/// either a click or its timer. The clicked object's tag is not needed for that.
 		/// </summary>
-		public void OnActiveUIObjClick() {
+		public void OnActiveUIObjClick(string uiTag = null) {
             switch (curHGState) {
             case HangarGuideState.Sa00_InitGuideStage1: //初始引导阶段1
                 break;

@@ -25,7 +25,7 @@ namespace Dravinix
         /// <summary>
         /// 当前槽安排的飞机
         /// </summary>
-        Int32 GetChoosePlane(LevelRaceType raceType, Int32 slotIdx);
+        Int32 GetChoosePlane(LevelRaceType raceType, Int32 slotIdx = 0);
 
         /// <summary>
         /// 该飞机是否已经安排了

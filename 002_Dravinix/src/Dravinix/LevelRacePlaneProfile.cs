@@ -104,7 +104,7 @@ namespace Dravinix
             ProfileMgr.LocalUserProfile.Prefs.SetString("LevelRacePlaneRecord", MiniJSON.Json.Serialize(planeDic));
         }
 
-        public int GetChoosePlane(LevelRaceType raceType,int slotIdx)
+        public int GetChoosePlane(LevelRaceType raceType,int slotIdx = 0)
         {
             List<int> _planeList = GetPlaneList(raceType);
 

@@ -141,7 +141,7 @@ namespace Photon
         /// input null,server will get a random map for you;
         /// input a invalid value,server will create group failed.
         /// </param>
-        public static Task<GroupResult> GroupAutoMatch(GameMode gameMode, int playEntry, TerrainName? terrainName, int gameTime = 0, bool autoStart = false)
+        public static Task<GroupResult> GroupAutoMatch(GameMode gameMode, int playEntry = 0, TerrainName? terrainName = null, int gameTime = 0, bool autoStart = false)
         {
             // Offline modes must go through OfflineMode; here they throw straight away.
             if (!GameModeHelper.IsOnlineMode(gameMode))
