@@ -1,5 +1,4 @@
 using DigitalRubyShared;
-using Messenger_1;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using DigitalRubyShared;
 using LeanCloud;
-using Messenger_1;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Security.Cryptography;

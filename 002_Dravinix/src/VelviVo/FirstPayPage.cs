@@ -1,4 +1,3 @@
-using Messenger_1;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 namespace VelviVo
 {
     using LeanCloud.Realtime;
-    using Messenger_1;
     using UnityEngine;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using CustomAttribute;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

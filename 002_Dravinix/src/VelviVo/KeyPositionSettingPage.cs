@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
 using UnityEngine.EventSystems;
-using CustomAttribute;
 
 namespace VelviVo
 {

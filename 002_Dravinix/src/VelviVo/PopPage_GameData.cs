@@ -1,4 +1,3 @@
-using CustomAttribute;
 using Dravinix;
 
 namespace VelviVo

@@ -1,6 +1,5 @@
 #region Using Directives
 using Common;
-using CustomAttribute;
 using GA;
 using GameFramework;
 using UnityEngine;

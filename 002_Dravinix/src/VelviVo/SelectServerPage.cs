@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Messenger = XNet.Libs.Utility.Messenger;
 
 namespace VelviVo
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Messenger = XNet.Libs.Utility.Messenger;
 
 namespace VelviVo
 {

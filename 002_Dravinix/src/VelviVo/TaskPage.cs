@@ -8,7 +8,6 @@ using DG.Tweening;
 using UIBinding;
 
 using Common;
-using Common.Json;
 
 using Dravinix;
 using UIMark;
