@@ -47,7 +47,7 @@ public abstract class AbstractPage : UGUIMonoContext
         base.Awake();
     }
 
-    public void Show(string pageName, PageType pageType, PageParam param)
+    public void Show(string pageName, PageType pageType, PageParam param = null)
     {
         PageName = pageName;
         PageType = pageType;
@@ -93,7 +93,7 @@ public abstract class AbstractPage : UGUIMonoContext
     /// <summary>
     /// Shows a child page of this one in its tab slot, hiding the tab shown there before.
     /// </summary>
-    public AbstractPage ShowTabPage(string pageName, PageParam param)
+    public AbstractPage ShowTabPage(string pageName, PageParam param = null)
     {
         if (_tabPage != null && _tabPage.PageName != pageName)
         {

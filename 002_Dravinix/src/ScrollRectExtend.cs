@@ -10,7 +10,7 @@ public static class ScrollRectExtend
     /// 移动到指定目标
     /// </summary>
     /// <param name="offset">偏移量</param>
-    public static ScrollRect Move2TargetPosition(this ScrollRect scroll, RectTransform target, float SmoothTime, bool moveIfView = false,Vector2 offset = default(Vector2),Ease ease = Ease.Linear)
+    public static ScrollRect Move2TargetPosition(this ScrollRect scroll, RectTransform target, float SmoothTime = 0.5f, bool moveIfView = false,Vector2 offset = default(Vector2),Ease ease = Ease.Linear)
     {
         // Tweens the normalized position so the target moves onto the viewport's point, shifted by
         // offset. If moveIfView is false and the target is already fully visible, nothing moves.

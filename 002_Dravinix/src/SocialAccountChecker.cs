@@ -90,7 +90,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                                 // Switching stores the other account's UserId and returns to
                                 // Level1.
                                 Dravinix.Utils.SwitchAccount(userId);
-                            }, hideSubPage: true);
+                            });
                         }
                     }
                     
@@ -123,7 +123,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                                         }
                                     });
                                 }
-                            }, hideSubPage: true);
+                            });
                     }
                 }
             });

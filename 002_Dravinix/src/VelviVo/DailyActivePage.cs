@@ -227,7 +227,7 @@ namespace VelviVo
             for (int i = 0; i < mBtnList.Count; i++)
             {
                 // Button i always shows mBtnList[i]. Extra items are hidden at the end of SetBtn.
-                DailyActiveBtn daBtn = base.StandardModel.BtnList.GetItem<DailyActiveBtn>(i);
+                DailyActiveBtn daBtn = UIBinding.UIBindingHelper.GetItem<DailyActiveBtn>(i, base.StandardModel.BtnList);
                 var actInfo = mBtnList[i];
 
                 // 活动的数据

@@ -42,6 +42,27 @@ namespace VelviVo
             Messenger.RemoveListener("UserProfileUpdated", InitPage);
         }
 
+        /// <summary>
+        /// Called when the reward popup of today's claim closes: today's cell (child dayIdx - 1 of
+        /// itemParent) shows its tick and shrinks from startScale back to its size.
+        /// </summary>
+        public void OnReceiveTodayReward()
+        {
+            if (todayItem == null)
+            {
+                return;
+            }
+            todayItem.IsGet = true;
+            int index = todayItem.dayIdx - 1;
+            if (itemParent != null && index < itemParent.childCount)
+            {
+                var cell = itemParent.GetChild(index);
+                cell.localScale = Vector3.one * startScale;
+                cell.DOScale(1f, tweenTime).SetEase(curve);
+            }
+            todayItem = null;
+        }
+
         void InitPage()
         {
             int idx = 0;
@@ -56,7 +77,7 @@ namespace VelviVo
             {
                 var str = arr[i];
                 var day = i + 1;
-                var item = StandardModel.ItemList.GetItem<DailySignItem>(idx);
+                var item = UIBinding.UIBindingHelper.GetItem<DailySignItem>(idx, StandardModel.ItemList);
                 var single = str.Split(new char[] { ':' });
                 var _str = single[0];
                 var num = int.Parse(single[1]);                

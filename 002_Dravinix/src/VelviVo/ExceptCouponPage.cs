@@ -470,7 +470,7 @@ namespace VelviVo
 					eItem.BtnTextChange = LanguageManager.GetValue("AllGet");
 					eItem.mRewardTaskState = RewardTaskState.Received;
 				}
-				else if(state == DailyPeriodRwdState.NotArrive)
+				else if(state == DailyPeriodRwdState.TimeNotArrived)
 				{
 					eItem.BtnImageChange = "H_BTN_Gray";
 					eItem.BtnTextChange = LanguageManager.GetValue("NotTime");

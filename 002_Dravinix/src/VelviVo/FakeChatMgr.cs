@@ -74,7 +74,7 @@ namespace VelviVo
 
             // Sums heights and spacing of the first Length items to find this item's top edge;
             // e.g. top 10, two items of 100 with Space 15 gives 240.
-            var posY = this.RectOffset.top;
+            float posY = this.RectOffset.top;
 
             for (int j = 0; j < this.Length; j++)
             {

@@ -66,7 +66,7 @@ namespace VelviVo
         {
             var fakeItem = this.GetFakeItem(i);
 
-            var posY = this.RectOffset.top;
+            float posY = this.RectOffset.top;
 
             for (int j = 0; j < this.Length; j++)
             {

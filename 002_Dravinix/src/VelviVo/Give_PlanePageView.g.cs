@@ -138,7 +138,7 @@ namespace VelviVo
             for (int i = 0, count = PlaneList.Count; i < count; i++)
             {
                 HypermarketPlaneItem item = PlaneList.GetItem(i);
-                if (currentCat == PlaneCategory.All)
+                if (currentCat == PlaneCategory.None)
                 {
                     item.Active = true;
                     activeCount++;

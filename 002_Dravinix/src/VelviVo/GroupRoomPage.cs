@@ -173,7 +173,7 @@ public partial class GroupRoomPage : AbstractPage
     private readonly List<int> _gameTimes = new List<int> { 300, 480, 600 };
     private bool isKickRoom = false;
     private bool isNeedRecordChat = false;
-    private GameMode _lastSelectMode = GameMode.Invalid;
+    private GameMode _lastSelectMode = GameMode.NULL;
     private GameMode _gameMode;
     /// <summary>
     /// Sub-mode order per main mode defines the sub-mode dropdown indices used elsewhere.
@@ -739,6 +739,28 @@ public partial class GroupRoomPage : AbstractPage
             {
                 UpdateGridLayoutMode();
             }
+        }
+    }
+
+    // Two sides face each other: the free-flight seats of the centre grid are hidden.
+    private void UpdateHorizontalMode()
+    {
+        for (int i = 0; i < CenterList.Count; i++)
+        {
+            CenterList.GetItem(i).Visible = false;
+        }
+    }
+
+    // Free flight seats everyone in the centre grid: the seats of both sides are hidden.
+    private void UpdateGridLayoutMode()
+    {
+        for (int i = 0; i < LeftList.Count; i++)
+        {
+            LeftList.GetItem(i).Visible = false;
+        }
+        for (int i = 0; i < RightList.Count; i++)
+        {
+            RightList.GetItem(i).Visible = false;
         }
     }
 

@@ -47,7 +47,7 @@ namespace VelviVo
         /// shifts the mask centre; the finger then follows mask.center, so it moves with the
         /// offset.
         /// </summary>
-        public void UpdateClickableArea(RectTransform targetRect, bool fingerVisible, Vector2 offset = new Vector2())
+        public void UpdateClickableArea(RectTransform targetRect, bool fingerVisible = true, Vector2 offset = new Vector2())
         {
             if (mask != null && targetRect != null)
             {

@@ -90,7 +90,7 @@ namespace VelviVo
         /// the coin page. Any other value still sets SubIndex but opens no page, and an empty param
         /// array changes nothing.
         /// </summary>
-        public void OnTapGiveBtn(object[] param)
+        public void OnTapGiveBtn(params object[] param)
         {
             int index;
 

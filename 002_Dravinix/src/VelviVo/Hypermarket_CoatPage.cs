@@ -211,7 +211,7 @@ namespace VelviVo
   
                 // Filtering hides items via Active instead of removing them, so the full list is
                 // kept for the next category switch.
-                if (currentCat == PlaneCategory.All)
+                if (currentCat == PlaneCategory.None)
                 {
                     coatItem.Active = true;
                     itemCount++;

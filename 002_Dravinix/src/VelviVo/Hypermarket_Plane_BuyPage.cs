@@ -303,7 +303,7 @@ namespace VelviVo
             }
             else
             {
-                this.Hide(null, null, true);
+                this.Hide();
             }
         }
 
@@ -423,7 +423,7 @@ namespace VelviVo
                 __Hotfix0_OnTapClose.__Gen_Delegate_Imp70(this);
                 return;
             }
-            this.Hide(null, null, true);
+            this.Hide();
         }
 
         public void ShowPlane()
@@ -443,7 +443,7 @@ namespace VelviVo
             {
                 PageHepler.RedircetToBasePage("CloseUpPage", "MainPage", null, null, base.PageName, PageParam.Hash("planeId", this.planeId));
             }
-            this.Hide(null, null, true);
+            this.Hide();
         }
 
         public void BuyPlane()
@@ -489,7 +489,7 @@ namespace VelviVo
                     Dravinix.ProfileMgr.PushPlaneProfile.PurchasePushPlane(planeId);
                 }, () =>
                 {
-                    this.Hide(null, null, true);
+                    this.Hide();
                 });
             }
             else
@@ -498,14 +498,14 @@ namespace VelviVo
                 // can advance.
                 if (MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsWork)
                 {
-                    MonoSingletonAC<Dravinix.HangarGuider>.Inst.OnActiveUIObjClick(null);
+                    MonoSingletonAC<Dravinix.HangarGuider>.Inst.OnActiveUIObjClick();
                 }
                 Singleton<PurchaseWorkflow>.Inst.StartPurchase(costId, Price, "购买飞机", new System.Action(() =>
                 {
                     Dravinix.ProfileMgr.PlaneProfile.PurchaseNormalPlane(planeId);
                 }), new System.Action(() =>
                 {
-                    this.Hide(null, null, true);
+                    this.Hide();
                 }));
             }
 

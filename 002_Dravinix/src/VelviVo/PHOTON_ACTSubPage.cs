@@ -62,7 +62,7 @@ namespace VelviVo
 		}
 		void RefreshItemTime()
 		{
-			int time = TimeManager.CalcSecondsToNextDay(DateTime.Now);
+			int time = (int)TimeManager.CalcSecondsToNextDay(DateTime.Now);
 			for (int j = 0; j < StandardModel.PHOTON_ACTItemTable.Count; j++)
 			{
 				PHOTON_ACTItem item = UIBindingHelper.GetItem<PHOTON_ACTItem >( j, StandardModel.PHOTON_ACTItemTable);

@@ -188,7 +188,7 @@ namespace VelviVo
                     // showing the page again.
                     if (PageMgr.IsPageActice("HypermarketPage"))
                     {
-                        var hypermarketPage = PageMgr.GetPage("HypermarketPage", isSetSiblingIndex: false) as HypermarketPage;
+                        var hypermarketPage = PageMgr.GetPage("HypermarketPage") as HypermarketPage;
                         hypermarketPage.RedircetToSubPage(index);
                     }
                     else
@@ -331,7 +331,7 @@ namespace VelviVo
                     // The Give tab is opened first, then its plane (1) or coat (2) button is
                     // tapped.
                     RedircetToPage((int)PageSwitchID.PageSwitchID_Hypermarket_Give);
-                    var hypermarketPage = PageMgr.GetPage("HypermarketPage", isSetSiblingIndex: false) as HypermarketPage;
+                    var hypermarketPage = PageMgr.GetPage("HypermarketPage") as HypermarketPage;
                     if (hypermarketPage != null && hypermarketPage.Shown)
                     {
                         hypermarketPage.StandardModel.OnTapGiveBtn(fromBaseTabPage == "Give_PlanePage" ? 1 : 2);
@@ -343,7 +343,7 @@ namespace VelviVo
             // pages; it reuses its previous type and param.
             if (!string.IsNullOrEmpty(fromPopPage))
             {
-                var popPage = PageMgr.GetPage(fromPopPage, isSetSiblingIndex: false);
+                var popPage = PageMgr.GetPage(fromPopPage);
                 if (popPage != null && !popPage.Shown)
                 {
                     popPage.Show(fromPopPage, popPage.PageType, popPage.Param);

@@ -46,6 +46,17 @@ namespace VelviVo
             }
         }
 
+        /// <summary>
+        /// The reply holds the team's fields; the team page shows it with a way back to the rank
+        /// page.
+        /// </summary>
+        private void OnTeamInfoReceived(JsonRPCResult result)
+        {
+            var profile = new Dravinix.TeamProfile();
+            profile.LoadTeam(result, -1L);
+            PageMgr.ShowBasePage("Team_TeamPage", PageParam.Hash("TeamProfile", profile, "IsRankPage", true));
+        }
+
         public bool IsOut
         {
             get { return this._privateIsOutProperty.GetValue(); }

@@ -78,7 +78,7 @@ namespace VelviVo
 				Client.Request("LeftTeam").OnRequestSuccess((result)=>{
 					MonoSingleton<MessageHandler>.Inst.TeamMessageHandler.Clear();
 				});
-			}, needContinueHide: true, isNeedAdj: true, pageParam: null);
+			}, pageParam: null);
         }
 
         public void OnTapInfo()
@@ -137,7 +137,7 @@ namespace VelviVo
 							});
 						}
 					},
-					needContinueHide: true, isNeedAdj: true, pageParam: PageParam.Hash ("pageName",
+					pageParam: PageParam.Hash ("pageName",
 						"Team_UpgradePage", "UpgradeCost", _upgradeCost));
 			}
         }

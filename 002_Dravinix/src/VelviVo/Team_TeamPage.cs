@@ -686,6 +686,33 @@ namespace VelviVo
         }
 
         /// <summary>
+        /// Shows the team passed as "TeamProfile"; "IsRankPage" makes the return button go back to
+        /// the rank page. Only a player without a team gets the join button, whose text
+        /// CheckLeftTime refreshes every second until joining is allowed.
+        /// </summary>
+        public override void OnBringIn()
+        {
+            XLua.DelegateBridge _f_OnBringIn = __Hotfix0_OnBringIn;
+            if (_f_OnBringIn != null)
+            {
+                _f_OnBringIn.__Gen_Delegate_Imp70(this);
+                return;
+            }
+
+            PageHepler.ActiveCamera3D(false);
+            _teamProfile = Param.ContainsKey("TeamProfile") ? Param["TeamProfile"] as TeamProfile : null;
+            IsFromRankPage = Param.ContainsKey("IsRankPage") && (bool)Param["IsRankPage"];
+            Bubble.Visible = false;
+            UpdateTeamInfo(_teamProfile);
+            UpdateMemberList(_teamProfile);
+            JoinTeamVisible = !Singleton<UserProfile>.Inst.InTeam;
+            if (JoinTeamVisible && _teamProfile != null)
+            {
+                InvokeRepeating("CheckLeftTime", 0f, 1f);
+            }
+        }
+
+        /// <summary>
         /// Hides the card and stops any repeating CheckLeftTime call, so the cooldown text does not
         /// keep updating after the page is gone. It then turns the 3D camera back on.
         /// </summary>

@@ -595,7 +595,7 @@ namespace VelviVo
 			for (int coatCount = CoatList.Count; j < coatCount; j++)
 			{
 				HypermarketCoatItem coatItem = CoatList.GetItem(j);
-				if (currentCat == PlaneCategory.ALL)
+				if (currentCat == PlaneCategory.None)
 				{
 					coatItem.Active = true;
 					activeCount++;

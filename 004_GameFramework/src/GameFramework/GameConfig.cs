@@ -43,7 +43,7 @@ namespace GameFramework
 
         public static string ChannelId { get { return Current.channelId; } }
 
-        public static ServerRegion Region { get { return Current.region; } }
+        public static ServerRegion Region { get { return Current.region; } set { Current.region = value; } }
 
         public static string Version { get { return Current.CurrentConfig.version; } }
 

@@ -15,6 +15,7 @@ namespace ObscuredTypes
         public static ObscuredInt operator --(ObscuredInt value) { return value._value - 1; }
 
         public int GetDecrypted() { return _value; }
+        public int ToInt() { return _value; }
         // No key is kept, so there is none to renew.
         public void RandomizeCryptoKey() { }
 

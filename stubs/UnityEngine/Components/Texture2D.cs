@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 
 		// Pixels are kept as they are set; there is no GPU copy to upload.
-		public void Apply() { }
+		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
 
 		public byte[] EncodeToPNG()
 		{
