@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Photon;
 using UnityEngine;
 
-public class MatchFactorCalc
+public static class MatchFactorCalc
 {
   private static WeaponAttrCfgData _weaponAttrCfgData;
   private static PlaneParameterCfgData _planeParameterCfgData;
@@ -69,7 +69,7 @@ public class MatchFactorCalc
   /// Display value is the mean of the 1v1 and 2v2 ratings, truncated to a whole number. A coatId of
   /// 0 means use the plane's active coat.
   /// </summary>
-  public static float GetDisplayCombatPower(int planeId, int coatId = 0)
+  public static float GetDisplayCombatPower(this int planeId, int coatId = 0)
   {
     var eaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
     var tpWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId),

@@ -14,7 +14,7 @@ namespace Dravinix
             return (int)gameMode >= 100 && !((int)gameMode > 199);
         }
 
-        public static bool IsPVPMode(GameMode gameMode)
+        public static bool IsPVPMode(this GameMode gameMode)
         {
             return gameMode == GameMode.PHOTON_VER_1V1 || gameMode == GameMode.PHOTON_VER_2V2 || gameMode == GameMode.PHOTON_VER_3V3 || gameMode == GameMode.PHOTON_VER_4V4 || gameMode == GameMode.PHOTON_VER_5V5;
         }
@@ -22,7 +22,7 @@ namespace Dravinix
         /// <summary>
         /// Act modes are the five PHOTON_ACT_* values, separate from the PVP list.
         /// </summary>
-        public static bool IsActMode(GameMode gameMode)
+        public static bool IsActMode(this GameMode gameMode)
         {
             return gameMode == GameMode.PHOTON_ACT_BDB || gameMode == GameMode.PHOTON_ACT_CFB || gameMode == GameMode.PHOTON_ACT_TSC || gameMode == GameMode.PHOTON_ACT_SC || gameMode == GameMode.PHOTON_ACT_MELEE;
         }
@@ -59,7 +59,7 @@ namespace Dravinix
             return gameMode == GameMode.CANNON_ONLY;
         }
 
-        public static bool IsFreeMode(GameMode gameMode)
+        public static bool IsFreeMode(this GameMode gameMode)
         {
             return gameMode == GameMode.PHOTON_PRACTICE_1V1 || gameMode == GameMode.PHOTON_PRACTICE_2V2 || gameMode == GameMode.PHOTON_FREE_FLIGHT;
         }

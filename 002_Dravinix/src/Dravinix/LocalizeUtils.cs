@@ -18,7 +18,7 @@ namespace Dravinix {
         
         // 飞机名
         
-        public static string GetPlaneName(int planeId)
+        public static string GetPlaneName(this int planeId)
         {
             // Id 0 means no plane and returns null, not a lookup; GetPlaneIntro has no such check.
             if (planeId == 0)
@@ -52,7 +52,7 @@ namespace Dravinix {
         
         // 飞机属性
         
-        public static string GetPlanePara(ParameterType pType)
+        public static string GetPlanePara(this ParameterType pType)
         {
             return LanguageManager.GetValue("para_" + pType.ToString());
         }
@@ -148,14 +148,14 @@ namespace Dravinix {
 
         // 7天活动标题
         
-        public static string GetSevenDayTitle(int tag)
+        public static string GetSevenDayTitle(this int tag)
         {
             return LanguageManager.GetValue("SevenDayTitle_" + tag);
         }
         
         // 7天活动信息
         
-        public static string GetSevenDayInfo(int tag)
+        public static string GetSevenDayInfo(this int tag)
         {
             return LanguageManager.GetValue("SevenDayInfo_" + tag);
         }
@@ -420,7 +420,7 @@ namespace Dravinix {
             return string.Format(LanguageManager.GetValue("NewbieTitle"), pAmount);
         }
         
-        public static string GetNumberWithChinese(int pTag)
+        public static string GetNumberWithChinese(this int pTag)
         {
             return string.Format(LanguageManager.GetValue("day_" + pTag));
         }
@@ -650,7 +650,7 @@ namespace Dravinix {
 
         // 获取涂装名称本地化
 
-        public static string GetCoatName(int coatId)
+        public static string GetCoatName(this int coatId)
         {
             // 获取序列号
             int sn = coatId % 10;
@@ -663,7 +663,7 @@ namespace Dravinix {
             return LanguageManager.GetValue("StandardPainting");
         }
 
-        public static string GetResNameByResId(string resId)
+        public static string GetResNameByResId(this string resId)
         {
             // The id pattern is an S, digits, an underscore and more digits, for example S3_12.
             // Only ids of this shape have their looked-up key split on commas.
@@ -1413,7 +1413,7 @@ namespace Dravinix {
 
         // 获取资源详情描述
 
-        public static string GetResDetails(string costType)
+        public static string GetResDetails(this string costType)
         {
             switch (costType)
             {
@@ -1435,7 +1435,7 @@ namespace Dravinix {
             return LanguageManager.GetValue("RequestResult_" + code, errorMsg);
         }
 
-        public static string GetAcountResult(int code)
+        public static string GetAcountResult(this int code)
         {
             return LanguageManager.GetValue("AcountResult_" + code);
         }

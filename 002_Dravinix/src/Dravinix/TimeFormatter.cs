@@ -162,7 +162,7 @@ namespace Dravinix
             return StringBuilder.ToString().TrimEnd(' ');
         }
 
-        public static string FormatTimeForPvpBounds(double _totalSeconds, TimeUnitType tType = TimeUnitType.t1)
+        public static string FormatTimeForPvpBounds(this double _totalSeconds, TimeUnitType tType = TimeUnitType.t1)
         {
             return FormatTime(_totalSeconds, tType);
         }
@@ -250,7 +250,7 @@ namespace Dravinix
             ParseHMS((long)time, out hour, out minute, out second);
         }
 
-        public static string SecondToMinSecFormate(float timer)
+        public static string SecondToMinSecFormate(this float timer)
         {
             return GameModeTimeFormate(timer);
         }

@@ -23,7 +23,7 @@ namespace Dravinix
 
 		public const string BTN_None = "Bottom_Button_List_03";
 
-		public static string GetCostSprite (CostType cType, bool inGame = false)
+		public static string GetCostSprite (this CostType cType, bool inGame = false)
 		{
 			string spriteName = string.Empty;
 			switch (cType) {
@@ -515,7 +515,7 @@ namespace Dravinix
 			return null;
 		}
 
-		public static string GetPlaneSamllSprite (int planeId)
+		public static string GetPlaneSamllSprite (this int planeId)
 		{
 			return "Icon_" + GetPlaneTexture (CfgDataCollection.GetCoatCfgData(true).GetDefaultCoat (planeId));
 		}

@@ -63,9 +63,9 @@ namespace VelviVo
                         var bossType = displayItem.Para;
                         SubTitle = LocalizeUtils.GetEnemyPlaneName(bossType); break;
                     case CareerDisplayType.Time:
-                        SubTitle = "Time".GetAddColonValue() + displayItem.Para.ConvertToTimeIgnoreHours(); break;
+                        SubTitle = LanguageManager.GetAddColonValue("Time") + TimeFormatter.ConvertToTimeIgnoreHours(displayItem.Para); break;
                     case CareerDisplayType.Wave:
-                        SubTitle = "Wave".GetAddColonValue() + displayItem.Para; break;
+                        SubTitle = LanguageManager.GetAddColonValue("Wave") + displayItem.Para; break;
                 }
                 #endregion
                 bool isRewardHintShow = false;
@@ -145,7 +145,7 @@ namespace VelviVo
                             item.SubtaskIntro = LanguageManager.GetValue("CareerSubtaskType_KillNum", subtask.TaskArg);
                             break;
                         case CareerSubtaskType.TimeLimit:
-                            item.SubtaskIntro = LanguageManager.GetValue("CareerSubtaskType_TimeLimit", subtask.TaskArg.ConvertToTimeIgnoreHours());
+                            item.SubtaskIntro = LanguageManager.GetValue("CareerSubtaskType_TimeLimit", TimeFormatter.ConvertToTimeIgnoreHours(subtask.TaskArg));
                             break;
                     }
                 }

@@ -102,7 +102,7 @@ namespace VelviVo
             if (isWillOpen)
             {
                 if(isWin)
-                    Btn2Label = "step".GetAddColonValue() + (curId + 1);
+                    Btn2Label = LanguageManager.GetAddColonValue("step") + (curId + 1);
                 else
                     Btn2Label = LanguageManager.GetValue("PlayAgain");
             }
