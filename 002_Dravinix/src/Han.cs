@@ -375,7 +375,7 @@ public class Han : MonoSingleton<Han>
     {
         ProfileMgr.PlaneProfile.LastGotPlane = planeId;
         NewPlaneParticleBeReady(true);
-        var page = PageMgr.GetPage(PageNames.MainPage) as MainPage;
+        var page = PageMgr.GetPage(PageNames.MainPage) as VelviVo.MainPage;
         if (page != null)
         {
             page.RecordNewPlane(planeId, isDuplicate);

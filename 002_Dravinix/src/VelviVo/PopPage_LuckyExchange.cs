@@ -72,7 +72,7 @@ namespace VelviVo
                         lbtn.Target.resId = toRes;
                         lbtn.Target.Amt = item.toAmount;
                         lbtn.Target.IsPlane = false;
-                        lbtn.Target.Icon = Dravinix.UIDataUtils.GetRewardIcon(toRes, out euler, out scale, 0, true);
+                        lbtn.Target.Icon = Dravinix.UIDataUtils.GetRewardIcon(toRes, ref euler, ref scale, 0, true);
                         lbtn.Target.IconEuler = euler;
                         lbtn.Target.IconScale = scale;
                         lbtn.BgIcon = "Item_Box";
