@@ -9,7 +9,7 @@ namespace Dravinix
     /// ParseFloatList and ParseCostType throw on bad input. The TryGet and TryParse methods fall
     /// back to a default instead.
     /// </summary>
-    public static class DataUtil
+    public class DataUtil
     {
         /// <summary>
         /// 转换 "20|200"
@@ -86,7 +86,7 @@ namespace Dravinix
         /// ToString, so a boxed 3.0 double ("3") becomes 3. A boxed 3.5, or a long above
         /// int.MaxValue, falls back to defaultVal.
         /// </summary>
-        public static int TryGetInt(this Dictionary<string, object> dic, string key, int defaultVal = 0)
+        public static int TryGetInt(Dictionary<string, object> dic, string key, int defaultVal = 0)
         {
             var result = defaultVal;
             if (dic.ContainsKey(key))

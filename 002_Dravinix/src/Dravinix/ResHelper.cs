@@ -6,7 +6,7 @@ namespace Dravinix
     /// Reads, prices and changes player resources by string id. Ids without a named field are
     /// stored in the repository profile.
     /// </summary>
-    public static class ResHelper
+    public class ResHelper
     {
         /// <summary>
         /// Returns true when the current stock covers amount. With tryUseDiamondIfNeed it also
@@ -38,7 +38,7 @@ namespace Dravinix
             return flag;
         }
 
-        public static bool IsResEnough(this ResCost resCost, bool tryUseDiamondIfNeed = false)
+        public static bool IsResEnough(ResCost resCost, bool tryUseDiamondIfNeed = false)
         {
             return IsResEnough(resCost.CostType, resCost.CostValue, tryUseDiamondIfNeed);
         }
