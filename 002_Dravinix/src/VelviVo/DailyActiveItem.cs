@@ -183,7 +183,7 @@ namespace VelviVo
 						ProfileMgr.BigFightRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -196,7 +196,7 @@ namespace VelviVo
 						ProfileMgr.DailyRechargeRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -209,7 +209,7 @@ namespace VelviVo
 						ProfileMgr.DailyConsumeRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -222,7 +222,7 @@ namespace VelviVo
 						ProfileMgr.DailyFestivalFightRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -248,7 +248,7 @@ namespace VelviVo
 						ProfileMgr.DailyShareProfile.ReceiveActivePeriodReward();
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -273,7 +273,7 @@ namespace VelviVo
 					}
 					// For an exchange, Processing means the player lacks the items. It shows a
 					// warning instead of opening a page, because no page can finish the task.
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						MonoSingleton<TipsMar>.Inst.Create("NotEnoughItems", TipsType.Warning);
 					}
@@ -295,7 +295,7 @@ namespace VelviVo
 						ProfileMgr.FestivalShareProfile.ReceiveActivePeriodReward();
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -308,7 +308,7 @@ namespace VelviVo
 						ProfileMgr.SumRechargeRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -321,7 +321,7 @@ namespace VelviVo
 						ProfileMgr.SumConsumeRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}
@@ -334,7 +334,7 @@ namespace VelviVo
 						ProfileMgr.SumFestivalFightRwdProfile.ReceiveActivePeriodReward(this.mIndex);
 						return;
 					}
-					if (this.mRewardTaskState == RewardTaskState.Unfinish)
+					if (this.mRewardTaskState == RewardTaskState.Processing)
 					{
 						this.GoToComplete();
 					}

@@ -470,7 +470,7 @@ namespace VelviVo
 					eItem.BtnTextChange = LanguageManager.GetValue("AllGet");
 					eItem.mRewardTaskState = RewardTaskState.Received;
 				}
-				else if(state == DailyPeriodRwdState.TimeNotArrived)
+				else if(state == DailyPeriodRwdState.NotArrive)
 				{
 					eItem.BtnImageChange = "H_BTN_Gray";
 					eItem.BtnTextChange = LanguageManager.GetValue("NotTime");

@@ -138,7 +138,7 @@ namespace VelviVo
             for (int i = 0, count = PlaneList.Count; i < count; i++)
             {
                 HypermarketPlaneItem item = PlaneList.GetItem(i);
-                if (currentCat == PlaneCategory.None)
+                if (currentCat == PlaneCategory.All)
                 {
                     item.Active = true;
                     activeCount++;

@@ -173,7 +173,7 @@ public partial class GroupRoomPage : AbstractPage
     private readonly List<int> _gameTimes = new List<int> { 300, 480, 600 };
     private bool isKickRoom = false;
     private bool isNeedRecordChat = false;
-    private GameMode _lastSelectMode = GameMode.NULL;
+    private GameMode _lastSelectMode = GameMode.Invalid;
     private GameMode _gameMode;
     /// <summary>
     /// Sub-mode order per main mode defines the sub-mode dropdown indices used elsewhere.

@@ -137,7 +137,7 @@ namespace VelviVo
             // Level must already be set, because the status is looked up by it.
             state = Dravinix.ProfileMgr.GrowUpProfile.GetGrowUpPointStatus(Level);
 
-            if (state == Dravinix.GrowUpPointStatus.Lock)
+            if (state == Dravinix.GrowUpPointStatus.Unable)
             {
                 NextOpen = false;
                 Received = false;

@@ -98,7 +98,7 @@ namespace VelviVo {
                 if (mRewardTaskState == RewardTaskState.CanReceive) {
                     ProfileMgr.GrowFundProfile.ReceiveReward(mId);
                 }
-                else if (mRewardTaskState == RewardTaskState.Unfinish) {
+                else if (mRewardTaskState == RewardTaskState.NotCompleted) {
                     var cfgData = CfgDataCollection.GetGrowFundCfgData(true);
                     var task = cfgData.GetTask(mId);
                     // The tip depends on whether the recharge target is already met. If it is met,

@@ -211,7 +211,7 @@ namespace VelviVo
   
                 // Filtering hides items via Active instead of removing them, so the full list is
                 // kept for the next category switch.
-                if (currentCat == PlaneCategory.None)
+                if (currentCat == PlaneCategory.All)
                 {
                     coatItem.Active = true;
                     itemCount++;

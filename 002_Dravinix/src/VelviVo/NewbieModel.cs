@@ -141,7 +141,7 @@ namespace VelviVo {
 				// its own state or button here, so the view updates only when something sets these
 				// properties again.
 				ProfileMgr.NewbieRecord.ReceiveNewbieTaskReward(mMissionId);
-			} else if (mRewardTaskState == RewardTaskState.Unfinish && !ProfileMgr.NewbieRecord.IsOutOfDate()) {
+			} else if (mRewardTaskState == RewardTaskState.InProgress && !ProfileMgr.NewbieRecord.IsOutOfDate()) {
 				// A page value of 0 means the task has no page to jump to, so the tap is ignored.
 				if(mPage != 0)
 				PageHepler.RedircetToPage(mPage);

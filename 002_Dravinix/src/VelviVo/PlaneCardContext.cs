@@ -201,7 +201,7 @@ namespace VelviVo
                 // Active is set only once the card data is filled, so a plane without config does
                 // not make the card active.
                 this.Active = true;
-                if (State == (int)Dravinix.PlaneState.Owner)
+                if (State == (int)Dravinix.PlaneState.Own)
                 {
                     // The mark shows only on owned planes the player has not yet checked.
                     this.MarkVisible = !ProfileMgr.PlaneProfile.IfOwnPlaneChecked(planeId);
@@ -224,7 +224,7 @@ namespace VelviVo
             var state = ProfileMgr.PlaneProfile.GetPlaneState(planeId);
             State = (int)state;
             MoneyEnough = ResHelper.IsResEnough(costId, CostVal);
-            if(State == (int)Dravinix.PlaneState.Owner)
+            if(State == (int)Dravinix.PlaneState.Own)
             {
                 this.MarkVisible = !ProfileMgr.PlaneProfile.IfOwnPlaneChecked(planeId);
             }

@@ -109,7 +109,7 @@ namespace VelviVo
                 // profile expects for this card.
                 ProfileMgr.MedalOfHonorProfile.ReceiveMedalOfHonorReward(mCarId);
             }//飞机已经足够，待领取
-            else if (mRewardTaskState == RewardTaskState.Unfinish)
+            else if (mRewardTaskState == RewardTaskState.UnFinish)
             {
                 // The event page is hidden before the redirect, so the new page does not open on
                 // top of it.

@@ -595,7 +595,7 @@ namespace VelviVo
 			for (int coatCount = CoatList.Count; j < coatCount; j++)
 			{
 				HypermarketCoatItem coatItem = CoatList.GetItem(j);
-				if (currentCat == PlaneCategory.None)
+				if (currentCat == PlaneCategory.ALL)
 				{
 					coatItem.Active = true;
 					activeCount++;
