@@ -34,7 +34,14 @@ namespace Photon
         /// </summary>
         public int MatchVersion
         {
-            get { return GameConfig.Version.GetHashCode() & 0x7fffffff; }
+            get
+            {
+                // A hash that every client computes alike (string.GetHashCode differs per process).
+                int hash = 0;
+                foreach (char c in GameConfig.Version)
+                    hash = hash * 31 + c;
+                return hash & 0x7fffffff;
+            }
         }
 
         /// <summary>
@@ -63,5 +70,11 @@ namespace Photon
         /// </summary>
         public float QuikMatchMaxTime = 30f;
         public GameMode QuikMatchFallbackMode = GameMode.PHOTON_VER_2V2;
+
+        /// <summary>
+        /// Rejoin attempts after a disconnect in battle, then those of the one retry the player may ask for.
+        /// </summary>
+        public int FirstReconnectTime = 3;
+        public int SecondReconnectTime = 1;
     }
 }

@@ -1,6 +1,6 @@
 namespace VelviVo
 {
-    using Photon.PhotonPlugin;
+    using static Photon.PhotonPlugin;
     using System;
     using UnityEngine;
 

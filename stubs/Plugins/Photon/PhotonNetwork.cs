@@ -11,6 +11,12 @@ using UnityEngine;
 public class NetworkingPeer : PhotonPeer
 {
     public string MasterServerAddress { get; internal set; }
+
+    // Sends an operation of the game's own server plug-ins; the in-process server runs none, so nothing is sent.
+    public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
+    {
+        return false;
+    }
 }
 
 public static class PhotonNetwork
@@ -29,6 +35,9 @@ public static class PhotonNetwork
     public static bool autoJoinLobby = true;
     public static bool autoCleanUpPlayerObjects = true;
     public static bool isMessageQueueRunning = true;
+
+    // Who the client says it is when it connects.
+    public static AuthenticationValues AuthValues;
 
     public static readonly NetworkingPeer networkingPeer = new NetworkingPeer();
     public static readonly PhotonPlayer player = new PhotonPlayer();

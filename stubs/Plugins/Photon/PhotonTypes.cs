@@ -8,6 +8,17 @@ public enum ClientState { PeerCreated, ConnectingToMasterserver, ConnectedToMast
 // Why a connection failed; no connection fails in process.
 public enum DisconnectCause { }
 
+// The user id the client connects under.
+public class AuthenticationValues
+{
+    public string UserId;
+
+    public AuthenticationValues(string userId)
+    {
+        UserId = userId;
+    }
+}
+
 // Options of RaiseEvent; without options an event goes to the other players of the room.
 public class RaiseEventOptions { }
 
