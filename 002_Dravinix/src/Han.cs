@@ -213,7 +213,7 @@ public class Han : MonoSingleton<Han>
                 {
                     plane.Add(p);
                 }
-                else if (info.AvailableLimit == AvailableLimit.无限制)
+                else if (info.AvailableLimit == PlaneAvailableLimit.unlock)
                 {
                     plane.Add(p);
                 }

@@ -188,7 +188,7 @@ public class ScuffleController : BaseMissionController
     {
         Vector3 playerPos = UnityEngine.Random.onUnitSphere * 3000;
         playerPos.y = 2000;
-        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(ProfileMgr.PlaneProfile.CurrentPlane, playerPos, Vector3.zero, Dravinix.BattleConst.ClientSceneID.ScuffleScene);
+        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(ProfileMgr.PlaneProfile.CurrentPlane, playerPos, Vector3.zero, 1);
         // The player gets a new hash code each time it respawns, so this is updated every time and
         // RecordBindInfo adds a new record for it.
         PLAYER_HASHCODE = BattleContext.FindCurrentPlayerUnit().HashCode;
