@@ -229,7 +229,7 @@ namespace Dravinix
                     _unitManager.Action.LifeCount--;
                     _unitManager.DestroyUnit(null);
 
-                    MonoSingletonAC<CachedEventMgr>.Inst.Cache((byte)SendType.ApplyDamage,
+                    MonoSingletonAC<CachedEventMgr>.Inst.Cache(Photon.EventCode.ApplyDamage,
                         _uniqIndex, _applyDamageParameters);
                 }
             }
