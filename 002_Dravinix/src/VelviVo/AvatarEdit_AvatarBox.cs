@@ -5,6 +5,7 @@ using UIMark;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
+using AvatarBoxContext = VelviVo.AvatarContext;
 
 namespace VelviVo
 {

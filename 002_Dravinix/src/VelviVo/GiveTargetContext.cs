@@ -1,0 +1,53 @@
+namespace VelviVo
+{
+    /// <summary>
+    /// One friend or team mate a coat can be given to.
+    /// </summary>
+    public class GiveTargetContext : UIBinding.ItemContext
+    {
+        public int playerId;
+
+        private readonly UIBinding.Property<string> _privateBgIconProperty = new UIBinding.Property<string>();
+        private readonly UIBinding.Property<string> _privateAliasProperty = new UIBinding.Property<string>();
+        private readonly UIBinding.Property<string> _privateAvatarProperty = new UIBinding.Property<string>();
+        private readonly UIBinding.BoolProperty _privateShowTeamAvatarProperty = new UIBinding.BoolProperty();
+        private readonly UIBinding.Property<string> _privateTeamNameProperty = new UIBinding.Property<string>();
+        private readonly UIBinding.Property<string> _privateTeamAvatarProperty = new UIBinding.Property<string>();
+
+        public string BgIcon
+        {
+            get { return _privateBgIconProperty.GetValue(); }
+            set { _privateBgIconProperty.SetValue(value, false); }
+        }
+
+        public string Alias
+        {
+            get { return _privateAliasProperty.GetValue(); }
+            set { _privateAliasProperty.SetValue(value, false); }
+        }
+
+        public string Avatar
+        {
+            get { return _privateAvatarProperty.GetValue(); }
+            set { _privateAvatarProperty.SetValue(value, false); }
+        }
+
+        public bool ShowTeamAvatar
+        {
+            get { return _privateShowTeamAvatarProperty.GetValue(); }
+            set { _privateShowTeamAvatarProperty.SetValue(value, false); }
+        }
+
+        public string TeamName
+        {
+            get { return _privateTeamNameProperty.GetValue(); }
+            set { _privateTeamNameProperty.SetValue(value, false); }
+        }
+
+        public string TeamAvatar
+        {
+            get { return _privateTeamAvatarProperty.GetValue(); }
+            set { _privateTeamAvatarProperty.SetValue(value, false); }
+        }
+    }
+}
