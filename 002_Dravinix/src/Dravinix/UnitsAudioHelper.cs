@@ -9,6 +9,16 @@ namespace Dravinix
     [Hotfix]
     public class UnitsAudioHelper
     {
+        /// <summary>
+        /// Ids of interface clips that play without echo.
+        /// </summary>
+        public static class GuiClipNoEcho
+        {
+            public const string SwitchFocusPlane = "SwitchFocusPlane";
+            public const string OpenLuckyChest = "OpenLuckyChest";
+            public const string LuckyChestDown = "LuckyChestDown";
+        }
+
         //音频配置文件数据
         /// <summary>
         /// 音效资源数据表
