@@ -22,7 +22,7 @@ namespace Dravinix
             status.gameMode = BattleContext.GameMode;
             var result = Json.Deserialize(jsonContent) as Dictionary<string, object>;
             if (result != null)
-                Utils.NetStringConstruct(status, jsonContent, ' ');
+                global::Utils.NetStringConstruct(status, jsonContent, ' ');
             battleStatus = status;
             return result ?? new Dictionary<string, object>();
         }

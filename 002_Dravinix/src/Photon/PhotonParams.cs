@@ -1,4 +1,5 @@
 using Dravinix;
+using GameFramework;
 
 namespace Photon
 {
