@@ -21,7 +21,7 @@ public class AIEntity : IAIPlaneEntity
         // 载入 AI 属性
         AIPlaneAttr aiAttr = CfgDataCollection.GetAIPlaneAttrCfgData().GetAIPlaneAttr(planeAction.AiID);
         // 载入 飞机属性
-        PlaneProperty planeProp = planeAction.PlaneProperty;
+        Dravinix.PlaneProperty planeProp = planeAction.PlaneProperty;
         // 读取 AI 智能行为参数
         SetIntelligent(planeAction.AiID);
         // 飞机初始速度
@@ -29,11 +29,11 @@ public class AIEntity : IAIPlaneEntity
         // 载入 飞机敏捷度
         SetAgility(planeProp.RotateSpeed);
         // 载入 锁定目标距离
-        float lockR = aiAttr.GetAttrValueOrDefault(ParameterType.missileLockRange);
+        float lockR = aiAttr.GetAttrValueOrDefault(Dravinix.ParameterType.missileLockRange);
         // Stored squared so that it can be compared with squared distances without a square root.
         sqrLockDistance = Mathf.Pow(lockR, 2);
         // 载入 最大搜寻角度
-        canSeeAngle = aiAttr.GetAttrValueOrDefault(ParameterType.reactionAngle);
+        canSeeAngle = aiAttr.GetAttrValueOrDefault(Dravinix.ParameterType.reactionAngle);
         // 设置行为切换参数
         AIUtilities.ChangeStateByDistance(this);
     }

@@ -69,7 +69,7 @@ public static partial class GameObjectCreator
         // Every unit is built from one byte-keyed parameter dictionary. Each key may be added only
         // once, because Dictionary.Add throws on a duplicate key.
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
-        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitType, (byte)UnitType.Plane);
+        parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitType, (byte)Dravinix.UnitType.Plane);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.Player);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.CampId, Camp.Blue);
         parameters.Add((byte)HashCodeMgr.NetEventParam.Index.UnitName, Singleton<UserProfile>.Inst.UserAlias);
@@ -93,10 +93,10 @@ public static partial class GameObjectCreator
         }
         else
         {
-            activeMissile = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Missile);
-            activeMissileGr = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.MissileGr);
-            activeCannon = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Cannon);
-            activeDecoy = ProfileMgr.LocalUserProfile.GetActiveWeapon(WeaponType.Decoy);
+            activeMissile = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile);
+            activeMissileGr = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.MissileGr);
+            activeCannon = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Cannon);
+            activeDecoy = ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Decoy);
         }
 
         // The coat id is read here for ConfigPlaneProperty. The coat wrapper below reads the same
@@ -105,14 +105,14 @@ public static partial class GameObjectCreator
 
         // Free weapons are the configured no-cost defaults for each type. They are built alongside
         // the active ones so the unit carries both sets.
-        int freeMissile = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Missile);
-        int freeMissileGr = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.MissileGr);
-        int freeCannon = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Cannon);
-        int freeDecoy = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(WeaponType.Decoy);
+        int freeMissile = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Missile);
+        int freeMissileGr = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.MissileGr);
+        int freeCannon = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Cannon);
+        int freeDecoy = CfgDataCollection.GetWeaponPriceCfgData().GetFreeWeapon(Dravinix.WeaponType.Decoy);
 
-        EquipmentAttrWrapper equipParaWrapper = new EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
-        TechnologyParaWrapper techParaWrapper = new TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
-        PremiumSnapshot premiumSnapshot = ProfileMgr.PremiumProfile.Snapshot;
+        Dravinix.EquipmentAttrWrapper equipParaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
+        Dravinix.TechnologyParaWrapper techParaWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId), CfgDataCollection.GetTechAttrCfgData());
+        Dravinix.PremiumSnapshot premiumSnapshot = ProfileMgr.PremiumProfile.Snapshot;
         CoatAttrWrapper coatParaWrapper = new CoatAttrWrapper(ProfileMgr.CoatProfile.GetActiveCoat(planeId), CfgDataCollection.GetCoatAttrCfgData());
         PlaneCommonAttrCfgData planeCommonCfgData = CfgDataCollection.GetPlaneCommonAttrCfgData();
         PlaneParameterCfgData planeParameter = CfgDataCollection.GetPlaneParameterCfgData();
@@ -123,22 +123,22 @@ public static partial class GameObjectCreator
 
         // 取属性
         var gameMode = BattleContext.GameMode;
-        PlaneProperty planeProperty = PropertyCfg.ConfigPlaneProperty(planeId, coatId, equipParaWrapper, techParaWrapper, coatParaWrapper, premiumSnapshot, planeParameter, planeCommonCfgData, CfgDataCollection.GetEquipmentAttrCfgData(), CfgDataCollection.GetPremiumCfgData());
+        Dravinix.PlaneProperty planeProperty = PropertyCfg.ConfigPlaneProperty(planeId, coatId, equipParaWrapper, techParaWrapper, coatParaWrapper, premiumSnapshot, planeParameter, planeCommonCfgData, CfgDataCollection.GetEquipmentAttrCfgData(), CfgDataCollection.GetPremiumCfgData());
         var propertyCfg = ProfileMgr.WeaponProfile;
 
-        MissileProperty activeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
-        MissileProperty activeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
+        Dravinix.MissileProperty activeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
+        Dravinix.MissileProperty activeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, activeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
         CannonProperty activeCannonProperty = PropertyCfg.ConfigCannonProperty(planeId, activeCannon, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, propertyCfg);
         DecoyProperty activeDecoyProperty = PropertyCfg.ConfigDecoyPropery(planeId, activeDecoy, weaponAttrCfgData, propertyCfg);
 
         // When the free weapon id equals the active id, the same property object is reused instead
         // of configuring it a second time. Both parameter slots then point at one instance.
-        MissileProperty freeMissileProperty = activeMissileProperty;
+        Dravinix.MissileProperty freeMissileProperty = activeMissileProperty;
         if (freeMissile != activeMissile)
         {
             freeMissileProperty = PropertyCfg.ConfigMissileProperty(planeId, freeMissile, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
         }
-        MissileProperty freeMissileGrProperty = activeMissileGrProperty;
+        Dravinix.MissileProperty freeMissileGrProperty = activeMissileGrProperty;
         if (freeMissileGr != activeMissileGr)
         {
             freeMissileGrProperty = PropertyCfg.ConfigMissileProperty(planeId, freeMissileGr, techParaWrapper, coatParaWrapper, premiumSnapshot, weaponAttrCfgData, planeParameter, planeCommonCfgData, premiumCfgData, missileColliderSizeCfgData, propertyCfg, gameMode);
@@ -228,7 +228,7 @@ public static partial class GameObjectCreator
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.Position, createInfo.position);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.EulerAngles, createInfo.rotation.eulerAngles);
         dict.Add((byte)HashCodeMgr.NetEventParam.Index.ControlType, (byte)ControlType.NPC);
-        if (createInfo.unitType == UnitType.Plane)
+        if (createInfo.unitType == Dravinix.UnitType.Plane)
         {
             // An empty or null alias is replaced by the localized "EnemyPlane" name.
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.UnitName, string.IsNullOrEmpty(createInfo.alias) ? LanguageManager.GetValue("EnemyPlane") : createInfo.alias);
@@ -243,9 +243,9 @@ public static partial class GameObjectCreator
             MissileColliderSizeCfgData missileColliderSizeCfgData = CfgDataCollection.GetMissileColliderSizeCfgData();
             WeaponAttrCfgData weaponAttrCfgData = CfgDataCollection.GetWeaponAttrCfgData();
 
-            PlaneProperty property = PropertyCfg.ConfigNpcPlane_PlaneProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, gameMode);
+            Dravinix.PlaneProperty property = PropertyCfg.ConfigNpcPlane_PlaneProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, gameMode);
             CannonProperty cannonProperty = PropertyCfg.ConfigNpcPlane_CannonProperty(aiId, unitId, aiPlaneAttrCfgData, planeParameter, planeCommonCfgData, gameMode);
-            MissileProperty missileProperty = PropertyCfg.ConfigNpcPlane_MissileProperty(aiId, unitId, false, weaponAttrCfgData, aiPlaneAttrCfgData, missileColliderSizeCfgData, planeParameter, planeCommonCfgData, gameMode);
+            Dravinix.MissileProperty missileProperty = PropertyCfg.ConfigNpcPlane_MissileProperty(aiId, unitId, false, weaponAttrCfgData, aiPlaneAttrCfgData, missileColliderSizeCfgData, planeParameter, planeCommonCfgData, gameMode);
             DecoyProperty decoyProperty = PropertyCfg.ConfigNpcPlane_DecoyProperty(aiId, aiPlaneAttrCfgData,weaponAttrCfgData);
 
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, property);
@@ -257,11 +257,11 @@ public static partial class GameObjectCreator
             npcPlane.UnitManager.BuildUnit(dict);
             return npcPlane;
         }
-        else if (createInfo.unitType == UnitType.Building)
+        else if (createInfo.unitType == Dravinix.UnitType.Building)
         {
             // Buildings and batteries store their UnitProperty under the PlaneProperty key. That
             // one slot holds the base stats for every unit type.
-            UnitProperty unitProperty;
+            Dravinix.UnitProperty unitProperty;
             PropertyCfg.ConfigBuilding(createInfo.aiID, out unitProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData());
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, unitProperty);
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.CurrentHP, (float)unitProperty.HP);
@@ -269,11 +269,11 @@ public static partial class GameObjectCreator
             npcBuild.UnitManager.BuildUnit(dict);
             return npcBuild;
         }
-        else if (createInfo.unitType == UnitType.MissileBattery)
+        else if (createInfo.unitType == Dravinix.UnitType.MissileBattery)
         {
             // 配置属性
-            UnitProperty property;
-            MissileProperty missileProperty;
+            Dravinix.UnitProperty property;
+            Dravinix.MissileProperty missileProperty;
 
             PropertyCfg.ConfigMissileBattery(createInfo.aiID, out property, out missileProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData(), CfgDataCollection.GetPlaneCommonAttrCfgData());
             dict.Add((byte)HashCodeMgr.NetEventParam.Index.PlaneProperty, property);
@@ -284,10 +284,10 @@ public static partial class GameObjectCreator
 
             return missileBattery;
         }
-        else if (createInfo.unitType == UnitType.CannonBattery)
+        else if (createInfo.unitType == Dravinix.UnitType.CannonBattery)
         {
             // 配置属性
-            UnitProperty property;
+            Dravinix.UnitProperty property;
             CannonProperty cannonProperty;
 
             PropertyCfg.ConfigCannonBattery(createInfo.aiID, out property, out cannonProperty, CfgDataCollection.GetBaseGuardBattleUnitAttrCfgData());

@@ -8,7 +8,7 @@ using Dravinix;
 /// Pooled homing missile: it steers toward a target through LocalTrace, can be diverted by decoys,
 /// explodes on contact, and reports hits and target loss online.
 /// </summary>
-public sealed class MissileTrace : MonoBehaviour
+public sealed class MissileTrace : UnityEngine.MonoBehaviour
 {
     /// <summary>
     /// 0 always applies damage locally; 1 skips active remote players; 2 skips the current player.
@@ -19,7 +19,7 @@ public sealed class MissileTrace : MonoBehaviour
     public BoxCollider MyCollider;
     private MissileChunk _chunk;
 
-    public MissileProperty MissileProperty;
+    public Dravinix.MissileProperty MissileProperty;
 
     public ObscuredFloat FlyTime;
     public ObscuredFloat LiveTime;
@@ -99,7 +99,7 @@ public sealed class MissileTrace : MonoBehaviour
         Destroy();
     }
 
-    public void SetUp(int fireId, UnitManager attackerUnitManager, MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, UnitManager targetUnitManager, bool isLocal)
+    public void SetUp(int fireId, UnitManager attackerUnitManager, Dravinix.MissileProperty missileProperty, float startSpeed, Vector3 rotateSpeed, UnitManager targetUnitManager, bool isLocal)
     {
         if (planeCommonAttrCfgData == null)
         {
@@ -287,13 +287,13 @@ public sealed class MissileTrace : MonoBehaviour
             if (Attacker != null && BattleContext.IsGroundUnit(Attacker.UnitType) && other.CompareTag("Building"))
                 return;
 
-            ExplosionManager.Inst.MissileExplosion_HitTerrain(transform.position);
+            Dravinix.ExplosionManager.Inst.MissileExplosion_HitTerrain(transform.position);
             Destroy();
         }
         else if (otherLayer == LayerMgr.Layer_Water)
         {
             var pos = transform.position;
-            ExplosionManager.Inst.MissileExplosion_HitWater(pos);
+            Dravinix.ExplosionManager.Inst.MissileExplosion_HitWater(pos);
             Destroy();
         }
         else if (otherLayer == LayerMgr.Layer_FightUnit)
@@ -461,12 +461,12 @@ public sealed class MissileTrace : MonoBehaviour
 
     private void MissileExplosionLong()
     {
-        ExplosionManager.Inst.MissileExplosion_HitOther(transform.position);
+        Dravinix.ExplosionManager.Inst.MissileExplosion_HitOther(transform.position);
     }
 
     private void MissileExplosionShort(Transform bindTrans)
     {
-        ExplosionManager.Inst.MissileExplosion_HitPlayer(bindTrans.position);
+        Dravinix.ExplosionManager.Inst.MissileExplosion_HitPlayer(bindTrans.position);
     }
 
     private void OnTriggerExit(Collider other)

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Dravinix;
-using WeldaNix;
-using Ext;
 using GameFramework;
 
 /// <summary>

@@ -134,7 +134,7 @@ public class NavalBattleController : BaseMissionController
 
     private void ShowMissionTitle()
     {
-        string missionName = LocalizeUtils.GetNavalBattleMissionName_UppderCase(missionID);
+        string missionName = Dravinix.LocalizeUtils.GetNavalBattleMissionName_UppderCase(missionID);
         TextManager.Inst.ShowNavalBattleTitle(missionName);
     }
 
@@ -291,12 +291,12 @@ public class NavalBattleController : BaseMissionController
         bool isAllTaskCompleted = ProfileMgr.NavalBattleProfile.IsMissionLevelPassedWithMerge(missionID, missionLevel, battleStatus.taskMask);
         if (isAllTaskCompleted)
         {
-            battleStatus.gameResult = GameResult.Win;
+            battleStatus.gameResult = Dravinix.GameResult.Win;
             battleMgr.FinishBattle_Offline();
         }
         else
         {
-            battleStatus.gameResult = GameResult.Lose;
+            battleStatus.gameResult = Dravinix.GameResult.Lose;
             battleMgr.FinishBattle_Offline();
         }
         // The setting order matters. isFighting goes false last, so Update stops driving the stage
@@ -470,7 +470,7 @@ public class NavalBattleController : BaseMissionController
 
             // Warships are counted through their cannon and missile battery units. Every other
             // hostile unit is counted as a plane.
-            if (unit.UnitType == UnitType.CannonBattery || unit.UnitType == UnitType.MissileBattery)
+            if (unit.UnitType == Dravinix.UnitType.CannonBattery || unit.UnitType == Dravinix.UnitType.MissileBattery)
             {
                 warshipCnt++;
             }
@@ -548,7 +548,7 @@ public class NavalBattleController : BaseMissionController
         NavalBattleSubtaskBean firstSubtaskBean = nbLevBean.GetSubtaskBean(1);
         // The player always spawns at the first stage's first player coordinate, and respawns in
         // later stages use that same point.
-        NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(firstSubtaskBean.playerCoordList[0]);
+        Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(firstSubtaskBean.playerCoordList[0]);
 
         // activePlaneIdx moves one slot forward per spawn. Once it runs past the chosen squad, it
         // falls back to slot 0.
@@ -584,11 +584,11 @@ public class NavalBattleController : BaseMissionController
             Quaternion npcRotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcPosition);
 
             int planeUnitId = ProfileMgr.NavalBattlePlaneProfile.GetWingmanChoosedPlane(wingmanSlot);
-            PlaneEtcInfo planeEtcInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeUnitId);
+            Dravinix.PlaneEtcInfo planeEtcInfo = CfgDataCollection.GetPlaneEtcInfoCfgData().GetPlaneEtcInfo(planeUnitId);
             UnitHierarchyKeeper wingmanHierarchyKeeper = GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
             {
                 hashCode = HashCodeMgr.GetHashCode(),
-                unitType = UnitType.Plane,
+                unitType = Dravinix.UnitType.Plane,
                 aiID = 15000 + (planeEtcInfo != null ? planeEtcInfo.Id : 101),
                 unitId = planeUnitId,
                 camp = BattleContext.PlayerCamp,
@@ -616,13 +616,13 @@ public class NavalBattleController : BaseMissionController
         {
             // All enemy planes use the first enemy coordinate, scattered on a sphere of 150 units
             // around it.
-            NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(curSubtaskBean.enemyPlaneCoordList[0]);
+            Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(curSubtaskBean.enemyPlaneCoordList[0]);
             Vector3 npcPosition = ubc.position + Random.onUnitSphere * 150;
             Quaternion npcRotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcPosition);
             GameObjectCreator.CreateOfflineNpcUnit(new NpcUnitCreateInfo
             {
                 hashCode = HashCodeMgr.GetHashCode(),
-                unitType = UnitType.Plane,
+                unitType = Dravinix.UnitType.Plane,
                 aiID = aiLev,
                 unitId = curSubtaskBean.enemyPlaneModel,
                 camp = Camp.Red,
@@ -654,7 +654,7 @@ public class NavalBattleController : BaseMissionController
             for (int i = 0; i < cnt; i++)
             {
                 string prefabName = CfgDataCollection.GetNavalBattleCfgData().GetWarshipPrefabName(taskBean.enemyWarshipList[i]);
-                NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(taskBean.enemyWarshipCoordList[i]);
+                Dravinix.NavalBattleUnitCoord ubc = CfgDataCollection.GetNavalBattleUnitCoordCfgData().GetCoord(taskBean.enemyWarshipCoordList[i]);
 
                 GameObject warshipPrefab = Loader.GameEctPrefabLoader(prefabName);
                 GameObject warshipGO = (GameObject)GameObject.Instantiate(warshipPrefab, ubc.position, ubc.rotation);
@@ -737,7 +737,7 @@ public class NavalBattleController : BaseMissionController
                     int expNum = 0;
                     switch (unitManager.UnitType)
                     {
-                        case UnitType.Plane:
+                        case Dravinix.UnitType.Plane:
                             AIPlaneAction aiPlaneAction = unitManager.Action as AIPlaneAction;
                             if (aiPlaneAction != null)
                             {
@@ -746,7 +746,7 @@ public class NavalBattleController : BaseMissionController
                                 battleStatus.npcPlaneList.Add(aiPlaneAction.AiID);
                             }
                             break;
-                        case UnitType.CannonBattery:
+                        case Dravinix.UnitType.CannonBattery:
                             if (curRewardBean != null)
                             {
                                 expNum = curRewardBean.cannonBatteryExp;
@@ -755,7 +755,7 @@ public class NavalBattleController : BaseMissionController
                                 battleStatus.cbAtTask.Add(subtaskIdx);
                             }
                             break;
-                        case UnitType.MissileBattery:
+                        case Dravinix.UnitType.MissileBattery:
                             if (curRewardBean != null)
                             {
                                 expNum = curRewardBean.missileBatteryExp;
@@ -809,7 +809,7 @@ public class NavalBattleController : BaseMissionController
         CancelInvoke();
         StopAllCoroutines();
 
-        battleStatus.gameResult = GameResult.Lose;
+        battleStatus.gameResult = Dravinix.GameResult.Lose;
         battleMgr.FinishBattle_Offline();
         isCreatedEnemyNPC = true;
     }

@@ -10,8 +10,8 @@ public class PlayerPlaneAction : PlaneActionBase
 	private ObscuredFloat nowEnergy;
 	private Transform[] _leftMissiles;
 	private Transform[] _rightMissiles;
-	private MissileProperty freeMissilePropertyToAir;
-	private MissileProperty freeMissilePropertyToGround;
+	private Dravinix.MissileProperty freeMissilePropertyToAir;
+	private Dravinix.MissileProperty freeMissilePropertyToGround;
 	private CannonProperty freeCannonProperty;
 	private DecoyProperty freeDecoyProperty;
 	private float lastSynArmorRecoverTime;
@@ -465,11 +465,11 @@ public class PlayerPlaneAction : PlaneActionBase
 	/// Only missile hits taken during a stunt are reduced, by a flat amount and never below zero.
 	/// For example, 50 damage with reduce 20 becomes 30, with damageReduce 20.
 	/// </summary>
-	private float ModifyDamage(float originDamage, DamageSource damageSource, out float damageReduce)
+	private float ModifyDamage(float originDamage, Dravinix.DamageSource damageSource, out float damageReduce)
 	{
         damageReduce = 0f;
         float num = originDamage;
-        if (damageSource == DamageSource.Missile && flyController.isAerobatic)
+        if (damageSource == Dravinix.DamageSource.Missile && flyController.isAerobatic)
         {
             num = Mathf.Max(num - PlaneProperty.DamageReduce, 0f);
             damageReduce = originDamage - num;
@@ -480,7 +480,7 @@ public class PlayerPlaneAction : PlaneActionBase
 	/// <summary>
 	/// Reports the stunt reduction to the caller. The base class's own reduction is dropped.
 	/// </summary>
-	public override void ApplyDamage(int attackerHashCode, float damage, DamageSource damageSource, out float damageReduce)
+	public override void ApplyDamage(int attackerHashCode, float damage, Dravinix.DamageSource damageSource, out float damageReduce)
 	{
         damage = ModifyDamage(damage, damageSource, out damageReduce);
         float num = 0f;
@@ -782,7 +782,7 @@ public class PlayerPlaneAction : PlaneActionBase
         {
             float currentSpeed = flyController.powerSystem.currentSpeed;
             Vector3 currentRotateSpeed = flyController.flySystem.currentRotateSpeed;
-            MissileProperty missileProperty = ((missileType == WeaponType.MissileGr) ? MissilePropertyToGround : MissilePropertyToAir);
+            Dravinix.MissileProperty missileProperty = ((missileType == WeaponType.MissileGr) ? MissilePropertyToGround : MissilePropertyToAir);
             // Index 0 of the rack arrays is the air rack and index 1 is the ground rack. These are
             // the same indexes SetMissileModeVisible uses in ReloadMissile.
             if (missileType == WeaponType.Missile)

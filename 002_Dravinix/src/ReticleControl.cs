@@ -1,4 +1,3 @@
-using Core.Util;
 using UnityEngine;
 using Dravinix;
 using System.Collections;

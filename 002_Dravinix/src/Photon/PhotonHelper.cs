@@ -7,16 +7,15 @@ using System.Threading.Tasks;
 using UnityEngine;
 using System.Linq;
 using static System.Text.RegularExpressions.Regex;
-using Dravinix.CustomError;
 using ObscuredTypes;
 using ServerInt = System.Int32;
 using static Photon.PhotonParams;
-using Dravinix;
 using LitJson;
 using static Dravinix.GameFuncMgr;
 
 namespace Photon
 {
+    using Dravinix;
     /// <summary>
     /// provide reusable Photon connect step
     /// </summary>

@@ -1,6 +1,4 @@
 using UIBinding;
-using LeanCloud.Play;
-using DataCenter;
 using UnityEngine;
 
 /**

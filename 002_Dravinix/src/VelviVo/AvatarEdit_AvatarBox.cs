@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Dravinix;
 using UIMark;
 using UIBinding;
 using UnityEngine;
@@ -9,6 +8,7 @@ using AvatarBoxContext = VelviVo.AvatarContext;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class AvatarEdit_AvatarBox : AbstractPage
     {
         private readonly Property<string> _privateSelectedAvatarBoxProperty = new Property<string>();

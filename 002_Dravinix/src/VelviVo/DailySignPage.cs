@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using Dravinix;
-using UGUIBinding;
 using UIBinding;
 using UnityEngine;
 using DG.Tweening;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class DailySignPage : AbstractPage<DailySignModel>
     {
         DailySignItem todayItem;

@@ -1,26 +1,18 @@
-using DarkTonic.MasterAudio;
-using DestMath;
 using DigitalRubyShared;
 using LeanCloud;
 using Messenger_1;
-using SkillShape;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using Thinksea.CryptRandom;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
 using DG.Tweening.Plugins;
 using DG.Tweening.Plugins.Core;
-using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 
 using MiniJSON;
 using System.Numerics;
-using UniRx;
-using UniRx.Triggers;
 using DG.Tweening;
 #if UNITY_EDITOR
 using UnityEditor;

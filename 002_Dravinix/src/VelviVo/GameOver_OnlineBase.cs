@@ -1,14 +1,13 @@
 using System;
-using Photon.MsgPackV2;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shared result screen for online modes: sets the title from the win/lose result or from the
     /// player's rank, and shows reputation after the match.

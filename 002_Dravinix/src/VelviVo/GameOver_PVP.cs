@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Photon.MsgPackV2;
 using UnityEngine;
 using UnityEngine.UI;
 using UIBinding;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// PVP result screen: adds the team score line and the medal change.
     /// </summary>

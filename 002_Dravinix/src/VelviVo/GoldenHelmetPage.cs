@@ -1,14 +1,12 @@
 using CustomAttribute;
-using DestMath;
-using ObjectPool;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
     public class GoldenHelmetPage : AbstractPage  
     {
         private readonly UIBinding.IntProperty _privateActiveIndexProperty;

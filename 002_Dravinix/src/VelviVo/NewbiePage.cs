@@ -1,5 +1,4 @@
 using UIBinding;
-using Dravinix;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
@@ -8,6 +7,8 @@ using GF = GameFramework;
 
 namespace VelviVo
 {
+    using Dravinix;
+    using Messegers = Messenger;
     /// <summary>
     /// Page for the seven-day beginner event: seven day buttons on the left, the selected day's
     /// tasks in the middle, and five milestone chests along a progress bar at the bottom.

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Updater;
 using UnityEngine;
 using UIBinding;
 using GameFramework;
 using MiniJSON;
-using Dravinix;
 using UnityEngine.UI;
 namespace VelviVo
 {
+    using Dravinix;
     public class ServerItem: ItemContext
     {
         private readonly BoolProperty _privateSelectedProperty = new BoolProperty();

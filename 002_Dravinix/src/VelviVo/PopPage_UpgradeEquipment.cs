@@ -1,17 +1,15 @@
 using System;
 using Common;
 using UnityEngine;
-using Dravinix;
 using BindingDelegateBridge = XLua.DelegateBridge;
 #if TalkingData
-using TalkingDataHelper;
 #endif
 #if DarkTonic_MasterAudio || MasterAudio
-using DarkTonic.MasterAudio;
 #endif
 
 namespace VelviVo
 {
+    using Dravinix;
     public class PopPage_UpgradeEquipment : AbstractPage
     {
         public enum PageStatus

@@ -1,12 +1,11 @@
 using UIBinding;
-using Dravinix;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Dravinix.CSharpExt;
 
 namespace VelviVo
 {
+    using Dravinix;
     /// <summary>
     /// Shop list page; the rows are rebuilt from the store config every time the page is brought
     /// in.

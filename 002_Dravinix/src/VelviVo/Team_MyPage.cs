@@ -1,12 +1,11 @@
-using Data;
 using DG.Tweening;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
-using Dravinix;
 
 namespace VelviVo
 {
+    using Dravinix;
 
     /// <summary>
     /// The player's own team page; leaders also get edit, request review and member limit upgrade.
