@@ -75,10 +75,10 @@ namespace VelviVo
         public void ItemBinding(GameMode mode, List<DayOfWeek> openDays)
         {
             mMode = mode;
-            ChangeBg = UIDataUtils.GetGameModeBKG(mode);
-            ActiveName = LocalizeUtils.GetGameModeName(mode);
-            ActiveInfo = string.Format(LocalizeUtils.GetGameModeInfo(mode), TimeFormatter.FormatTime(CfgDataCollection.GetGameModeTimeCfgData().GetGameTime(mode),
-                TimeFormatter.TimeUnitType.t3));
+            ChangeBg = Dravinix.UIDataUtils.GetGameModeBKG(mode);
+            ActiveName = Dravinix.LocalizeUtils.GetGameModeName(mode);
+            ActiveInfo = string.Format(Dravinix.LocalizeUtils.GetGameModeInfo(mode), Dravinix.TimeFormatter.FormatTime(CfgDataCollection.GetGameModeTimeCfgData().GetGameTime(mode),
+                Dravinix.TimeFormatter.TimeUnitType.t3));
             int limitLevel = GameFuncMgr.GetActLevelLimite(mode);
             LockActive = Singleton<UserProfile>.Inst.Level < limitLevel;
             LockInfo = LanguageManager.GetValue("LevelLimite", limitLevel);
@@ -91,7 +91,7 @@ namespace VelviVo
         /// </summary>
         public void SetTimeLable(int secondsToNextDay)
         {
-            TimeLable = IsOpen ? TimeFormatter.FormatTime(secondsToNextDay, TimeFormatter.TimeUnitType.t3) : string.Empty;
+            TimeLable = IsOpen ? Dravinix.TimeFormatter.FormatTime(secondsToNextDay, Dravinix.TimeFormatter.TimeUnitType.t3) : string.Empty;
         }
 
         /// <summary>
