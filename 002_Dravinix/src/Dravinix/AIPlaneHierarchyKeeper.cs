@@ -2,12 +2,20 @@ using UnityEngine;
 
 namespace Dravinix
 {
+    /// <summary>
+    /// Keeper of an AI plane; Control is the AI that flies it.
+    /// </summary>
     public class AIPlaneHierarchyKeeper : PlaneHierarchyKeeper
     {
-        // The AI that flies this plane.
-        public AIControl Control
+        public AIControl Control;
+
+        protected override void OnValidate()
         {
-            get { return GetComponent<AIControl>(); }
+            base.OnValidate();
+            if (Control == null)
+            {
+                Control = GetComponent<AIControl>();
+            }
         }
     }
 }

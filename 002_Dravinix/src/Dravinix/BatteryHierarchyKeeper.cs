@@ -2,11 +2,21 @@ using UnityEngine;
 
 namespace Dravinix
 {
+    /// <summary>
+    /// Keeper of a battery: its barrel and the model that is loaded onto it.
+    /// </summary>
     public abstract class BatteryHierarchyKeeper : UnitHierarchyKeeper
     {
-        // Set on the prefab; the battery action aims and fires through it.
         public VirtualBarrel VirtualBarrel;
-        // The loaded weapon model under this keeper.
         protected GameObject ModelObj;
+
+        protected override void OnValidate()
+        {
+            base.OnValidate();
+            if (VirtualBarrel == null)
+            {
+                VirtualBarrel = GetComponentInChildren<VirtualBarrel>();
+            }
+        }
     }
 }

@@ -2,7 +2,9 @@ namespace Dravinix
 {
     public static class BattleConst
     {
-        // Seconds before a downed NPC plane comes back in an offline scuffle.
-        public const float PlaneReliveTime = 5f;
+        /// <summary>
+        /// Seconds before a shot down NPC comes back, as long as the player waits to respawn.
+        /// </summary>
+        public const float PlaneReliveTime = 3f;
     }
 }
