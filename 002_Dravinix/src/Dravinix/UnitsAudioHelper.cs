@@ -161,16 +161,6 @@ namespace Dravinix
             return AudioManager.Inst.PlayClip(audioFile, _pos, volume);
         }
 
-        /// <summary>
-        /// Ids of the UI clips that are played without echo.
-        /// </summary>
-        public static class GuiClipNoEcho
-        {
-            public const string SwitchFocusPlane = "SwitchFocusPlane";
-            public const string OpenLuckyChest = "OpenLuckyChest";
-            public const string LuckyChestDown = "LuckyChestDown";
-        }
-
         private static AudioClip buttonClickAudioClip;
 
         public static AudioClip GetAudioClip(string _clipId)

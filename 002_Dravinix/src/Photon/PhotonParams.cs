@@ -67,12 +67,6 @@ namespace Photon
         public int SlowPing = 300;
 
         /// <summary>
-        /// Reconnect tries after a drop, and after the first round of tries has failed.
-        /// </summary>
-        public int FirstReconnectTime = 3;
-        public int SecondReconnectTime = 1;
-
-        /// <summary>
         /// Seconds of quick match after which the player is matched in the fallback mode.
         /// </summary>
         public float QuikMatchMaxTime = 30f;
