@@ -13,8 +13,6 @@ namespace Dravinix
         public bool IsFinished { get; private set; }
         public bool IsInMovie { get; set; }
         public bool OverPageReady { get; private set; }
-        // Flown in a plane the player does not own.
-        public bool IsTestFly { get; private set; }
         public Color winColor;
         public Color loseColor;
         public Color drawColor;
@@ -27,7 +25,6 @@ namespace Dravinix
         protected override void Construct()
         {
             BattleContext.Clear();
-            IsTestFly = !ProfileMgr.PlaneProfile.ContainsPlane(ProfileMgr.PlaneProfile.CurrentPlane);
             BattleStatusMgr.StartBattle();
             if (!BattleContext.IsOnlineMode)
                 AddMissionController(BattleContext.GameMode);

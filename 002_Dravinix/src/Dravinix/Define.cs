@@ -123,10 +123,8 @@ public enum LockState
     Unlocked,
     Locking,
     Locked,
-    // Names the older lockers use.
+    // The name the target locker uses.
     UnLock = Unlocked,
-    UNLOCKED = Unlocked,
-    LOCKED = Locked,
 }
 
 /// <summary>
