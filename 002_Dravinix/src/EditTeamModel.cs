@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Dravinix;
 
 /// <summary>
 /// Backs the create and edit team form. TeamTypeValue and TeamRequireValue are indexes, not the

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
+using Dravinix;
 
 public class OtherTeamInfoPageLogic : CommonPage
 {

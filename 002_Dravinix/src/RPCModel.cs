@@ -56,7 +56,7 @@ public class RPCModel : MonoSingleton<RPCModel>
         {
             if (dict.ContainsKey(property.Name))
             {
-                property.SetValue(UserProfile.inst, dict[property.Name].ReadType(property.PropertyType), null);
+                property.SetValue(UserProfile.inst, Utils.ReadType(dict[property.Name], property.PropertyType), null);
             }
         }
     }

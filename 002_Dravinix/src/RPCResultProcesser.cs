@@ -101,6 +101,20 @@ public static partial class RPCResultProcesser
         }
     }
 
+    /// <summary>
+    /// Sets each UserProfile property that the result names, in the import order above.
+    /// </summary>
+    private static void ImportUserData(JsonRPCResult result)
+    {
+        foreach (var pi in ProfilePropertyInfos)
+        {
+            if (result.ContainsKey(pi.Name))
+            {
+                pi.SetValue(Singleton<UserProfile>.Inst, Utils.ReadType(result[pi.Name], pi.PropertyType), null);
+            }
+        }
+    }
+
     private static void ImportGameData(JsonRPCResult result)
     {
 		AV.UpdateAVSetting(result);

@@ -32,7 +32,7 @@ public class Radar : MonoSingleton<Radar>
         Messenger<UnitManager>.AddListener("UnitInit", OnUnitInit);
     }
 
-    protected override void Release()
+    public override void Release()
     {
         Messenger<UnitManager>.RemoveListener("UnitInit", OnUnitInit);
     }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using EZData;
-using Common.Utils;
 
 /// <summary>
 /// Notice shown after a gift is received. It reuses the daily page layout, but the claim button

@@ -178,7 +178,7 @@ public class ScuffleController : BaseMissionController
         // Faces the player's position at spawn time. For the first wave this relies on the player
         // plane already existing.
         npcInfo.rotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcInfo.position);
-        npcInfo.alias = LocalizeUtils.GetEnemyPlaneName(npcInfo.unitId);
+        npcInfo.alias = Dravinix.LocalizeUtils.GetEnemyPlaneName(npcInfo.unitId);
         GameObjectCreator.CreateOfflineNpcUnit(npcInfo);
 
         RecordBindInfo(npcInfo.hashCode, npcInfo.alias, planeID);
@@ -526,6 +526,17 @@ public class ScufflePlaneRecord
         set
         {
             bindHashCode = value;
+        }
+    }
+
+    /// <summary>
+    /// The user id on the local player's record, the bound hash code on the others.
+    /// </summary>
+    public string Id
+    {
+        get
+        {
+            return bindHashCode == ScuffleController.PLAYER_HASHCODE ? Singleton<UserProfile>.Inst.id.ToString() : bindHashCode.ToString();
         }
     }
 

@@ -33,6 +33,32 @@ public class ScuffleData
 		this.npcPlaneList = npcPlaneList;
 	}
 
+	private int id;
+	private List<string> npcNameList;
+
+	/// <summary>
+	/// A row of the older scuffle table, whose NPC planes are named; level, exp and gold are not
+	/// kept.
+	/// </summary>
+	public ScuffleData (int id, int level, List<string> npcNameList, int exp, int gold, int gameTime)
+	{
+		this.id = id;
+		this.npcNameList = npcNameList;
+		this.gameTime = gameTime;
+	}
+
+	public int Id {
+		get {
+			return this.id;
+		}
+	}
+
+	public List<string> NpcNameList {
+		get {
+			return this.npcNameList;
+		}
+	}
+
 	public int AiID {
 		get {
 			return this.aiID;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Flat copy of team fields read from a server dictionary for list rows.
@@ -36,7 +37,9 @@ public class SearchTeam
 
 	private TeamStatusEnum Status;
 
-	private Dictionary<int, double> BlackList = new Dictionary<int, double>();
+	private Dictionary<int, long> BlackList = new Dictionary<int, long>();
+
+	public Dictionary<int, TeamMember> TeamMembers;
 
 	public SearchTeam(Dictionary<string, object> item)
 	{
@@ -71,5 +74,14 @@ public class SearchTeam
 		SeasonPoint = Team.SeasonPoint;
 		TeamType = Team.TeamType;
 		BlackList = Team.BlackList;
+		TeamMembers = Team.TeamMembers;
+	}
+
+	/// <summary>
+	/// TeamManager.CanJoin on this row's team.
+	/// </summary>
+	public bool CanJoin(int id, int vspoint, out int reason, out int days)
+	{
+		return TeamManager.CanJoin(id, vspoint, Team, out reason, out days);
 	}
 }

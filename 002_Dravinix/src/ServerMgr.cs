@@ -1,4 +1,3 @@
-using CustomAttribute;
 using GameFramework;
 using System.Collections;
 using System.Collections.Generic;

@@ -22,7 +22,7 @@ public class UnitProperty
         }
     }
 
-    XUtliPoolLib.XFloat __hp = new XUtliPoolLib.XFloat();
+    XFloat __hp = new XFloat();
 
     /// <summary>
     /// OriginalHP is kept beside HP in a separate XFloat, so changing HP never changes it.
@@ -41,7 +41,7 @@ public class UnitProperty
         }
     }
 
-    XUtliPoolLib.XFloat __originHp = new XUtliPoolLib.XFloat();
+    XFloat __originHp = new XFloat();
     
     public float maxSpeed;
     public float normalSpeed;
@@ -65,6 +65,7 @@ public class GroundProperty : UnitProperty
     
     public WeaponType weaponType;
 
+    public bool isCannon;
     public float beforeAttackTime;
     public float attackInterval;
 
@@ -113,6 +114,10 @@ public class PlaneProperty : UnitProperty
     public float dfmMissileAngleAdd;
     public float lostSpeedSpeed; 
     public bool flameTracerEnable = true;
+    public bool sniperEnable;
+    public float sniperAngle;
+    public bool autoCannonEnable;
+    public float autoCannonDistance;
 } 
 
 
@@ -125,6 +130,7 @@ public class MissileProperty : SerializePropertyBase
     public float speed; 
     public float lockTime;
     public float lockDistance;
+    public float lockDistanceGr;
     public int canLockCount;
     public TargetType targetType;
     public float liveTime;
@@ -140,7 +146,7 @@ public class MissileProperty : SerializePropertyBase
     /// <summary>
     /// The reload time starts at 0 and is stored in an XFloat like HP.
     /// </summary>
-    XUtliPoolLib.XFloat __reloadTime = new XUtliPoolLib.XFloat(0);
+    XFloat __reloadTime = new XFloat(0);
     public float reloadTime
     {
         get

@@ -7,6 +7,6 @@ public class SocialInit : MonoBehaviour {
     /// </summary>
     void Awake()
     {
-        PlayGameServices.attemptSilentAuthentication();
+        Prime31.PlayGameServices.attemptSilentAuthentication();
     }
 }

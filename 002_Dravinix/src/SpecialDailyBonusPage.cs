@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using EZData;
-using Common.Utils;
 
 /// <summary>
 /// Pop-up for a tagged special daily bonus. Both the title and the hint text are looked up by the

@@ -3,7 +3,6 @@ using System;
 using XLua;
 using UnityEngine;
 using Dravinix;
-using CustomAttribute;
 using ObscuredTypes;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Dravinix;
 
 /// <summary>
 /// Inspector context-menu hooks that call TeamManager requests by hand with the ids set in the

@@ -13,6 +13,10 @@ public class TeamMemberItem : Context {
 	/// </summary>
 	public int id { get; set; }
 	public int TeamId { get; set; }
+	/// <summary>
+	/// Set for rows of another team's member list.
+	/// </summary>
+	public bool IsOtherTeam { get; set; }
 
 	private readonly Property<int> _privateLevelProperty = new Property<int>();
 	public Property<int> LevelProperty

@@ -136,6 +136,10 @@ public static class UIDataUtils
     {
         return TimeFormatter.ConvertToTime(_time);
     }
+    public static string FormatTime(double _time)
+    {
+        return TimeFormatter.FormatTime(_time);
+    }
     public static string ConvertToTimeIgnoreHours(float _time)
     {
         return TimeFormatter.ConvertToTimeIgnoreHours(_time);

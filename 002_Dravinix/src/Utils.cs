@@ -310,7 +310,7 @@ public static class Utils
     /// <returns>The to string.</returns>
     /// <param name="obj">Origin.</param>
     /// <param name="space">Space.</param>
-    public static string NetToString(System.Object obj, char space) {
+    public static string NetToString(System.Object obj, char space = ' ') {
         Dictionary<string, object> dict = new Dictionary<string, object>();
         var fileds = obj.GetType().GetFields();
         foreach (var v in fileds) {
@@ -333,7 +333,7 @@ public static class Utils
     /// <param name="result"></param>
     /// <param name="str"></param>
     /// <param name="space"></param>
-    public static void NetStringConstruct(System.Object result, string str, char space) {
+    public static void NetStringConstruct(System.Object result, string str, char space = ' ') {
         Dictionary<string, object> dict = Json.Deserialize(str) as Dictionary<string, object>;
         foreach (string v in dict.Keys) {
             var f = result.GetType().GetField(v);
@@ -756,7 +756,7 @@ public static class Utils
 	{
         //切换账号时候清理之前账号选择了但尚未保存的武器
         WeaponRecordHelper.ClearWeapon();
-        MonoSingleton<AchievementManager>.inst.PreSwitchAccount();
+        Singleton<AchievementManager>.inst.PreSwitchAccount();
     }
 
     /// <summary>

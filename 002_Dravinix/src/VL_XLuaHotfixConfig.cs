@@ -35,7 +35,7 @@ public static class VL_XLuaHotfixConfig
         List<Type> list = new List<Type>();
         // Each helper loads and scans the whole game assembly again, so this getter walks it five
         // times.
-        Assembly assembly = Assembly.Load("Assembly-CSharp");
+        System.Reflection.Assembly assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
         Type[] types = assembly.GetTypes();
         foreach (var type in types)
         {
@@ -58,7 +58,7 @@ public static class VL_XLuaHotfixConfig
     public static List<Type> Get_Namespace_Dravinix()
     {
         List<Type> list = new List<Type>();
-        Assembly assembly = Assembly.Load("Assembly-CSharp");
+        System.Reflection.Assembly assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
         Type[] types = assembly.GetTypes();
         foreach (var type in types)
         {
@@ -76,7 +76,7 @@ public static class VL_XLuaHotfixConfig
     private static List<Type> Get_Namespace_VelviVo()
     {
         List<Type> list = new List<Type>();
-        Assembly assembly = Assembly.Load("Assembly-CSharp");
+        System.Reflection.Assembly assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
         Type[] types = assembly.GetTypes();
         foreach (var type in types)
         {
@@ -93,7 +93,7 @@ public static class VL_XLuaHotfixConfig
     private static List<Type> Get_Namespace_UIMark()
     {
         List<Type> list = new List<Type>();
-        Assembly assembly = Assembly.Load("Assembly-CSharp");
+        System.Reflection.Assembly assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
         Type[] types = assembly.GetTypes();
         foreach (var type in types)
         {
@@ -110,7 +110,7 @@ public static class VL_XLuaHotfixConfig
     private static List<Type> Get_MissionController()
     {
         List<Type> list = new List<Type>();
-        Assembly assembly = Assembly.Load("Assembly-CSharp");
+        System.Reflection.Assembly assembly = System.Reflection.Assembly.Load("Assembly-CSharp");
         list.Add(typeof(BaseMissionController));
         // IsSubclassOf is false for the base class itself, which is why it is added on its own
         // above. The name checks are case-sensitive substring matches, so "MapDemoController" or

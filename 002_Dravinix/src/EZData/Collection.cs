@@ -41,7 +41,7 @@ namespace EZData
 		/// <summary>
 		/// Asks the list views to centre on the item at position after delay seconds.
 		/// </summary>
-		public void Center(int position, float delay)
+		public void Center(int position, float delay = 0f)
 		{
 			if (OnCenterItem != null)
 				OnCenterItem(position, delay);

@@ -36,6 +36,8 @@ public class SwipeGesture : DiscreteGesture
     public Vector2 Move { get; set; }
     public float Velocity { get; set; }
     public FingerGestures.SwipeDirection Direction { get; set; }
+    // Left or Right by the horizontal part of the move, None without one.
+    public FingerGestures.SwipeDirection SubHorizDirection { get; set; }
 }
 
 public class LongPressGesture : DiscreteGesture

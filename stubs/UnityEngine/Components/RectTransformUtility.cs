@@ -30,6 +30,11 @@ namespace UnityEngine
 			return true;
 		}
 
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+		{
+			return RectangleContainsScreenPoint(rect, screenPoint, null);
+		}
+
 		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
 		{
 			Vector2 local;
