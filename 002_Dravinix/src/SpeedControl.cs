@@ -411,14 +411,14 @@ public class SpeedControl : MonoBehaviour
     void StartSpeedUpEffect()
     {
         if (executeOrder.playerControl.IsAerobatic) StopSpeedUpEffect();
-        else if (speedLineManager != null && !speedLineManager.isActive)
+        else if (speedLineManager != null && !speedLineManager.IsActive)
         {
             speedLineManager.BeginSpeedLine();
         }
     }
     void StopSpeedUpEffect()
     {
-        if (speedLineManager != null && speedLineManager.isActive)
+        if (speedLineManager != null && speedLineManager.IsActive)
         {
             speedLineManager.StopSpeedLine();
             Messenger<ShakeType>.Broadcast("ShakeCameraEnd", ShakeType.UpSpeed);

@@ -168,7 +168,7 @@ public class Statistics
     {
         // Reports only products known both to IAPProductManager and to the price table; anything
         // else sends nothing.
-        if (Singleton<IAPProductManager>.inst.productOfIAP.ContainsKey(ProductId) && price.ContainsKey(ProductId))
+        if (DataMgrSingleton<IAPProductManager>.Inst.ContainProduct(ProductId) && price.ContainsKey(ProductId))
         {
             double payValue;
             // JSON prices may arrive as numbers or strings, so the value goes through ToString and
@@ -176,7 +176,7 @@ public class Statistics
             if (double.TryParse(price[ProductId].ToString(), out payValue))
             {
                 MyDebug.Debug.Log(payValue);
-                Umeng.GA.Pay(payValue, Umeng.GA.PaySource.Source10, (double)Singleton<IAPProductManager>.inst.productOfIAP[ProductId].diamond);
+                Umeng.GA.Pay(payValue, Umeng.GA.PaySource.Source10, (double)DataMgrSingleton<IAPProductManager>.Inst.GetProduct(ProductId).diamond);
                 // The PlayerPrefs flag makes FirstPayLevel fire once per install, with the raw
                 // level rather than the bucket.
                 if (!PlayerPrefs.HasKey("HasPay"))

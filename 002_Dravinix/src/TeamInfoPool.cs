@@ -22,7 +22,7 @@ public class TeamInfoPool : Singleton<TeamInfoPool>
     {
         this.fromPage = fromPage;
         double updateTime;
-        if (teams.ContainsKey(teamId) && updateTimes.TryGetValue(teamId, out updateTime) && updateTime + updateInterval > ServersTime.Inst.ServerTime)
+        if (teams.ContainsKey(teamId) && updateTimes.TryGetValue(teamId, out updateTime) && updateTime + updateInterval > TimeManager.inst.ServerTime)
         {
             ShowTeam(teams[teamId]);
             return;
@@ -45,7 +45,7 @@ public class TeamInfoPool : Singleton<TeamInfoPool>
             team.UpdateTeam(resp, now);
         else
             teams[id] = team = new Team(resp, now);
-        updateTimes[id] = ServersTime.Inst.ServerTime;
+        updateTimes[id] = TimeManager.inst.ServerTime;
         ShowTeam(team);
     }
 

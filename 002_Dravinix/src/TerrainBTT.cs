@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Profiling;
 
 /// <summary>
 /// Owns the 4×4 grid of tiles, building them once and then updating level of detail and culling

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Destroys local units that enter the terrain trigger; AI ground units and remote player planes
+/// Destroys local planes that enter the terrain trigger; ground units and mirrors of remote units
 /// are left alone.
 /// </summary>
 public class TerrainCrashTrigger : MonoBehaviour
@@ -11,10 +11,10 @@ public class TerrainCrashTrigger : MonoBehaviour
         if (col.transform.root.GetComponent<UnitManager>() != null)
         {
             UnitManager um = col.transform.root.GetComponent<UnitManager>();
-            if (um.unitAction.unitType != UnitType.AIGround && um.unitAction.unitType != UnitType.RemotePlayerPlane)
+            if (um.UnitType == Dravinix.UnitType.Plane && !um.IsMirror)
             {                
                 // Damage is set to 10 over the starting HP, so that one hit is always lethal.
-                um.ApplyDamage(string.Empty, um.unitAction.unitProperty.OriginalHP+10, DamageSource.Unknown);
+                um.ApplyDamage(string.Empty, um.unitAction.OriginalHp+10, DamageSource.Unknown);
             }
         }
     }

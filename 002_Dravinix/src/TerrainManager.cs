@@ -181,15 +181,15 @@ public class TerrainManager : MonoSingleton<TerrainManager>
         var progressDegree = 0.997f;
         // Each call advances progress by 0.001 and caps it at 0.997, so the bar never reaches 1
         // here; for example 0.9965 becomes 0.997 and stays there. relativeProgress is not used.
-        loadingModel.Progress =
-            Mathf.Clamp(loadingModel.Progress + 0.001f, 0.001f, 1);
+        loadingModel.LoadingProgress =
+            Mathf.Clamp(loadingModel.LoadingProgress + 0.001f, 0.001f, 1);
 
-        if (loadingModel.Progress >= progressDegree)
+        if (loadingModel.LoadingProgress >= progressDegree)
         {
-            loadingModel.Progress = progressDegree;
+            loadingModel.LoadingProgress = progressDegree;
         }
 
-        MyDebug.Debug.LogYellow("加载主地图progressValue= " + loadingModel.Progress);
+        MyDebug.Debug.LogYellow("加载主地图progressValue= " + loadingModel.LoadingProgress);
 
         yield return null;
     }

@@ -223,7 +223,7 @@ public class Trail : UnityEngine.MonoBehaviour {
 			}
 		}
 		if (this.otherTRender != null) {
-			this.r_other_pos = this.otherTRender.getPos (_index);
+			this.r_other_pos = this.otherTRender.GetPos (_index);
 			if (this.trailType == TrailType.TL) {
 				this.l_r_gap = this.r_other_pos - vector;
 				UnityEngine.Vector3 b = lhs + num * this.l_r_gap;

@@ -122,15 +122,15 @@ public class TutorialMgr : MonoBehaviour
         isWork = true;
         if( _stage == TutorialStage.BuyPlane )
         {
-            HangarGuider.Inst.EnterState( HangarGuideState.Sa00_InitGuideStage1 );
+            HangarGuider.Inst.EnterState( Dravinix.HangarGuideState.Sa00_InitGuideStage1 );
         }
         else if( _stage == TutorialStage.BuyMissile )
         {
-            HangarGuider.Inst.EnterState( HangarGuideState.Sb01_InitGuideStage2 );
+            HangarGuider.Inst.EnterState( Dravinix.HangarGuideState.Sb01_InitGuideStage2 );
         }
         else if( _stage == TutorialStage.BuyEngine )
         {
-            HangarGuider.Inst.EnterState( HangarGuideState.Sc01_InitGuideStage3 );
+            HangarGuider.Inst.EnterState( Dravinix.HangarGuideState.Sc01_InitGuideStage3 );
         }
     }
     

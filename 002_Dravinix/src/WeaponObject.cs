@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.Networking;
 
 /// <summary>

@@ -43,6 +43,7 @@ namespace UnityEngine
         // Legacy shortcuts to a component of the object.
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 
         public bool CompareTag(string tag) { return this.tag == tag; }
 

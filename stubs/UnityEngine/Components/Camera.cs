@@ -40,6 +40,9 @@ namespace UnityEngine
 
 		public float farClipPlane { get; set; } = 1000f;
 
+		// The old name of farClipPlane.
+		public float far { get { return farClipPlane; } set { farClipPlane = value; } }
+
 		public float depth { get; set; }
 
 		public bool orthographic { get; set; }

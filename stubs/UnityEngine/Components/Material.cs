@@ -37,6 +37,8 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { m_Values[name] = value; }
 
+		public void SetFloat(int nameID, float value) { SetFloat(Shader.NameOf(nameID), value); }
+
 		public float GetFloat(string name) { return Get<float>(name); }
 
 		public void SetColor(string name, Color value) { m_Values[name] = value; }

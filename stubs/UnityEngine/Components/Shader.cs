@@ -11,9 +11,14 @@ namespace UnityEngine
 		public static int PropertyToID(string name)
 		{
 			int id;
-			if (!s_Ids.TryGetValue(name, out id)) s_Ids[name] = id = s_Ids.Count + 1;
+			if (!s_Ids.TryGetValue(name, out id)) { s_Ids[name] = id = s_Ids.Count + 1; s_Names.Add(name); }
 			return id;
 		}
+
+		private static readonly List<string> s_Names = new List<string>();
+
+		// The name that PropertyToID gave this id.
+		internal static string NameOf(int id) { return s_Names[id - 1]; }
 
 		// Nothing to compile ahead.
 		public static void WarmupAllShaders() { }
