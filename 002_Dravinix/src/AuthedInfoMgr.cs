@@ -135,11 +135,11 @@ public class AuthedInfoMgr : MonoSingleton<AuthedInfoMgr>
 
     void Update()
     {
-        if (SocialManager.inst.Authed() && SocialManager.inst.GetAuthedID() != AuthedID)
+        if (SocialManager.inst.Authed() && SocialManager.inst.GetUserId() != AuthedID)
         {
             Clear();
             GCAuthed = true;
-            AuthedID = SocialManager.inst.GetAuthedID();
+            AuthedID = SocialManager.inst.GetUserId();
             if (Identifys.UserId == Identifys.DeviceId)
             {
                 AuthBinded = false;
@@ -148,7 +148,7 @@ public class AuthedInfoMgr : MonoSingleton<AuthedInfoMgr>
             {
                 AuthBinded = true;
             }
-            string authMD5ID = Utils.Md5Sum(SocialManager.inst.GetAuthedID());
+            string authMD5ID = Utils.Md5Sum(SocialManager.inst.GetUserId());
             if (authMD5ID != Identifys.UserId)
             {
                 Client.inst.RequestWithoutMask("GetAuthedInfo", authMD5ID);

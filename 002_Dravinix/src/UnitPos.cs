@@ -14,4 +14,11 @@ public class UnitPos
 	public NpcPlaneAttrType planeAttrType = NpcPlaneAttrType.NULL;
 	public int grade = 1;
     public Camps camp = Camps.Red;
+	public string typeName;
+	public bool isDestroyAfterMovie;
+	/// <summary>
+	/// Per movie slot: this unit's place in the movie order (negative for none) and its movie type.
+	/// </summary>
+	public int[] movieOrders;
+	public MovieType[] movieTypes;
 }

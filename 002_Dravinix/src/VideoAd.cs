@@ -10,7 +10,7 @@ public class VideoAd : MonoSingleton<VideoAd> {
 		set;
 	}
 
-	public event System.Action onAdAvailabilityChange;
+	public event System.Action OnAdAvailabilityChange;
 
 	private void Awake ()
 	{
@@ -27,11 +27,23 @@ public class VideoAd : MonoSingleton<VideoAd> {
 		});
 	}
 
-	public void ShowVideoAd ()
+	public void PlayAd ()
 	{
 		if (this.VideoAvailable) {
 			AdColony.ShowV4VC (false, this.zoonId);
 		}
+	}
+
+	/// <summary>
+	/// AdColony fetches the zone's videos by itself once configured, so there is nothing to ask for.
+	/// </summary>
+	public void RequestAd ()
+	{
+	}
+
+	public bool IsAdAvailable ()
+	{
+		return this.VideoAvailable;
 	}
 
 	/// <summary>
@@ -48,8 +60,8 @@ public class VideoAd : MonoSingleton<VideoAd> {
 	{
 		// Only the configured zone forwards the event; the available flag is not passed on, so
 		// listeners must query VideoAvailable.
-		if (zoneId == this.zoonId && this.onAdAvailabilityChange != null) {
-			this.onAdAvailabilityChange ();
+		if (zoneId == this.zoonId && this.OnAdAvailabilityChange != null) {
+			this.OnAdAvailabilityChange ();
 		}
 	}
 

@@ -43,6 +43,7 @@ namespace EZData
             if (collection != null)
             {
                 collection.OnItemInsert -= OnItemInsert;
+                collection.OnItemRemove -= OnItemRemove;
                 collection.OnCenterItem -= OnCenterItem;
                 collection = null;
             }
@@ -59,6 +60,7 @@ namespace EZData
                 return;
             
             collection.OnItemInsert += OnItemInsert;
+            collection.OnItemRemove += OnItemRemove;
             collection.OnCenterItem += OnCenterItem;
             // Replays the items that already exist, because OnItemInsert only reports later
             // inserts.
@@ -71,6 +73,18 @@ namespace EZData
         protected virtual void OnItemInsert(int position, Context item)
         {
             itemsMap[position] = item;
+        }
+
+        /// <summary>
+        /// The items after the removed one move up one place.
+        /// </summary>
+        protected virtual void OnItemRemove(int position)
+        {
+            for (int i = position; i < collection.ItemsCount; i++)
+            {
+                itemsMap[i] = collection.GetBaseItem(i);
+            }
+            itemsMap.Remove(collection.ItemsCount);
         }
 
         protected virtual void OnCenterItem(int position, float delay)

@@ -29,6 +29,8 @@ namespace UnityEngine
 			return m_Values.ContainsKey(name);
 		}
 
+		public bool HasProperty(int nameID) { return HasProperty(Shader.NameOf(nameID)); }
+
 		private T Get<T>(string name)
 		{
 			object v;
@@ -40,6 +42,8 @@ namespace UnityEngine
 		public void SetFloat(int nameID, float value) { SetFloat(Shader.NameOf(nameID), value); }
 
 		public float GetFloat(string name) { return Get<float>(name); }
+
+		public float GetFloat(int nameID) { return GetFloat(Shader.NameOf(nameID)); }
 
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
 
