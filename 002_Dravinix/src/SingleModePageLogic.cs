@@ -59,7 +59,7 @@ public class SingleModePageLogic : BasePage
     {
         rootDataModel.Title = LanguageManager.inst.GetValue("SelectMode");
         // Best wave over the configured maximum, for example "2/30".
-        rootDataModel.WaveStatus = UserProfile.inst.SurvivalMaxWave + "/" + DataMgrSingleton<SurvivalWaveDataMgr>.Inst.MaxWave;
+        rootDataModel.WaveStatus = UserProfile.inst.SurvivalMaxWave + "/" + Dravinix.CfgDataCollection.GetSurvivalModeCfgData(true).MaxWave;
         rootDataModel.CareerStarStatus = CareerRecordMgr.Inst.GetTotalStar() + "/" + DataMgrSingleton<CareerTaskMgr>.Inst.GetMaxStarWholeCareer();
         rootDataModel.IsLockCareer = !UserProfile.inst.CanCreateEquipment();
         // 4 is shown only; the lock itself comes from CanCreateEquipment and the message in

@@ -171,7 +171,7 @@ public class StorePushPlaneRecordMgr
                 if (MonoSingleton<Han>.Exist())
                 {
                     MonoSingleton<Han>.inst.UpdateShowPlane();
-                    MonoSingleton<Han>.inst.FocusPlane(planeCode);
+                    MonoSingleton<Han>.inst.FocusPlane(Dravinix.CompatibleHelper.PlaneCode2Id(planeCode));
                 }
 
                 MonoSingleton<LocalUserProfileManager>.inst.SetNewPlaneForPvp(true);

@@ -756,7 +756,7 @@ public static class Utils
 	{
         //切换账号时候清理之前账号选择了但尚未保存的武器
         WeaponRecordHelper.ClearWeapon();
-        Singleton<AchievementManager>.inst.PreSwitchAccount();
+        Dravinix.AchievementProfile.Reset();
     }
 
     /// <summary>
