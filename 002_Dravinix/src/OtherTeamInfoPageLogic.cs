@@ -58,19 +58,19 @@ public class OtherTeamInfoPageLogic : CommonPage
         {
             if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
             {
-                commanders.Add(teamMember.Key, teamMember.Value.VSPoint);
+                commanders.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
             else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
             {
-                deputyCommanders.Add(teamMember.Key, teamMember.Value.VSPoint);
+                deputyCommanders.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
             else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_OFFICER)
             {
-                officers.Add(teamMember.Key, teamMember.Value.VSPoint);
+                officers.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
             else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_TEAMMATE)
             {
-                teamMates.Add(teamMember.Key, teamMember.Value.VSPoint);
+                teamMates.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
         }
 
@@ -102,7 +102,7 @@ public class OtherTeamInfoPageLogic : CommonPage
             tmpItem.IsOtherTeam = true;
             tmpItem.UserAlias = member.UserAlias;
             tmpItem.Level = member.Level;
-            tmpItem.VSPoint = member.VSPoint;
+            tmpItem.VSPoint = member.HonorValue;
             tmpItem.TeamTitle = UIDataUtils.GetTeamTitle((int)member.TeamTitle);
             tmpItem.BKGColor = i % 2 == 0 ? bkgColorB : bkgColorA;
             teamInfoModel.TeamMemberList.Add(tmpItem);

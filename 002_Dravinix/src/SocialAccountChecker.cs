@@ -70,9 +70,9 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                         var data = t.Result["SwitchBindingData"] as Dictionary<string, object>;
                         if (data != null)
                         {
-                            var userAlias = data.TryGetString("UserAlias");
-                            var userId = data.TryGetString("UserId");
-                            var exp = data.TryGetInt("Exp");
+                            var userAlias = DataUtil.TryGetString(data, "UserAlias");
+                            var userId = DataUtil.TryGetString(data, "UserId");
+                            var exp = DataUtil.TryGetInt(data, "Exp");
                             var level = CfgDataCollection.GetExpCfgData().GetLevel(exp);
 
                             var platform = GameConfig.Platform;

@@ -393,7 +393,7 @@ public class TeamManager : Singleton<TeamManager>
             // 1.5, which rounds to 2. Because it goes through a float, large millisecond values
             // lose precision.
             data.time = Mathf.RoundToInt(updateTime * 0.001f);
-            data.vspoint = vspoint;
+            data.medal = vspoint;
             myTeam.PendingList[id] = data;
             
             AVChatManager.inst.RefreshTeamDisplayMsg();

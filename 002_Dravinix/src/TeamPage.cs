@@ -129,13 +129,13 @@ public class TeamPage : SubInnerPage {
 		{
 			// Members with any other title go into no group and are not shown.
 			if (item.Value.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
-				allCommander.Add(item.Key, item.Value.VSPoint);
+				allCommander.Add(item.Key, item.Value.HonorValue);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
-				allDeputyCommander.Add(item.Key, item.Value.VSPoint);
+				allDeputyCommander.Add(item.Key, item.Value.HonorValue);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_OFFICER)
-				allOfficer.Add(item.Key, item.Value.VSPoint);
+				allOfficer.Add(item.Key, item.Value.HonorValue);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_TEAMMATE)
-				allTeammate.Add(item.Key, item.Value.VSPoint);
+				allTeammate.Add(item.Key, item.Value.HonorValue);
 		}
 
 		List<int> sortedKeys = new List<int>();
@@ -163,7 +163,7 @@ public class TeamPage : SubInnerPage {
 			memberItem.UserAlias = item.UserAlias;
 			memberItem.Level = item.Level;
 			// Negative scores display as 0.
-			memberItem.VSPoint = item.VSPoint < 0 ? 0 : item.VSPoint;
+			memberItem.VSPoint = item.HonorValue < 0 ? 0 : item.HonorValue;
 			memberItem.TeamTitle = UIDataUtils.GetTeamTitle((int)item.TeamTitle);
 			memberItem.BKGColor = UIDataUtils.GetTeamItemColor(i);
 			memberItem.BKGSprite = UIDataUtils.GetBottmButtonListItemSprite(i);
