@@ -742,6 +742,28 @@ public partial class GroupRoomPage : AbstractPage
         }
     }
 
+    // Two sides face each other: the free-flight seats of the centre grid are hidden.
+    private void UpdateHorizontalMode()
+    {
+        for (int i = 0; i < CenterList.Count; i++)
+        {
+            CenterList.GetItem(i).Visible = false;
+        }
+    }
+
+    // Free flight seats everyone in the centre grid: the seats of both sides are hidden.
+    private void UpdateGridLayoutMode()
+    {
+        for (int i = 0; i < LeftList.Count; i++)
+        {
+            LeftList.GetItem(i).Visible = false;
+        }
+        for (int i = 0; i < RightList.Count; i++)
+        {
+            RightList.GetItem(i).Visible = false;
+        }
+    }
+
     public override void OnDismiss()
     {
         PageHepler.ActiveCamera3D(true);
