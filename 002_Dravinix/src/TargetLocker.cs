@@ -70,9 +70,9 @@ public class TargetLocker
         // An already locked target is skipped, so its lock is never restarted.
         if (!lockedTargetLists.Contains(_globalTargetManager))
         {
-            // Locking only starts from the Unlocked state. A target in a locking state is left to
+            // Locking only starts from the UnLock state. A target in a locking state is left to
             // finish its own timer.
-            if (_globalTargetManager.GetLockState() == LockState.Unlocked && _globalTargetManager.CanBeLockedBy(careTargetType))
+            if (_globalTargetManager.GetLockState() == LockState.UnLock && _globalTargetManager.CanBeLockedBy(careTargetType))
             {
                 SetLocking(_globalTargetManager, lockerManager.GetDistance(globalTarget));
             }

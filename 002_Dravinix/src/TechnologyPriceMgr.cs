@@ -32,10 +32,10 @@ public class TechnologyPriceMgr : DataMgrSingleton<TechnologyPriceMgr> {
             {
                 var level = int.Parse(xmlItem.Attribute("id").Value);
                 var amount = int.Parse(xmlItem.Attribute("price").Value);
-                // Any type other than "g" is read as cash (diamonds), so a typo silently becomes
-                // a cash price.
+                // Any type other than "g" is read as Cash, so a typo silently becomes a cash
+                // price.
                 var t = xmlItem.Attribute("type").Value;//g/c table
-                var type = t == "g" ? CostType.gold : CostType.diamond;
+                var type = t == "g" ? CostType.Gold : CostType.Cash;
                 // Insert at level-1 requires levels to arrive in an order that never exceeds the
                 // list length; level 3 before levels 1 and 2 throws ArgumentOutOfRangeException.
                 priceList.Insert(level-1, new Cost(type, amount));
