@@ -135,11 +135,11 @@ public class AuthedInfoMgr : MonoSingleton<AuthedInfoMgr>
 
     void Update()
     {
-        if (SocialManager.inst.Authed() && SocialManager.inst.GetUserId() != AuthedID)
+        if (SocialManager.inst.Authed() && SocialManager.inst.GetAuthedID() != AuthedID)
         {
             Clear();
             GCAuthed = true;
-            AuthedID = SocialManager.inst.GetUserId();
+            AuthedID = SocialManager.inst.GetAuthedID();
             if (Identifys.UserId == Identifys.DeviceId)
             {
                 AuthBinded = false;
@@ -148,7 +148,7 @@ public class AuthedInfoMgr : MonoSingleton<AuthedInfoMgr>
             {
                 AuthBinded = true;
             }
-            string authMD5ID = Utils.Md5Sum(SocialManager.inst.GetUserId());
+            string authMD5ID = Utils.Md5Sum(SocialManager.inst.GetAuthedID());
             if (authMD5ID != Identifys.UserId)
             {
                 Client.inst.RequestWithoutMask("GetAuthedInfo", authMD5ID);

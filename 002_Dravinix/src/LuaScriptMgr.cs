@@ -26,7 +26,7 @@ public class LuaScriptMgr : DataMgrSingleton<LuaScriptMgr>
     /// </summary>
     private void LoadLuaScriptMain()
     {
-        LuaEnv luaenv = XLuaEnvManager.Inst.Env;
+        LuaEnv luaenv = XLuaEnvManager.LuaEnvInst;
         luaenv.DoString(ConfigDataHelper.ReadBytes("luaScript_main"),"chunk",null);
         // The first load creates FuncMgr, and later reloads refresh the same instance against the
         // environment.
@@ -53,7 +53,7 @@ public class LuaScriptMgr : DataMgrSingleton<LuaScriptMgr>
         // When no file exists for this platform and version, no hotfix is loaded.
         if (ConfigDataHelper.IsFileExist(curFileName))
         {
-            LuaEnv luaenv = XLuaEnvManager.Inst.Env;
+            LuaEnv luaenv = XLuaEnvManager.LuaEnvInst;
             luaenv.DoString(ConfigDataHelper.ReadBytes(curFileName), "chunk", null);
         }
     }
@@ -62,7 +62,7 @@ public class LuaScriptMgr : DataMgrSingleton<LuaScriptMgr>
     public void DoString(string luaScript)
     {
         MyDebug.Debug.LogWarning("do lua script => " + luaScript);
-        LuaEnv luaenv = XLuaEnvManager.Inst.Env;
+        LuaEnv luaenv = XLuaEnvManager.LuaEnvInst;
         luaenv.DoString(luaScript, "chunk", null);
     }
 

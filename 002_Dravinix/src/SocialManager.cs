@@ -107,6 +107,14 @@ public class SocialManager : Singleton<SocialManager>
         return null;
     }
 
+    /// <summary>
+    /// The id of the signed-in social account, as GetUserId gives it.
+    /// </summary>
+    public string GetAuthedID()
+    {
+        return GetUserId();
+    }
+
     public bool Authed()
     {
         if (_social == null)

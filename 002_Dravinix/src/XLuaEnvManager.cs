@@ -12,6 +12,14 @@ public class XLuaEnvManager : MonoSingleton<XLuaEnvManager>
 
     public LuaFuncMgr FuncMgr { get; private set; }
 
+    /// <summary>
+    /// The shared environment, as Env gives it.
+    /// </summary>
+    public static LuaEnv LuaEnvInst
+    {
+        get { return Inst.Env; }
+    }
+
     public LuaEnv Env
     {
         get
