@@ -157,7 +157,7 @@ public class SpecialRotateEF3 : SpecialRotate{
         // While the roll is under specialMoveScale.z, the model is steered through playerTempTF
         // plus the roll angle. Afterwards flyControl drives modelTF directly.
         if(specialRotated.z <= specialMoveScale.z) {
-            flyControl.setFighterLocal(playerTempTF, executeOrder.LayerX, currentAcceleration, 160);
+            flyControl.setFighterLocal(playerTempTF,currentAcceleration,160);
             // The sideways burst of ±75 set in specialInit fades to 0 over about one second while
             // the plane rolls.
             playerControl.leftSpeed = Mathf.SmoothDamp(playerControl.leftSpeed, 0, ref playerTempSpeedVelocity, 1f);
@@ -174,7 +174,7 @@ public class SpecialRotateEF3 : SpecialRotate{
             }
         }
         else {
-            flyControl.setFighterLocal(modelTF, executeOrder.LayerX, currentAcceleration, 160);
+            flyControl.setFighterLocal(modelTF, currentAcceleration,160);
         }
 
     }
@@ -473,7 +473,7 @@ public class SpecialRotateEF3 : SpecialRotate{
                 stepTime += Time.deltaTime;
                 Vector3 currentAcceleration = playerControl.currentAcceleration;
                 flyControl.setGravityMove(currentAcceleration, true);
-                flyControl.setFighterLocal(modelTF, executeOrder.LayerX, currentAcceleration, 160);
+                flyControl.setFighterLocal(modelTF, currentAcceleration, 160);
                 flyControl.setCameraFowwardPosition(0.3f);
                 flyControl.DoGeneralFollow();
 
@@ -647,7 +647,7 @@ public class SpecialRotateEF3 : SpecialRotate{
     void doPlayerVerticleDown() {
         flyControl.accelerationNeedTime.z = 1.5f;
         Vector3 currentAcceleration = playerControl.currentAcceleration;
-        flyControl.setFighterLocal(modelTF, executeOrder.LayerX, currentAcceleration, 160);
+        flyControl.setFighterLocal(modelTF, currentAcceleration,160);
         float verticalPacketValue = 70f;
             
         if(specialRotated.x <= verticalPacketValue) {

@@ -145,7 +145,7 @@ public class SpecialRotateTen : SpecialRotate
 		// 720 that is a 365 target against a 360 threshold.
 		if(specialRotated.z <= specialMoveScale.z / 2f)
 		{
-			flyControl.setFighterLocal(playerTempTF, executeOrder.LayerX, srcAcc, 160f);
+			flyControl.setFighterLocal(playerTempTF, srcAcc, 160f);
 			playerControl.leftSpeed = Mathf.SmoothDamp(playerControl.leftSpeed, 0f, ref playerTempSpeedVelocity, 0.5f);
 			
 			specialRotated.z = Mathf.SmoothDamp(specialRotated.z, specialMoveScale.z / 2f + 5f, ref specialRotateVelocity.z, 0.68f);
@@ -161,7 +161,7 @@ public class SpecialRotateTen : SpecialRotate
 		}
 		else
 		{
-			flyControl.setFighterLocal(modelTF, executeOrder.LayerX, srcAcc, 160f);
+			flyControl.setFighterLocal(modelTF, srcAcc, 160f);
 		}
 	}
 	
@@ -451,7 +451,7 @@ public class SpecialRotateTen : SpecialRotate
 				
 				Vector3 srcAcc = playerControl.currentAcceleration;
 				flyControl.setGravityMove(srcAcc, true);
-				flyControl.setFighterLocal(modelTF, executeOrder.LayerX, srcAcc, 160f);
+				flyControl.setFighterLocal(modelTF, srcAcc, 160f);
 				flyControl.setCameraFowwardPosition(0.3f);
 				flyControl.DoGeneralFollow();
 				// Step 3 runs ordinary flight for 0.6 s before the vertical reset, so the move
@@ -620,7 +620,7 @@ public class SpecialRotateTen : SpecialRotate
 		flyControl.accelerationNeedTime.z = 1.5f;
 		//控制下翻的时候飞行器运动模式，防止转完摄像机上飘
 		Vector3 currentAcc = playerControl.currentAcceleration;
-		flyControl.setFighterLocal(modelTF, executeOrder.LayerX, currentAcc, 160);
+		flyControl.setFighterLocal(modelTF, currentAcc, 160);
 		
 		float endValue = 70;
 		if(specialRotated.x <= endValue)  

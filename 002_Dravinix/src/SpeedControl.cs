@@ -411,14 +411,14 @@ public class SpeedControl : MonoBehaviour
     void StartSpeedUpEffect()
     {
         if (executeOrder.playerControl.IsAerobatic) StopSpeedUpEffect();
-        else if (speedLineManager != null && !speedLineManager.IsActive)
+        else if (speedLineManager != null && !speedLineManager.isActive)
         {
             speedLineManager.BeginSpeedLine();
         }
     }
     void StopSpeedUpEffect()
     {
-        if (speedLineManager != null && speedLineManager.IsActive)
+        if (speedLineManager != null && speedLineManager.isActive)
         {
             speedLineManager.StopSpeedLine();
             Messenger<ShakeType>.Broadcast("ShakeCameraEnd", ShakeType.UpSpeed);

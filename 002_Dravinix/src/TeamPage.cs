@@ -129,13 +129,13 @@ public class TeamPage : SubInnerPage {
 		{
 			// Members with any other title go into no group and are not shown.
 			if (item.Value.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
-				allCommander.Add(item.Key, item.Value.HonorValue);
+				allCommander.Add(item.Key, item.Value.VSPoint);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
-				allDeputyCommander.Add(item.Key, item.Value.HonorValue);
+				allDeputyCommander.Add(item.Key, item.Value.VSPoint);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_OFFICER)
-				allOfficer.Add(item.Key, item.Value.HonorValue);
+				allOfficer.Add(item.Key, item.Value.VSPoint);
             else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_TEAMMATE)
-				allTeammate.Add(item.Key, item.Value.HonorValue);
+				allTeammate.Add(item.Key, item.Value.VSPoint);
 		}
 
 		List<int> sortedKeys = new List<int>();
@@ -163,7 +163,7 @@ public class TeamPage : SubInnerPage {
 			memberItem.UserAlias = item.UserAlias;
 			memberItem.Level = item.Level;
 			// Negative scores display as 0.
-			memberItem.VSPoint = item.HonorValue < 0 ? 0 : item.HonorValue;
+			memberItem.VSPoint = item.VSPoint < 0 ? 0 : item.VSPoint;
 			memberItem.TeamTitle = UIDataUtils.GetTeamTitle((int)item.TeamTitle);
 			memberItem.BKGColor = UIDataUtils.GetTeamItemColor(i);
 			memberItem.BKGSprite = UIDataUtils.GetBottmButtonListItemSprite(i);

@@ -35,7 +35,7 @@ public class UpgradeTeamScalePageLogic : ComfirmDialog
         UnityEngine.Debug.Log(MiniJSON.Json.Serialize(uiOption));
         // The shown page must carry a ComfirmDialog component, otherwise the next call fails on
         // null.
-        var basePage = MonoSingleton<PageController>.inst.ShowPopPage("UpgradeTeamScaleConfirmPage", uiOption);
+        BasePage basePage = MonoSingleton<PageController>.inst.ShowPopPage("UpgradeTeamScaleConfirmPage", uiOption);
         ComfirmDialog comfirmPage = basePage.GetComponent<ComfirmDialog>();
         comfirmPage.UpdatePage(_title, _message, _leftBtnTxt, _leftBtnEvtHandle, _rightBtnTxt, _rightBtnEvtHandle);
     }

@@ -43,7 +43,6 @@ namespace EZData
             if (collection != null)
             {
                 collection.OnItemInsert -= OnItemInsert;
-                collection.OnItemRemove -= OnItemRemove;
                 collection.OnCenterItem -= OnCenterItem;
                 collection = null;
             }
@@ -60,7 +59,6 @@ namespace EZData
                 return;
             
             collection.OnItemInsert += OnItemInsert;
-            collection.OnItemRemove += OnItemRemove;
             collection.OnCenterItem += OnCenterItem;
             // Replays the items that already exist, because OnItemInsert only reports later
             // inserts.
@@ -73,18 +71,6 @@ namespace EZData
         protected virtual void OnItemInsert(int position, Context item)
         {
             itemsMap[position] = item;
-        }
-
-        /// <summary>
-        /// The items after the removed one move up one place.
-        /// </summary>
-        protected virtual void OnItemRemove(int position)
-        {
-            for (int i = position; i < collection.ItemsCount; i++)
-            {
-                itemsMap[i] = collection.GetBaseItem(i);
-            }
-            itemsMap.Remove(collection.ItemsCount);
         }
 
         protected virtual void OnCenterItem(int position, float delay)
