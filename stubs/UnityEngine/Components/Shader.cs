@@ -11,16 +11,23 @@ namespace UnityEngine
 		public static int PropertyToID(string name)
 		{
 			int id;
-			if (!s_Ids.TryGetValue(name, out id)) s_Ids[name] = id = s_Ids.Count + 1;
+			if (!s_Ids.TryGetValue(name, out id)) { s_Ids[name] = id = s_Ids.Count + 1; s_Names.Add(name); }
 			return id;
 		}
 
+<<<<<<< HEAD
 		// The name an id was made from ("" for an id never handed out).
 		internal static string NameOf(int id)
 		{
 			foreach (KeyValuePair<string, int> kv in s_Ids) if (kv.Value == id) return kv.Key;
 			return "";
 		}
+=======
+		private static readonly List<string> s_Names = new List<string>();
+
+		// The name that PropertyToID gave this id.
+		internal static string NameOf(int id) { return s_Names[id - 1]; }
+>>>>>>> R3
 
 		// Nothing to compile ahead.
 		public static void WarmupAllShaders() { }
