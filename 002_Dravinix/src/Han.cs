@@ -221,7 +221,7 @@ public class Han : MonoSingleton<Han>
                 {
                     plane.Add(p);
                 }
-                else if (info.AvailableLimit == AvailableLimit.无限制)
+                else if (info.AvailableLimit == PlaneAvailableLimit.unlock)
                 {
                     plane.Add(p);
                 }
@@ -383,7 +383,7 @@ public class Han : MonoSingleton<Han>
     {
         ProfileMgr.PlaneProfile.LastGotPlane = planeId;
         NewPlaneParticleBeReady(true);
-        var page = PageMgr.GetPage(PageNames.MainPage) as MainPage;
+        var page = PageMgr.GetPage(PageNames.MainPage) as VelviVo.MainPage;
         if (page != null)
         {
             page.RecordNewPlane(planeId, isDuplicate);

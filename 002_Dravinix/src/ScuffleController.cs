@@ -178,7 +178,7 @@ public class ScuffleController : BaseMissionController
         // Faces the player's position at spawn time. For the first wave this relies on the player
         // plane already existing.
         npcInfo.rotation = Quaternion.LookRotation(BattleContext.PlayerPosition - npcInfo.position);
-        npcInfo.alias = LocalizeUtils.GetEnemyPlaneName(npcInfo.unitId);
+        npcInfo.alias = Dravinix.LocalizeUtils.GetEnemyPlaneName(npcInfo.unitId);
         GameObjectCreator.CreateOfflineNpcUnit(npcInfo);
 
         RecordBindInfo(npcInfo.hashCode, npcInfo.alias, planeID);
@@ -188,7 +188,7 @@ public class ScuffleController : BaseMissionController
     {
         Vector3 playerPos = UnityEngine.Random.onUnitSphere * 3000;
         playerPos.y = 2000;
-        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(ProfileMgr.PlaneProfile.CurrentPlane, playerPos, Vector3.zero, Dravinix.BattleConst.ClientSceneID.ScuffleScene);
+        GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(ProfileMgr.PlaneProfile.CurrentPlane, playerPos, Vector3.zero, 1);
         // The player gets a new hash code each time it respawns, so this is updated every time and
         // RecordBindInfo adds a new record for it.
         PLAYER_HASHCODE = BattleContext.FindCurrentPlayerUnit().HashCode;
@@ -526,6 +526,17 @@ public class ScufflePlaneRecord
         set
         {
             bindHashCode = value;
+        }
+    }
+
+    /// <summary>
+    /// The user id on the local player's record, the bound hash code on the others.
+    /// </summary>
+    public string Id
+    {
+        get
+        {
+            return bindHashCode == ScuffleController.PLAYER_HASHCODE ? Singleton<UserProfile>.Inst.id.ToString() : bindHashCode.ToString();
         }
     }
 

@@ -70,9 +70,9 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                         var data = t.Result["SwitchBindingData"] as Dictionary<string, object>;
                         if (data != null)
                         {
-                            var userAlias = data.TryGetString("UserAlias");
-                            var userId = data.TryGetString("UserId");
-                            var exp = data.TryGetInt("Exp");
+                            var userAlias = DataUtil.TryGetString(data, "UserAlias");
+                            var userId = DataUtil.TryGetString(data, "UserId");
+                            var exp = DataUtil.TryGetInt(data, "Exp");
                             var level = CfgDataCollection.GetExpCfgData().GetLevel(exp);
 
                             var platform = GameConfig.Platform;
@@ -90,7 +90,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                                 // Switching stores the other account's UserId and returns to
                                 // Level1.
                                 Dravinix.Utils.SwitchAccount(userId);
-                            }, hideSubPage: true);
+                            });
                         }
                     }
                     
@@ -123,7 +123,7 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                                         }
                                     });
                                 }
-                            }, hideSubPage: true);
+                            });
                     }
                 }
             });

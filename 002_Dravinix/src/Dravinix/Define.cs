@@ -123,6 +123,8 @@ public enum LockState
     Unlocked,
     Locking,
     Locked,
+    // The name the target locker uses.
+    UnLock = Unlocked,
 }
 
 /// <summary>
@@ -162,7 +164,17 @@ public enum PlaneCategory
     B,
     A,
     S,
+    Air,
+    Army,
+    Navy,
     X,
+    X2,
+    X3,
+    X4,
+    Count,
+    // The filters' "all categories" entry is 0.
+    All = None,
+    ALL = None,
 }
 
 /// <summary>

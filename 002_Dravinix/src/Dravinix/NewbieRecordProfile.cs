@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LeanCloud.Storage;
 using System.Threading.Tasks;
 
 namespace Dravinix
@@ -343,7 +342,7 @@ namespace Dravinix
                 var complete = ProfileMgr.NewbieRecord.GetCompleteTaskNum();
                 // Total rewards depend only on how many task rewards were claimed (value 1), not
                 // on the day. taskDetail is null when the id is not configured.
-                return complete >= taskDetail.targetAmount ? RewardTaskState.CanReceive : RewardTaskState.Unlocked;
+                return complete >= taskDetail.targetAmount ? RewardTaskState.CanReceive : RewardTaskState.Unfinish;
             }
         }
 

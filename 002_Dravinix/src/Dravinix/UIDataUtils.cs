@@ -23,7 +23,7 @@ namespace Dravinix
 
 		public const string BTN_None = "Bottom_Button_List_03";
 
-		public static string GetCostSprite (CostType cType, bool inGame = false)
+		public static string GetCostSprite (this CostType cType, bool inGame = false)
 		{
 			string spriteName = string.Empty;
 			switch (cType) {
@@ -424,7 +424,7 @@ namespace Dravinix
 		{
 			// Wing bonuses show as a plain number, e.g. 2.5 gives "+2.5"; other equipment treats
 			// the value as a fraction, so 0.125 gives "+12.5%".
-			if (equipId == (int)EquipmentType.WING) {
+			if (equipId == (int)EquipmentType.Airfoil) {
 				return colouring ? "<color=#EB63FCFF>+" + UIDataUtils.FormatFloat_D1 (addVal) + "</color>" : "+" + UIDataUtils.FormatFloat_D1 (addVal);
 			} else {
 				return colouring ? "<color=#EB63FCFF>+" + UIDataUtils.FormatFloat_D1 (addVal * 100) + "%</color>" : "+" + UIDataUtils.FormatFloat_D1 (addVal * 100) + "%";
@@ -515,7 +515,7 @@ namespace Dravinix
 			return null;
 		}
 
-		public static string GetPlaneSamllSprite (int planeId)
+		public static string GetPlaneSamllSprite (this int planeId)
 		{
 			return "Icon_" + GetPlaneTexture (CfgDataCollection.GetCoatCfgData(true).GetDefaultCoat (planeId));
 		}
@@ -531,6 +531,41 @@ namespace Dravinix
 			Vector3 eulers = Vector3.zero;
 			Vector3 scale = Vector3.one;
 			return GetRewardIcon (rewardId, ref eulers, ref scale, 0, true);
+		}
+
+		/// <summary>
+		/// The icon of a reward id, by its prefix as GetRewardName reads it: currencies by their
+		/// resource icon (with adapter also their scale), weapons (DD_id), planes (FJ_id) and coats
+		/// (TZ_id) by their pictures, liveness by the activity icon, anything else from the UI
+		/// table. The rotation is left as given; kind picks no other icon.
+		/// </summary>
+		public static string GetRewardIcon (this string rewardId, ref Vector3 eulers, ref Vector3 scale, int kind = 0, bool adapter = false)
+		{
+			string[] args = rewardId.Split ('_');
+			switch (args [0]) {
+			case "gold":
+			case "diamond":
+			case "powerFragment":
+			case "powerShard":
+			case "powerCrystal":
+			case "darkCrystal":
+			case "coinF":
+			case "coinL":
+			case "keyC":
+				if (adapter)
+					scale = GetIconScale (rewardId);
+				return GetResIcon (rewardId);
+			case "DD":
+				return GetWeaponSprite (int.Parse (args [1]));
+			case "FJ":
+				return GetPlaneSamllSprite (int.Parse (args [1]));
+			case "TZ":
+				return GetRewardCoatIcon (int.Parse (args [1]));
+			case "liveness":
+				return "Icon_Activity";
+			default:
+				return GetRespositoryResIcon (rewardId);
+			}
 		}
 
 		public static string GetRankIcon (int rank)
