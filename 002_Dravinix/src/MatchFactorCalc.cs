@@ -14,12 +14,12 @@ public static class MatchFactorCalc
   public static bool ShowLog = false;
   static MatchFactorCalc()
   {
-    _weaponAttrCfgData = CfgDataCollection.GetWeaponAttrCfgData(useCopyInfo : true);
-    _planeParameterCfgData = CfgDataCollection.GetPlaneParameterCfgData(useCopyInfo : true);
-    _planeCommonAttrCfgData = CfgDataCollection.GetPlaneCommonAttrCfgData(useCopyInfo : true);
-    _equipmentAttrCfgData = CfgDataCollection.GetEquipmentAttrCfgData(useCopyInfo : true);
-    _coatAttrCfgData = CfgDataCollection.GetCoatAttrCfgData(useCopyInfo : true);
-    _techAttrCfgData = CfgDataCollection.GetTechAttrCfgData(useCopyInfo : true);
+    _weaponAttrCfgData = CfgDataCollection.GetWeaponAttrCfgData(true);
+    _planeParameterCfgData = CfgDataCollection.GetPlaneParameterCfgData(true);
+    _planeCommonAttrCfgData = CfgDataCollection.GetPlaneCommonAttrCfgData(true);
+    _equipmentAttrCfgData = CfgDataCollection.GetEquipmentAttrCfgData(true);
+    _coatAttrCfgData = CfgDataCollection.GetCoatAttrCfgData(true);
+    _techAttrCfgData = CfgDataCollection.GetTechAttrCfgData(true);
   }
   public static float GetMatchFactor(List<int> planeIds, int medal, GameMode gameMode)
   {
@@ -73,7 +73,7 @@ public static class MatchFactorCalc
   {
     var eaWrapper = new Dravinix.EquipmentAttrWrapper(ProfileMgr.EquipmentProfile.GetEquipmentRecordDic());
     var tpWrapper = new Dravinix.TechnologyParaWrapper(ProfileMgr.TechnologyProfile.GetTechRecordDic(planeId),
-        CfgDataCollection.GetTechAttrCfgData(useCopyInfo : true));
+        CfgDataCollection.GetTechAttrCfgData(true));
     if (coatId == 0)
     {
       coatId = ProfileMgr.CoatProfile.GetActiveCoat(planeId);

@@ -56,19 +56,19 @@ public class OtherTeamInfoPageLogic : CommonPage
 
         foreach (var teamMember in item.TeamMembers)
         {
-            if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
+            if (teamMember.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER)
             {
                 commanders.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
-            else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
+            else if (teamMember.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
             {
                 deputyCommanders.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
-            else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_OFFICER)
+            else if (teamMember.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_OFFICER)
             {
                 officers.Add(teamMember.Key, teamMember.Value.HonorValue);
             }
-            else if (teamMember.Value.TeamTitle == TeamTitleEnum.TITLE_TEAMMATE)
+            else if (teamMember.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_TEAMMATE)
             {
                 teamMates.Add(teamMember.Key, teamMember.Value.HonorValue);
             }

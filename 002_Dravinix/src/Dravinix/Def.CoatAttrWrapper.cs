@@ -15,6 +15,13 @@ namespace Dravinix
         readonly Dictionary<ParameterType,float> attrDic;//技术属性
 
         /// <summary>
+        /// The attributes of the coat; a coat without any gives none.
+        /// </summary>
+        public CoatAttrWrapper(int coatId, ICoatAttrCfgData coatAttrCfgData){
+            attrDic = coatAttrCfgData.GetCoatAttr(coatId) ?? new Dictionary<ParameterType, float>();
+        }
+
+        /// <summary>
         /// Missing keys read as 0, so an absent skin attribute adds nothing to a stat.
         /// </summary>
         public float GetAttrOrDefault(ParameterType techParaType){

@@ -11,7 +11,27 @@ namespace Dravinix
     [Hotfix]
     public class TechnologyParaWrapper
     {
-        readonly Dictionary<ParameterType,float> _attrDic;
+        readonly Dictionary<ParameterType,float> _attrDic = new Dictionary<ParameterType, float>();
+
+        /// <summary>
+        /// Sums, per parameter, the values of each technology at its level (tech id to level);
+        /// technologies at level 0 add nothing, and no record gives no values.
+        /// </summary>
+        public TechnologyParaWrapper(Dictionary<int, int> techRecordDic, TechAttrCfgData techAttrCfgData){
+            if(techRecordDic == null){
+                return;
+            }
+            foreach(var record in techRecordDic){
+                if(record.Value <= 0){
+                    continue;
+                }
+                foreach(var techPara in techAttrCfgData.GetTechnologyAttr(record.Key).DataList){
+                    float attr;
+                    _attrDic.TryGetValue(techPara.TechParaType, out attr);
+                    _attrDic[techPara.TechParaType] = attr + techPara.GetAttr(record.Value);
+                }
+            }
+        }
         /// <summary>
         /// Missing technology attributes read as 0, so they add nothing when summed.
         /// </summary>
