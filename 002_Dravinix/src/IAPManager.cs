@@ -81,24 +81,6 @@ public class IAPManager : Singleton<IAPManager>
     }
 
     /// <summary>
-    /// The server accepted the receipt of the purchase in progress (id names the product or the
-    /// receipt); the store back end then finishes the purchase.
-    /// </summary>
-    public void VerificationSuccess(string id)
-    {
-        IAPPurchaseState = IAPPurchaseState.PurchaseSuccessful;
-        if (IAP != null)
-        {
-            IAP.FinishPurchase();
-        }
-    }
-
-    public void VerificationFailed(string errorMsg)
-    {
-        IAPPurchaseState = IAPPurchaseState.PurchaseFailed;
-    }
-
-    /// <summary>
     /// Disabled wins over every other state; UnInit means no purchase or product request has
     /// created the back end yet.
     /// </summary>

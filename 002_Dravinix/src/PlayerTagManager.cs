@@ -72,17 +72,4 @@ public static class PlayerTagManager
         return new string(charArray);
     }
 
-    /// <summary>
-    /// The player's tag kept on this device; empty while none is saved.
-    /// </summary>
-    public static string GetPlayerTag()
-    {
-        return UnityEngine.PlayerPrefs.GetString("PlayerTag", string.Empty);
-    }
-
-    public static void SavePlayerTag(string playerTag)
-    {
-        UnityEngine.PlayerPrefs.SetString("PlayerTag", playerTag);
-        UnityEngine.PlayerPrefs.Save();
-    }
 }
