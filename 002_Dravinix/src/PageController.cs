@@ -660,11 +660,6 @@ public class PageController : MonoSingleton<PageController> {
         ShowPopPage("WeaponRefundPage").GetComponent<WeaponRefundPageLogic>().RefreshPage(activeWeaponName, wantPurchaseWeapon, waresID);
     }
 
-    public void ShowPvpResultDetailPage(bool isBlock)
-    {
-        ShowPopPage("PvpResultDetailPage", UIDataUtils.HashArgs("block", isBlock)).GetComponent<PvpResultDetailPage>().OnBringInPvpResultDetailPage(isBlock);
-    }
-
     /// <summary>
     /// A MaskPage at TopDepth over everything; ClickTopMask takes it away.
     /// </summary>
