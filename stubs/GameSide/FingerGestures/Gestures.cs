@@ -34,14 +34,6 @@ public class DragGesture : DigitalRubyShared.DragGesture
 // The game's swipe handlers take it as the project's PresentSwipeGesture, which holds its values.
 public class SwipeGesture : PresentSwipeGesture
 {
-<<<<<<< HEAD
-=======
-    public Vector2 Move { get; set; }
-    public float Velocity { get; set; }
-    public FingerGestures.SwipeDirection Direction { get; set; }
-    // Left or Right by the horizontal part of the move, None without one.
-    public FingerGestures.SwipeDirection SubHorizDirection { get; set; }
->>>>>>> R3
 }
 
 public class LongPressGesture : DiscreteGesture

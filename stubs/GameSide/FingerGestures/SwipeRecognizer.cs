@@ -22,11 +22,7 @@ public class SwipeRecognizer : MonoBehaviour
             float distance = move.magnitude, velocity = distance / Mathf.Max(Time.time - mStartTime, 0.001f);
             if (distance >= MinDistance && (MaxDistance <= 0 || distance <= MaxDistance) && velocity >= MinVelocity)
             {
-<<<<<<< HEAD
                 SwipeGesture g = new SwipeGesture { Position = mLast, StartPosition = mStart, InitPosition = mStart, Move = move, Velocity = velocity, Direction = FingerGestures.GetSwipeDirection(move),
-=======
-                SwipeGesture g = new SwipeGesture { Position = mLast, StartPosition = mStart, Move = move, Velocity = velocity, Direction = FingerGestures.GetSwipeDirection(move),
->>>>>>> R3
                     SubHorizDirection = move.x > 0 ? FingerGestures.SwipeDirection.Right : move.x < 0 ? FingerGestures.SwipeDirection.Left : FingerGestures.SwipeDirection.None };
                 SendMessage("OnSwipe", g, SendMessageOptions.DontRequireReceiver);
             }

@@ -43,15 +43,7 @@ namespace UnityEngine
 
 		public float GetFloat(string name) { return Get<float>(name); }
 
-<<<<<<< HEAD
-		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
-
-		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
-
-		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
-=======
 		public float GetFloat(int nameID) { return GetFloat(Shader.NameOf(nameID)); }
->>>>>>> R3
 
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
 

@@ -15,19 +15,10 @@ namespace UnityEngine
 			return id;
 		}
 
-<<<<<<< HEAD
-		// The name an id was made from ("" for an id never handed out).
-		internal static string NameOf(int id)
-		{
-			foreach (KeyValuePair<string, int> kv in s_Ids) if (kv.Value == id) return kv.Key;
-			return "";
-		}
-=======
 		private static readonly List<string> s_Names = new List<string>();
 
 		// The name that PropertyToID gave this id.
 		internal static string NameOf(int id) { return s_Names[id - 1]; }
->>>>>>> R3
 
 		// Nothing to compile ahead.
 		public static void WarmupAllShaders() { }
