@@ -149,7 +149,7 @@ public class PlayerPlaneAction : PlaneActionBase
         executeOrder = _keeper.ExecuteOrder;
         dfmStateMachine = _keeper.DFMStateMachine;
         targetLockerManager = _keeper.TargetLockerManager;
-        dfmStateMachine.PlayerPlaneAction = this;
+        dfmStateMachine.playerPlaneAction = this;
         executeOrder.AwakeExecuteOrder();
 	}
 
