@@ -41,6 +41,23 @@ public class AIActionPara {
 		this.enterSpecialProb = enterSpecialProb;
 	}
 		
+	/// <summary>
+	/// A row of AIActionParaMgr's table, which keeps only the plane level that it looks rows up by.
+	/// </summary>
+	public AIActionPara (int planeLev, int priorLev, float prob, float[] prob4UpStep, float dogFightDistance,
+	                     float dogFightDistanceHeightScale, float belowBack)
+	{
+		this.planeLev = planeLev;
+	}
+
+	private int planeLev;
+
+	public int PlaneLev {
+		get {
+			return this.planeLev;
+		}
+	}
+
 	public int ActionLev {
 		get {
 			return this.actionLev;

@@ -54,6 +54,13 @@ public class AIPlaneAttr
 		return value;
 	}
 
+	/// <summary>
+	/// The names of the plane models in PlaneIdList, in the same order.
+	/// </summary>
+	public List<string> GetPlaneNameList(){
+		return PlaneIdList.ConvertAll(id => DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(id));
+	}
+
 	public float GetAttrValueOrDefault(Dravinix.ParameterType pType){
 		// Missing attribute types read as 0 instead of throwing.
 		if (Attr.ContainsKey (pType)) {

@@ -40,6 +40,6 @@ public class AchievementModel : CommonModel
     /// </summary>
     public void ShowAchievement()
     {
-        MonoSingleton<SocialManager>.inst.ShowAchievement();
+        Singleton<SocialManager>.Inst.ShowAchievement();
     }
 }

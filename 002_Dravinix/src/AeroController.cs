@@ -98,6 +98,23 @@ public partial class AeroController : MonoBehaviour
 		}
 	}
 
+	private void ResetCameraoffsetTFRot(float usedTime, float needTime, ref Vector3 resetedRot)
+	{
+		// Like ResetAeroRotate: resetedRot holds the eased turn applied so far, and only this
+		// frame's part of it is multiplied into the camera offset.
+		float num = (usedTime + Time.deltaTime) / needTime;
+		num = ((!(num >= 1f)) ? num : 1f);
+		Vector3 vector = resetedRot;
+		vector.x = EasingCurvesUtil.easeOutQuad(0f, 0f - Mathfx.ClampAngle(initCameraoffsetTFRot.x, 0f, 180f), num);
+		if (!isOnlyRestX)
+		{
+			vector.y = EasingCurvesUtil.easeOutQuad(0f, 0f - Mathfx.ClampAngle(initCameraoffsetTFRot.y, 0f, 180f), num);
+			vector.z = EasingCurvesUtil.easeOutQuad(0f, 0f - Mathfx.ClampAngle(initCameraoffsetTFRot.z, 0f, 180f), num);
+		}
+		cameraParentTrans.localRotation *= Quaternion.Euler(vector - resetedRot);
+		resetedRot = vector;
+	}
+
 	public void OnResetCameraoffsetTFRot(Vector3 initAngle, float needtime, bool onlyRestX)
 	{
 		cameraoffsetResetUsedTime = 0f;

@@ -9,9 +9,9 @@ public class AerobaticsManager
 
     private PlayerControl5 playerControl;
 
-    private AerobaticHorizRoll horizRoll = new AerobaticHorizRoll();
-    private AerobaticFlipFlop flipFlop = new AerobaticFlipFlop();
-    private AerobaticClimbout climbout = new AerobaticClimbout();
+    private AeroHorizRoll horizRoll = new AeroHorizRoll();
+    private AeroFlipFlop flipFlop = new AeroFlipFlop();
+    private AeroClimbout climbout = new AeroClimbout();
 
     public void Init(ExecuteOrder executeOrder)
     {
@@ -19,9 +19,9 @@ public class AerobaticsManager
 
         playerControl.AerobaticLastStep = false;
 
-        flipFlop.Init(executeOrder);
-        horizRoll.Init(executeOrder);
-        climbout.Init(executeOrder);
+        flipFlop.Init(executeOrder.flyController, executeOrder.aeroController);
+        horizRoll.Init(executeOrder.flyController, executeOrder.aeroController);
+        climbout.Init(executeOrder.flyController, executeOrder.aeroController);
     }
 
     public void Prepare()

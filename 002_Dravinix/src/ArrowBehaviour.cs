@@ -97,7 +97,7 @@ public class ArrowBehaviour : MonoBehaviour
 				{
 					this.setArrowColor(Color.red);
 					AIPlaneAction component = targetTF.GetComponent<AIPlaneAction>();
-					if (component != null && component.specificType == SpecificType.BossPlanes && this.rankIcon != null)
+					if (component != null && PropertyCfg.IsBossNpcPlane(component.AiID) && this.rankIcon != null)
 					{
 						this.rankIcon.SetActive(true);
 						this.rankIconSprite.color = Color.red;

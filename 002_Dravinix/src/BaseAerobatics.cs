@@ -67,7 +67,7 @@ public abstract class BaseAerobatics
     {
         float time = initTime;
 
-        float rotateSpeed = executeOrder.playerPlaneAction.planeProperty.rotateSpeed;
+        float rotateSpeed = executeOrder.playerPlaneAction.PlaneProperty.RotateSpeed;
 
         if (rotateSpeed > initRotateSpeed)
         { 

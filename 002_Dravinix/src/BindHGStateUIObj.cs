@@ -2,8 +2,7 @@ using UnityEngine;
 using Dravinix;
 
 /// <summary>
-/// Links a UI object to the hangar guide states it reacts to, and forwards its clicks to the guider
-/// under uiTag.
+/// Links a UI object to the hangar guide states it reacts to, and forwards its clicks to the guider.
 /// </summary>
 public class BindHGStateUIObj : MonoBehaviour {
 
@@ -29,6 +28,6 @@ public class BindHGStateUIObj : MonoBehaviour {
 
     public void OnClick()
     {
-        HangarGuider.Inst.OnActiveUIObjClick(uiTag);
+        HangarGuider.Inst.OnActiveUIObjClick();
     }
 }

@@ -25,8 +25,8 @@ public class CacheFont : MonoSingleton<CacheFont>
     /// </summary>
     public IEnumerator ShowGameMode()
     {
-        this.gameInfolabel.text = UIDataUtils.GetGameModeName(BeforeGameInfo.inst.gameMode);
-        if (BeforeGameInfo.inst.gameMode == GameModes.BOSS)
+        this.gameInfolabel.text = UIDataUtils.GetGameModeName(BeforeGameInfo.inst.GameMode);
+        if (BeforeGameInfo.inst.GameMode == GameModes.BOSS)
         {
             string[] strs = new string[] { "Military_Sergeant", "Military_Captain", "Military_Colonel", "Military_General" };
             System.Text.StringBuilder sb = new System.Text.StringBuilder();

@@ -11,7 +11,7 @@ public class CameraCloseUp : MonoSingleton<CameraCloseUp>
     void OnDoubleTapEvt(TapGesture gesture)
     {
         // No close-up toggle while the tutorial runs, or while a UI element is selected.
-        if (MonoSingletonAC<TutorialMgr>.Inst.IsWork)
+        if (MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsWork)
         {
             return;
         }

@@ -3,11 +3,11 @@ using Dravinix;
 public static class CampHelper
 {
     /// <summary>
-    /// NONE is never a teammate, not even of another NONE.
+    /// Null is never a teammate, not even of another Null.
     /// </summary>
     public static bool IsTeammate(Camp campA, Camp campB)
     {
-        if(campA == Camp.NONE || campB == Camp.NONE)
+        if(campA == Camp.Null || campB == Camp.Null)
         {
             return false;
         }

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.Networking;
 /// <summary>
 /// Cannon configuration asset that adds hit and timing values to the shared WeaponObject fields.

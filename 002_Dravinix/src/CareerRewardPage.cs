@@ -131,9 +131,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 				CareerTask careerTask = DataMgrSingleton<CareerTaskMgr>.Inst.GetCareerTask(gameMode, missionIndex);
 				CareerDisplayItem displayItem = DataMgrSingleton<CareerTaskMgr>.Inst.GetDisplayItem(careerTask.MissionMode, careerTask.MissionID);
 				if (gameMode == GameModes.BOSS) {
-					// For boss missions the display parameter must be an integer boss level, or
-					// parsing throws.
-					int bossLevel = int.Parse(displayItem.Para);
+					int bossLevel = displayItem.Para;
 					subtaskStatusItem.SubtaskIntro = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("CareerSubtask_WinBoss", DataMgrSingleton<CareerTaskMgr>.Inst.GetBossMilitaryRank(bossLevel), bossLevel);
 				} else if (gameMode == GameModes.CANNON_ONLY) {
 					subtaskStatusItem.SubtaskIntro = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("CareerSubtask_WinCannonOnly", displayItem.Para);

@@ -11,4 +11,11 @@ public class CareerSubtask
 
     public CareerSubtaskType TaskType { get; private set; }
     public int TaskArg { get; private set; }
+
+    /// <summary>
+    /// What completing the subtask for the first time earns.
+    /// </summary>
+    public int RewardExp;
+    public int RewardGold;
+    public int RewardCrystal;
 }

@@ -306,17 +306,16 @@ public class CareerTaskItem : Context
         switch (_tItem.DType)
         {
             case CareerDisplayType.BossLv:
-                // For BossLv and Time, Para must parse as an integer or the bind throws.
-                int _tBossLv = int.Parse(_tItem.Para);
+                int _tBossLv = _tItem.Para;
                 Status = DataMgrSingleton<CareerTaskMgr>.Inst.GetBossMilitaryRank(_tBossLv) + " " + MonoBehaviourSingleton<LanguageManager>.inst.GetValue("LV") + _tBossLv;
                 break;
             case CareerDisplayType.Enemy:
-                string _tEnemyName = _tItem.Para;
-                Status = LocalizeUtils.GetEnemyPlaneName(_tEnemyName);
+                int _tEnemyId = _tItem.Para;
+                Status = Dravinix.LocalizeUtils.GetEnemyPlaneName(_tEnemyId);
                 break;
             case CareerDisplayType.Time:
                 // Para is a number of seconds turned into time text without hours.
-                Status = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Time") + ":" + UIDataUtils.ConvertToTimeIgnoreHours(int.Parse(_tItem.Para));
+                Status = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Time") + ":" + UIDataUtils.ConvertToTimeIgnoreHours(_tItem.Para);
                 break;
             case CareerDisplayType.Wave:
                 Status = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Wave") + ":" + _tItem.Para;
@@ -349,7 +348,8 @@ public class CareerTaskItem : Context
     {
         #region 设置下一场游戏的信息
 
-        MonoSingleton<BeforeGameInfo>.inst.GameMode = careerTask.MissionMode;
+        // The two mode enums share their names.
+        MonoSingleton<BeforeGameInfo>.inst.GameMode = (GameModes)Enum.Parse(typeof(GameModes), careerTask.MissionMode.ToString());
         MonoSingleton<BeforeGameInfo>.inst.missionIndex = careerTask.MissionID;
 
         // The profile snapshot is taken before the level changes.

@@ -59,7 +59,7 @@ public class DFMFollowState : DFMState
         }
 
         // The follow mode ends after dfmFollowTime seconds no matter where the target is.
-        if (Time.time - beginFollowTime > machine.playerPlaneAction.planeProperty.dfmFollowTime)
+        if (Time.time - beginFollowTime > machine.playerPlaneAction.PlaneProperty.DFMFollowTime)
         {
             machine.ChangeState(DFMExitState.GetInstacne());
             return;
@@ -101,7 +101,7 @@ public class DFMFollowState : DFMState
 
         Vector3 oldEulerAngles = myTransform.eulerAngles;
         myTransform.rotation = Quaternion.RotateTowards(myTransform.rotation, lookRotation,
-            machine.playerPlaneAction.planeProperty.dfmFollowAngle * Time.deltaTime);
+            machine.playerPlaneAction.PlaneProperty.DFMFollowAngle * Time.deltaTime);
 
 
         // Wrapping euler angles from 359 to 1 makes a large jump here for one frame.

@@ -71,7 +71,7 @@ public class DfmGuiControl : MonoBehaviour
         ExecuteOrder executeOrder = GameInfo.inst.Player.GetComponent<ExecuteOrder>();
         // Fill time is the plane's follow time less the 0.3 s intro; with a follow time of 2 s the
         // ring drains over 1.7 s. When this is zero or less the drain loop never runs.
-        float duringTime = executeOrder.playerPlaneAction.planeProperty.dfmFollowTime - fakeInTime;
+        float duringTime = executeOrder.playerPlaneAction.PlaneProperty.DFMFollowTime - fakeInTime;
         float scale = 2f;
 
         while (alpha < 1f && Time.time - time < fakeInTime)

@@ -1,9 +1,11 @@
 /// <summary>
-/// None is last (2); default(DfmStateEnum) is Entering, not None.
+/// None is 2; default(DfmStateEnum) is Entering, not None.
 /// </summary>
 public enum DfmStateEnum
 {
     Entering,
     Following,
-    None
+    None,
+    BackToCenter,
+    Common
 }

@@ -44,7 +44,7 @@ public class DfmTest : MonoBehaviour {
     System.Collections.IEnumerator UnShow() {
         StopFlicker();
         ExecuteOrder orderComponent = GameInfo.inst.Player.GetComponent<ExecuteOrder>();
-        float needTime = orderComponent.playerPlaneAction.planeProperty.dfmFollowTime; //预计消失时间为玩家的导弹预警时间
+        float needTime = orderComponent.playerPlaneAction.PlaneProperty.DFMFollowTime; //预计消失时间为玩家的导弹预警时间
         // For example, a follow time of 3 s with 6 children hides one child every 0.5 s.
         float time = needTime / childs.Length;  //平均每一个消失的时间
         for (int i = childs.Length - 1; i >= 0; i--) {

@@ -69,6 +69,19 @@ public class EngineFlame : IEngineFlame
         UpdateEmitterLocalVelocity(targetEmitterLocalVelocity);
     }
 
+    /// <summary>
+    /// Takes a new flame colour; its alpha becomes the normal alpha, and alphaRange gives the
+    /// speed-down (x) and speed-up (y) alphas.
+    /// </summary>
+    public void ResetColor(Color newColor, Vector2 alphaRange)
+    {
+        color = newColor;
+        normalAlpha = newColor.a;
+        speedDownAlpha = alphaRange.x;
+        speedUpAlpha = alphaRange.y;
+        targetAlpha = alpha = normalAlpha;
+    }
+
     public override void SetEmitterLocalVelocity(SpeedStatus newStatus)
     {
         // Resetting the status forces ChangeSpeedStatus to apply even when the status is

@@ -18,6 +18,12 @@ public class ExecuteOrder : MonoBehaviour
     public AudioSource planeAudioSource;    //飞机的声音组件
     PlayerEnterAnimTrigger enterAnim;
 
+    //旧版飞行控制的组件
+    public PlayerControl5 playerControl;
+    public ZoomCameraCombine zoomCameraCombine;
+    public PlayerAerobaticControl specialMove;
+    public SpeedControl speedControl;
+
     //摄像机参数
     public Transform cameraOffsetTF;  //offset父物体
     public Transform cameraOffsetTemp;//附带的临时摄影机
@@ -155,14 +161,23 @@ public class ExecuteOrder : MonoBehaviour
     //飞行参数统一修改入口
     void SetFlyParams()
     {
-        flyController.planeSpeed = playerPlaneAction.planeProperty.normalSpeed;
-        flyController.agility = playerPlaneAction.planeProperty.rotateSpeed;
+        flyController.planeSpeed = playerPlaneAction.PlaneProperty.NormalSpeed;
+        flyController.agility = playerPlaneAction.PlaneProperty.RotateSpeed;
 
         FlySystemParamsSetter paramSetter = new FlySystemParamsSetter(new EFFlyCfgDataProvider());
         paramSetter.ApplyArgsFromConfigFile(flyController);
         paramSetter.ApplyDynamicArgs(flyController);
 
-        flyController.flyParams.planeRotateSpeed = Vector2.one * playerPlaneAction.unitProperty.rotateSpeed;
+        flyController.flyParams.planeRotateSpeed = Vector2.one * playerPlaneAction.PlaneProperty.RotateSpeed;
+    }
+
+    /// <summary>
+    /// Puts the flight and stunt controllers back to their start after the plane is destroyed.
+    /// </summary>
+    public void ResetAllAfterDestoryUnit()
+    {
+        flyController.ResetAfterDestoryUnit();
+        aeroController.ResetAfterDestoryUnit();
     }
 
     void initScript()

@@ -43,6 +43,10 @@ namespace UnityEngine
 
 		public Color GetColor(string name) { return Get<Color>(name); }
 
+		public void SetColor(int nameID, Color value) { SetColor(Shader.NameOf(nameID), value); }
+
+		public Color GetColor(int nameID) { return GetColor(Shader.NameOf(nameID)); }
+
 		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
 
 		public Texture GetTexture(string name) { return Get<Texture>(name); }

@@ -11,5 +11,10 @@ namespace UnityEngine
 		{
 			m_Colors[name] = value;
 		}
+
+		public void SetColor(int nameID, Color value)
+		{
+			SetColor(Shader.NameOf(nameID), value);
+		}
 	}
 }

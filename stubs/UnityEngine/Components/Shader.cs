@@ -15,6 +15,14 @@ namespace UnityEngine
 			return id;
 		}
 
+		// The name that PropertyToID gave this id.
+		internal static string NameOf(int id)
+		{
+			foreach (var pair in s_Ids)
+				if (pair.Value == id) return pair.Key;
+			return "#" + id;
+		}
+
 		// Nothing to compile ahead.
 		public static void WarmupAllShaders() { }
 	}
