@@ -218,6 +218,28 @@ public abstract partial class BaseMissionController : MonoBehaviour
             this.SendCommand((Dictionary<byte, object>)dict[0xf5]);
         }
     }
+    /// <summary>
+    /// Damage that a unit takes with no attacker: the unit's hash code and the damage.
+    /// </summary>
+    protected virtual void UnitDecreaseHP(Dictionary<byte, object> parameters)
+    {
+        UnitManager unitManager = BattleContext.GetUnit(Convert.ToInt32(parameters[CloudMsgKey.HashCode]));
+        if (unitManager != null)
+        {
+            unitManager.ApplyDamage(string.Empty, Convert.ToSingle(parameters[CloudMsgKey.Damage]));
+        }
+    }
+    /// <summary>
+    /// A quick command that a teammate sent: it is shown under the sender's name.
+    /// </summary>
+    protected virtual void SendCommand(Dictionary<byte, object> command)
+    {
+        BattleDisplayUnit sender = BattleContext.GetDisplayUnit(Convert.ToInt32(command[CloudMsgKey.HashCode]));
+        if (sender != null && BattleContext.IsPlayerTeamate(sender.Camp))
+        {
+            MonoSingleton<TextManager>.Inst.ShowCommandInfo(Dravinix.LocalizeUtils.GetCommandInfo(sender.NickName, Convert.ToInt32(command[CloudMsgKey.CommandId])));
+        }
+    }
     protected virtual void RemoveListener()
     {
         // Must mirror AddListener exactly so both handlers are detached when this object is

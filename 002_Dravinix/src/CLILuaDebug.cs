@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XLua;
 
-public class CLILuaDebug : CLIDebug
+public class CLILuaDebug : CLI.CLIDebug
 {
 
     public bool CacheLocalVariable = true;

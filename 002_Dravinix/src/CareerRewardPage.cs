@@ -74,7 +74,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 		int crystalCount = fightStatus.RewardPowerCrystal;
 		if (gameMode == GameModes.CANNON_ONLY) {
 			// Hit rate is a 0..1 fraction shown as a whole percent, e.g. 0.456 becomes 45.
-			rootDataModel.CannonHitRate = (int)(CannonOnlyController.HitRate * 100f);
+			rootDataModel.CannonHitRate = (int)(((BattleStatus_Career)BattleStatusMgr.BattleStatus).cannonHitRate * 100f);
 			hitRateObj.SetActive(true);
 		} else {
 			hitRateObj.SetActive(false);
@@ -160,7 +160,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 		armorRemainObj.SetActive(showArmorRemain);
 		if (showArmorRemain) {
 			// Armor remain is a fraction shown as a whole percent.
-			rootDataModel.ArmorRemain = (int)(BossController.ARMOR_REMAIN * 100f);
+			rootDataModel.ArmorRemain = (int)(((BattleStatus_Career)BattleStatusMgr.BattleStatus).hpRemainRate * 100f);
 			timeObj.SetActive(false);
 		}
 		rootDataModel.RewardFragment = fragmentCount;

@@ -6,6 +6,7 @@ public abstract class ChangeTargetState : State {
 	
 	public abstract void AIEnter(AIEntity aiObj);
 	public abstract bool AIExcute(ref AIEntity aiObj);
+	public bool AIExcute(AIEntity aiObj) { return AIExcute(ref aiObj); }
 	public abstract void AIExit(AIEntity aiObj);
 	
 	protected ChangeTargetState(){

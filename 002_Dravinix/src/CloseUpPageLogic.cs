@@ -81,18 +81,18 @@ public class CloseUpPageLogic : BasePage
             DisplayCloseUpTip = true;
         }
 
-        CurrentPlaneName = LocalizeUtils.GetPlaneName(MonoSingleton<Han>.inst.currentPlaneName);
+        CurrentPlaneName = LocalizeUtils.GetPlaneName(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(MonoSingleton<Han>.inst.CurrentPlaneId));
         
         UserAlias = UserProfile.inst.UserAlias;
         
-        CameraVisible = Singleton<PlaneRecordMgr>.inst.ContainsPlane(MonoSingleton<Han>.inst.currentPlaneName);
+        CameraVisible = Singleton<PlaneRecordMgr>.inst.ContainsPlane(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(MonoSingleton<Han>.inst.CurrentPlaneId));
 
 		IconName = UIDataUtils.GetLoadingIcon();
     }
 
     public void ClickPlaneDetail()
     {
-        MonoSingleton<PageController>.inst.ShowPlaneDetailPage(MonoSingleton<Han>.inst.currentPlaneName);
+        MonoSingleton<PageController>.inst.ShowPlaneDetailPage(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(MonoSingleton<Han>.inst.CurrentPlaneId));
     }
 
     public void ClickBack()

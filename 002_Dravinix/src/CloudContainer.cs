@@ -36,6 +36,14 @@ public class CloudContainer
 		}
 	}
 
+	public void ApplyDamage(Dictionary<byte, object> parameters)
+	{
+		if (BattleContext.IsOnlineMode)
+		{
+			Photon.PhotonClient.RaiseEvent(Photon.EventCode.ApplyDamage, parameters, true, null);
+		}
+	}
+
 	public void ReleaseColorSmoke(Dictionary<byte, object> parameters)
 	{
 		if (BattleContext.IsOnlineMode)

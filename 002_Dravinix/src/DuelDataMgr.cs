@@ -24,7 +24,8 @@ public class DuelDataMgr : DataMgrSingleton<DuelDataMgr>
             int gameTime = int.Parse(x.Attribute("gameTime").Value);
             int goldReward = int.Parse(x.Attribute("gold").Value);
             int expReward = int.Parse(x.Attribute("exp").Value);
-            DuelData data = new DuelData(npcPlane, npcLev, gameTime, goldReward, expReward);
+            // DuelData keeps the plane by id and the NPC level as its AI id; the rewards are not kept.
+            DuelData data = new DuelData(DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(npcPlane).Id, npcLev, gameTime);
             // Add throws on a repeated id, so duplicate ids in the file abort the load.
             dataDic.Add(id, data);
         }

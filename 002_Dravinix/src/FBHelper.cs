@@ -111,6 +111,17 @@ public static class FBHelper
     }
 
     /// <summary>
+    /// Posts the player's score to the app's Facebook scores; only a logged-in user has one.
+    /// </summary>
+    public static void PostScore(int score)
+    {
+        if (Facebook.Unity.FB.IsInitialized && Facebook.Unity.FB.IsLoggedIn)
+        {
+            Facebook.Unity.FB.API("/me/scores?score=" + score, Facebook.Unity.HttpMethod.POST, null);
+        }
+    }
+
+    /// <summary>
     /// Null until a Facebook access token exists.
     /// </summary>
     public static string UserId

@@ -163,7 +163,7 @@ public class FightFinishPageController : MonoBehaviour //Logic
 
             ExtFingerGestures.OnTapEvt -= OnTapEvt;
             MonoSingleton<PageController>.inst.HidePage("FightScorePage");
-            MonoSingleton<GameOverAnimLogic>.inst.Bring();
+            MonoSingleton<GameOverAnimLogic>.inst.Bring(false);
         }
 
         yield return StartCoroutine(FinishFight(0.1f));

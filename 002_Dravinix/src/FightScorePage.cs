@@ -363,7 +363,7 @@ public class FightScorePage : BasePage
         myScoreItem.BackgroundColor = blueColor;
 
         var enemyScoreItem = CenterItemList.GetItem(1);
-        enemyScoreItem.Name = LocalizeUtils.GetEnemyPlaneName(scoreData.enemyName);
+        enemyScoreItem.Name = Dravinix.LocalizeUtils.GetEnemyPlaneName(scoreData.enemyPlane);
         enemyScoreItem.KillCnt = scoreData.enemyKills;
         enemyScoreItem.DeadCnt = scoreData.enemyKilledTimes;
         enemyScoreItem.LabelColor = Color.white;

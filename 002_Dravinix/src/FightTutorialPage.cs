@@ -46,7 +46,7 @@ public class FightTutorialPage : BasePage {
 
     void Awake()
 	{
-		Messenger<FightTutorialState>.AddListener("FTEnterState", OnFTEnterState);
+		Messenger<Dravinix.FightTutorialState>.AddListener("FTEnterState", OnFTEnterState);
 	}
 
 	void Start()
@@ -56,7 +56,7 @@ public class FightTutorialPage : BasePage {
 
 	void OnDestroy()
 	{
-		Messenger<FightTutorialState>.RemoveListener("FTEnterState", OnFTEnterState);
+		Messenger<Dravinix.FightTutorialState>.RemoveListener("FTEnterState", OnFTEnterState);
 	}
 	
 	public override void OnCreate(Hashtable param)
@@ -67,65 +67,65 @@ public class FightTutorialPage : BasePage {
 	/// Picks the hint text for a tutorial state; states with no case leave txt empty, which fades
 	/// the message out.
 	/// </summary>
-	private void OnFTEnterState(FightTutorialState _state)
+	private void OnFTEnterState(Dravinix.FightTutorialState _state)
 	{
 		string txt = string.Empty;
 		switch(_state)
 		{
-		case FightTutorialState.s00_Init:
+		case Dravinix.FightTutorialState.s00_Init:
 				break;
-		case FightTutorialState.s01_DialogWelcome:
+		case Dravinix.FightTutorialState.s01_DialogWelcome:
 				break;
 		// Calibration sets the text and full alpha directly, without the fade, so Message already
 		// equals txt and the check below skips the coroutine.
-		case FightTutorialState.s02_Calibrate:
+		case Dravinix.FightTutorialState.s02_Calibrate:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.calibrateStart);
 				TxtAlpha = 1.0f;
 				Message = txt;
 				break;
-		case FightTutorialState.s03_DialogCompleteCalibrate:
+		case Dravinix.FightTutorialState.s03_DialogCompleteCalibrate:
 				break;
-		case FightTutorialState.s04_LeftTilt:
+		case Dravinix.FightTutorialState.s04_LeftTilt:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.leftTilt);
 				break;
-		case FightTutorialState.s05_RightTilt:
+		case Dravinix.FightTutorialState.s05_RightTilt:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.rightTilt);
 				break;
-		case FightTutorialState.s06_DialogCompleteTilt:
+		case Dravinix.FightTutorialState.s06_DialogCompleteTilt:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.tiltCompleted);
 				break;
-		case FightTutorialState.s07_FireMissile:
+		case Dravinix.FightTutorialState.s07_FireMissile:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.fireMissile);
 				break;
-		case FightTutorialState.s08_FireCannon:
+		case Dravinix.FightTutorialState.s08_FireCannon:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.fireCannon);
 				break;
-		case FightTutorialState.s09_DialogRoll:
+		case Dravinix.FightTutorialState.s09_DialogRoll:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.rollIntro);
 				break;
 		// Both roll steps keep the roll intro as main text and put the direction in RollHint,
 		// which other states never clear.
-		case FightTutorialState.s10_LeftRoll:
+		case Dravinix.FightTutorialState.s10_LeftRoll:
 			txt = LocalizeUtils.GetTutorialHint(TutorialHint.rollIntro);
 			RollHint = LocalizeUtils.GetTutorialHint(TutorialHint.leftRoll);
 				break;
-		case FightTutorialState.s11_RightRoll:
+		case Dravinix.FightTutorialState.s11_RightRoll:
 			txt = LocalizeUtils.GetTutorialHint(TutorialHint.rollIntro);
 			RollHint = LocalizeUtils.GetTutorialHint(TutorialHint.rightRoll);
 				break;
-		case FightTutorialState.s12_DialogCompleteRoll:
+		case Dravinix.FightTutorialState.s12_DialogCompleteRoll:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.rollCompleted);
 				break;
-		case FightTutorialState.s13_DialogFindEnemy:
+		case Dravinix.FightTutorialState.s13_DialogFindEnemy:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.findEnemy);
 				break;
-		case FightTutorialState.s14_DialogDestroyEnemy:
+		case Dravinix.FightTutorialState.s14_DialogDestroyEnemy:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.followRadar);
 				break;
-		case FightTutorialState.s15_DialogCompleteDestroyEnemy:
+		case Dravinix.FightTutorialState.s15_DialogCompleteDestroyEnemy:
 				txt = LocalizeUtils.GetTutorialHint(TutorialHint.enemyKilled);
 				break;
-		case FightTutorialState.s16_DialogCompleteFight:
+		case Dravinix.FightTutorialState.s16_DialogCompleteFight:
 				txt = string.Empty;
 				break;
 		}

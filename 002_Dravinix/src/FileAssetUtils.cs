@@ -59,8 +59,7 @@ public static class FileAssetUtils
 
                 if (encrypt)
                 {
-                    DESEncryption desEncryption = new DESEncryption();
-                    bytes = desEncryption.Decrypt(bytes, privateKey);
+                    bytes = DESEncryption.Decrypt(bytes, privateKey);
                 }
 
                 sha1 = FileHashUtils.SHA1File(path);
@@ -75,8 +74,7 @@ public static class FileAssetUtils
 
             if (encrypt)
             {
-                DESEncryption desEncryption = new DESEncryption();
-                bytes = desEncryption.Decrypt(bytes, privateKey);
+                bytes = DESEncryption.Decrypt(bytes, privateKey);
             }
 
             FileAssetRef faRef = new FileAssetRef(fileName, sha1);

@@ -103,7 +103,7 @@ public class FriendLeaderboardModel : Context
         MonoSingleton<Client>.inst.RequestWithoutMask("UnBindFaceBook");
         
         RefreshConnectStatus(false);
-        Singleton<FBHelper>.inst.DisconnectFB();
+        FBHelper.DisconnectFB();
     }
 
     /// <summary>
@@ -112,7 +112,7 @@ public class FriendLeaderboardModel : Context
     public void ConnectFB()
     {
         ButtonClickable = false;
-        Singleton<FBHelper>.inst.ConnectFB((success, result) =>
+        FBHelper.ConnectFB((success, result) =>
         {
             if (success)
             {
@@ -128,7 +128,7 @@ public class FriendLeaderboardModel : Context
                             Dictionary<string, object> userDict = item as Dictionary<string, object>;
                             // Each entry must have an "id" key or this throws. The player's own id
                             // is left out, and the remaining ids are sent only as MD5 hashes.
-                            if (userDict != null && userDict["id"].ToString() != Singleton<FBHelper>.inst.UserId)
+                            if (userDict != null && userDict["id"].ToString() != FBHelper.UserId)
                             {
                                 frds.Add(Utils.Md5Sum(userDict["id"].ToString()));
                             }
@@ -136,12 +136,12 @@ public class FriendLeaderboardModel : Context
                     }
                 }
 
-                MyDebug.Debug.Log(Singleton<FBHelper>.inst.UserId);
+                MyDebug.Debug.Log(FBHelper.UserId);
                 // Binds only when the SDK reports a user id; the server gets its MD5 hash,
                 // matching the hashed friend ids.
-                if (!string.IsNullOrEmpty(Singleton<FBHelper>.inst.UserId))
+                if (!string.IsNullOrEmpty(FBHelper.UserId))
                 {
-                    MonoSingleton<Client>.inst.RequestWithoutMask("BindFaceBook", Utils.Md5Sum(Singleton<FBHelper>.inst.UserId));
+                    MonoSingleton<Client>.inst.RequestWithoutMask("BindFaceBook", Utils.Md5Sum(FBHelper.UserId));
                 }
                 RefreshConnectStatus(true);
                 MonoSingleton<LocalUserProfileManager>.inst.FBConnected = true;
@@ -152,7 +152,7 @@ public class FriendLeaderboardModel : Context
 
                 ButtonClickable = true;
 
-                Singleton<FBHelper>.inst.PostScore(UserProfile.inst.VSPoint);
+                FBHelper.PostScore(UserProfile.inst.VSPoint);
             }
             else
             {

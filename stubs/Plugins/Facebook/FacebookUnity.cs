@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
-    public enum HttpMethod { GET }
+    public enum HttpMethod { GET, POST }
 
     public interface IResult
     {

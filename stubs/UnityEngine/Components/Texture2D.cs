@@ -55,6 +55,8 @@ namespace UnityEngine
 		// Pixels are kept as they are set; there is no GPU copy to upload.
 		public void Apply() { }
 
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
 		public byte[] EncodeToPNG()
 		{
 			using (MemoryStream png = new MemoryStream())
