@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 
 /// <summary>
@@ -11,5 +12,14 @@ public static class Android
     public static string GetCountry()
     {
         return RegionInfo.CurrentRegion.TwoLetterISORegionName;
+    }
+
+    /// <summary>
+    /// The system's own dialog needs the device; with none here it is only logged, and no button
+    /// is ever reported to onClick.
+    /// </summary>
+    public static void ShowDialog(string title, string message, string negative, string positive, bool cancelable, Action<int> onClick)
+    {
+        UnityEngine.Debug.Log("Android dialog: " + title + " - " + message);
     }
 }

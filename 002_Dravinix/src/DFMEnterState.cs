@@ -34,7 +34,7 @@ public class DFMEnterState: DFMState
         DebugDfm("DFMEnterState Enter");
         myTransform = machine.GetComponent<Transform>();
 
-        target = machine.playerPlaneAction.LockedTarget;
+        target = machine.PlayerPlaneAction.LockedTarget;
 
         lastY = myTransform.eulerAngles.y;
         DFMStateMachine.dfmStateEnum = DfmStateEnum.Entering;
@@ -59,7 +59,7 @@ public class DFMEnterState: DFMState
 
     public override void Execute()
     {
-        target = machine.playerPlaneAction.LockedTarget;
+        target = machine.PlayerPlaneAction.LockedTarget;
         float newAngle = 0;
         //需要时间到了进入跟踪状态。
         if (Time.time - beginTime > needTime)

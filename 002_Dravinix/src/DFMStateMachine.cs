@@ -6,7 +6,7 @@ public class DFMStateMachine : MonoBehaviour
 {
     DFMState currentState;
     public List<DFMState> globalStates = new List<DFMState>();
-    public PlayerPlaneAction playerPlaneAction;
+    public PlayerPlaneAction PlayerPlaneAction;
     public  ExecuteOrder executeOrder;
 
 
@@ -17,13 +17,21 @@ public class DFMStateMachine : MonoBehaviour
     /// </summary>
     public static DfmStateEnum dfmStateEnum = DfmStateEnum.None;
 
+    /// <summary>
+    /// The squared distance within which a locked target can be followed.
+    /// </summary>
+    public static float DfmSqrDis
+    {
+        get { return Mathf.Pow(DataMgrSingleton<PlaneCommonAttr>.Inst.DfmDistance, 2); }
+    }
+
     void Start()
     {
         Messenger.AddListener("DfmBegin", BeginDfm);
         Messenger.AddListener("DfmExit", ChangeToExitState);
 
         executeOrder = GetComponent<ExecuteOrder>();
-        playerPlaneAction = executeOrder.playerPlaneAction;
+        PlayerPlaneAction = executeOrder.playerPlaneAction;
         dfmStateEnum = DfmStateEnum.None;
     }
 
