@@ -83,7 +83,7 @@ public class AdjustSpeedState : State
             if (!isTargetIsEnemy)
             {
                 //跟随的目标是战斗飞机，判断是否正在开加速
-                if (preUnitManager !=null && preUnitManager.UnitManType == UnitManager.UnitMan.Fight && preUnitManager.UnitType == UnitType.UT_Plane)
+                if (preUnitManager !=null && preUnitManager.UnitType == Dravinix.UnitType.Plane)
                 {
                     if (preUnitManager.IsSpeedUp())
                     {
