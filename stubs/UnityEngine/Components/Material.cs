@@ -39,13 +39,19 @@ namespace UnityEngine
 
 		public float GetFloat(string name) { return Get<float>(name); }
 
+		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
+
+		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
+
+		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
+
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
 
 		public Color GetColor(string name) { return Get<Color>(name); }
 
-		public void SetColor(int nameID, Color value) { SetColor(Shader.NameOf(nameID), value); }
+		public void SetColor(int id, Color value) { SetColor(Shader.NameOf(id), value); }
 
-		public Color GetColor(int nameID) { return GetColor(Shader.NameOf(nameID)); }
+		public Color GetColor(int id) { return GetColor(Shader.NameOf(id)); }
 
 		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
 

@@ -12,9 +12,9 @@ namespace UnityEngine
 			m_Colors[name] = value;
 		}
 
-		public void SetColor(int nameID, Color value)
+		public void SetColor(int id, Color value)
 		{
-			SetColor(Shader.NameOf(nameID), value);
+			SetColor(Shader.NameOf(id), value);
 		}
 	}
 }

@@ -15,12 +15,11 @@ namespace UnityEngine
 			return id;
 		}
 
-		// The name that PropertyToID gave this id.
+		// The name an id was made from ("" for an id never handed out).
 		internal static string NameOf(int id)
 		{
-			foreach (var pair in s_Ids)
-				if (pair.Value == id) return pair.Key;
-			return "#" + id;
+			foreach (KeyValuePair<string, int> kv in s_Ids) if (kv.Value == id) return kv.Key;
+			return "";
 		}
 
 		// Nothing to compile ahead.

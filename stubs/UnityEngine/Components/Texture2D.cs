@@ -53,9 +53,7 @@ namespace UnityEngine
 		}
 
 		// Pixels are kept as they are set; there is no GPU copy to upload.
-		public void Apply() { }
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
 
 		public byte[] EncodeToPNG()
 		{
