@@ -2,7 +2,8 @@ using UnityEngine;
 using Dravinix;
 
 /// <summary>
-/// Links a UI object to the hangar guide states it reacts to, and forwards its clicks to the guider.
+/// Links a UI object to the hangar guide states it reacts to, and forwards its clicks to the guider
+/// under uiTag.
 /// </summary>
 public class BindHGStateUIObj : MonoBehaviour {
 
@@ -28,6 +29,6 @@ public class BindHGStateUIObj : MonoBehaviour {
 
     public void OnClick()
     {
-        HangarGuider.Inst.OnActiveUIObjClick();
+        HangarGuider.Inst.OnActiveUIObjClick(uiTag);
     }
 }

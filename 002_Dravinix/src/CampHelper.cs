@@ -3,11 +3,11 @@ using Dravinix;
 public static class CampHelper
 {
     /// <summary>
-    /// Null is never a teammate, not even of another Null.
+    /// NONE is never a teammate, not even of another NONE.
     /// </summary>
     public static bool IsTeammate(Camp campA, Camp campB)
     {
-        if(campA == Camp.Null || campB == Camp.Null)
+        if(campA == Camp.NONE || campB == Camp.NONE)
         {
             return false;
         }

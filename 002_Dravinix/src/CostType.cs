@@ -1,5 +1,6 @@
 /// <summary>
-/// none is 0 and gold is 1; the rest count on, so darkCrystal is 6.
+/// none is 0 and gold is 1; the rest count on, so darkCrystal is 6. Gold and Cash are other names
+/// of gold and diamond.
 /// </summary>
 public enum CostType
 {
@@ -9,5 +10,7 @@ public enum CostType
     powerFragment,
     powerShard,
     powerCrystal,
-    darkCrystal
+    darkCrystal,
+    Gold = gold,
+    Cash = diamond
 }

@@ -34,7 +34,7 @@ public class DFMEnterState: DFMState
         DebugDfm("DFMEnterState Enter");
         myTransform = machine.GetComponent<Transform>();
 
-        target = machine.PlayerPlaneAction.LockedTarget;
+        target = machine.playerPlaneAction.LockedTarget;
 
         lastY = myTransform.eulerAngles.y;
         DFMStateMachine.dfmStateEnum = DfmStateEnum.Entering;
@@ -43,7 +43,7 @@ public class DFMEnterState: DFMState
         beginTime = Time.time;
         if (target && myTransform)
         {
-            MonoSingleton<CamStateMachine>.inst.ChangeState(CamDfmEnterState.GetInstacne());
+            MonoSingleton<Dravinix.CamStateMachine>.Inst.ChangeCamState(Dravinix.CamDfmEnterState.GetInstacne());
 
             UnitsAudioHelper.PlayClip("EnterDfm", myTransform);//进入DFM音效
             // Records the target's position so the first Execute can estimate the target's speed
@@ -59,7 +59,7 @@ public class DFMEnterState: DFMState
 
     public override void Execute()
     {
-        target = machine.PlayerPlaneAction.LockedTarget;
+        target = machine.playerPlaneAction.LockedTarget;
         float newAngle = 0;
         //需要时间到了进入跟踪状态。
         if (Time.time - beginTime > needTime)

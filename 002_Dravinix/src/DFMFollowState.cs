@@ -30,7 +30,7 @@ public class DFMFollowState : DFMState
         outTime = 0f;
         DFMStateMachine.dfmStateEnum = DfmStateEnum.Following;
         myTransform = machine.transform;
-        target = machine.PlayerPlaneAction.LockedTarget;
+        target = machine.playerPlaneAction.LockedTarget;
         // The ring radius is in screen pixels and is fixed here.
         dfmRingDis = 300;
         beginFollowTime = Time.time;
@@ -51,7 +51,7 @@ public class DFMFollowState : DFMState
 
     public override void Execute()
     {
-        target = machine.PlayerPlaneAction.LockedTarget;
+        target = machine.playerPlaneAction.LockedTarget;
         if (target == null)
         {
             machine.ChangeState(DFMExitState.GetInstacne());
@@ -59,7 +59,7 @@ public class DFMFollowState : DFMState
         }
 
         // The follow mode ends after dfmFollowTime seconds no matter where the target is.
-        if (Time.time - beginFollowTime > machine.PlayerPlaneAction.PlaneProperty.DFMFollowTime)
+        if (Time.time - beginFollowTime > machine.playerPlaneAction.PlaneProperty.DFMFollowTime)
         {
             machine.ChangeState(DFMExitState.GetInstacne());
             return;
@@ -101,7 +101,7 @@ public class DFMFollowState : DFMState
 
         Vector3 oldEulerAngles = myTransform.eulerAngles;
         myTransform.rotation = Quaternion.RotateTowards(myTransform.rotation, lookRotation,
-            machine.PlayerPlaneAction.PlaneProperty.DFMFollowAngle * Time.deltaTime);
+            machine.playerPlaneAction.PlaneProperty.DFMFollowAngle * Time.deltaTime);
 
 
         // Wrapping euler angles from 359 to 1 makes a large jump here for one frame.

@@ -6,7 +6,7 @@ public class DFMStateMachine : MonoBehaviour
 {
     DFMState currentState;
     public List<DFMState> globalStates = new List<DFMState>();
-    public PlayerPlaneAction PlayerPlaneAction;
+    public PlayerPlaneAction playerPlaneAction;
     public  ExecuteOrder executeOrder;
 
 
@@ -31,7 +31,7 @@ public class DFMStateMachine : MonoBehaviour
         Messenger.AddListener("DfmExit", ChangeToExitState);
 
         executeOrder = GetComponent<ExecuteOrder>();
-        PlayerPlaneAction = executeOrder.playerPlaneAction;
+        playerPlaneAction = executeOrder.playerPlaneAction;
         dfmStateEnum = DfmStateEnum.None;
     }
 
