@@ -29,6 +29,8 @@ namespace UnityEngine
 			return m_Values.ContainsKey(name);
 		}
 
+		public bool HasProperty(int nameID) { return HasProperty(Shader.NameOf(nameID)); }
+
 		private T Get<T>(string name)
 		{
 			object v;
@@ -37,13 +39,11 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { m_Values[name] = value; }
 
+		public void SetFloat(int nameID, float value) { SetFloat(Shader.NameOf(nameID), value); }
+
 		public float GetFloat(string name) { return Get<float>(name); }
 
-		public bool HasProperty(int id) { return HasProperty(Shader.NameOf(id)); }
-
-		public void SetFloat(int id, float value) { SetFloat(Shader.NameOf(id), value); }
-
-		public float GetFloat(int id) { return GetFloat(Shader.NameOf(id)); }
+		public float GetFloat(int nameID) { return GetFloat(Shader.NameOf(nameID)); }
 
 		public void SetColor(string name, Color value) { m_Values[name] = value; }
 
