@@ -284,7 +284,7 @@ public class AntiWarshipMissionItem : Context
 		// this mission and level.
 		this.pageModel.OnTapClose();
 		MonoSingleton<BeforeGameInfo>.inst.GameMode = GameModes.LABS_NAVAL_BATTLE;
-		MonoSingleton<BeforeGameInfo>.inst.TerrainName = (TerrainNames)DataMgrSingleton<NavalBattleDataMgr>.Inst.GetTerrainName(this.missionID, this.missionLevel);
+		MonoSingleton<BeforeGameInfo>.inst.TerrainName = DataMgrSingleton<NavalBattleDataMgr>.Inst.GetTerrainName(this.missionID, this.missionLevel);
 		MonoSingleton<BeforeGameInfo>.inst.missionIndex = this.missionID;
 		UserProfile.inst.TakeSnapshot();
 		MonoSingleton<PageController>.inst.ShowAntiWarshipPreparePage(this.missionID);

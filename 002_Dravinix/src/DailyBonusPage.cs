@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using EZData;
+using Common.Utils;
 
 /**
  * 奖励界面

@@ -21,7 +21,6 @@ public class ExecuteOrder : MonoBehaviour
     //旧版飞行控制的组件
     public PlayerControl5 playerControl;
     public ZoomCameraCombine zoomCameraCombine;
-    public PlayerAerobaticControl specialMove;
     public SpeedControl speedControl;
 
     //摄像机参数
