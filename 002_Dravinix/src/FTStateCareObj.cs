@@ -7,7 +7,7 @@ using Dravinix;
 /// </summary>
 public class FTStateCareObj : MonoBehaviour
 {
-	public Dravinix.FightTutorialState[]		careState;
+	public FightTutorialState[]		careState;
 	public bool						reverse;
 	public bool                     sustainAfterActive;
 
@@ -15,7 +15,7 @@ public class FTStateCareObj : MonoBehaviour
 
 	void Awake()
 	{
-		Messenger<Dravinix.FightTutorialState>.AddListener("FTEnterState", OnFTEnterState);
+		Messenger<FightTutorialState>.AddListener("FTEnterState", OnFTEnterState);
 	}
 
 	void Start()
@@ -26,10 +26,10 @@ public class FTStateCareObj : MonoBehaviour
 
 	void OnDestroy()
 	{
-		Messenger<Dravinix.FightTutorialState>.RemoveListener("FTEnterState", OnFTEnterState);
+		Messenger<FightTutorialState>.RemoveListener("FTEnterState", OnFTEnterState);
 	}
 
-	private void OnFTEnterState(Dravinix.FightTutorialState _state)
+	private void OnFTEnterState(FightTutorialState _state)
 	{
         if (!TutorialMgr.Inst.IsWork)
         {
@@ -38,7 +38,7 @@ public class FTStateCareObj : MonoBehaviour
 
 	    // Entering calibration clears the latch so a sustained object can be re-evaluated from
 	    // that point.
-	    if (_state == Dravinix.FightTutorialState.s02_Calibrate)
+	    if (_state == FightTutorialState.s02_Calibrate)
 	    {
 	        isActived = false;
 	    }
@@ -55,10 +55,10 @@ public class FTStateCareObj : MonoBehaviour
         isActived = flag;
 	}
 
-	private bool IsCareState(Dravinix.FightTutorialState _state)
+	private bool IsCareState(FightTutorialState _state)
 	{
 		bool result = false;
-		foreach(Dravinix.FightTutorialState st in careState)
+		foreach(FightTutorialState st in careState)
 		{
 			if(st == _state)
 			{

@@ -8,18 +8,18 @@ public class FightGuideArrow : GuideArrowBase
 {
     #region MonoBehaviour
 
-    public Dravinix.FightTutorialState[] careState;
+    public FightTutorialState[] careState;
 
     void Awake()
     {
         // Subscribed in Awake and removed in OnDestroy, so state changes still arrive while the
         // arrow is inactive.
-        Messenger<Dravinix.FightTutorialState>.AddListener("FTEnterState", RefreshState);
+        Messenger<FightTutorialState>.AddListener("FTEnterState", RefreshState);
     }
 
     void OnDestroy()
     {
-        Messenger<Dravinix.FightTutorialState>.RemoveListener("FTEnterState", RefreshState);
+        Messenger<FightTutorialState>.RemoveListener("FTEnterState", RefreshState);
     }
 
     void Start()
@@ -29,7 +29,7 @@ public class FightGuideArrow : GuideArrowBase
 
     #endregion
 
-    private void RefreshState(Dravinix.FightTutorialState _newProccess)
+    private void RefreshState(FightTutorialState _newProccess)
     {
         // The first call records the arrow's placed position as the target, so it must run before
         // anything moves the arrow.
