@@ -74,7 +74,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 		int crystalCount = fightStatus.RewardPowerCrystal;
 		if (gameMode == GameModes.CANNON_ONLY) {
 			// Hit rate is a 0..1 fraction shown as a whole percent, e.g. 0.456 becomes 45.
-			rootDataModel.CannonHitRate = (int)(CannonOnlyController.HitRate * 100f);
+			rootDataModel.CannonHitRate = (int)(((BattleStatus_Career)BattleStatusMgr.BattleStatus).cannonHitRate * 100f);
 			hitRateObj.SetActive(true);
 		} else {
 			hitRateObj.SetActive(false);
@@ -131,9 +131,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 				CareerTask careerTask = DataMgrSingleton<CareerTaskMgr>.Inst.GetCareerTask(gameMode, missionIndex);
 				CareerDisplayItem displayItem = DataMgrSingleton<CareerTaskMgr>.Inst.GetDisplayItem(careerTask.MissionMode, careerTask.MissionID);
 				if (gameMode == GameModes.BOSS) {
-					// For boss missions the display parameter must be an integer boss level, or
-					// parsing throws.
-					int bossLevel = int.Parse(displayItem.Para);
+					int bossLevel = displayItem.Para;
 					subtaskStatusItem.SubtaskIntro = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("CareerSubtask_WinBoss", DataMgrSingleton<CareerTaskMgr>.Inst.GetBossMilitaryRank(bossLevel), bossLevel);
 				} else if (gameMode == GameModes.CANNON_ONLY) {
 					subtaskStatusItem.SubtaskIntro = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("CareerSubtask_WinCannonOnly", displayItem.Para);
@@ -162,7 +160,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 		armorRemainObj.SetActive(showArmorRemain);
 		if (showArmorRemain) {
 			// Armor remain is a fraction shown as a whole percent.
-			rootDataModel.ArmorRemain = (int)(BossController.ARMOR_REMAIN * 100f);
+			rootDataModel.ArmorRemain = (int)(((BattleStatus_Career)BattleStatusMgr.BattleStatus).hpRemainRate * 100f);
 			timeObj.SetActive(false);
 		}
 		rootDataModel.RewardFragment = fragmentCount;

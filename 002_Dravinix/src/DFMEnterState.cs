@@ -43,7 +43,7 @@ public class DFMEnterState: DFMState
         beginTime = Time.time;
         if (target && myTransform)
         {
-            MonoSingleton<CamStateMachine>.inst.ChangeState(CamDfmEnterState.GetInstacne());
+            MonoSingleton<Dravinix.CamStateMachine>.Inst.ChangeCamState(Dravinix.CamDfmEnterState.GetInstacne());
 
             UnitsAudioHelper.PlayClip("EnterDfm", myTransform);//进入DFM音效
             // Records the target's position so the first Execute can estimate the target's speed

@@ -17,6 +17,14 @@ public class DFMStateMachine : MonoBehaviour
     /// </summary>
     public static DfmStateEnum dfmStateEnum = DfmStateEnum.None;
 
+    /// <summary>
+    /// The squared distance within which a locked target can be followed.
+    /// </summary>
+    public static float DfmSqrDis
+    {
+        get { return Mathf.Pow(DataMgrSingleton<PlaneCommonAttr>.Inst.DfmDistance, 2); }
+    }
+
     void Start()
     {
         Messenger.AddListener("DfmBegin", BeginDfm);

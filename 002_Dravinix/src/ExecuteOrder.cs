@@ -18,6 +18,11 @@ public class ExecuteOrder : MonoBehaviour
     public AudioSource planeAudioSource;    //飞机的声音组件
     PlayerEnterAnimTrigger enterAnim;
 
+    //旧版飞行控制的组件
+    public PlayerControl5 playerControl;
+    public ZoomCameraCombine zoomCameraCombine;
+    public SpeedControl speedControl;
+
     //摄像机参数
     public Transform cameraOffsetTF;  //offset父物体
     public Transform cameraOffsetTemp;//附带的临时摄影机
@@ -163,6 +168,15 @@ public class ExecuteOrder : MonoBehaviour
         paramSetter.ApplyDynamicArgs(flyController);
 
         flyController.flyParams.planeRotateSpeed = Vector2.one * playerPlaneAction.PlaneProperty.RotateSpeed;
+    }
+
+    /// <summary>
+    /// Puts the flight and stunt controllers back to their start after the plane is destroyed.
+    /// </summary>
+    public void ResetAllAfterDestoryUnit()
+    {
+        flyController.ResetAfterDestoryUnit();
+        aeroController.ResetAfterDestoryUnit();
     }
 
     void initScript()

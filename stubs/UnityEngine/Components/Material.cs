@@ -49,6 +49,10 @@ namespace UnityEngine
 
 		public Color GetColor(string name) { return Get<Color>(name); }
 
+		public void SetColor(int id, Color value) { SetColor(Shader.NameOf(id), value); }
+
+		public Color GetColor(int id) { return GetColor(Shader.NameOf(id)); }
+
 		public void SetTexture(string name, Texture value) { m_Values[name] = value; }
 		public void SetMatrix(string name, Matrix4x4 value) { m_Values[name] = value; }
 

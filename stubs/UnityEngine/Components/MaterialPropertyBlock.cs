@@ -11,5 +11,10 @@ namespace UnityEngine
 		{
 			m_Colors[name] = value;
 		}
+
+		public void SetColor(int id, Color value)
+		{
+			SetColor(Shader.NameOf(id), value);
+		}
 	}
 }
