@@ -67,7 +67,7 @@ public abstract class BaseAerobatics
     {
         float time = initTime;
 
-        float rotateSpeed = executeOrder.playerPlaneAction.PlaneProperty.RotateSpeed;
+        float rotateSpeed = executeOrder.playerPlaneAction.planeProperty.rotateSpeed;
 
         if (rotateSpeed > initRotateSpeed)
         { 

@@ -45,6 +45,14 @@ public class PlayerPlaneAction : PlaneActionBase
 	private Dictionary<byte, object> ColorSmokeParameters;
 	private float _lastEnergy;
 
+	/// <summary>
+	/// The plane's name in the plane info table.
+	/// </summary>
+	public string PlaneName
+	{
+        get { return DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneName(PlaneId); }
+	}
+
 	public Transform LockedTarget
 	{
         get {

@@ -68,7 +68,7 @@ public class SpecialRotateEF3 : SpecialRotate{
 
         // The roll's sideways offset scales with the plane's rotate speed. A rotateSpeed of 30
         // gives 15.
-        playerOffset.x = executeOrder.playerPlaneAction.PlaneProperty.RotateSpeed * 0.5f;
+        playerOffset.x = executeOrder.playerPlaneAction.planeProperty.rotateSpeed * 0.5f;
 	}
 
     #region 斜拉
