@@ -263,11 +263,11 @@ public class FightFinishPageController : MonoBehaviour //Logic
         bool canShow = false;
         if (gameMode == GameModes.LEVEL_RACE)
         {
-            canShow = LevelRaceController.Passed == 1;
+            canShow = ((BattleStatus_LevelRace)BattleStatusMgr.BattleStatus).gameResult == Dravinix.GameResult.Win;
         }
         else if (gameMode == GameModes.LEVEL_RACE_X2)
         {
-            canShow = LevelRaceX2Controller.Passed == 1;
+            canShow = ((BattleStatus_LevelRace)BattleStatusMgr.BattleStatus).gameResult == Dravinix.GameResult.Win;
         }
         if (canShow)
         {
