@@ -22,8 +22,8 @@ public class PlayerControl5 : MonoBehaviour
     public float forwardForce = 180;
     public float playerSpeed = 180;
     /// <summary>
-    /// Speed taken from the plane's properties in initAgilityData; the inspector value is replaced
-    /// at start.
+    /// Speed taken from the common plane attributes in initAgilityData; the inspector value is
+    /// replaced at start.
     /// </summary>
     public float lostSpeedSpeed = 100f;//失速下坠速度
     public float currentGravitySpeed;
@@ -34,7 +34,7 @@ public class PlayerControl5 : MonoBehaviour
     public Vector3 smoothAcceleration = Vector3.zero;
     /// <summary>
     /// Overwritten in Awake from FlightAcceleration.maxAcceleration, with x and y swapped to match
-    /// yaw and pitch.
+    /// yaw and pitch; the acceleration is two-dimensional, so z is 0.
     /// </summary>
     public Vector3 gravityRotateValue = new Vector3(0.4f, 0.375f, 0);
     public float sensitivityX = 1.0f;
@@ -88,7 +88,7 @@ public class PlayerControl5 : MonoBehaviour
         // here. gravityRotateSpeed divides by these values, so neither may be zero.
         gravityRotateValue = new Vector3(FlightAcceleration.maxAcceleration.y,
            FlightAcceleration.maxAcceleration.x,
-           FlightAcceleration.maxAcceleration.z);
+           0);
         thisTransform = transform;
         IsAerobatic = false;
     }
@@ -110,7 +110,7 @@ public class PlayerControl5 : MonoBehaviour
         dfmStateMachine = thisTransform.GetComponent<DFMStateMachine>();
         // Pushes this controller's tuning into the shared flight parameters, using the plane's own
         // rotate speed.
-        DataMgrSingleton<FlyControllerParam>.Inst.UpdateParams(this, playerPlaneAction.planeProperty.rotateSpeed);
+        DataMgrSingleton<FlyControllerParam>.Inst.UpdateParams(this, playerPlaneAction.PlaneProperty.RotateSpeed);
     }
     bool ResetFighter = false;
     public void UpdateOfPlayerControl()
@@ -224,10 +224,10 @@ public class PlayerControl5 : MonoBehaviour
     #region
     public void initAgilityData()
     {
-        playerSpeed = playerPlaneAction.unitProperty.normalSpeed;
+        playerSpeed = playerPlaneAction.PlaneProperty.NormalSpeed;
         forwardForce = playerSpeed;
-        lostSpeedSpeed = playerPlaneAction.planeProperty.lostSpeedSpeed;
-        originRotateSpeed.x = originRotateSpeed.y = playerPlaneAction.unitProperty.rotateSpeed;
+        lostSpeedSpeed = DataMgrSingleton<PlaneCommonAttr>.Inst.LostSpeedSpeed;
+        originRotateSpeed.x = originRotateSpeed.y = playerPlaneAction.PlaneProperty.RotateSpeed;
         rotateSpeed = originRotateSpeed;
         // Example: rotateSpeed 40 and gravityRotateValue 0.4 give 100, so full tilt produces the
         // full turn rate.
