@@ -15,14 +15,14 @@ using UnityEngine.Events;
 [Hotfix]
 public partial class MessageHandler : MonoSingleton<MessageHandler>
 {
-	public GlobalChatMessageHandler GlobalChatMessageHandler;
-	public TeamMessageHandler TeamMessageHandler;
-	public UserMessageHandler UserMessageHandler;
-	public FriendChatMessageHandler FriendChatMessageHandler;
-	public CmdMessageHandler CmdMessageHandler;
-	public BattleInviteMessageHandler BattleInviteMessageHandler;
-	public LuckyChestMessageHandler LuckyChestMessageHandler;
-	public GroupBattleMessageHandler GroupBattleMessageHandler;
+	public GlobalChatMessageHandler GlobalChatMessageHandler = new GlobalChatMessageHandler();
+	public TeamMessageHandler TeamMessageHandler = new TeamMessageHandler();
+	public UserMessageHandler UserMessageHandler = new UserMessageHandler();
+	public FriendChatMessageHandler FriendChatMessageHandler = new FriendChatMessageHandler();
+	public CmdMessageHandler CmdMessageHandler = new CmdMessageHandler();
+	public BattleInviteMessageHandler BattleInviteMessageHandler = new BattleInviteMessageHandler();
+	public LuckyChestMessageHandler LuckyChestMessageHandler = new LuckyChestMessageHandler();
+	public GroupBattleMessageHandler GroupBattleMessageHandler = new GroupBattleMessageHandler();
 
 	public bool ShowLog = false;
 

@@ -10,6 +10,11 @@ namespace LeanCloud.Realtime
     // A message whose properties travel as named fields (see AVIMMessageFieldNameAttribute).
     public class AVIMTypedMessage : IAVIMMessage
     {
+        // Given by the conversation the message is sent to.
+        public string Id { get; set; }
+
+        public string ConversationId { get; set; }
+
         public long ServerTimestamp { get; set; }
 
         [AVIMMessageFieldName("_lctext")]

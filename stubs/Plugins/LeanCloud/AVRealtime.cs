@@ -53,8 +53,11 @@ namespace LeanCloud.Realtime
 
         private readonly List<KeyValuePair<string, IAVIMMessage>> _messages;
 
+        private readonly string _id;
+
         internal AVIMConversation(string conversationId)
         {
+            _id = conversationId;
             if (!Store.TryGetValue(conversationId, out _messages))
             {
                 Store[conversationId] = _messages = new List<KeyValuePair<string, IAVIMMessage>>();
@@ -63,13 +66,22 @@ namespace LeanCloud.Realtime
 
         public Task<IAVIMMessage> SendMessageAsync(IAVIMMessage message)
         {
+            var id = Guid.NewGuid().ToString("N");
             var typed = message as AVIMTypedMessage;
             if (typed != null)
             {
+                typed.Id = id;
+                typed.ConversationId = _id;
                 typed.ServerTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             }
-            _messages.Add(new KeyValuePair<string, IAVIMMessage>(Guid.NewGuid().ToString("N"), message));
+            _messages.Add(new KeyValuePair<string, IAVIMMessage>(id, message));
             return Task.FromResult(message);
+        }
+
+        // Membership only matters for messages of other clients; there are none here.
+        public Task JoinAsync()
+        {
+            return Task.CompletedTask;
         }
 
         // The latest limit messages sent before the message of that id (or before the time), oldest first.
