@@ -90,7 +90,7 @@ public class TeamChatPage : ChatPage
 
             // Only officer rank and above get the accept and refuse buttons; this depends on
             // how the TeamTitleEnum enum is ordered.
-            if (Singleton<TeamManager>.inst.TeamTitle >= Dravinix.TeamTitleEnum.TITLE_OFFICER)
+            if (Singleton<TeamManager>.inst.TeamTitle >= TeamTitleEnum.TITLE_OFFICER)
             {
                 item.ButtonVisible = true;
             }

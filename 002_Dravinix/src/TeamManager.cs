@@ -139,7 +139,7 @@ public class TeamManager : Singleton<TeamManager>
         {
             if (IsInTeam)
             {
-                return myTeam.TeamType;
+                return (TeamTypeEnum)myTeam.TeamType;
             }
             else
             {
@@ -207,7 +207,7 @@ public class TeamManager : Singleton<TeamManager>
 
             // Safe to index directly because IsInTeam has just confirmed the player's id is a key
             // in TeamMembers.
-            return myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
+            return (TeamTitleEnum)myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
         }
     }
 
@@ -454,7 +454,7 @@ public class TeamManager : Singleton<TeamManager>
             return TeamTitleEnum.TITLE_NULL;
 
         if (myTeam.TeamMembers.ContainsKey(id))
-            return myTeam.TeamMembers[id].TeamTitle;
+            return (TeamTitleEnum)myTeam.TeamMembers[id].TeamTitle;
 
         return TeamTitleEnum.TITLE_NULL;
     }
@@ -691,14 +691,14 @@ public class TeamManager : Singleton<TeamManager>
     {
         reason = 0;
         days = 0;
-        if (team.Status == TeamStatusEnum.Status_UnDefined)
+        if (team.Status == TeamStatusEnum.TEAM_UNAVAILABLE)
         {
             reason = 1;
             return false;
         }
 
         //不允许申请加入军团
-        if (team.TeamType == TeamTypeEnum.TeamType_Closed)
+        if ((TeamTypeEnum)team.TeamType == TeamTypeEnum.TeamType_Closed)
         {
             reason = 2;
             return false;
