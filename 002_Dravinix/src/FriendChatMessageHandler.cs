@@ -69,11 +69,7 @@ public class FriendChatMessageHandler : IMessageHandler
 		{
 			cnt += MessageHandler.ShownCount(msgs);
 		}
-		if (cnt != _shownCnt)
-		{
-			_shownCnt = cnt;
-			Messenger.Broadcast(MessengerName.MSG_UpdateFriendMsg);
-		}
+		MessageHandler.NotifyShown(cnt, ref _shownCnt, MessengerName.MSG_UpdateFriendMsg);
 	}
 
 	public void Clear()

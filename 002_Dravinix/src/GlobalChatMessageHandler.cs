@@ -34,12 +34,7 @@ public class GlobalChatMessageHandler : IMessageHandler
 
 	public void OnUpdate()
 	{
-		int cnt = MessageHandler.ShownCount(Msgs);
-		if (cnt != _shownCnt)
-		{
-			_shownCnt = cnt;
-			Messenger.Broadcast(MessengerName.MSG_UpdateWorldMsg);
-		}
+		MessageHandler.NotifyShown(MessageHandler.ShownCount(Msgs), ref _shownCnt, MessengerName.MSG_UpdateWorldMsg);
 	}
 
 	public void Clear()

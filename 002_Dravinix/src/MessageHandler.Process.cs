@@ -68,6 +68,18 @@ public partial class MessageHandler
 	}
 
 	/// <summary>
+	/// Tells the pages through messengerName when the count of listed messages has changed.
+	/// </summary>
+	public static void NotifyShown(int cnt, ref int shownCnt, string messengerName)
+	{
+		if (cnt != shownCnt)
+		{
+			shownCnt = cnt;
+			Messenger.Broadcast(messengerName);
+		}
+	}
+
+	/// <summary>
 	/// Lets the messages of a cleared list come in again (from history after a new login).
 	/// </summary>
 	public void Forget<T>(IEnumerable<T> msgs) where T : AVIMTypedMessage

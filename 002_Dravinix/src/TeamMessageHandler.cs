@@ -54,12 +54,7 @@ public class TeamMessageHandler : IMessageHandler
 
 	public void OnUpdate()
 	{
-		int cnt = MessageHandler.ShownCount(Msgs);
-		if (cnt != _shownCnt)
-		{
-			_shownCnt = cnt;
-			Messenger.Broadcast(MessengerName.MSG_UpdateTeamMsg);
-		}
+		MessageHandler.NotifyShown(MessageHandler.ShownCount(Msgs), ref _shownCnt, MessengerName.MSG_UpdateTeamMsg);
 	}
 
 	public void Clear()
