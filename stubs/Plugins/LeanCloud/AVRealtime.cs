@@ -1,5 +1,5 @@
 // Stand-in for LeanCloud realtime's client side (AVRealtime, AVIMClient, AVIMConversation): no realtime server is reached;
-// conversations live in memory for the one local client, so sent messages come back in history and no other client sends any.
+// conversations live in memory for the one local client, so a sent message reaches the client's listeners and comes back in history; no other client sends any.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,16 +28,20 @@ namespace LeanCloud.Realtime
 
         public string ClientId { get; private set; }
 
-        // Messages of other clients; none exist here.
-        public event Action<IAVIMMessage> OnMessageReceived
-        {
-            add { }
-            remove { }
-        }
+        // Every message sent to a conversation of this client.
+        public event Action<IAVIMMessage> OnMessageReceived;
 
         public AVIMConversation GetConversation(string conversationId)
         {
-            return new AVIMConversation(conversationId);
+            return new AVIMConversation(conversationId, this);
+        }
+
+        internal void Receive(IAVIMMessage message)
+        {
+            if (OnMessageReceived != null)
+            {
+                OnMessageReceived(message);
+            }
         }
 
         public Task CloseAsync()
@@ -55,9 +59,12 @@ namespace LeanCloud.Realtime
 
         private readonly string _id;
 
-        internal AVIMConversation(string conversationId)
+        private readonly AVIMClient _client;
+
+        internal AVIMConversation(string conversationId, AVIMClient client)
         {
             _id = conversationId;
+            _client = client;
             if (!Store.TryGetValue(conversationId, out _messages))
             {
                 Store[conversationId] = _messages = new List<KeyValuePair<string, IAVIMMessage>>();
@@ -75,6 +82,7 @@ namespace LeanCloud.Realtime
                 typed.ServerTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             }
             _messages.Add(new KeyValuePair<string, IAVIMMessage>(id, message));
+            _client.Receive(message);
             return Task.FromResult(message);
         }
 
