@@ -94,6 +94,20 @@ public class PlayerProfile
     public string GameEtc { set { GameEtcProfile.LoadProfile(value); } }
 
     /// <summary>
+    /// Sets each writable property that the server's player record names, in the import order.
+    /// </summary>
+    public PlayerProfile(Dictionary<string, object> dict)
+    {
+        foreach (var pi in _propertyInfos)
+        {
+            if (pi.CanWrite && dict.ContainsKey(pi.Name))
+            {
+                pi.SetValue(this, Utils.ReadType(dict[pi.Name], pi.PropertyType), null);
+            }
+        }
+    }
+
+    /// <summary>
     /// 这里定义一些字段的解析优先级  越大越前
     /// 默认为0
     /// </summary>
