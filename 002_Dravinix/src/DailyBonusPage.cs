@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using EZData;
-using Common.Utils;
 
 /**
  * 奖励界面

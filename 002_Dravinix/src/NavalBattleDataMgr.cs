@@ -37,9 +37,9 @@ public class NavalBattleDataMgr : DataMgrSingleton<NavalBattleDataMgr>
         return CfgData.GetShipShortCode(missionID);
     }
 
-    public TerrainName GetTerrainName(int missionID, int level)
+    public TerrainNames GetTerrainName(int missionID, int level)
     {
-        return CfgData.GetTerrainName(missionID, level);
+        return (TerrainNames)CfgData.GetTerrainName(missionID, level);
     }
 
     public NavalBattleBean GetNavalBattleBean(int missionID)

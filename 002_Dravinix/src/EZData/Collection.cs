@@ -11,6 +11,7 @@ namespace EZData
 		protected readonly List<Context> items = new List<Context>();
 
 		public event ItemInsertDelegate OnItemInsert;
+		public event ItemRemoveDelegate OnItemRemove;
 		public event ItemsClearDelegate OnItemsClear;
 		public event CenterItemDelegate OnCenterItem;
 
@@ -29,6 +30,13 @@ namespace EZData
 			items.Insert(position, item);
 			if (OnItemInsert != null)
 				OnItemInsert(position, item);
+		}
+
+		public void Remove(int position)
+		{
+			items.RemoveAt(position);
+			if (OnItemRemove != null)
+				OnItemRemove(position);
 		}
 
 		public void Clear()

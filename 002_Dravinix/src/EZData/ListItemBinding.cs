@@ -43,6 +43,7 @@ namespace EZData
             if (collection != null)
             {
                 collection.OnItemInsert -= OnItemInsert;
+                collection.OnItemRemove -= OnItemRemove;
                 collection.OnCenterItem -= OnCenterItem;
                 collection = null;
             }
@@ -59,6 +60,7 @@ namespace EZData
                 return;
             
             collection.OnItemInsert += OnItemInsert;
+            collection.OnItemRemove += OnItemRemove;
             collection.OnCenterItem += OnCenterItem;
             // Replays the items that already exist, because OnItemInsert only reports later
             // inserts.
@@ -71,6 +73,11 @@ namespace EZData
         protected virtual void OnItemInsert(int position, Context item)
         {
             itemsMap[position] = item;
+        }
+
+        protected virtual void OnItemRemove(int position)
+        {
+            itemsMap.Remove(position);
         }
 
         protected virtual void OnCenterItem(int position, float delay)
