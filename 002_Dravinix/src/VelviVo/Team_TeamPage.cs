@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Logger = Dravinix.Logger;
 
 namespace VelviVo
 {
@@ -622,8 +621,8 @@ namespace VelviVo
                     AsyncJsonRPC.OnRequestSuccess(Client.Request("RequestJoinTeam", _teamProfile.id, string.Empty), res =>
                     {
                         MonoSingleton<TipsMar>.Inst.Create("SendApplication");
-                        Team_SearchGackPage.Show();
-                    }, null, null);
+                        PageMgr.ShowBasePage("Team_SearchPage");
+                    });
                 }
             }
             else
