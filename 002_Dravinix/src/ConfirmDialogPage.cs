@@ -208,15 +208,24 @@ public class ConfirmDialogPage : BasePage
 
 		GameObject page = MonoSingleton<PageController>.inst.ShowPopPage("ConfirmDialogPage",uiOption);
         ConfirmDialogPage confirmDialog = page.GetComponent<ConfirmDialogPage>();
-        confirmDialog.BtnNum = 2;
-        confirmDialog.Title = _localized ? _title : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_title);
-        confirmDialog.Message = _localized ? _message : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_message);
-        confirmDialog.LeftBtnTxt = _localized ? _leftBtnTxt : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_leftBtnTxt);
-        confirmDialog.RightBtnTxt = _localized ? _rightBtnTxt : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_rightBtnTxt);
-        confirmDialog.leftBtnEvtHandle = _leftBtnEvtHandle;
-        confirmDialog.rightBtnEvtHandle = _rightBtnEvtHandle;
+        confirmDialog.UpdatePage(_title, _message, _leftBtnTxt, _leftBtnEvtHandle, _rightBtnTxt, _rightBtnEvtHandle, _localized);
         confirmDialog.exitPageWhenTapAnyBtn = _exitPageWhenTapAnyBtn;
         return page;
+    }
+
+    /// <summary>
+    /// Fills a shown dialog with two buttons; the texts are language keys unless _localized.
+    /// </summary>
+    public void UpdatePage(string _title, string _message, string _leftBtnTxt, System.Action _leftBtnEvtHandle,
+                                string _rightBtnTxt, System.Action _rightBtnEvtHandle, bool _localized = false)
+    {
+        BtnNum = 2;
+        Title = _localized ? _title : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_title);
+        Message = _localized ? _message : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_message);
+        LeftBtnTxt = _localized ? _leftBtnTxt : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_leftBtnTxt);
+        RightBtnTxt = _localized ? _rightBtnTxt : MonoBehaviourSingleton<LanguageManager>.inst.GetValue(_rightBtnTxt);
+        leftBtnEvtHandle = _leftBtnEvtHandle;
+        rightBtnEvtHandle = _rightBtnEvtHandle;
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ public class PopupButtonsPage : MonoBehaviourContext
     public UIGrid grid;
     public UISprite sprite;
     public UITweener tweener;
+    public Transform anchor;    // placed at the tapped row
 
     protected int id;
     protected int teamId;

@@ -691,7 +691,7 @@ public class TeamManager : Singleton<TeamManager>
     {
         reason = 0;
         days = 0;
-        if (team.Status == TeamStatusEnum.Status_UnDefined)
+        if (team.Status == TeamStatusEnum.TEAM_UNAVAILABLE)
         {
             reason = 1;
             return false;

@@ -5,7 +5,7 @@ using System.Collections;
 /// Cost confirmation dialog; the class name differs from the file name, and Show opens the
 /// "UpgradeTeamScaleConfirmPage" pop page.
 /// </summary>
-public class UpgradeTeamScalePageLogic : ComfirmDialog
+public class UpgradeTeamScalePageLogic : ConfirmDialogPage
 {
     private readonly Property<int> _privateCostValProperty = new Property<int>();
     public UpgradeTeamScalePageLogic()
@@ -33,10 +33,10 @@ public class UpgradeTeamScalePageLogic : ComfirmDialog
     public static void Show(string _title, string _message, string _leftBtnTxt, System.Action _leftBtnEvtHandle, string _rightBtnTxt, System.Action _rightBtnEvtHandle, Hashtable uiOption = null)
     {
         UnityEngine.Debug.Log(MiniJSON.Json.Serialize(uiOption));
-        // The shown page must carry a ComfirmDialog component, otherwise the next call fails on
+        // The shown page must carry a ConfirmDialogPage component, otherwise the next call fails on
         // null.
-        BasePage basePage = MonoSingleton<PageController>.inst.ShowPopPage("UpgradeTeamScaleConfirmPage", uiOption);
-        ComfirmDialog comfirmPage = basePage.GetComponent<ComfirmDialog>();
+        UnityEngine.GameObject basePage = MonoSingleton<PageController>.inst.ShowPopPage("UpgradeTeamScaleConfirmPage", uiOption);
+        ConfirmDialogPage comfirmPage = basePage.GetComponent<ConfirmDialogPage>();
         comfirmPage.UpdatePage(_title, _message, _leftBtnTxt, _leftBtnEvtHandle, _rightBtnTxt, _rightBtnEvtHandle);
     }
 }
