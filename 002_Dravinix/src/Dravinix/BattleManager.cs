@@ -13,6 +13,10 @@ namespace Dravinix
         public bool IsFinished { get; private set; }
         public bool IsInMovie { get; set; }
         public bool OverPageReady { get; private set; }
+        /// <summary>
+        /// A battle in a plane the player does not own is a test flight.
+        /// </summary>
+        public bool IsTestFly { get; private set; }
         public Color winColor;
         public Color loseColor;
         public Color drawColor;
@@ -25,6 +29,7 @@ namespace Dravinix
         protected override void Construct()
         {
             BattleContext.Clear();
+            IsTestFly = !ProfileMgr.PlaneProfile.ContainsPlane(ProfileMgr.PlaneProfile.CurrentPlane);
             BattleStatusMgr.StartBattle();
             if (!BattleContext.IsOnlineMode)
                 AddMissionController(BattleContext.GameMode);
