@@ -258,7 +258,7 @@ public class PvpResultDetailPage : MonoBehaviourContext
         if (MonoSingleton<BeforeGameInfo>.inst.PvpMode && PvpController.Exist)
         {
             // Any Photon PVP mode other than PHOTON_VER_1V1 takes the 2v2 layout.
-            Is1V1 = (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.PHOTON_VER_1V1);
+            Is1V1 = (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_1V1);
             Is2V2 = !Is1V1;
             IsScuffle = false;
             var Players = PvpController.Inst.GetAllBattlePlayer();
@@ -295,14 +295,14 @@ public class PvpResultDetailPage : MonoBehaviourContext
             // title reads "3:1".
             Title = enemyDead + ":" + friendDead;
         }
-        else if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.SCUFFLE)
+        else if (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.SCUFFLE)
         {
             Title = MonoSingleton<LanguageManager>.inst.GetValue("Detail");
             Is1V1 = false;
             Is2V2 = false;
             IsScuffle = true;
         }
-        else if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.DUEL)
+        else if (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.DUEL)
         {
             Is1V1 = true;
             Is2V2 = false;
@@ -393,7 +393,7 @@ public class PvpResultDetailPage : MonoBehaviourContext
             enemyItem = InfoListEnemy.GetItem(0);
         }
         
-        enemyItem.Name = LocalizeUtils.GetEnemyPlaneName(scoreData.enemyName);
+        enemyItem.Name = Dravinix.LocalizeUtils.GetEnemyPlaneName(scoreData.enemyPlane);
         enemyItem.Score = scoreData.enemyKills;
         enemyItem.Dead = scoreData.enemyKilledTimes;
         enemyItem.BackSprite = sprite_enemy;
@@ -475,16 +475,16 @@ public class PvpResultDetailPage : MonoBehaviourContext
     /// </summary>
     public void OnBringInPvpResultDetailPage(bool isBlook)
     {
-        if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.SCUFFLE)
+        if (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.SCUFFLE)
         {
             Messenger.Broadcast("RequestRefreshScuffleScore");
         }
-        else if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.DUEL)
+        else if (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.DUEL)
         {
             Messenger.Broadcast("RequestRefreshDuelScore");
         }
-        else if (MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.PHOTON_VER_1V1
-            || MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.PHOTON_VER_2V2)
+        else if (MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_1V1
+            || MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_2V2)
         {
             RefreshPvpScore();
         }
