@@ -171,6 +171,30 @@ public class PlaneParameter
         return attr;
     }
 
+    /// <summary>
+    /// The older pages name attributes by the global ParameterType (same names, other numbers)
+    /// and take the common attribute table from the config.
+    /// </summary>
+    public static Dravinix.ParameterType ToDravinix(ParameterType pType)
+    {
+        return (Dravinix.ParameterType)System.Enum.Parse(typeof(Dravinix.ParameterType), pType.ToString());
+    }
+
+    public float GetOffsetAttrOrDefault(ParameterType pType)
+    {
+        return GetOffsetAttrOrDefault(ToDravinix(pType));
+    }
+
+    public float GetBasicAttr(ParameterType pType)
+    {
+        return GetBasicAttr(ToDravinix(pType), CfgDataCollection.GetPlaneCommonAttrCfgData());
+    }
+
+    public float GetCombineAttr(ParameterType pType)
+    {
+        return GetCombineAttr(ToDravinix(pType), CfgDataCollection.GetPlaneCommonAttrCfgData());
+    }
+
     public override string ToString()
     {
         // Attr prints as the dictionary type name, not its contents.

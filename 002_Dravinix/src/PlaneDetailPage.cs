@@ -156,7 +156,7 @@ public class PlaneDetailPage : BasePage
 
         //机种
         typeModel.AttrName = LanguageManager.inst.GetValue("Type") + LanguageManager.inst.GetValue(":");
-        typeModel.AttrBasicVal = LocalizeUtils.GetPlaneNature(planePara.Nature);
+        typeModel.AttrBasicVal = Dravinix.LocalizeUtils.GetPlaneNature(planePara.Nature);
         typeModel.AttrTechAddVal = string.Empty;
         typeModel.AttrEquipmentAddVal = string.Empty;
 

@@ -107,6 +107,11 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
         return (info == null)? 0 : info.GetOffsetAttrOrDefault(_paraType);
     }
 
+    public float GetRefVal(ParameterType _paraType)
+    {
+        return GetRefVal(PlaneParameter.ToDravinix(_paraType));
+    }
+
     //未配置参考值时返回100
     public float GetRefVal(Dravinix.ParameterType _paraType)
     {
