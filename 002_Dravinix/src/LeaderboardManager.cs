@@ -205,4 +205,18 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
             MonoSingleton<Client>.inst.RequestWithoutMask("GetFriendsLeaderboard", ids);
         }
     }
+
+    /// <summary>
+    /// Facebook sign-in and sign-out of the older leaderboard page, through the friend leaderboard's
+    /// connect (which also asks for the friends' ranks).
+    /// </summary>
+    public void FaceBookLogin()
+    {
+        new FriendLeaderboardModel().ConnectFB();
+    }
+
+    public void FaceBookLogout()
+    {
+        new FriendLeaderboardModel().DisconnectFB();
+    }
 }

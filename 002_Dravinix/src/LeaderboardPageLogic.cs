@@ -90,6 +90,16 @@ public abstract class LeaderboardPageLogic : SubPage
 		item.Visible = true;
 	}
 
+	/// <summary>
+	/// Starts the Facebook SDK for the friends tab if it is not started yet.
+	/// </summary>
+	public void InitFacebook()
+	{
+		if (!FB.IsInitialized) {
+			FB.Init(null, null);
+		}
+	}
+
 	public override void OnFinishBringIn (Hashtable param)
 	{
 		StartCoroutine (RefershPanel ());
