@@ -31,6 +31,22 @@ public class FontManager : MonoSingleton<FontManager> {
         fakeFont_Bold.dynamicFont.RequestCharactersInTexture(reqChar, 60);
     }
 
+    /// <summary>
+    /// Requests the glyphs of the subtask texts of the naval battle mission about to be flown.
+    /// </summary>
+    public void CacheFontForMission()
+    {
+        int missionID = MonoSingleton<BeforeGameInfo>.inst.missionIndex;
+        int level = NavalBattleRecordMgr.Inst.GetMissionLevel(missionID);
+        var levelBean = DataMgrSingleton<NavalBattleDataMgr>.Inst.GetNavalBattleLevelBean(missionID, level);
+        var reqChar = new System.Text.StringBuilder();
+        for (int i = 1; i <= levelBean.SubtaskCnt; i++)
+        {
+            reqChar.Append(DataMgrSingleton<NavalBattleDramaTxtMgr>.Inst.GetSubtaskTxt(missionID, level, i));
+        }
+        fakeFont_Bold.dynamicFont.RequestCharactersInTexture(reqChar.ToString(), 60);
+    }
+
 	public override void Release ()
 	{
 	}

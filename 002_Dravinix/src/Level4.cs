@@ -22,6 +22,11 @@ public class Level4 : MonoSingleton<Level4>
         get { return MonoSingletonAC<Photon.GameRoomMgr>.Inst.LoadingScnenDisplyEnd; }
     }
 
+    /// <summary>
+    /// Set by the older transition scene once it has loaded everything.
+    /// </summary>
+    public bool LevelFullLoaded;
+
     void Awake()
     {
         PageMgr.UIParent = UIParent;

@@ -102,8 +102,8 @@ public class TransitionalScene : MonoBehaviour
 			MyDebug.Debug.Log ("CreatePool");
 			
 			//cache ngui font
-			MonoSingleton<FontManager>.inst.CacheNormalFont ();
-			if(MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.LABS_NAVAL_BATTLE)
+			MonoSingleton<FontManager>.inst.RequestFontTexture ();
+			if(MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.LABS_NAVAL_BATTLE)
 			{
 				MonoSingleton<FontManager>.inst.CacheFontForMission();
 			}
@@ -111,7 +111,7 @@ public class TransitionalScene : MonoBehaviour
 			
 			loadingModel.LoadingProgress = 0.5f;
 			
-			MyDebug.Debug.Log ("gameMode = " + MonoSingleton<BeforeGameInfo>.inst.gameMode);
+			MyDebug.Debug.Log ("gameMode = " + MonoSingleton<BeforeGameInfo>.inst.GameMode);
 			
 			// Waits for both terrain and the "PlayerInit" message; progress creeps by 0.2 per
 			// second but is capped at 0.8 until both are ready.
@@ -121,7 +121,7 @@ public class TransitionalScene : MonoBehaviour
 				yield return null;
 			}
 			
-			if(MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.PHOTON_VER_1V1 || MonoSingleton<BeforeGameInfo>.inst.gameMode == GameModes.PHOTON_VER_2V2)
+			if(MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_1V1 || MonoSingleton<BeforeGameInfo>.inst.GameMode == GameModes.PHOTON_VER_2V2)
 			{
 				PhotonNetwork.isMessageQueueRunning = true;
 			}
