@@ -231,6 +231,37 @@ public class Han : MonoSingleton<Han>
             CategoryAndPlaneNames.Add(category, plane);
         }
     }
+    /// <summary>
+    /// Older main page, by plane name: drops the planes whose tag hides them until owned.
+    /// </summary>
+    public static void PruneSpecialTagPlane(List<string> planeNames)
+    {
+        planeNames.RemoveAll(p => !DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(p).CanDisplayInHangarBeforeOwn && !Singleton<PlaneRecordMgr>.inst.ContainsPlane(p));
+    }
+
+    /// <summary>
+    /// Older main page: in the special categories only the planes owned, ever hired or now offered
+    /// are shown.
+    /// </summary>
+    public static void PruneXCategoryPlane(PlaneCategory category, List<string> planeNames)
+    {
+        if (category != PlaneCategory.X && category != PlaneCategory.X2 && category != PlaneCategory.X3 && category != PlaneCategory.X4)
+        {
+            return;
+        }
+        var record = Singleton<PlaneRecordMgr>.inst;
+        string pushPlane = MonoSingleton<PushPlaneManager>.inst.pushPlaneName;
+        planeNames.RemoveAll(p => !record.ContainsPlane(p) && !record.HirePlanes.ContainsKey(p) && p != pushPlane);
+    }
+
+    /// <summary>
+    /// Older main page: a plane sold only in a cash pack is shown once owned.
+    /// </summary>
+    public void RemoveCashPackPlaneIfNotOwn(List<string> planeNames)
+    {
+        planeNames.RemoveAll(p => DataMgrSingleton<PlaneEtcInfoMgr>.Inst.GetPlaneEtcInfo(p).UnlockType == PlaneUnlockType.cashPackOnly && !Singleton<PlaneRecordMgr>.inst.ContainsPlane(p));
+    }
+
     public void CalcDisplayPlaneIndex(int planeId, out int cntInCategory, out int indexInCategory)
     {
         cntInCategory = 0;
