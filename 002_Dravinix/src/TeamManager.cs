@@ -691,7 +691,7 @@ public class TeamManager : Singleton<TeamManager>
     {
         reason = 0;
         days = 0;
-        if (team.Status == TeamStatusEnum.TEAM_UNAVAILABLE)
+        if (team.Status == TeamStatusEnum.Status_UnDefined)
         {
             reason = 1;
             return false;
