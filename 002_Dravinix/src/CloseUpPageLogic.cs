@@ -104,49 +104,9 @@ public class CloseUpPageLogic : BasePage
     public LayerMask laymask3d;
     public void ClickCamera()
     {
-        Camera ShotCamera3D = null;
-        Camera ShotCamera2D = null;
-
-        foreach (Camera cam in Camera.allCameras)
+        Texture2D screenShot = VelviVo.PlaneClusterPage.GetShareTexture(laymask2d, laymask3d);
+        if (screenShot != null)
         {
-            if (cam.cullingMask == laymask2d)
-            {
-                ShotCamera2D = cam;
-                continue;
-            }
-
-            if (cam.cullingMask == laymask3d)
-            {
-                ShotCamera3D = cam;
-            }
-        }
-        
-        
-        if ((ShotCamera3D != null) && (ShotCamera2D != null))
-        {
-            ShotCamera3D.enabled = false;
-            ShotCamera2D.enabled = false;
-            int width = Screen.width;
-            int height = Screen.height;
-            RenderTexture rt = RenderTexture.GetTemporary(width, height, 16);
-            ShotCamera3D.targetTexture = rt;
-            ShotCamera3D.Render();
-            int cullMask = ShotCamera2D.cullingMask;
-            ShotCamera2D.cullingMask = (1 << LayerMask.NameToLayer("Capture"));
-            ShotCamera2D.targetTexture = rt;
-            ShotCamera2D.Render();
-            RenderTexture restoreRt = RenderTexture.active;
-            RenderTexture.active = rt;
-            Texture2D screenShot = new Texture2D(width, height, TextureFormat.RGB24, false);
-            screenShot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
-            screenShot.Apply(false, false);
-            RenderTexture.ReleaseTemporary(rt);
-            ShotCamera2D.cullingMask = cullMask;
-            ShotCamera3D.targetTexture = null;
-            ShotCamera2D.targetTexture = null;
-            ShotCamera3D.enabled = true;
-            ShotCamera2D.enabled = true;
-            RenderTexture.active = restoreRt;
             MonoSingleton<PageController>.inst.ShowPopPage("SharePage", 
                 iTween.Hash("texture", screenShot
                 ));

@@ -24,6 +24,8 @@ namespace VelviVo
             if (cam2d == null || cam3d == null)
                 return null;
 
+            cam3d.enabled = false;
+            cam2d.enabled = false;
             int width = Screen.width, height = Screen.height;
             RenderTexture rt = RenderTexture.GetTemporary(width, height, 16);
             cam3d.targetTexture = rt;
@@ -42,6 +44,8 @@ namespace VelviVo
             cam2d.cullingMask = cullMask;
             cam3d.targetTexture = null;
             cam2d.targetTexture = null;
+            cam3d.enabled = true;
+            cam2d.enabled = true;
             return shot;
         }
     }
