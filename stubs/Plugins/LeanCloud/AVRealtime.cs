@@ -1,5 +1,5 @@
 // Stand-in for LeanCloud realtime's client side (AVRealtime, AVIMClient, AVIMConversation): no realtime server is reached;
-// conversations live in memory for the one local client, so sent messages come back in history and no other client sends any.
+// conversations live in memory for the one local client, so a sent message reaches the client's listeners and comes back in history; no other client sends any.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,16 +28,20 @@ namespace LeanCloud.Realtime
 
         public string ClientId { get; private set; }
 
-        // Messages of other clients; none exist here.
-        public event Action<IAVIMMessage> OnMessageReceived
-        {
-            add { }
-            remove { }
-        }
+        // Every message sent to a conversation of this client.
+        public event Action<IAVIMMessage> OnMessageReceived;
 
         public AVIMConversation GetConversation(string conversationId)
         {
-            return new AVIMConversation(conversationId);
+            return new AVIMConversation(conversationId, this);
+        }
+
+        internal void Receive(IAVIMMessage message)
+        {
+            if (OnMessageReceived != null)
+            {
+                OnMessageReceived(message);
+            }
         }
 
         public Task CloseAsync()
@@ -53,8 +57,14 @@ namespace LeanCloud.Realtime
 
         private readonly List<KeyValuePair<string, IAVIMMessage>> _messages;
 
-        internal AVIMConversation(string conversationId)
+        private readonly string _id;
+
+        private readonly AVIMClient _client;
+
+        internal AVIMConversation(string conversationId, AVIMClient client)
         {
+            _id = conversationId;
+            _client = client;
             if (!Store.TryGetValue(conversationId, out _messages))
             {
                 Store[conversationId] = _messages = new List<KeyValuePair<string, IAVIMMessage>>();
@@ -63,13 +73,23 @@ namespace LeanCloud.Realtime
 
         public Task<IAVIMMessage> SendMessageAsync(IAVIMMessage message)
         {
+            var id = Guid.NewGuid().ToString("N");
             var typed = message as AVIMTypedMessage;
             if (typed != null)
             {
+                typed.Id = id;
+                typed.ConversationId = _id;
                 typed.ServerTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             }
-            _messages.Add(new KeyValuePair<string, IAVIMMessage>(Guid.NewGuid().ToString("N"), message));
+            _messages.Add(new KeyValuePair<string, IAVIMMessage>(id, message));
+            _client.Receive(message);
             return Task.FromResult(message);
+        }
+
+        // Membership only matters for messages of other clients; there are none here.
+        public Task JoinAsync()
+        {
+            return Task.CompletedTask;
         }
 
         // The latest limit messages sent before the message of that id (or before the time), oldest first.
