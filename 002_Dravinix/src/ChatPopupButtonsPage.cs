@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class ChatPopupButtonsPage : PopupButtonsPage
 {
-    public Transform anchor;
     public UIScrollView scrollView;
 
     public void Init(int id, int teamId, string alias, string fromPage, int fromSubPage = -1, int fromSubInnerPage = -1)
