@@ -7,7 +7,7 @@ using UnityEngine;
 public class BeforeGameInfo : MonoSingleton<BeforeGameInfo>
 {
     [SerializeField]
-    private GameModes gameMode;
+    public GameModes gameMode;
     public GameModes GameMode
     {
         get
@@ -21,7 +21,7 @@ public class BeforeGameInfo : MonoSingleton<BeforeGameInfo>
     }
 
     [SerializeField]
-    private TerrainNames terrainName;
+    public TerrainNames terrainName;
     public TerrainNames TerrainName
     {
         get { return terrainName; }

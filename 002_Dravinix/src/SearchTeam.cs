@@ -31,11 +31,11 @@ public class SearchTeam
 
 	public int SeasonPoint;
 
-	public TeamTypeEnum TeamType;
+	public Dravinix.TeamTypeEnum TeamType;
 
 	private bool TeamFull;
 
-	private TeamStatusEnum Status;
+	private Dravinix.TeamStatusEnum Status;
 
 	private Dictionary<int, long> BlackList = new Dictionary<int, long>();
 

@@ -226,11 +226,11 @@ public class TargetLockerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An attacker type of All matches every target type.
+    /// An attacker type of Both matches every target type.
     /// </summary>
     public static bool IsMatchTarget(Dravinix.TargetType targetType, Dravinix.TargetType attackerCareType)
     {
-        if (attackerCareType == Dravinix.TargetType.All || attackerCareType == targetType)
+        if (attackerCareType == Dravinix.TargetType.Both || attackerCareType == targetType)
         {
             return true;
         }

@@ -298,7 +298,7 @@ public class TargetRect : UnityEngine.MonoBehaviour
 
     private void UpdateFlagState()
     {
-        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Flag)
+        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Plane)
         {
             if (_unitManager.CaptureFlag)
             {
@@ -314,7 +314,7 @@ public class TargetRect : UnityEngine.MonoBehaviour
 
     private void UpdateRank()
     {
-        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Flag && RankObj.activeInHierarchy)
+        if (_unitManager != null && _unitManager.UnitType == Dravinix.UnitType.Plane && RankObj.activeInHierarchy)
         {
             // _playerAgent is only set in online games, so this assumes the rank badge is active
             // only there.

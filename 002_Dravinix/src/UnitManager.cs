@@ -65,6 +65,19 @@ public class UnitManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The player's plane while its speed-up is on; any other plane while it flies above its
+    /// normal speed.
+    /// </summary>
+    public bool IsSpeedUp()
+    {
+        var player = unitAction as PlayerPlaneAction;
+        if (player != null)
+            return player.InSpeedUp;
+        var plane = unitAction as PlaneActionBase;
+        return plane != null && plane.GetSpeed() > (float)plane.PlaneProperty.NormalSpeed;
+    }
+
     private void Awake()
     {
         if (unitAction == null)
