@@ -133,7 +133,7 @@ public class SharePageLogic : BasePage
             // A blocking mask at depth 1000 stops other input until the post finishes.
             PageController.inst.ShowPopPage("MaskPage", 
                 UIDataUtils.Hash("depth", 1000, "block", true));
-            FBHelper.inst.PostImage(imgBytes, input.value, (bool success, string result) => {
+            FBHelper.PostImage(imgBytes, t.width, t.height, input.value, string.Empty, (bool success, string result) => {
                     PageController.inst.HidePage("MaskPage");
                     inPost = false;
                     if(success)
@@ -147,13 +147,13 @@ public class SharePageLogic : BasePage
                         
                         ConfirmDialogPage.Show(
                             "Info",
-                            "PostSuccess");
+                            "PostSuccess", "Ok", null);
                     }
                     else
                     {
                         ConfirmDialogPage.Show(
                             "Error",
-                            "PostFail");
+                            "PostFail", "Ok", null);
                     }
                 });
         }

@@ -19,7 +19,7 @@ public class SimpleUI : MonoBehaviour
     }
 
 
-    private void FingerGestures_OnFingerSwipe(SwipeGesture gesture)
+    private void FingerGestures_OnFingerSwipe(PresentSwipeGesture gesture)
     {
         Vector2 pos = gesture.StartPosition;
         Vector3 newPos = MonoBehaviourSingleton<CameraManager>.inst.HUDCamera.ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0));

@@ -33,7 +33,7 @@ public class SingleMissileAction : MonoBehaviour {
     // Also matches hits on child colliders of the target.
     if( other.transform == target || other.transform.root == target ) {
 
-      ExplosionManager.inst.MissileExplosion( myTransform.position );
+      ExplosionManager.inst.MissileExplosionLong( myTransform.position );
       // The movie camera is attached to the player so it stays on the player after the missile is
       // gone.
       MonoSingleton<CameraManager>.inst.movieCamera.transform.parent = MonoSingleton<GameInfo>.inst.Player.transform;

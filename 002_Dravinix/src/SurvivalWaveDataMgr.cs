@@ -91,7 +91,7 @@ public class SurvivalWaveDataMgr : DataMgrSingleton<SurvivalWaveDataMgr> {
 				NPCWaveItem waveItem = waveData.WaveItemList[j];
 				// Each wave item's level must exist in the survival AI table, because the returned
 				// attr is used without a null check.
-				AIPlaneAttr attr = DataMgrSingleton<AIPlaneAttrMgr>.Inst.GetSurvivalAIAttr(waveItem.Level);
+				AIPlaneAttr attr = DataMgrSingleton<AIPlaneAttrMgr>.Inst.GetSurvivalAIAttr(waveItem.AiID);
 				List<string> tempUidList = attr.GetPlaneNameList();
 				foreach (var uid in tempUidList) {
 					if (!planeUidList.Contains(uid)) {

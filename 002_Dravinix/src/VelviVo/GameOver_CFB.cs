@@ -1,4 +1,3 @@
-using RewardRule = Dravinix.RewardRule;
 namespace VelviVo
 {
     /// <summary>

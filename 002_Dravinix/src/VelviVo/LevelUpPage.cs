@@ -255,10 +255,10 @@ namespace VelviVo
                 Debug.Log("Android ShowDialog : " + i);
                 if (i == -2)
                 {
-                    LM.Loom.DispatchToMainThread(() =>
+                    Loom.DispatchToMainThread(() =>
                     {
                         Application.OpenURL(url);
-                    });
+                    }, false, true);
                 }
             }); 
         }
