@@ -81,6 +81,21 @@ public class IAPManager : Singleton<IAPManager>
     }
 
     /// <summary>
+    /// The server's answer on a purchase sent through the older server queue: a verified one is
+    /// finished in the store, a refused one ends as failed.
+    /// </summary>
+    public void VerificationSuccess(string productId)
+    {
+        if (IAP != null)
+            IAP.FinishPurchase();
+    }
+
+    public void VerificationFailed(string productId)
+    {
+        IAPPurchaseState = IAPPurchaseState.PurchaseFailed;
+    }
+
+    /// <summary>
     /// Disabled wins over every other state; UnInit means no purchase or product request has
     /// created the back end yet.
     /// </summary>

@@ -72,4 +72,17 @@ public static class PlayerTagManager
         return new string(charArray);
     }
 
+    /// <summary>
+    /// The tag kept on this device; empty when none is kept.
+    /// </summary>
+    public static string GetPlayerTag()
+    {
+        return UnityEngine.PlayerPrefs.GetString("PlayerTag", string.Empty);
+    }
+
+    public static void SavePlayerTag(string playerTag)
+    {
+        UnityEngine.PlayerPrefs.SetString("PlayerTag", playerTag);
+        UnityEngine.PlayerPrefs.Save();
+    }
 }

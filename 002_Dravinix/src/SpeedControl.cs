@@ -196,24 +196,24 @@ public class SpeedControl : MonoBehaviour
         speedLineManager = executeOrder.speedLineManager;
 
         gravityRotateValue = playerControl.gravityRotateValue;
-        UnitProperty unitProperty = playerPlaneAction.unitProperty;
+        Dravinix.PlaneProperty unitProperty = playerPlaneAction.PlaneProperty;
 
-        maxSpeed = unitProperty.maxSpeed;
-        minSpeed = unitProperty.minSpeed;
-        originSpeed = unitProperty.normalSpeed;
+        maxSpeed = unitProperty.MaxSpeed;
+        minSpeed = unitProperty.MinSpeed;
+        originSpeed = unitProperty.NormalSpeed;
 
         // Derived from rotateSpeed. Example: 48 gives 1/|2−4| = 0.5. A rotateSpeed of 96 makes
         // this divide by zero.
-        speedAdjustTime = 1.0f / (Mathf.Abs(unitProperty.rotateSpeed * 2f / 48f - 4));
+        speedAdjustTime = 1.0f / (Mathf.Abs(unitProperty.RotateSpeed * 2f / 48f - 4));
         // A rotateSpeed of 24 makes this divide by zero. Example: 48 gives 1/|2−1| = 1.
-        speedUpTime = 1.0f / (Mathf.Abs(unitProperty.rotateSpeed * 2f / 48f - 1));
-        speedDownTime = 1.0f / (Mathf.Abs(unitProperty.rotateSpeed * 2f / 48f - 1));
+        speedUpTime = 1.0f / (Mathf.Abs(unitProperty.RotateSpeed * 2f / 48f - 1));
+        speedDownTime = 1.0f / (Mathf.Abs(unitProperty.RotateSpeed * 2f / 48f - 1));
         // rotateSpeed 36 gives 36³·5/129600 = 1.8.
-        fieldViewRatio = (Mathf.Pow(unitProperty.rotateSpeed, 3) * 5)/129600;
+        fieldViewRatio = (Mathf.Pow(unitProperty.RotateSpeed, 3) * 5)/129600;
 
         // rotateSpeed 36 gives 2.5 s; each extra unit makes it 0.075 s shorter, so at 69.3 or more
         // it reaches zero or goes negative.
-        zoomOutTime = 2.5f - 0.075f * (unitProperty.rotateSpeed - 36);
+        zoomOutTime = 2.5f - 0.075f * (unitProperty.RotateSpeed - 36);
         zoomInTime = 0.17f;
 
         // Replaces the derived speedDownTime above, so braking always eases over 0.3 s.
@@ -363,8 +363,8 @@ public class SpeedControl : MonoBehaviour
     {
         // Drains 5 units per second. At zero or below the boost ends as if released, and
         // "OutOfEnergy" is broadcast.
-        playerPlaneAction.planeProperty.nowEnergy -= Time.deltaTime * 5;
-        if (playerPlaneAction.planeProperty.nowEnergy <= 0)
+        playerPlaneAction.ReduceEnergy(Time.deltaTime * 5);
+        if (!playerPlaneAction.HasEnergy())
         {
             isSpeedUp = false;
             isReleased = true;
@@ -411,14 +411,14 @@ public class SpeedControl : MonoBehaviour
     void StartSpeedUpEffect()
     {
         if (executeOrder.playerControl.IsAerobatic) StopSpeedUpEffect();
-        else if (speedLineManager != null && !speedLineManager.isActive)
+        else if (speedLineManager != null && !speedLineManager.IsActive)
         {
             speedLineManager.BeginSpeedLine();
         }
     }
     void StopSpeedUpEffect()
     {
-        if (speedLineManager != null && speedLineManager.isActive)
+        if (speedLineManager != null && speedLineManager.IsActive)
         {
             speedLineManager.StopSpeedLine();
             Messenger<ShakeType>.Broadcast("ShakeCameraEnd", ShakeType.UpSpeed);

@@ -840,7 +840,7 @@ public static class Utils
     }
 
     //将 Vector3 转化为 string ，这个方法和Vector3的原生方法调用几乎相同:toString("F4")，用途供存储
-    public static string Vector3ToString2(Vector3 vector)
+    public static string Vector3ToString2(this Vector3 vector)
     {
         // This writes four decimals in the form "(x, y, z)", which StringToVector3 can read back.
         return vector.ToString("F4");
