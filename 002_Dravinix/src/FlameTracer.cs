@@ -8,7 +8,7 @@ public class FlameTracer : MonoBehaviour {
 	Transform myTransform;
 	bool isMove;
 	public UnitActionBase unitAction;
-	public Camps camp;
+	public Camp camp;
 	// Use this for initialization
 	void Start () {
 		myTransform = transform;
@@ -28,7 +28,7 @@ public class FlameTracer : MonoBehaviour {
 	public void BeginMove(UnitActionBase unitAction)
 	{
 		this.unitAction = unitAction;
-		camp = unitAction.camp;
+		camp = unitAction.UnitManager.Camp;
         isMove = true;
         speed = maxSpeed;
 		foreach(FlameTracerMove ftMove in flameTracerMoves)

@@ -46,6 +46,16 @@ public class MirrorPlaneAction : PlaneActionBase
     public float MissileModeDisappearTime = 1f;
 
     /// <summary>
+    /// Whether the owner's transform updates come in steadily; PlaneTransformSync reports it.
+    /// </summary>
+    public bool IsConnectionSteady { get; private set; } = true;
+
+    public void SetConnectionSteady(bool isConnectionSteady)
+    {
+        IsConnectionSteady = isConnectionSteady;
+    }
+
+    /// <summary>
     /// 构造函数
     /// </summary>
     public MirrorPlaneAction()

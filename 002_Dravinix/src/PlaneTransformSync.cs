@@ -422,7 +422,7 @@ public class PlaneTransformSync : TransformSync
 
         if (null != pvpPlayer)
         {
-            SynPlaneAction spa = myTransform.GetComponent<SynPlaneAction>();
+            MirrorPlaneAction spa = myTransform.GetComponent<MirrorPlaneAction>();
             if (null != spa)
             {
                 spa.SetConnectionSteady(isConnectionSteady);
