@@ -118,7 +118,7 @@ public class EditTeamModel : CommonModel
         }
     }
     /// <summary>
-    /// The index is cast straight to Dravinix.TeamTypeEnum and wrapped by the enum's member count, so the
+    /// The index is cast straight to TeamTypeEnum and wrapped by the enum's member count, so the
     /// enum values are taken to run 0 to count - 1.
     /// </summary>
     public int TeamTypeValue
@@ -174,7 +174,7 @@ public class EditTeamModel : CommonModel
     public void OnTapSwitchTeamTypeLeftHandler()
     {
         // Stepping left from the first type wraps round to the last.
-        int num1 = Enum.GetValues(typeof(Dravinix.TeamTypeEnum)).Length;
+        int num1 = Enum.GetValues(typeof(TeamTypeEnum)).Length;
         if (TeamTypeValue == 0)
         {
             this.TeamTypeValue = num1 - 1;
@@ -187,7 +187,7 @@ public class EditTeamModel : CommonModel
     }
     public void OnTapSwitchTeamTypeRightHandler()
     {
-        int num1 = Enum.GetValues(typeof(Dravinix.TeamTypeEnum)).Length;
+        int num1 = Enum.GetValues(typeof(TeamTypeEnum)).Length;
         if (TeamTypeValue == num1 - 1)
         {
             this.TeamTypeValue = 0;
@@ -260,7 +260,7 @@ public class EditTeamModel : CommonModel
         {
             if (UserProfile.inst.Gold >= DataMgrSingleton<GameEtcCfgMgr>.Inst.CreateTeamGold)
             {
-                Singleton<TeamManager>.inst.CreateTeam(this.TeamName, this.TeamAvatar, (Dravinix.TeamTypeEnum) this.TeamTypeValue, this.teamRequireList[this.TeamRequireValue], this.TeamDesc);
+                Singleton<TeamManager>.inst.CreateTeam(this.TeamName, this.TeamAvatar, (TeamTypeEnum) this.TeamTypeValue, this.teamRequireList[this.TeamRequireValue], this.TeamDesc);
                 ClickClose();
             }
             else
@@ -283,7 +283,7 @@ public class EditTeamModel : CommonModel
         }
         else
         {
-            Singleton<TeamManager>.inst.EditTeam(this.TeamAvatar, (Dravinix.TeamTypeEnum)this.TeamTypeValue,
+            Singleton<TeamManager>.inst.EditTeam(this.TeamAvatar, (TeamTypeEnum)this.TeamTypeValue,
                                                 this.teamRequireList[this.TeamRequireValue],
                                                 this.TeamDesc);
             ClickClose();
@@ -302,7 +302,7 @@ public class EditTeamModel : CommonModel
         {
             CostHelper.ConsumeCost(cost);
             Singleton<TeamManager>.inst.CreateTeam(this.TeamName, this.TeamAvatar,
-                                                    (Dravinix.TeamTypeEnum)this.TeamTypeValue,
+                                                    (TeamTypeEnum)this.TeamTypeValue,
                                                     this.teamRequireList[this.TeamRequireValue],
                                                     this.TeamDesc);
             ClickClose();

@@ -31,11 +31,11 @@ public class SearchTeam
 
 	public int SeasonPoint;
 
-	public Dravinix.TeamTypeEnum TeamType;
+	public TeamTypeEnum TeamType;
 
 	private bool TeamFull;
 
-	private Dravinix.TeamStatusEnum Status;
+	private TeamStatusEnum Status;
 
 	private Dictionary<int, long> BlackList = new Dictionary<int, long>();
 
@@ -72,7 +72,7 @@ public class SearchTeam
 		TeamFull = Team.IsFull;
 		TeamRequire = Team.TeamRequire;
 		SeasonPoint = Team.SeasonPoint;
-		TeamType = Team.TeamType;
+		TeamType = (TeamTypeEnum)Team.TeamType;
 		BlackList = Team.BlackList;
 		TeamMembers = Team.TeamMembers;
 	}

@@ -14,7 +14,7 @@ public class Team : TeamProfile
         UpdateTeam(dict, updateTime);
     }
 
-    public Dravinix.TeamStatusEnum Status { get; private set; }
+    public TeamStatusEnum Status { get; private set; }
     public int SeasonPoint { get; private set; }
     public int SeasonTime { get; private set; }
 
@@ -27,7 +27,7 @@ public class Team : TeamProfile
     {
         LoadTeam(dict, updateTime);
         if (dict.ContainsKey("Status"))
-            Status = (Dravinix.TeamStatusEnum)Convert.ToInt32(dict["Status"]);
+            Status = (TeamStatusEnum)Convert.ToInt32(dict["Status"]);
         if (dict.ContainsKey("SeasonPoint"))
             SeasonPoint = Convert.ToInt32(dict["SeasonPoint"]);
         if (dict.ContainsKey("SeasonTime"))

@@ -133,17 +133,17 @@ public class TeamManager : Singleton<TeamManager>
         }
     }
 
-    public Dravinix.TeamTypeEnum TeamType
+    public TeamTypeEnum TeamType
     {
         get
         {
             if (IsInTeam)
             {
-                return myTeam.TeamType;
+                return (TeamTypeEnum)myTeam.TeamType;
             }
             else
             {
-                return Dravinix.TeamTypeEnum.TeamType_Allow;
+                return TeamTypeEnum.TeamType_Allow;
             }
         }
     }
@@ -198,16 +198,16 @@ public class TeamManager : Singleton<TeamManager>
     }
 
     //玩家在军团中职务
-    public Dravinix.TeamTitleEnum TeamTitle
+    public TeamTitleEnum TeamTitle
     {
         get
         {
             if (!IsInTeam)
-                return Dravinix.TeamTitleEnum.TITLE_NULL;
+                return TeamTitleEnum.TITLE_NULL;
 
             // Safe to index directly because IsInTeam has just confirmed the player's id is a key
             // in TeamMembers.
-            return myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
+            return (TeamTitleEnum)myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
         }
     }
 
@@ -404,7 +404,7 @@ public class TeamManager : Singleton<TeamManager>
 
     #region "Client-ServerOperation"
     //创建军团
-    public void CreateTeam(string teamName, string teamAvatar, Dravinix.TeamTypeEnum teamType, int teamRequire, string teamDesc)
+    public void CreateTeam(string teamName, string teamAvatar, TeamTypeEnum teamType, int teamRequire, string teamDesc)
     {
         if (IsInTeam != true)
         {
@@ -423,9 +423,9 @@ public class TeamManager : Singleton<TeamManager>
     }
 
     //修改军团
-    public void EditTeam(string teamAvatar, Dravinix.TeamTypeEnum teamType, int teamRequire, string teamDesc)
+    public void EditTeam(string teamAvatar, TeamTypeEnum teamType, int teamRequire, string teamDesc)
     {
-        if (IsInTeam == true && (((TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
+        if (IsInTeam == true && (((TeamTitle == TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
         {
             MonoSingleton<Client>.inst.Request("EditTeam", teamAvatar, (int)teamType, teamRequire, teamDesc);
         }
@@ -437,7 +437,7 @@ public class TeamManager : Singleton<TeamManager>
     //升级军团
     public void UpdateTeamScale()
     {
-        if (IsInTeam == true && (((TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
+        if (IsInTeam == true && (((TeamTitle == TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
         {
             MonoSingleton<Client>.inst.Request("UpdateTeamScale");
         }
@@ -448,15 +448,15 @@ public class TeamManager : Singleton<TeamManager>
     }
 
     //获得玩家在军团中职务
-    public Dravinix.TeamTitleEnum GetTeamTitle(int id)
+    public TeamTitleEnum GetTeamTitle(int id)
     {
         if (myTeam == null)
-            return Dravinix.TeamTitleEnum.TITLE_NULL;
+            return TeamTitleEnum.TITLE_NULL;
 
         if (myTeam.TeamMembers.ContainsKey(id))
-            return myTeam.TeamMembers[id].TeamTitle;
+            return (TeamTitleEnum)myTeam.TeamMembers[id].TeamTitle;
 
-        return Dravinix.TeamTitleEnum.TITLE_NULL;
+        return TeamTitleEnum.TITLE_NULL;
     }
 
     public bool IsInMyTeam(int id)
@@ -501,8 +501,8 @@ public class TeamManager : Singleton<TeamManager>
             // The caller's title value must be at least the receiver's. A commander may assign
             // values 0 to 4 and a deputy only 0 to 2. Any other title always fails here.
             if (((int)TeamTitle >= (int)receiverTitle) && //不能操作 比自己职位高 或者 和自己职位相同
-                ((TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER && teamTitle <= 4) ||  //领袖 --> （0 <= 领袖变更的职位 <= 4）
-                (TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER && teamTitle < 3)))  //副领袖 --> （0 <= 副领袖变更的职位 < 3）
+                ((TeamTitle == TeamTitleEnum.TITLE_COMMANDER && teamTitle <= 4) ||  //领袖 --> （0 <= 领袖变更的职位 <= 4）
+                (TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER && teamTitle < 3)))  //副领袖 --> （0 <= 副领袖变更的职位 < 3）
             {
                 MonoSingleton<Client>.inst.Request("ChangeTeamMemberTitle", receiverId, teamTitle);
             }
@@ -517,7 +517,7 @@ public class TeamManager : Singleton<TeamManager>
         }
     }
 
-    public void ChangeTitle(int receiverId, Dravinix.TeamTitleEnum teamTitle)
+    public void ChangeTitle(int receiverId, TeamTitleEnum teamTitle)
     {
         ChangeTitle(receiverId, (int)teamTitle);
     }
@@ -536,7 +536,7 @@ public class TeamManager : Singleton<TeamManager>
 
     public void HandleRequestJoinTeam(bool agree, int requestJoinId, string requestJoinAlias)
     {
-        if (IsInTeam == true && (((TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
+        if (IsInTeam == true && (((TeamTitle == TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
         {
             // The server expects the decision as an integer, 1 for agree and 0 for refuse.
             MonoSingleton<Client>.inst.Request("HandleRequestJoinTeam", agree ? 1 : 0, requestJoinId, requestJoinAlias);
@@ -557,7 +557,7 @@ public class TeamManager : Singleton<TeamManager>
 
     public void KickoutPlayer(int receiverId, string receiverAlias)
     {
-        if (IsInTeam == true && (((TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
+        if (IsInTeam == true && (((TeamTitle == TeamTitleEnum.TITLE_COMMANDER) || (TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER))))
         {
             MonoSingleton<Client>.inst.Request("KickoutTeamPlayer", receiverId);
         }
@@ -691,14 +691,14 @@ public class TeamManager : Singleton<TeamManager>
     {
         reason = 0;
         days = 0;
-        if (team.Status == Dravinix.TeamStatusEnum.TEAM_UNAVAILABLE)
+        if (team.Status == TeamStatusEnum.TEAM_UNAVAILABLE)
         {
             reason = 1;
             return false;
         }
 
         //不允许申请加入军团
-        if (team.TeamType == Dravinix.TeamTypeEnum.TeamType_Closed)
+        if ((TeamTypeEnum)team.TeamType == TeamTypeEnum.TeamType_Closed)
         {
             reason = 2;
             return false;

@@ -6,7 +6,7 @@ using Dravinix;
 /// fields below.
 /// </summary>
 public class TeamManagerTest : MonoBehaviour {
-    public Dravinix.TeamTitleEnum teamTitle;
+    public TeamTitleEnum teamTitle;
     
     public int teamId = 8;
     public int receivedId = 3;
@@ -14,7 +14,7 @@ public class TeamManagerTest : MonoBehaviour {
     [ContextMenu("CreateTeam")]
     void CreateTeam()
     {
-        Singleton<TeamManager>.inst.CreateTeam("ABC", "1", Dravinix.TeamTypeEnum.TeamType_Allow, 0, "ABCDEFG");
+        Singleton<TeamManager>.inst.CreateTeam("ABC", "1", TeamTypeEnum.TeamType_Allow, 0, "ABCDEFG");
     }
 
     [ContextMenu("JoinTeam")]

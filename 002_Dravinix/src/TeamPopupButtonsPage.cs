@@ -77,19 +77,19 @@ public class TeamPopupButtonsPage : PopupButtonsPage {
 			}
 			else
 			{
-				Dravinix.TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
-				if (Singleton<TeamManager>.inst.TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER)
+				TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
+				if (Singleton<TeamManager>.inst.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
 				{
 					KickoutVisible = true;
 					c++;
-					if (title == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
+					if (title == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
 					{
 						PromoteVisible = true;
 						DemoteVisible = true;
 						c++;
 						c++;
 					}
-					else if (title == Dravinix.TeamTitleEnum.TITLE_OFFICER)
+					else if (title == TeamTitleEnum.TITLE_OFFICER)
 					{
 						PromoteVisible = true;
 						DemoteVisible = true;
@@ -103,7 +103,7 @@ public class TeamPopupButtonsPage : PopupButtonsPage {
 						c++;
 					}
 				}
-				else if (Singleton<TeamManager>.inst.TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
+				else if (Singleton<TeamManager>.inst.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
 				{
 					// Compares enum order; deputies may kick only lower titles and never promote
 					// or demote.
@@ -116,12 +116,12 @@ public class TeamPopupButtonsPage : PopupButtonsPage {
 					{
 						KickoutVisible = false;
 					}
-					if (title == Dravinix.TeamTitleEnum.TITLE_TEAMMATE)
+					if (title == TeamTitleEnum.TITLE_TEAMMATE)
 					{
 						PromoteVisible = false;
 						DemoteVisible = false;
 					}
-					else if (title == Dravinix.TeamTitleEnum.TITLE_OFFICER)
+					else if (title == TeamTitleEnum.TITLE_OFFICER)
 					{
 						DemoteVisible = false;
 						PromoteVisible = false;
@@ -167,7 +167,7 @@ public class TeamPopupButtonsPage : PopupButtonsPage {
 	public void ShowPromoteConfirm()
 	{
 		PopupButtonVisible = false;
-		Dravinix.TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
+		TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
 		// Titles are treated as 1 to 4, matching the bounds checked here and in demote; promotion
 		// above 4 is refused.
 		int t = (int)title;
@@ -184,7 +184,7 @@ public class TeamPopupButtonsPage : PopupButtonsPage {
 	public void ShowDeomoteConfirm()
 	{
 		PopupButtonVisible = false;
-		Dravinix.TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
+		TeamTitleEnum title = Singleton<TeamManager>.inst.GetTeamTitle(id);
 		int t = (int)title;
 		t--;
 		// Demotion below 1 is refused.
