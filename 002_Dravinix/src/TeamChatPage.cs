@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using MyDebug;
 using UnityEngine.UI;
+using Dravinix;
 /// <summary>
 /// Chat page for one team: join requests sit above team text messages in one table, and both are
 /// re-bound from the chat handler's display lists each time the page is updated.
