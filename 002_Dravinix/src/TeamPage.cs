@@ -128,13 +128,13 @@ public class TeamPage : SubInnerPage {
 		foreach (var item in TeamMembers)
 		{
 			// Members with any other title go into no group and are not shown.
-			if (item.Value.TeamTitle == TeamTitleEnum.TITLE_COMMANDER)
+			if (item.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_COMMANDER)
 				allCommander.Add(item.Key, item.Value.VSPoint);
-            else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
+            else if(item.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_DEPUTYCOMMANDER)
 				allDeputyCommander.Add(item.Key, item.Value.VSPoint);
-            else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_OFFICER)
+            else if(item.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_OFFICER)
 				allOfficer.Add(item.Key, item.Value.VSPoint);
-            else if(item.Value.TeamTitle == TeamTitleEnum.TITLE_TEAMMATE)
+            else if(item.Value.TeamTitle == Dravinix.TeamTitleEnum.TITLE_TEAMMATE)
 				allTeammate.Add(item.Key, item.Value.VSPoint);
 		}
 
