@@ -47,6 +47,12 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsEnum) return JsonValue.Create(Convert.ToInt64(v));
             if (Simple(t)) return JsonSerializer.SerializeToNode(v, t);
+            if (v is IDictionary dict)
+            {
+                JsonObject d = new JsonObject();
+                foreach (DictionaryEntry e in dict) d[e.Key.ToString()] = ToNode(e.Value, depth + 1);
+                return d;
+            }
             if (v is IList list)
             {
                 JsonArray a = new JsonArray();
@@ -71,6 +77,17 @@ namespace UnityEngine
                 for (int i = 0; i < a.Count; i++)
                     if (t.IsArray) list[i] = FromNode(a[i], et, null); else list.Add(FromNode(a[i], et, null));
                 return list;
+            }
+            // A dictionary (a SerializableDictionary in an asset) is a JSON object of key name: value.
+            if (typeof(IDictionary).IsAssignableFrom(t))
+            {
+                Type dt = t;
+                while (!dt.IsGenericType || dt.GetGenericTypeDefinition() != typeof(Dictionary<,>)) dt = dt.BaseType;
+                Type kt = dt.GetGenericArguments()[0], vt = dt.GetGenericArguments()[1];
+                IDictionary d = (IDictionary)(existing ?? (t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t)));
+                foreach (KeyValuePair<string, JsonNode> p in n.AsObject())
+                    d[kt.IsEnum ? Enum.Parse(kt, p.Key) : Convert.ChangeType(p.Key, kt, System.Globalization.CultureInfo.InvariantCulture)] = FromNode(p.Value, vt, null);
+                return d;
             }
             if (typeof(Object).IsAssignableFrom(t) && existing == null) return null;
             object obj = existing ?? (t.IsValueType ? Activator.CreateInstance(t) : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t));
