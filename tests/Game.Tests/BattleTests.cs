@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Dravinix;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The battle: AI planes, units and damage, missile locks, flight and the mode controllers.
+    [Collection("Engine")]
+    public class BattleTests
+    {
+        const int OldAi = 11201, StableAi = 20001;
+
+        // The battle scene's start: a fresh battle of a mode without its own offline controller.
+        static void StartBattle()
+        {
+            if (BattleManager.Exist()) Object.DestroyImmediate(BattleManager.Inst.gameObject);
+            BattleContext.GameMode = GameMode.TUTORIAL;
+            Assert.NotNull(BattleManager.Inst);
+            // The AI bounds checks count their first hold from game time 0; a battle starts later.
+            while (Time.time < 7f) EngineLoop.RunFrame();
+        }
+
+        static void EndBattle()
+        {
+            foreach (UnitManager unit in BattleContext.GetAllUnits().ToArray())
+                if (unit != null) Object.DestroyImmediate(unit.gameObject);
+            Object.DestroyImmediate(BattleManager.Inst.gameObject);
+            BattleContext.Clear();
+        }
+
+        static void LoadAiConfig(string moveStates)
+        {
+            CfgDataCollection.GetAIPlaneAttrCfgData(false).LoadConfig("{\"" + OldAi + "\":{\"Attr\":{}},\"" + StableAi + "\":{\"Attr\":{}}}");
+            ((TextCfgData)CfgDataCollection.GetAIActionParaCfgData(false)).LoadConfig("{\"" + OldAi + "\":\"3,5,100,0.7,1,0\"}");
+            ((AIMoveStateParamCfgData)CfgDataCollection.GetAIMoveStateParamCfgData(false)).Load("{\"states\":{" + moveStates + "}}");
+        }
+
+        // A unit built the way GameObjectCreator builds one: its objects, then UnitManager.BuildUnit.
+        static UnitManager Build<TKeeper, TAction>(Camp camp, Vector3 position, float yaw, int aiId = 0, float hp = 100f)
+            where TKeeper : UnitHierarchyKeeper where TAction : UnitActionBase
+        {
+            GameObject go = new GameObject(typeof(TAction).Name);
+            TKeeper keeper = go.AddComponent<TKeeper>();
+            UnitManager unit = go.AddComponent<UnitManager>();
+            go.AddComponent<TAction>();
+            keeper.Root = keeper.Model = go.transform;
+            keeper.UnitManager = unit;
+            if (aiId != 0)
+                go.AddComponent<AIControl>().UnitManager = unit;
+            var parameters = new Dictionary<byte, object>
+            {
+                [(byte)HashCodeMgr.NetEventParam.Index.HashCode] = HashCodeMgr.GetHashCode(),
+                [(byte)HashCodeMgr.NetEventParam.Index.UnitType] = (byte)Dravinix.UnitType.Plane,
+                [(byte)HashCodeMgr.NetEventParam.Index.CampId] = camp,
+                [(byte)HashCodeMgr.NetEventParam.Index.ControlType] = (byte)UnitManType.Npc,
+                [(byte)HashCodeMgr.NetEventParam.Index.Position] = position,
+                [(byte)HashCodeMgr.NetEventParam.Index.EulerAngles] = new Vector3(0, yaw, 0),
+                [(byte)HashCodeMgr.NetEventParam.Index.AiType] = aiId,
+                [(byte)HashCodeMgr.NetEventParam.Index.PlaneProperty] = new Dravinix.PlaneProperty { HP = hp, MinSpeed = 100, NormalSpeed = 200, MaxSpeed = 300, RotateSpeed = 40 },
+                [(byte)HashCodeMgr.NetEventParam.Index.CannonProperty] = new CannonProperty { Distance = 800 },
+                [(byte)HashCodeMgr.NetEventParam.Index.MissileProperty] = new Dravinix.MissileProperty { LockDistance = 2000, ReloadTime = 5 },
+            };
+            unit.BuildUnit(parameters);
+            return unit;
+        }
+
+        static UnitManager BuildAi(Camp camp, Vector3 position, float yaw, int aiId)
+        {
+            return Build<AIPlaneHierarchyKeeper, AIPlaneAction>(camp, position, yaw, aiId);
+        }
+
+        static T Entity<T>(UnitManager plane) where T : class
+        {
+            return typeof(AIControl).GetField("iEntity", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plane.GetComponent<AIControl>()) as T;
+        }
+
+        static string MoveState(string type, float minDis, float maxDis, string area = null)
+        {
+            return "\"" + type + "\":{\"minDis\":" + minDis + ",\"maxDis\":" + maxDis + (area == null ? "" : ",\"area\":" + area)
+                + ",\"minHeight\":0,\"maxHeight\":10000,\"sustains\":[30],\"prob\":\"1\"}";
+        }
+
+        // Issue 7: the older AI picks its move state by the distance to its target, the area it
+        // sits in as the target sees it, and whether it faces the target (cross moves need that).
+        [Fact]
+        public void OldAiPicksMoveStateByDistanceAndAngle()
+        {
+            StartBattle();
+            LoadAiConfig(string.Join(",",
+                MoveState("far_top", 2000, 100000),
+                MoveState("near_leftCircle", 0, 1000, "[2,3]"),
+                MoveState("near_rightCircle", 0, 1000, "[6,7]"),
+                MoveState("etc_leftCross", 0, 1000)));
+            UnitManager ai = BuildAi(Camp.Red, new Vector3(0, 1000, 0), 0, OldAi);
+            AIEntity entity = Entity<AIEntity>(ai);
+            UnitManager enemy = BuildAi(Camp.Blue, new Vector3(0, 1000, 3000), 0, OldAi);
+            entity.targetTransform = enemy.transform;
+
+            AIUtilities.ChangeStateByDistance(entity);
+            Assert.IsType<AIMs_far>(entity.sm.getCurrentState());
+
+            // 500 to the target's right, flying away from it: a circle, never a cross.
+            ai.transform.position = new Vector3(500, 1000, 3000);
+            ai.transform.rotation = Quaternion.Euler(0, 90, 0);
+            AIUtilities.ChangeStateByDistance(entity);
+            Assert.IsType<AIMs_near_leftCircle>(entity.sm.getCurrentState());
+            ai.transform.position = new Vector3(-500, 1000, 3000);
+            ai.transform.rotation = Quaternion.Euler(0, -90, 0);
+            AIUtilities.ChangeStateByDistance(entity);
+            Assert.IsType<AIMs_near_rightCircle>(entity.sm.getCurrentState());
+            // Ahead of the target (area 8), no circle fits; facing the target a cross does.
+            ai.transform.position = new Vector3(0, 1000, 3500);
+            ai.transform.rotation = Quaternion.Euler(0, 180, 0);
+            AIUtilities.ChangeStateByDistance(entity);
+            Assert.IsType<AIMs_etc_leftCross>(entity.sm.getCurrentState());
+            EndBattle();
+        }
+
+        // Each frame the AI control runs the AI, which takes the nearest unit of another camp as
+        // its target, and flies the plane forward at the AI's speed. Without camps (melee) every
+        // other unit is an enemy.
+        [Fact]
+        public void AiTargetsNearestEnemyCampAndFliesOn()
+        {
+            StartBattle();
+            LoadAiConfig(MoveState("far_top", 0, 100000));
+            UnitManager ai = BuildAi(Camp.Red, new Vector3(0, 1000, 0), 0, OldAi);
+            UnitManager mate = BuildAi(Camp.Red, new Vector3(0, 1000, 300), 0, OldAi);
+            UnitManager enemy = BuildAi(Camp.Blue, new Vector3(0, 1000, 3000), 0, OldAi);
+            AIEntity entity = Entity<AIEntity>(ai);
+            EngineLoop.RunFrame();
+            Assert.Same(enemy.transform, entity.targetTransform);
+            Assert.True(ai.transform.position.z > 0);
+            Assert.Equal(ai.transform.position.z / Time.deltaTime, entity.CurrentSpeed, 1);
+
+            BattleContext.GameMode = GameMode.SCUFFLE;
+            EngineLoop.RunFrame();
+            Assert.Same(mate.transform, entity.targetTransform);
+            EndBattle();
+        }
+
+        // Damage from the scene: the unit loses HP, and at zero it dies: the result goes out,
+        // the battle forgets it and its object goes; a dead unit takes no more damage.
+        [Fact]
+        public void UnitTakesDamageAndDiesAtZero()
+        {
+            StartBattle();
+            LoadAiConfig(MoveState("far_top", 0, 100000));
+            UnitManager unit = BuildAi(Camp.Blue, new Vector3(0, 1000, 0), 0, OldAi);
+            var results = new List<int>();
+            Messegers.Callback<int, int> onResult = (attacker, suffer) => results.Add(suffer);
+            Messenger<int, int>.AddListener("ApplyResult", onResult);
+            try
+            {
+                unit.ApplyDamage("", 60f);
+                Assert.True(unit.IsAlive);
+                Assert.Equal(0.4f, unit.GetHpRate(), 3);
+                Assert.Empty(results);
+
+                unit.ApplyDamage("", 40f);
+                Assert.False(unit.IsAlive);
+                Assert.Equal(new[] { unit.HashCode }, results);
+                Assert.DoesNotContain(unit, BattleContext.GetAllUnits());
+                unit.ApplyDamage("", 40f);
+                Assert.Equal(0f, (float)unit.Action.HP);
+                Assert.Single(results);
+                EngineLoop.RunFrame();
+                Assert.True(unit == null);
+            }
+            finally { Messenger<int, int>.RemoveListener("ApplyResult", onResult); }
+            EndBattle();
+        }
+    }
+}
