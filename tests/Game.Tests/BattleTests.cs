@@ -34,7 +34,7 @@ namespace Game.Tests
         static void LoadAiConfig(string moveStates)
         {
             CfgDataCollection.GetAIPlaneAttrCfgData(false).LoadConfig("{\"" + OldAi + "\":{\"Attr\":{}},\"" + StableAi + "\":{\"Attr\":{}}}");
-            ((TextCfgData)CfgDataCollection.GetAIActionParaCfgData(false)).LoadConfig("{\"" + OldAi + "\":\"3,5,100,0.7,1,0\"}");
+            ((ITextCfgData)CfgDataCollection.GetAIActionParaCfgData(false)).LoadConfig("{\"" + OldAi + "\":\"3,5,100,0.7,1,0\"}");
             ((AIMoveStateParamCfgData)CfgDataCollection.GetAIMoveStateParamCfgData(false)).Load("{\"states\":{" + moveStates + "}}");
         }
 
@@ -116,6 +116,38 @@ namespace Game.Tests
             ai.transform.rotation = Quaternion.Euler(0, 180, 0);
             AIUtilities.ChangeStateByDistance(entity);
             Assert.IsType<AIMs_etc_leftCross>(entity.sm.getCurrentState());
+            EndBattle();
+        }
+
+        // The stable AI (ids above 20000) lets its state picker choose among the states whose
+        // target need, areas (plane seen from the target, target seen from the plane) and distance
+        // band (cannon range, missile lock range) fit, weighted by the AI's behaviour level.
+        [Fact]
+        public void StableAiPicksStateByBandAndArea()
+        {
+            StartBattle();
+            LoadAiConfig(MoveState("far_top", 0, 100000));
+            ((ITextCfgData)CfgDataCollection.GetAiBehaviourParamCfgData(false)).LoadConfig("{\"-1\":\"behaviourLevel,searchTargetSucProb,releaseDecoyProb,dodgeMissileProb,doubleMissileProb,fireMissileProb\",\"" + StableAi + "\":\"2,1,0,0,0,0\"}");
+            ((ITextCfgData)CfgDataCollection.GetAIStateArgCfgData(false)).LoadConfig("{\"prob\":{\"NoTargetFreeFly\":\"1\",\"FarTrace\":\"1\",\"MidFreeFly\":\"0,1\",\"NearFaceRush\":\"0,1,0\"}}");
+            UnitManager ai = BuildAi(Camp.Red, new Vector3(0, 1000, 0), 0, StableAi);
+            AIStatePicker picker = Entity<AIPlaneEntity>(ai).MajorStateMachine.StatePicker;
+            Assert.Equal(AIPlaneStateType.NoTargetFreeFly, picker.PickAIStateType());
+
+            UnitManager enemy = BuildAi(Camp.Blue, new Vector3(0, 1000, 3000), 180, StableAi);
+            Entity<AIPlaneEntity>(ai).SetAttackTarget(enemy);
+            Assert.Equal(AIPlaneStateType.FarTrace, picker.PickAIStateType());
+            enemy.transform.position = new Vector3(0, 1000, 1500);
+            Assert.Equal(AIPlaneStateType.MidFreeFly, picker.PickAIStateType());
+            enemy.transform.position = new Vector3(0, 1000, 500);
+            Assert.Equal(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
+            // Behind the target the face rush no longer fits; a blocked state waits for its end time.
+            enemy.transform.rotation = Quaternion.identity;
+            Assert.NotEqual(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
+            enemy.transform.rotation = Quaternion.Euler(0, 180, 0);
+            Entity<AIPlaneEntity>(ai).BlockStates[AIPlaneStateType.NearFaceRush] = Time.time + 0.05f;
+            Assert.NotEqual(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
+            EngineLoop.RunFrames(2);
+            Assert.Equal(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
             EndBattle();
         }
 

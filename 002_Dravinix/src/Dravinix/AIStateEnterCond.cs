@@ -3,7 +3,8 @@ namespace Dravinix
     /// <summary>
     /// When the picker may choose a state: whether a target is needed (-1 none, 1 one, 0 either),
     /// the areas allowed for the plane seen from the target (A) and the target seen from the
-    /// plane (B), and the distance range to the target. Areas 1..8 become bits 1..8 of a mask.
+    /// plane (B), and the distance range to the target. Areas 1..8 become bits 1..8 of a mask;
+    /// AREA_ALL is the wildcard mask 0, which also passes without a target.
     /// </summary>
     public class AIStateEnterCond
     {
@@ -27,6 +28,8 @@ namespace Dravinix
         private static int ToMask(int[] areas)
         {
             int mask = 0;
+            if (areas == AREA_ALL)
+                return mask;
             foreach (int area in areas)
                 mask |= 1 << area;
             return mask;
