@@ -33,8 +33,8 @@ namespace Game.Tests
 
         static void LoadAiConfig(string moveStates)
         {
-            CfgDataCollection.GetAIPlaneAttrCfgData(false).LoadConfig("{\"" + OldAi + "\":{\"Attr\":{}},\"" + StableAi + "\":{\"Attr\":{}}}");
-            ((ITextCfgData)CfgDataCollection.GetAIActionParaCfgData(false)).LoadConfig("{\"" + OldAi + "\":\"3,5,100,0.7,1,0\"}");
+            CfgDataCollection.GetAIPlaneAttrCfgData(false).LoadConfig("{\"" + OldAi + "\":{\"Attr\":{\"54\":2000,\"10\":30}},\"" + StableAi + "\":{\"Attr\":{}}}");
+            ((ITextCfgData)CfgDataCollection.GetAIActionParaCfgData(false)).LoadConfig("{\"" + OldAi + "\":\"3,5,0,0,1,0\"}");
             ((AIMoveStateParamCfgData)CfgDataCollection.GetAIMoveStateParamCfgData(false)).Load("{\"states\":{" + moveStates + "}}");
         }
 
@@ -149,6 +149,37 @@ namespace Game.Tests
             EngineLoop.RunFrames(2);
             Assert.Equal(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
             EndBattle();
+        }
+
+        // The older AI searches its target and attacks once it sees it: inside the missile lock
+        // range (AI config) and the reaction cone off its nose; the cannon when it is close.
+        [Fact]
+        public void OldAiAttacksTargetInLockRangeAndCone()
+        {
+            StartBattle();
+            LoadAiConfig(MoveState("far_top", 0, 100000));
+            Assert.IsType<MissileFireState>(FirstAttack(new Vector3(0, 1000, 1800)));
+            Assert.IsType<CannonFireState>(FirstAttack(new Vector3(0, 1000, 1000)));
+            Assert.IsType<SearchTargetState>(FirstAttack(new Vector3(0, 1000, 2500)));
+            Assert.IsType<SearchTargetState>(FirstAttack(new Vector3(1000, 1000, 1000)));
+            EndBattle();
+        }
+
+        // The AI's state once its first search wait (up to 8 s) is over, with a still target.
+        static State FirstAttack(Vector3 targetPosition)
+        {
+            UnitManager ai = BuildAi(Camp.Red, new Vector3(0, 1000, 0), 0, OldAi);
+            UnitManager target = Build<AIPlaneHierarchyKeeper, AIPlaneAction>(Camp.Blue, targetPosition, 0);
+            EngineLoop.RunFrame();
+            Assert.IsType<SearchTargetState>(Entity<AIEntity>(ai).sm.getCurrentState());
+            ai.transform.position = new Vector3(0, 1000, 0);
+            EngineLoop.FrameStep = 9f;
+            EngineLoop.RunFrame();
+            EngineLoop.FrameStep = 1f / 30f;
+            State state = Entity<AIEntity>(ai).sm.getCurrentState();
+            Object.DestroyImmediate(ai.gameObject);
+            Object.DestroyImmediate(target.gameObject);
+            return state;
         }
 
         // Each frame the AI control runs the AI, which takes the nearest unit of another camp as
