@@ -182,6 +182,62 @@ namespace Game.Tests
             return state;
         }
 
+        // The player's flight as ExecuteOrder drives it each frame: the brake slows the plane to
+        // its minimum speed and no lower, letting go eases it back to normal; a boost needs energy
+        // and without any falls back to normal power.
+        [Fact]
+        public void FlightBrakesToMinimumAndBoostNeedsEnergy()
+        {
+            StartBattle();
+            GameObject go = new GameObject("Player");
+            var keeper = go.AddComponent<PlayerPlaneHierarchyKeeper>();
+            go.AddComponent<PlayerPlaneAction>().enabled = keeper.enabled = false;
+            FlyController fly = keeper.FlyController = go.AddComponent<FlyController>();
+            fly.Keeper = keeper;
+            fly.modelTrans = fly.modelAeroTrans = new GameObject("Fighter").transform;
+            fly.cameraParentTrans = new GameObject("CameraOffset").transform;
+            fly.cameraTrans = fly.cameraAeroTrans = new GameObject("Camera").transform;
+            fly.modelTrans.SetParent(go.transform, false);
+            fly.cameraParentTrans.SetParent(go.transform, false);
+            fly.cameraTrans.SetParent(fly.cameraParentTrans, false);
+            fly.flyParams = new FlyParams { planeMinSpeed = 150, planeSpeed = 180, planeMaxSpeed = 220 };
+            fly.inputSystem = new InputSystemEF { inputAcceleration = new InputAcceleration() };
+            fly.flySystem = new FlySystem();
+            fly.balanceSystem = new BalanceSystem();
+            fly.pilotSystem = new AutoPilotSystem();
+            fly.powerSystem = new PowerSystem();
+            fly.followSystem = new CameraFollowSystem();
+            fly.aeroManager = new AeroManager();
+            fly.DoStart();
+            System.Func<float> fly2s = () =>
+            {
+                float slowest = float.MaxValue;
+                for (int i = 0; i < 60; i++)
+                {
+                    EngineLoop.RunFrame();
+                    fly.DoUpdate();
+                    slowest = Mathf.Min(slowest, fly.powerSystem.currentSpeed);
+                }
+                return slowest;
+            };
+
+            Messenger<bool>.Broadcast("DownSpeedAction", true);
+            Assert.Equal(150f, fly2s(), 2);
+            Assert.Equal(150f, (float)fly.powerSystem.currentSpeed, 2);
+            Messenger<bool>.Broadcast("DownSpeedAction", false);
+            fly2s();
+            Assert.Equal(180f, (float)fly.powerSystem.currentSpeed, 0);
+            Assert.True(go.transform.position.z > 500f);
+
+            Messenger<bool>.Broadcast("UpSpeedAction", true);
+            fly2s();
+            Assert.Equal(PowerState.Normal, fly.powerState);
+            Assert.Equal(180f, (float)fly.powerSystem.currentSpeed, 0);
+            Object.DestroyImmediate(go);
+            Object.DestroyImmediate(TextManager.Inst.gameObject);
+            EndBattle();
+        }
+
         // Each frame the AI control runs the AI, which takes the nearest unit of another camp as
         // its target, and flies the plane forward at the AI's speed. Without camps (melee) every
         // other unit is an enemy.
