@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    // The battle: AI planes, units and damage, missile locks, flight and the mode controllers.
+    // The battle: AI planes (both AI kinds), units, camps and damage, AI lock range, flight.
     [Collection("Engine")]
     public class BattleTests
     {
@@ -39,7 +39,7 @@ namespace Game.Tests
         }
 
         // A unit built the way GameObjectCreator builds one: its objects, then UnitManager.BuildUnit.
-        static UnitManager Build<TKeeper, TAction>(Camp camp, Vector3 position, float yaw, int aiId = 0, float hp = 100f)
+        static UnitManager Build<TKeeper, TAction>(Camp camp, Vector3 position, float yaw, int aiId = 0)
             where TKeeper : UnitHierarchyKeeper where TAction : UnitActionBase
         {
             GameObject go = new GameObject(typeof(TAction).Name);
@@ -59,7 +59,7 @@ namespace Game.Tests
                 [(byte)HashCodeMgr.NetEventParam.Index.Position] = position,
                 [(byte)HashCodeMgr.NetEventParam.Index.EulerAngles] = new Vector3(0, yaw, 0),
                 [(byte)HashCodeMgr.NetEventParam.Index.AiType] = aiId,
-                [(byte)HashCodeMgr.NetEventParam.Index.PlaneProperty] = new Dravinix.PlaneProperty { HP = hp, MinSpeed = 100, NormalSpeed = 200, MaxSpeed = 300, RotateSpeed = 40 },
+                [(byte)HashCodeMgr.NetEventParam.Index.PlaneProperty] = new Dravinix.PlaneProperty { HP = 100, MinSpeed = 100, NormalSpeed = 200, MaxSpeed = 300, RotateSpeed = 40 },
                 [(byte)HashCodeMgr.NetEventParam.Index.CannonProperty] = new CannonProperty { Distance = 800 },
                 [(byte)HashCodeMgr.NetEventParam.Index.MissileProperty] = new Dravinix.MissileProperty { LockDistance = 2000, ReloadTime = 5 },
             };
@@ -209,7 +209,7 @@ namespace Game.Tests
             fly.followSystem = new CameraFollowSystem();
             fly.aeroManager = new AeroManager();
             fly.DoStart();
-            System.Func<float> fly2s = () =>
+            System.Func<float> TwoSeconds = () =>
             {
                 float slowest = float.MaxValue;
                 for (int i = 0; i < 60; i++)
@@ -222,15 +222,15 @@ namespace Game.Tests
             };
 
             Messenger<bool>.Broadcast("DownSpeedAction", true);
-            Assert.Equal(150f, fly2s(), 2);
+            Assert.Equal(150f, TwoSeconds(), 2);
             Assert.Equal(150f, (float)fly.powerSystem.currentSpeed, 2);
             Messenger<bool>.Broadcast("DownSpeedAction", false);
-            fly2s();
+            TwoSeconds();
             Assert.Equal(180f, (float)fly.powerSystem.currentSpeed, 0);
             Assert.True(go.transform.position.z > 500f);
 
             Messenger<bool>.Broadcast("UpSpeedAction", true);
-            fly2s();
+            TwoSeconds();
             Assert.Equal(PowerState.Normal, fly.powerState);
             Assert.Equal(180f, (float)fly.powerSystem.currentSpeed, 0);
             Object.DestroyImmediate(go);
