@@ -17,4 +17,13 @@ public class PageParam : Dictionary<string, object>
         }
         return param;
     }
+
+    /// <summary>
+    /// A key set to null counts as not given (ConfirmPage.Show nulls the keys of the other button form).
+    /// </summary>
+    public new bool ContainsKey(string key)
+    {
+        object value;
+        return TryGetValue(key, out value) && value != null;
+    }
 }

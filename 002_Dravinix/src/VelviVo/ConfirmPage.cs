@@ -176,8 +176,8 @@ namespace VelviVo
         }
 
         /// <summary>
-        /// One-button form; the left/right keys are written as null rather than removed, so
-        /// ContainsKey stays true for them in OnBringIn.
+        /// One-button form; the left/right keys are written as null, which OnBringIn takes as not
+        /// given.
         /// </summary>
         public static void Show(string title, string message, string centerBtnTxt, Action btnEvtHandle,
             bool closeVisible = true, bool cancelable = true, PageParam pageParam = null)
@@ -252,8 +252,7 @@ namespace VelviVo
 
         /// <summary>
         /// Button count is resolved in order: default 1, then explicit "btnNum", then 1 if any
-        /// center key exists, then 2 if any left/right key exists. The last matching rule wins, so
-        /// any present left/right key (even with a null value) forces two buttons.
+        /// center key is given, then 2 if any left/right key is given. The last matching rule wins.
         /// </summary>
         public override void OnBringIn()
         {
@@ -292,8 +291,6 @@ namespace VelviVo
 
             if (BtnNum == 1)
             {
-                // The key is checked for presence, not for a null value, so a stored null is
-                // passed to LanguageManager instead of falling back to "Ok".
                 CenterBtnTxt = Param.ContainsKey("centerBtnTxt")
                     ? LanguageManager.GetValue((string)Param["centerBtnTxt"])
                     : LanguageManager.GetValue("Ok");

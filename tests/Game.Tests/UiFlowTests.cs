@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using GameFramework;
+using UIBinding;
+using UnityEngine;
+using VelviVo;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The UI flow: the start scene Level0, game pages with their bindings, page hand-over rules,
+    // the server clock and tips.
+    [Collection("Engine")]
+    public class UiFlowTests
+    {
+        static void Release<T>() where T : MonoSingleton<T>
+        {
+            if (MonoSingleton<T>.Exist()) Object.DestroyImmediate(MonoSingleton<T>.Inst.gameObject);
+        }
+
+        // A page prefab as the ui/prefabs bundle holds it: an inactive object with the page.
+        static T PagePrefab<T>(string name) where T : AbstractPage
+        {
+            var prefab = new GameObject(name, typeof(RectTransform));
+            prefab.SetActive(false);
+            return prefab.AddComponent<T>();
+        }
+
+        // A loopback update server: answers the version check and the asset check.
+        static HttpListener UpdateServer(string versionAnswer, string assetAnswer, out string url)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+            l.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = server.GetContext(); } catch (Exception) { return; }
+                    byte[] bytes = Encoding.UTF8.GetBytes(ctx.Request.Url.AbsolutePath.Contains("version") ? versionAnswer : assetAnswer);
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return server;
+        }
+
+        static byte[] Bundle(string entry, string text)
+        {
+            var zip = new MemoryStream();
+            using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            using (var w = new StreamWriter(archive.CreateEntry(entry).Open()))
+                w.Write(text);
+            return zip.ToArray();
+        }
+
+        // The data of an installed app in a fresh data folder: the HardCode resource with the
+        // bundle key, the synced bundles (manifest and the encrypted config bundle holding the
+        // update settings).
+        static void InstallApp(string url)
+        {
+            Application.DataFolder = Path.Combine(Path.GetTempPath(), "UiFlowTests-" + Guid.NewGuid().ToString("N"));
+            PlayerPrefs.DeleteAll();
+            Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources"));
+            File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "HardCode.asset.json"),
+                "{\"_assetBundle\":\"" + DESEncryption.Encrypt("bundleK1", "HardCode") + "\"}");
+            string dir = Path.Combine(Application.persistentDataPath, "Windows");
+            Directory.CreateDirectory(Path.Combine(dir, "encrypted"));
+            File.WriteAllText(Path.Combine(dir, "Windows"), "{\"Builds\":[{\"AssetBundleName\":\"encrypted/scriptableconfig\"},{\"AssetBundleName\":\"audio\"}]}");
+            File.WriteAllBytes(Path.Combine(dir, "encrypted", "scriptableconfig"), DESEncryption.Encrypt(Bundle("AppUpdateSettings.asset.json",
+                "{\"VersionUpdate\":\"" + url + "version\",\"AssetUpdate\":\"" + url + "asset\",\"Timeout\":5}"), HardCode.AssetBundle));
+            File.WriteAllBytes(Path.Combine(dir, "audio"), Bundle("AudioConfig.json", "{}"));
+            PlayerPrefs.SetInt("StreamingAssetsSynced", 1);
+            PlayerPrefs.SetInt("StreamingAssetsUncompressed", 1);
+        }
+
+        // The Level0 scene object: Level0 with its AppUpdateMgr and the loading page prefab.
+        static Level0 BuildLevel0()
+        {
+            var go = new GameObject("Level0");
+            go.SetActive(false);
+            var level0 = go.AddComponent<Level0>();
+            level0.AppUpdateMgr = go.AddComponent<AppUpdateMgr>();
+            level0.LoadingPagePrefab = PagePrefab<LoadingPage>("LoadingPage").gameObject;
+            go.SetActive(true);
+            return level0;
+        }
+
+        static void RunUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+        }
+
+        static void CleanUpStart(Level0 level0, string dataFolder, Action<JsonRPCParam, JsonRPCResult> processer)
+        {
+            Object.DestroyImmediate(level0.LoadingPagePrefab);
+            Object.DestroyImmediate(level0.gameObject);
+            Release<PageCache>();
+            Release<TempData>();
+            Release<XLuaEnvManager>();
+            Release<LanguageManager>();
+            var unload = ABManager.Unload();
+            while (unload.MoveNext()) { }
+            Object.DestroyImmediate(Object.FindObjectOfType<ABManager>().gameObject);
+            AsyncJsonRPC.ResultProcesser = processer;
+            PlayerPrefs.DeleteAll();
+            string temp = Application.DataFolder;
+            Application.DataFolder = dataFolder;
+            Directory.Delete(temp, true);
+        }
+
+        // The start: Level0 wires the loaders, shows the loading page, syncs the bundles and asks
+        // the update server; an offered new version stops the bar and shows the ConfirmPage whose
+        // button opens the download address.
+        [Fact]
+        public void StartShowsLoadingPageAndOffersNewVersion()
+        {
+            string dataFolder = Application.DataFolder;
+            var processer = AsyncJsonRPC.ResultProcesser;
+            using var server = UpdateServer("{\"Upgrade\":true,\"Url\":\"http://example.invalid/app.apk\"}", "", out string url);
+            InstallApp(url);
+            Level0 level0 = BuildLevel0();
+            try
+            {
+                Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), PageMgr.PageLoader);
+                Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), UGUIItemCollectionBinding.PrefabLoader);
+                Assert.Equal(new Func<string, Sprite>(SpriteCache.Get), UGUIImageBinding.SpriteLoader);
+                Assert.Equal(new Func<string, object[], string>(LanguageManager.GetValue), TextBinding.I18NModifier);
+                // The ui/prefabs bundle holds prefabs, which the engine stand-in cannot read: the
+                // test hands over the page prefab in its place.
+                ConfirmPage confirmPrefab = PagePrefab<ConfirmPage>("ConfirmPage");
+                PageMgr.PageLoader = name => name == "ConfirmPage" ? confirmPrefab.gameObject : null;
+
+                EngineLoop.RunFrames(3);
+                var loading = (LoadingPage)PageMgr.GetPage("LoginPage");
+                Assert.True(loading.Shown);
+                Assert.True(loading.LoadingProgress > 0);
+                RunUntil(() => PageMgr.IsPageActice("ConfirmPage"));
+                var confirm = (ConfirmPage)PageMgr.GetPage("ConfirmPage");
+                Assert.Equal("VersionUpgradeTitle", confirm.Title);
+                Assert.Equal("Ok", confirm.CenterBtnTxt);
+                float stopped = loading.LoadingProgress;
+                EngineLoop.RunFrames(3);
+                Assert.Equal(stopped, loading.LoadingProgress);
+
+                string opened = null;
+#pragma warning disable CS0618
+                Application.RegisterLogCallback((text, stack, type) => { if (text.StartsWith("OpenURL: ")) opened = text.Substring(9); });
+                confirm.OnTapCenterBtn();
+                Application.RegisterLogCallback(null);
+#pragma warning restore CS0618
+                Assert.Equal("http://example.invalid/app.apk", opened);
+                Object.DestroyImmediate(confirmPrefab.gameObject);
+            }
+            finally
+            {
+                CleanUpStart(level0, dataFolder, processer);
+            }
+        }
+    }
+}
