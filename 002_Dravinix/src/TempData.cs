@@ -7,6 +7,12 @@ public class TempData : MonoSingleton<TempData>
 {
     readonly Dictionary<string, object> _data = new Dictionary<string, object>();
 
+    // Kept across scene loads, as it hands values on to the next scene.
+    protected override void Construct()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     public void Put(string key, object value)
     {
         _data[key] = value;

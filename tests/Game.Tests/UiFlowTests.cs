@@ -85,39 +85,51 @@ namespace Game.Tests
             PlayerPrefs.SetInt("StreamingAssetsUncompressed", 1);
         }
 
-        // The Level0 scene object: Level0 with its AppUpdateMgr and the loading page prefab.
-        static Level0 BuildLevel0()
+        // Runs the start scene, as its object holds Level0 with its AppUpdateMgr and the loading
+        // page prefab, on an installed app against a loopback update server.
+        static void RunStart(string versionAnswer, string assetAnswer, Action<ConfirmPage> run)
         {
+            string dataFolder = Application.DataFolder;
+            var processer = AsyncJsonRPC.ResultProcesser;
+            using var server = UpdateServer(versionAnswer, assetAnswer, out string url);
+            InstallApp(url);
             var go = new GameObject("Level0");
             go.SetActive(false);
             var level0 = go.AddComponent<Level0>();
             level0.AppUpdateMgr = go.AddComponent<AppUpdateMgr>();
-            level0.LoadingPagePrefab = PagePrefab<LoadingPage>("LoadingPage").gameObject;
-            go.SetActive(true);
-            return level0;
+            GameObject loadingPrefab = level0.LoadingPagePrefab = PagePrefab<LoadingPage>("LoadingPage").gameObject;
+            GameObject confirmPrefab = PagePrefab<ConfirmPage>("ConfirmPage").gameObject;
+            try
+            {
+                go.SetActive(true);
+                Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), PageMgr.PageLoader);
+                // The ui/prefabs bundle holds prefabs, which the engine stand-in cannot read: the
+                // test hands over the page prefab in its place.
+                PageMgr.PageLoader = name => name == "ConfirmPage" ? confirmPrefab : null;
+                run(confirmPrefab.GetComponent<ConfirmPage>());
+            }
+            finally
+            {
+                foreach (var o in new[] { go, loadingPrefab, confirmPrefab }) Object.DestroyImmediate(o);
+                Release<PageCache>();
+                Release<TempData>();
+                Release<XLuaEnvManager>();
+                Release<LanguageManager>();
+                var unload = ABManager.Unload();
+                while (unload.MoveNext()) { }
+                Object.DestroyImmediate(Object.FindObjectOfType<ABManager>().gameObject);
+                AsyncJsonRPC.ResultProcesser = processer;
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                PlayerPrefs.DeleteAll();
+                string temp = Application.DataFolder;
+                Application.DataFolder = dataFolder;
+                Directory.Delete(temp, true);
+            }
         }
 
         static void RunUntil(Func<bool> done)
         {
             for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
-        }
-
-        static void CleanUpStart(Level0 level0, string dataFolder, Action<JsonRPCParam, JsonRPCResult> processer)
-        {
-            Object.DestroyImmediate(level0.LoadingPagePrefab);
-            Object.DestroyImmediate(level0.gameObject);
-            Release<PageCache>();
-            Release<TempData>();
-            Release<XLuaEnvManager>();
-            Release<LanguageManager>();
-            var unload = ABManager.Unload();
-            while (unload.MoveNext()) { }
-            Object.DestroyImmediate(Object.FindObjectOfType<ABManager>().gameObject);
-            AsyncJsonRPC.ResultProcesser = processer;
-            PlayerPrefs.DeleteAll();
-            string temp = Application.DataFolder;
-            Application.DataFolder = dataFolder;
-            Directory.Delete(temp, true);
         }
 
         // The start: Level0 wires the loaders, shows the loading page, syncs the bundles and asks
@@ -126,22 +138,11 @@ namespace Game.Tests
         [Fact]
         public void StartShowsLoadingPageAndOffersNewVersion()
         {
-            string dataFolder = Application.DataFolder;
-            var processer = AsyncJsonRPC.ResultProcesser;
-            using var server = UpdateServer("{\"Upgrade\":true,\"Url\":\"http://example.invalid/app.apk\"}", "", out string url);
-            InstallApp(url);
-            Level0 level0 = BuildLevel0();
-            try
+            RunStart("{\"Upgrade\":true,\"Url\":\"http://example.invalid/app.apk\"}", "", _ =>
             {
-                Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), PageMgr.PageLoader);
                 Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), UGUIItemCollectionBinding.PrefabLoader);
                 Assert.Equal(new Func<string, Sprite>(SpriteCache.Get), UGUIImageBinding.SpriteLoader);
                 Assert.Equal(new Func<string, object[], string>(LanguageManager.GetValue), TextBinding.I18NModifier);
-                // The ui/prefabs bundle holds prefabs, which the engine stand-in cannot read: the
-                // test hands over the page prefab in its place.
-                ConfirmPage confirmPrefab = PagePrefab<ConfirmPage>("ConfirmPage");
-                PageMgr.PageLoader = name => name == "ConfirmPage" ? confirmPrefab.gameObject : null;
-
                 EngineLoop.RunFrames(3);
                 var loading = (LoadingPage)PageMgr.GetPage("LoginPage");
                 Assert.True(loading.Shown);
@@ -149,6 +150,7 @@ namespace Game.Tests
                 RunUntil(() => PageMgr.IsPageActice("ConfirmPage"));
                 var confirm = (ConfirmPage)PageMgr.GetPage("ConfirmPage");
                 Assert.Equal("VersionUpgradeTitle", confirm.Title);
+                Assert.Equal(1, confirm.BtnNum);
                 Assert.Equal("Ok", confirm.CenterBtnTxt);
                 float stopped = loading.LoadingProgress;
                 EngineLoop.RunFrames(3);
@@ -161,12 +163,38 @@ namespace Game.Tests
                 Application.RegisterLogCallback(null);
 #pragma warning restore CS0618
                 Assert.Equal("http://example.invalid/app.apk", opened);
-                Object.DestroyImmediate(confirmPrefab.gameObject);
-            }
-            finally
+            });
+        }
+
+        // Start rules: offline, the disconnect page is shown once and the checks wait; online, it
+        // goes and the asset update waits for the player's consent before Level1 is loaded.
+        [Fact]
+        public void StartWaitsForNetworkAndAssetUpdateConsent()
+        {
+            EngineLoop.RegisterScene("Level1", () => { });
+            RunStart("{\"Upgrade\":false}", "{\"totalSize\":2048,\"downloadList\":{\"Windows_ui_new\":{\"md5\":\"0\",\"size\":2048}}}", _ =>
             {
-                CleanUpStart(level0, dataFolder, processer);
-            }
+                Application.internetReachability = NetworkReachability.NotReachable;
+                RunUntil(() => PageMgr.IsPageActice("ConfirmPage"));
+                var confirm = (ConfirmPage)PageMgr.GetPage("ConfirmPage");
+                PageParam shown = confirm.Param;
+                Assert.Equal("ConnectFailed", confirm.Title);
+                EngineLoop.RunFrames(5);
+                Assert.Same(shown, confirm.Param);
+
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                RunUntil(() => confirm.Shown && confirm.Param != shown);
+                Assert.Equal("AssetUpdateTitle", confirm.Title);
+                Assert.Equal(2, confirm.BtnNum);
+                Assert.Equal("Update", confirm.RightBtnTxt);
+                EngineLoop.RunFrames(30);
+                Assert.NotEqual("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+                confirm.OnTapRightBtn();
+                RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level1");
+                Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.True(MonoSingletonAC<TempData>.Inst.Has("LoadingTip"));
+            });
         }
     }
 }
