@@ -7,7 +7,10 @@ using System.Text;
 using System.Threading;
 using GameFramework;
 using UIBinding;
+using System.Collections.Generic;
+using Dravinix;
 using UnityEngine;
+using UnityEngine.UI;
 using VelviVo;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -30,6 +33,20 @@ namespace Game.Tests
             var prefab = new GameObject(name, typeof(RectTransform));
             prefab.SetActive(false);
             return prefab.AddComponent<T>();
+        }
+
+        static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        static void ResetPages()
+        {
+            if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
+            Release<PageCache>();
+            EngineLoop.RunFrame();
         }
 
         // A loopback update server: answers the version check and the asset check.
@@ -195,6 +212,106 @@ namespace Game.Tests
                 Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.True(MonoSingletonAC<TempData>.Inst.Has("LoadingTip"));
             });
+        }
+    
+        // ConfirmPage: its bound close button follows the model; the tapped button's action runs
+        // once the page has played its closing tween; a close tap runs no action, and does nothing
+        // on a page that is not cancelable.
+        [Fact]
+        public void ConfirmPageRunsTappedActionOnceClosed()
+        {
+            ResetPages();
+            ConfirmPage prefab = PagePrefab<ConfirmPage>("ConfirmPage");
+            prefab.gameObject.AddComponent<CanvasGroup>();
+            prefab.gameObject.AddComponent<PageAlphaTweener>().Reset();
+            GameObject close = Child(prefab.transform, "Close");
+            close.AddComponent<Button>();
+            close.AddComponent<UGUIInteractableBinding>().Path = "Cancelable";
+            var closeAlpha = close.AddComponent<UGUIActiveAlphaBinding>();
+            closeAlpha.CanvasGroup = close.AddComponent<CanvasGroup>();
+            closeAlpha.Path = "CloseVisible";
+            Child(prefab.transform, "Right").AddComponent<Button>();
+            PageMgr.PageLoader = name => name == "ConfirmPage" ? prefab.gameObject : null;
+            var page = (ConfirmPage)PageMgr.GetPage("ConfirmPage");
+            Button closeButton = page.transform.Find("Close").GetComponent<Button>();
+            closeButton.onClick.AddListener(page.OnTapClose);
+            page.transform.Find("Right").GetComponent<Button>().onClick.AddListener(page.OnTapRightBtn);
+            var log = new List<string>();
+
+            ConfirmPage.Show("T", "M", "No", () => log.Add("left"), "Yes", () => log.Add("right"), false, false);
+            Assert.Equal(2, page.BtnNum);
+            Assert.Equal("Yes", page.RightBtnTxt);
+            Assert.False(closeButton.interactable);
+            Assert.Equal(0f, closeButton.GetComponent<CanvasGroup>().alpha);
+            closeButton.onClick.Invoke();
+            Assert.True(page.Shown);
+            page.transform.Find("Right").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrame();
+            Assert.Empty(log);
+            Assert.True(page.gameObject.activeSelf);
+            EngineLoop.RunFrames(10);
+            Assert.False(page.gameObject.activeSelf);
+            Assert.Equal(new[] { "right" }, log);
+
+            ConfirmPage.Show("T", "M", "Ok", () => log.Add("center"));
+            Assert.Equal(1, page.BtnNum);
+            Assert.True(closeButton.interactable);
+            Assert.Equal(1f, closeButton.GetComponent<CanvasGroup>().alpha);
+            closeButton.onClick.Invoke();
+            EngineLoop.RunFrames(10);
+            Assert.False(page.Shown);
+            Assert.Equal(new[] { "right" }, log);
+            ResetPages();
+            Object.DestroyImmediate(prefab.gameObject);
+        }
+
+        // The reward pop-up lists the rewards it is handed through its item collection binding,
+        // shows them one after another, a first tap shows the rest at once, a second closes it.
+        [Fact]
+        public void RewardPopupListsRewardsAndRevealsThemInTurn()
+        {
+            ResetPages();
+            var sprites = new Dictionary<string, Sprite>();
+            UGUIImageBinding.SpriteLoader = name => sprites.TryGetValue(name, out Sprite s) ? s : sprites[name] = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            var item = new GameObject("RewardItem", typeof(RectTransform));
+            item.AddComponent<Image>();
+            item.AddComponent<UGUIImageBinding>().Path = "Target.Icon";
+            var shown = item.AddComponent<UGUIActiveAlphaBinding>();
+            shown.CanvasGroup = item.AddComponent<CanvasGroup>();
+            shown.Path = "ShowContent";
+            UGUIItemCollectionBinding.PrefabLoader = path => path == "RewardItem" ? item : null;
+            PopPage_ShowReward prefab = PagePrefab<PopPage_ShowReward>("PopPage_ShowReward");
+            prefab.scroll = Child(prefab.transform, "Scroll").AddComponent<ScrollRect>();
+            GameObject grid = Child(prefab.scroll.transform, "Content");
+            prefab.scroll.content = (RectTransform)grid.transform;
+            var list = grid.AddComponent<UGUIItemCollectionBinding>();
+            list.Path = "RewardList";
+            list.PrefabPath = "RewardItem";
+            PageMgr.PageLoader = name => name == "PopPage_ShowReward" ? prefab.gameObject : null;
+
+            var rewards = new List<ChestRewardResponseItem> { new ChestRewardResponseItem { resId = "gold", amount = 500 }, new ChestRewardResponseItem { resId = "diamond", amount = 20 } };
+            var page = (PopPage_ShowReward)PageMgr.ShowPopPage("PopPage_ShowReward", PageParam.Hash("rewardList", rewards));
+            Transform items = page.scroll.content;
+            Assert.Equal(2, items.childCount);
+            Assert.Same(sprites["Icon_Gold"], items.GetChild(0).GetComponent<Image>().sprite);
+            Assert.Same(sprites["Icon_Diamond"], items.GetChild(1).GetComponent<Image>().sprite);
+            Assert.Equal(20, page.RewardList.GetItem(1).Amt);
+            Func<int, float> alpha = i => items.GetChild(i).GetComponent<CanvasGroup>().alpha;
+            Assert.Equal(0f, alpha(0));
+            EngineLoop.RunFrames(9);
+            Assert.Equal(1f, alpha(0));
+            Assert.Equal(0f, alpha(1));
+
+            page.OnTapClose();
+            EngineLoop.RunFrames(7);
+            Assert.True(page.Shown);
+            Assert.Equal(1f, alpha(1));
+            page.OnTapClose();
+            Assert.False(page.gameObject.activeSelf);
+            Assert.Empty(page.Param);
+            ResetPages();
+            Object.DestroyImmediate(prefab.gameObject);
+            Object.DestroyImmediate(item);
         }
     }
 }
