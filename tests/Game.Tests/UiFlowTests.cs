@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -6,10 +7,10 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using GameFramework;
-using UIBinding;
-using System.Collections.Generic;
 using Dravinix;
+using UIBinding;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VelviVo;
 using Xunit;
@@ -17,8 +18,8 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    // The UI flow: the start scene Level0, game pages with their bindings, page hand-over rules,
-    // the server clock and tips.
+    // The UI flow: the start scene Level0, game pages with their bindings, going back between
+    // pages, and the server clock.
     [Collection("Engine")]
     public class UiFlowTests
     {
@@ -104,7 +105,7 @@ namespace Game.Tests
 
         // Runs the start scene, as its object holds Level0 with its AppUpdateMgr and the loading
         // page prefab, on an installed app against a loopback update server.
-        static void RunStart(string versionAnswer, string assetAnswer, Action<ConfirmPage> run)
+        static void RunStart(string versionAnswer, string assetAnswer, Action run)
         {
             string dataFolder = Application.DataFolder;
             var processer = AsyncJsonRPC.ResultProcesser;
@@ -123,12 +124,12 @@ namespace Game.Tests
                 // The ui/prefabs bundle holds prefabs, which the engine stand-in cannot read: the
                 // test hands over the page prefab in its place.
                 PageMgr.PageLoader = name => name == "ConfirmPage" ? confirmPrefab : null;
-                run(confirmPrefab.GetComponent<ConfirmPage>());
+                run();
             }
             finally
             {
+                ResetPages();
                 foreach (var o in new[] { go, loadingPrefab, confirmPrefab }) Object.DestroyImmediate(o);
-                Release<PageCache>();
                 Release<TempData>();
                 Release<XLuaEnvManager>();
                 Release<LanguageManager>();
@@ -155,7 +156,7 @@ namespace Game.Tests
         [Fact]
         public void StartShowsLoadingPageAndOffersNewVersion()
         {
-            RunStart("{\"Upgrade\":true,\"Url\":\"http://example.invalid/app.apk\"}", "", _ =>
+            RunStart("{\"Upgrade\":true,\"Url\":\"http://example.invalid/app.apk\"}", "", () =>
             {
                 Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), UGUIItemCollectionBinding.PrefabLoader);
                 Assert.Equal(new Func<string, Sprite>(SpriteCache.Get), UGUIImageBinding.SpriteLoader);
@@ -189,7 +190,7 @@ namespace Game.Tests
         public void StartWaitsForNetworkAndAssetUpdateConsent()
         {
             EngineLoop.RegisterScene("Level1", () => { });
-            RunStart("{\"Upgrade\":false}", "{\"totalSize\":2048,\"downloadList\":{\"Windows_ui_new\":{\"md5\":\"0\",\"size\":2048}}}", _ =>
+            RunStart("{\"Upgrade\":false}", "{\"totalSize\":2048,\"downloadList\":{\"Windows_ui_new\":{\"md5\":\"0\",\"size\":2048}}}", () =>
             {
                 Application.internetReachability = NetworkReachability.NotReachable;
                 RunUntil(() => PageMgr.IsPageActice("ConfirmPage"));
@@ -205,15 +206,15 @@ namespace Game.Tests
                 Assert.Equal(2, confirm.BtnNum);
                 Assert.Equal("Update", confirm.RightBtnTxt);
                 EngineLoop.RunFrames(30);
-                Assert.NotEqual("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.NotEqual("Level1", SceneManager.GetActiveScene().name);
 
                 confirm.OnTapRightBtn();
-                RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Level1");
-                Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                RunUntil(() => SceneManager.GetActiveScene().name == "Level1");
+                Assert.Equal("Level1", SceneManager.GetActiveScene().name);
                 Assert.True(MonoSingletonAC<TempData>.Inst.Has("LoadingTip"));
             });
         }
-    
+
         // ConfirmPage: its bound close button follows the model; the tapped button's action runs
         // once the page has played its closing tween; a close tap runs no action, and does nothing
         // on a page that is not cancelable.
@@ -235,7 +236,8 @@ namespace Game.Tests
             var page = (ConfirmPage)PageMgr.GetPage("ConfirmPage");
             Button closeButton = page.transform.Find("Close").GetComponent<Button>();
             closeButton.onClick.AddListener(page.OnTapClose);
-            page.transform.Find("Right").GetComponent<Button>().onClick.AddListener(page.OnTapRightBtn);
+            Button rightButton = page.transform.Find("Right").GetComponent<Button>();
+            rightButton.onClick.AddListener(page.OnTapRightBtn);
             var log = new List<string>();
 
             ConfirmPage.Show("T", "M", "No", () => log.Add("left"), "Yes", () => log.Add("right"), false, false);
@@ -245,7 +247,7 @@ namespace Game.Tests
             Assert.Equal(0f, closeButton.GetComponent<CanvasGroup>().alpha);
             closeButton.onClick.Invoke();
             Assert.True(page.Shown);
-            page.transform.Find("Right").GetComponent<Button>().onClick.Invoke();
+            rightButton.onClick.Invoke();
             EngineLoop.RunFrame();
             Assert.Empty(log);
             Assert.True(page.gameObject.activeSelf);
@@ -312,6 +314,77 @@ namespace Game.Tests
             ResetPages();
             Object.DestroyImmediate(prefab.gameObject);
             Object.DestroyImmediate(item);
+        }
+
+        // A page with a model: the gift-code page shows its hint, the typed code reaches the model
+        // through the two-way input binding, and the model's close tap closes the page.
+        [Fact]
+        public void CouponPageTakesTypedCodeAndClosesThroughItsModel()
+        {
+            ResetPages();
+            CouponPage prefab = PagePrefab<CouponPage>("CouponPage");
+            var input = Child(prefab.transform, "Code").AddComponent<InputField>();
+            input.gameObject.AddComponent<UGUIInputBinding>().Path = "StandardModel.Code";
+            PageMgr.PageLoader = name => name == "CouponPage" ? prefab.gameObject : null;
+
+            var page = (CouponPage)PageMgr.ShowPopPage("CouponPage");
+            Assert.Equal("GiftTip", page.StandardModel.Info);
+            page.GetComponentInChildren<InputField>().text = "GIFT2019";
+            Assert.Equal("GIFT2019", page.StandardModel.Code);
+            page.StandardModel.OnTapClose();
+            Assert.False(page.gameObject.activeSelf);
+            ResetPages();
+            Object.DestroyImmediate(prefab.gameObject);
+        }
+
+        class PlainPage : AbstractPage
+        {
+        }
+
+        // Back: a redirect hides the pop pages and records where the player came from; returning
+        // shows that base page again and re-opens its pop page with its former param; no origin
+        // goes back to MainPage.
+        [Fact]
+        public void ReturnToPageRestoresOriginAndItsPopPage()
+        {
+            ResetPages();
+            PlainPage prefab = PagePrefab<PlainPage>("Plain");
+            PageMgr.PageLoader = name => prefab.gameObject;
+            PageMgr.ShowBasePage("A");
+            AbstractPage pop = PageMgr.ShowPopPage("Pop", PageParam.Hash("n", 7));
+
+            PageHepler.RedircetToBasePage("B", "A", fromPopPage: "Pop");
+            AbstractPage b = PageMgr.GetPage("B");
+            Assert.True(b.Shown);
+            Assert.False(pop.Shown);
+            PageHepler.ReturnToPage((string)b.Param["fromBasePage"], null, (string)b.Param["fromPopPage"]);
+            Assert.False(b.Shown);
+            Assert.True(PageMgr.IsPageActice("A"));
+            Assert.True(pop.Shown);
+            Assert.Equal(PageType.PopPage, pop.PageType);
+            Assert.Equal(7, pop.Param["n"]);
+
+            PageHepler.ReturnToPage("");
+            Assert.True(PageMgr.IsPageActice("MainPage"));
+            Assert.False(pop.Shown);
+            ResetPages();
+            Object.DestroyImmediate(prefab.gameObject);
+        }
+
+        // The server clock: each server answer's time (ms, as RPCResultProcesser hands it over)
+        // resets it, it runs on with real time, and its week starts on Monday in the server's
+        // zone (UTC+8).
+        [Fact]
+        public void ServerClockRunsOnFromTheLastServerTime()
+        {
+            Release<TimeManager>();
+            // Sunday 2019-09-15 20:00 UTC is Monday 04:00 in the server's zone.
+            double ms = (new DateTime(2019, 9, 15, 20, 0, 0, DateTimeKind.Utc) - TimeManager.UNIX_START).TotalMilliseconds;
+            MonoSingleton<TimeManager>.Inst.ResetServerTime(ms);
+            EngineLoop.RunFrames(60);
+            Assert.Equal(ms / 1000 + 2, TimeManager.Inst.ServerTime);
+            Assert.Equal(new DateTime(2019, 9, 16), TimeManager.Inst.WeekFirstDay);
+            Release<TimeManager>();
         }
     }
 }
