@@ -1,4 +1,4 @@
-using AdColony;
+using static AdColony;
 using Dravinix;
 using UnityEngine;
 

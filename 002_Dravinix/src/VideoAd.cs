@@ -10,13 +10,17 @@ public class VideoAd : MonoSingleton<VideoAd> {
 		set;
 	}
 
-	public event System.Action OnAdAvailabilityChange;
+	public System.Action OnAdAvailabilityChange;
 
 	private void Awake ()
 	{
 		AdColony.OnAdAvailabilityChange += new AdColony.AdAvailabilityChangeDelegate(this.AdAvailabilityChange);
 		AdColony.OnV4VCResult += new AdColony.V4VCResultDelegate(this.OnV4VCResult);
 		AdColony.OnVideoFinishedWithInfo += new AdColony.VideoFinishedWithInfoDelegate(this.OnVideoFinishedWithInfo);
+	}
+
+	protected string UserId {
+		get { return Identifys.UserId; }
 	}
 
 	public void Init ()
@@ -27,7 +31,7 @@ public class VideoAd : MonoSingleton<VideoAd> {
 		});
 	}
 
-	public void PlayAd ()
+	public virtual void PlayAd ()
 	{
 		if (this.VideoAvailable) {
 			AdColony.ShowV4VC (false, this.zoonId);
@@ -37,11 +41,11 @@ public class VideoAd : MonoSingleton<VideoAd> {
 	/// <summary>
 	/// AdColony fetches the zone's videos by itself once configured, so there is nothing to ask for.
 	/// </summary>
-	public void RequestAd ()
+	public virtual void RequestAd ()
 	{
 	}
 
-	public bool IsAdAvailable ()
+	public virtual bool IsAdAvailable ()
 	{
 		return this.VideoAvailable;
 	}

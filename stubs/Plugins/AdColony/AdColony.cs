@@ -1,4 +1,5 @@
-// Stand-in for the legacy AdColony SDK (global AdColony, AdColonyAd): no ad network is reached, so no video is ever available.
+// Stand-in for the AdColony SDK, legacy (global AdColony, AdColonyAd) and newer (Ads, InterstitialAd ...,
+// nested here because a namespace AdColony can't stand beside the class): no ad network is reached, so no ad is ever available.
 using System;
 using UnityEngine;
 
@@ -25,6 +26,43 @@ public static class AdColony
     {
         Debug.Log("AdColony: no video available in zone " + zoneId);
         return false;
+    }
+
+    public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
+
+    public class AppOptions
+    {
+        public bool DisableLogging;
+        public AdOrientationType AdOrientation;
+        public string UserId;
+    }
+
+    public class AdOptions
+    {
+        public bool ShowPrePopup;
+        public bool ShowPostPopup;
+    }
+
+    public class InterstitialAd
+    {
+        public string ZoneId;
+        public bool Expired;
+    }
+
+    // No interstitial is ever delivered, so OnRequestInterstitial and OnExpiring never fire.
+    public static class Ads
+    {
+        public static event Action<InterstitialAd> OnRequestInterstitial;
+        public static event Action<InterstitialAd> OnExpiring;
+
+        public static void Configure(string appId, AppOptions options, string[] zoneIds) { }
+
+        public static void RequestInterstitialAd(string zoneId, AdOptions options)
+        {
+            Debug.Log("AdColony: no interstitial available in zone " + zoneId);
+        }
+
+        public static void ShowAd(InterstitialAd ad) { }
     }
 }
 
