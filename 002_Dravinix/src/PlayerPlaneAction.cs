@@ -161,6 +161,35 @@ public class PlayerPlaneAction : PlaneActionBase
         executeOrder.AwakeExecuteOrder();
 	}
 
+	/// <summary>
+	/// Takes the plane's and weapons' properties (the free weapons too) and the mounts of the model
+	/// the keeper fitted, swaps in free weapons that ran out, then starts flight (ExecuteOrder sets
+	/// the fly parameters before DoStart), gives back the last life's tilt and hands the missiles
+	/// to the locker.
+	/// </summary>
+	public override void BuildUnit(Dictionary<byte, object> parameters, bool revive)
+	{
+        base.BuildUnit(parameters, revive);
+        PlaneProperty = UnitProperty as Dravinix.PlaneProperty;
+        PlaneId = PlaneProperty.Id;
+        MissilePropertyToAir = parameters[(byte)HashCodeMgr.NetEventParam.Index.MissileProperty] as Dravinix.MissileProperty;
+        MissilePropertyToGround = parameters[(byte)HashCodeMgr.NetEventParam.Index.MissileGrProperty] as Dravinix.MissileProperty;
+        CannonProperty = parameters[(byte)HashCodeMgr.NetEventParam.Index.CannonProperty] as CannonProperty;
+        DecoyProperty = parameters[(byte)HashCodeMgr.NetEventParam.Index.DecoyProperty] as DecoyProperty;
+        freeMissilePropertyToAir = parameters[(byte)HashCodeMgr.NetEventParam.Index.FreeMissileProperty] as Dravinix.MissileProperty;
+        freeMissilePropertyToGround = parameters[(byte)HashCodeMgr.NetEventParam.Index.FreeMissileGrProperty] as Dravinix.MissileProperty;
+        freeCannonProperty = parameters[(byte)HashCodeMgr.NetEventParam.Index.FreeCannonProperty] as CannonProperty;
+        freeDecoyProperty = parameters[(byte)HashCodeMgr.NetEventParam.Index.FreeDecoyProperty] as DecoyProperty;
+        _gunTransform = _keeper.CannonGun;
+        _gunTransform2 = _keeper.CannonGun2;
+        _leftMissiles = _keeper.LeftMissiles;
+        _rightMissiles = _keeper.RightMissiles;
+        TrySwitchWeapon();
+        executeOrder.StartOfExecuteOrder();
+        RecoverInputAcceleration();
+        RefreshTargetLockerManagerPara();
+	}
+
 	private void SetUpFlyController()
 	{
         flyController.planeSpeed = PlaneProperty.NormalSpeed;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using XLua;
 
@@ -59,6 +60,26 @@ namespace Dravinix
         public PlayerPlaneAction PlayerPlaneAction
         {
             get { return (PlayerPlaneAction) UnitManager.Action; }
+        }
+
+        /// <summary>
+        /// Loads the plane's prefab as "Model" under EccentricWheel (where ExecuteOrder looks for
+        /// it) and fits the plane with the weapons that the build parameters name.
+        /// </summary>
+        public override void BuildUnit(Dictionary<byte, object> parameters, bool revive)
+        {
+            int planeId = ((UnitProperty)parameters[(byte)HashCodeMgr.NetEventParam.Index.PlaneProperty]).Id;
+            GameObject prefab = Loader.PlayerPlanePrefabLoader(CfgDataCollection.GetPlaneMiscCfgData(true).GetPlanePrefabName(planeId));
+            if (prefab != null)
+            {
+                GameObject model = Instantiate(prefab, EccentricWheel);
+                model.name = "Model";
+                SetUp(planeId, ((CannonProperty)parameters[(byte)HashCodeMgr.NetEventParam.Index.CannonProperty]).Id,
+                    ((MissileProperty)parameters[(byte)HashCodeMgr.NetEventParam.Index.MissileProperty]).Id,
+                    ((MissileProperty)parameters[(byte)HashCodeMgr.NetEventParam.Index.MissileGrProperty]).Id,
+                    model.GetComponent<PlayerPlanePrefabHierarchyKeeper>());
+            }
+            base.BuildUnit(parameters, revive);
         }
 
         /// <summary>
