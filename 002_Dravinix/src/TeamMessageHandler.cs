@@ -16,8 +16,6 @@ public class TeamMessageHandler : IMessageHandler
 	// When the player joined the team (ms); earlier messages are not the player's to read.
 	private long _joinTime;
 
-	private bool _hasUnreadMsg;
-
 	private int _shownCnt;
 
 	public void Process(AVIMTypedMessage msg)
@@ -31,8 +29,6 @@ public class TeamMessageHandler : IMessageHandler
 			Msgs = new List<AVIMTypedMessage>();
 		}
 		MessageHandler.Insert(Msgs, msg);
-		var chat = msg as ChatMessage;
-		_hasUnreadMsg |= chat == null || chat.SenderId != Singleton<UserProfile>.Inst.id;
 	}
 
 	/// <summary>
@@ -47,9 +43,11 @@ public class TeamMessageHandler : IMessageHandler
 		}
 	}
 
+	/// <summary>
+	/// The team chat keeps no unread count (nothing shows one), so there is nothing to clear.
+	/// </summary>
 	public void ReadMsg()
 	{
-		_hasUnreadMsg = false;
 	}
 
 	public void OnUpdate()
@@ -62,6 +60,5 @@ public class TeamMessageHandler : IMessageHandler
 		MonoSingleton<MessageHandler>.Inst.Forget(Msgs);
 		Msgs = null;
 		_joinTime = 0;
-		_hasUnreadMsg = false;
 	}
 }
