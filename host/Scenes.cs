@@ -1,0 +1,102 @@
+using System.IO;
+using GameFramework;
+using UnityEngine;
+
+namespace Host
+{
+    // The scenes in build order, each built with the objects that its code finds there: the start
+    // class with its inspector fields, the UI roots, and what the code expects to be there already.
+    public static class Scenes
+    {
+        static AssetBundle s_ScenePrefabs, s_PagePrefabs;
+
+        // Registers Level0-Level4 on the installed app. The scenes refer to the prefabs of Assets/Prefabs
+        // and to page prefabs of the ui/prefabs bundle.
+        public static void Register(string assets)
+        {
+            s_ScenePrefabs = AssetBundle.LoadFromMemory(Install.Pack(Path.Combine(assets, "Prefabs")));
+            s_PagePrefabs = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "Windows", "ui", "prefabs"));
+            EngineLoop.RegisterScene("Level0", Level0);
+            EngineLoop.RegisterScene("Level1", Level1);
+            EngineLoop.RegisterScene("Level2", Level2);
+            EngineLoop.RegisterScene("Level3", Level3);
+            EngineLoop.RegisterScene("Level4", Level4);
+        }
+
+        static GameObject Prefab(string name) { return s_ScenePrefabs.LoadAsset<GameObject>(name) ?? s_PagePrefabs.LoadAsset<GameObject>(name); }
+
+        // The scene's canvas with the page roots that PageMgr looks up by name.
+        static (Transform ui, Transform block, Camera cam) Canvas()
+        {
+            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+            var cam = new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
+            var ui = new GameObject("UIParent", typeof(RectTransform));
+            var block = new GameObject("BlockParent", typeof(RectTransform));
+            ui.transform.SetParent(canvas.transform, false);
+            block.transform.SetParent(canvas.transform, false);
+            return (ui.transform, block.transform, cam);
+        }
+
+        static T Start<T>(string name, System.Action<T> fields) where T : MonoBehaviour
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            T start = go.AddComponent<T>();
+            fields(start);
+            go.SetActive(true);
+            return start;
+        }
+
+        static void Level0()
+        {
+            Canvas();
+            // Kept over the scene loads: the AppUpdateMgr that ServerMgr finds after Level0, and the music.
+            var keep = new GameObject("AppUpdateMgr", typeof(DontDestroy));
+            var appUpdateMgr = keep.AddComponent<AppUpdateMgr>();
+            new GameObject("BGMController", typeof(AudioSource), typeof(DontDestroy), typeof(Dravinix.BGMController));
+            Start<global::Level0>("Level0", l =>
+            {
+                l.AppUpdateMgr = appUpdateMgr;
+                l.LoadingPagePrefab = Prefab("LoginPage");
+            });
+        }
+
+        static void Level1()
+        {
+            Canvas();
+            Start<global::Level1>("Level1", l =>
+            {
+                l.LoadingPagePrefab = Prefab("LoginPage");
+                l.PhotnPrefab = Prefab("PhotonPlugin").GetComponent<Photon.PhotonPlugin>();
+                l.AVPrefab = Prefab("AV").GetComponent<AV>();
+            });
+        }
+
+        static void Level2()
+        {
+            var (ui, block, cam) = Canvas();
+            Start<global::Level2>("Level2", l =>
+            {
+                l.UIParent = ui;
+                l.BlockParent = block;
+                l.uiCam = cam;
+            });
+        }
+
+        static void Level3()
+        {
+            Canvas();
+            Start<global::Level3>("Level3", l => l.LoadingPagePrefab = Prefab("LoginPage"));
+        }
+
+        static void Level4()
+        {
+            var (ui, block, cam) = Canvas();
+            Start<global::Level4>("Level4", l =>
+            {
+                l.UIParent = ui;
+                l.UICam = cam;
+            });
+        }
+    }
+}

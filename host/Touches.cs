@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UIBinding;
+using UnityEngine;
+
+namespace Host
+{
+    // The player's touches, one a line:
+    //   tap Page.Method [args]      calls that public handler of the shown page, as its button would
+    //   set Page.Property value     sets the page's bound value, as its toggle or input field would
+    //   wait Page                   runs frames until the page is shown (or says it timed out)
+    //   look Page                   prints the values that the page's bindings show
+    public class Touches
+    {
+        const float WaitSeconds = 60f;
+
+        readonly Dictionary<AbstractPage, bool> _shown = new Dictionary<AbstractPage, bool>();
+        Func<bool> _until;
+        string _waitFor;
+        float _deadline;
+        Action _then;
+
+        // True while a touch waits for its page or for input to be taken again.
+        public bool Busy { get { return _until != null; } }
+
+        // Prints each page as it is shown or hidden.
+        public void ReportPages()
+        {
+            foreach (AbstractPage page in Resources.FindObjectsOfTypeAll<AbstractPage>())
+            {
+                bool shown = page.Shown && page.gameObject.activeInHierarchy;
+                if (_shown.TryGetValue(page, out bool was) ? was != shown : shown)
+                    Console.WriteLine("[page] " + page.name + (shown ? " shown" : " hidden"));
+                _shown[page] = shown;
+            }
+            foreach (AbstractPage gone in _shown.Keys.Where(p => p == null).ToList())
+                _shown.Remove(gone);
+        }
+
+        public void Continue()
+        {
+            if (_until())
+            {
+                _until = null;
+                Action then = _then;
+                _then = null;
+                then?.Invoke();
+            }
+            else if (Time.realtimeSinceStartup > _deadline)
+            {
+                Console.WriteLine("[wait] " + _waitFor + " timed out");
+                _until = null;
+                _then = null;
+            }
+        }
+
+        public void Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return;
+            Console.WriteLine("> " + line.Trim());
+            string target = words.Length > 1 ? words[1] : "";
+            int dot = target.IndexOf('.');
+            string pageName = dot < 0 ? target : target.Substring(0, dot), member = dot < 0 ? null : target.Substring(dot + 1);
+            string[] args = words.Skip(2).ToArray();
+            try
+            {
+                switch (words[0])
+                {
+                    case "wait":
+                        Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
+                        break;
+                    case "tap":
+                        // A button takes no touch while the game blocks input with its BlockPage (a request is on its way).
+                        Wait("BlockPage hidden", () => !PageMgr.IsPageActice("BlockPage"), () => Tap(Page(pageName), member, args));
+                        break;
+                    case "set":
+                        Set(Page(pageName), member, string.Join(" ", args));
+                        break;
+                    case "look":
+                        Look(Page(pageName));
+                        break;
+                    default:
+                        Console.WriteLine("[touch] unknown: " + words[0]);
+                        break;
+                }
+            }
+            catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
+        }
+
+        void Wait(string what, Func<bool> until, Action then)
+        {
+            _waitFor = what;
+            _until = until;
+            _then = then;
+            _deadline = Time.realtimeSinceStartup + WaitSeconds;
+            Continue();
+        }
+
+        static AbstractPage Shown(string name)
+        {
+            AbstractPage page = PageMgr.IsPageActice(name) ? PageMgr.GetPage(name, null, false) : null;
+            return page != null && page.Shown ? page : null;
+        }
+
+        static AbstractPage Page(string name)
+        {
+            return Shown(name) ?? throw new ArgumentException(name + " is not shown");
+        }
+
+        // The page's public method of that name and number of arguments, on any script of the page's object.
+        static void Tap(AbstractPage page, string method, string[] args)
+        {
+            foreach (MonoBehaviour script in page.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                if (m == null) continue;
+                ParameterInfo[] ps = m.GetParameters();
+                object[] values = args.Select((a, i) => Value(a, ps[i].ParameterType)).ToArray();
+                try { m.Invoke(script, values); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+                return;
+            }
+            throw new ArgumentException(page.name + " has no handler " + method + " with " + args.Length + " arguments");
+        }
+
+        // The page's bound value at that path, written as a two-way binding writes it.
+        static void Set(AbstractPage page, string path, string text)
+        {
+            if (!(UIBindingHelper.Resolve(page, path) is Property property))
+                throw new ArgumentException(page.name + " binds nothing at " + path);
+            object now = property.GetRawValue();
+            property.SetRawValue(now == null ? text : Value(text, now.GetType()), false);
+        }
+
+        // Each binding of the page and its items: where it sits, its path and the value bound to it.
+        static void Look(AbstractPage page)
+        {
+            foreach (AbstractBinding binding in page.GetComponentsInChildren<AbstractBinding>())
+            {
+                string where = "";
+                for (Transform t = binding.transform; t != page.transform; t = t.parent) where = t.name + "/" + where;
+                Console.WriteLine("[look] " + page.name + " " + where + binding.Path + " = " + Show(Bound(binding, "BoundProperty") ?? Bound(binding, "_collection")));
+            }
+        }
+
+        static object Bound(AbstractBinding binding, string field)
+        {
+            for (Type t = binding.GetType(); t != typeof(AbstractBinding); t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(binding);
+            }
+            return null;
+        }
+
+        static string Show(object value)
+        {
+            if (value is Property p) value = p.GetRawValue();
+            if (value is Collection c) return "[" + c.ItemsCount + " items]";
+            return value == null ? "null" : value is string ? "\"" + value + "\"" : value.ToString();
+        }
+
+        static object Value(string text, Type type)
+        {
+            if (type == typeof(string)) return text;
+            if (type.IsEnum) return Enum.Parse(type, text, true);
+            return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}
