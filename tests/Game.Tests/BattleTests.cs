@@ -200,6 +200,88 @@ namespace Game.Tests
             return fly;
         }
 
+        // GameObjectCreator builds the player's plane: the "Player" rig (made here with the parts
+        // its keeper's OnValidate finds), then UnitManager.BuildUnit with the player's plane and
+        // weapons. The build starts its flight (the flight tables, then the flight script's
+        // ResetFlyParams in Lua), its energy fills and its missile locker takes the missiles.
+        // No prefab loads here, so the rig is given its model's mounts by hand.
+        [Fact]
+        public void PlayerPlaneBuiltFliesAndLocks()
+        {
+            StartBattle();
+            DataTests.LoadBundles(("encrypted/script", "luaScript_FlyArgsSetter.txt", "function ResetFlyParams(fly) fly.flyParams.sensitivity = 3 return 0 end"),
+                ("encrypted/configfile", "FlyParams.txt", "{\"sensitivity\":\"2\",\"planeMaxSpeed\":\"250\"}"), ("encrypted/configfile", "HorizRollArgs.txt", "{}"),
+                ("encrypted/configfile", "FlipFlopArgs.txt", "{}"), ("encrypted/configfile", "ClimboutArgs.txt", "{}"));
+            var before = new HashSet<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>());
+            GameObject go = new GameObject("Player");
+            System.Func<Transform, string, Transform> child = (parent, name) =>
+            {
+                Transform t = new GameObject(name).transform;
+                t.SetParent(parent, false);
+                return t;
+            };
+            Transform layerX = child(child(child(child(go.transform, "Fighter"), "FighterRotate"), "AeroRotate"), "LayerX");
+            child(layerX, "EccentricWheel");
+            child(layerX, "Master");
+            child(child(go.transform, "CameraOffset"), "CameraAero");
+            child(go.transform, "CameraOffsetTemp");
+            child(go.transform, "PlayerTemp");
+            GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+            camera.AddComponent<Camera>();
+            go.AddComponent<AudioSource>();
+            FlyController fly = AddFlyController(go);
+            fly.aero = go.AddComponent<AeroController>();
+            go.AddComponent<ExecuteOrder>();
+            go.AddComponent<DFMStateMachine>();
+            TargetLockerManager locker = go.AddComponent<TargetLockerManager>();
+            go.AddComponent<PlayerEnterAnimTrigger>().enabled = false;
+            var keeper = go.AddComponent<PlayerPlaneHierarchyKeeper>();
+            UnitManager unit = go.AddComponent<UnitManager>();
+            var action = go.AddComponent<PlayerPlaneAction>();
+            typeof(PlayerPlaneHierarchyKeeper).GetMethod("OnValidate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(keeper, null);
+            fly.Keeper = keeper;
+            keeper.PrefabHierarchyKeeper = child(layerX, "Model").gameObject.AddComponent<PlayerPlanePrefabHierarchyKeeper>();
+            var missile = new Dravinix.MissileProperty { Id = 13, LockDistance = 2000, LockTime = 1, ReloadTime = 5 };
+            var cannon = new CannonProperty { Id = 23, HotTime = 4, ColdTime = 2 };
+            var decoy = new DecoyProperty { Id = 43 };
+            var plane = new Dravinix.PlaneProperty { Id = 101, HP = 100, NormalSpeed = 200, RotateSpeed = 40, MaxEnergy = 100, EnergyAddPerSec = 50 };
+            var parameters = new Dictionary<byte, object>
+            {
+                [(byte)HashCodeMgr.NetEventParam.Index.HashCode] = HashCodeMgr.PlayerHashCode,
+                [(byte)HashCodeMgr.NetEventParam.Index.UnitType] = (byte)Dravinix.UnitType.Plane,
+                [(byte)HashCodeMgr.NetEventParam.Index.CampId] = Camp.Blue,
+                [(byte)HashCodeMgr.NetEventParam.Index.ControlType] = (byte)UnitManType.Player,
+                [(byte)HashCodeMgr.NetEventParam.Index.Position] = new Vector3(0, 1000, 0),
+                [(byte)HashCodeMgr.NetEventParam.Index.EulerAngles] = Vector3.zero,
+                [(byte)HashCodeMgr.NetEventParam.Index.PlaneProperty] = plane,
+                [(byte)HashCodeMgr.NetEventParam.Index.MissileProperty] = missile,
+                [(byte)HashCodeMgr.NetEventParam.Index.MissileGrProperty] = missile,
+                [(byte)HashCodeMgr.NetEventParam.Index.CannonProperty] = cannon,
+                [(byte)HashCodeMgr.NetEventParam.Index.DecoyProperty] = decoy,
+                [(byte)HashCodeMgr.NetEventParam.Index.FreeMissileProperty] = missile,
+                [(byte)HashCodeMgr.NetEventParam.Index.FreeMissileGrProperty] = missile,
+                [(byte)HashCodeMgr.NetEventParam.Index.FreeCannonProperty] = cannon,
+                [(byte)HashCodeMgr.NetEventParam.Index.FreeDecoyProperty] = decoy,
+            };
+            unit.BuildUnit(parameters);
+
+            Assert.Equal(200f, (float)fly.planeSpeed);
+            Assert.Equal(250f, (float)fly.flyParams.planeMaxSpeed);
+            Assert.Equal(3f, fly.flyParams.sensitivity);
+            Assert.NotNull(fly.speedingEffect);
+            Assert.Same(action, locker.playerPlaneAction);
+            Assert.Empty(locker.GetAirTargets());
+            Assert.Equal(0f, action.GetEnergyProgress());
+            EngineLoop.RunFrames(30);
+            Assert.Equal(0.5f, action.GetEnergyProgress(), 1);
+            // The plane and the HUD, scene data and managers that its start took up.
+            foreach (var mb in Object.FindObjectsOfType<MonoBehaviour>())
+                if (mb && !before.Contains(mb)) Object.DestroyImmediate(mb.gameObject);
+            Object.DestroyImmediate(camera);
+            DataTests.UnloadBundles();
+            EndBattle();
+        }
+
         // The player's flight as ExecuteOrder drives it each frame: the brake slows the plane to
         // its minimum speed and no lower, letting go eases it back to normal; a boost needs energy
         // and without any falls back to normal power.

@@ -26,7 +26,7 @@ namespace Game.Tests
 
         // Lays bundles (name, entry file, text) where the game reads them, those under "encrypted/"
         // encrypted, and loads them through ABManager as AppUpdateMgr does.
-        static void LoadBundles(params (string bundle, string entry, string text)[] assets)
+        internal static void LoadBundles(params (string bundle, string entry, string text)[] assets)
         {
             UnloadBundles();
             var manifest = new AssetBundleManifest { Builds = assets.Select(a => a.bundle).Distinct().Select(n => new AssetBundleManifest.AssetBundleBuild { AssetBundleName = n }).ToArray() };
@@ -47,7 +47,7 @@ namespace Game.Tests
             while (load.MoveNext()) { }
         }
 
-        static void UnloadBundles()
+        internal static void UnloadBundles()
         {
             var unload = ABManager.Unload();
             while (unload.MoveNext()) { }

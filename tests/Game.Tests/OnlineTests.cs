@@ -210,6 +210,39 @@ namespace Game.Tests
             Object.DestroyImmediate(avObject);
         }
 
+        // GM commands come through the system conversation and run their Lua on the message
+        // handler's next tick, in the order of their numbers: a long one once all its parts are
+        // in, whatever their order, a compressed one unzipped.
+        [Fact]
+        public void GmCommandsRunTheirLuaInOrder()
+        {
+            var avObject = new GameObject("AV");
+            avObject.SetActive(false);
+            avObject.AddComponent<AV>().Params = ScriptableObject.CreateInstance<AVParams>();
+            avObject.SetActive(true);
+            AV.CreatClient(7);
+            SpinWait.SpinUntil(() => AV.Connected, 2000);
+            MessageHandler handler = MonoSingleton<MessageHandler>.Inst;
+            var zipped = new System.IO.MemoryStream();
+            using (var zip = new System.IO.Compression.GZipStream(zipped, System.IO.Compression.CompressionMode.Compress, true))
+                zip.Write(System.Text.Encoding.UTF8.GetBytes("gm = 'a'"));
+            // The server's side: each command sent into the system conversation.
+            var sys = AV.IMClient.GetConversation("sys");
+            foreach (var cmd in new CmdTextMessage[]
+            {
+                new SubCmdTextMessage { CmdId = "c2", Sequence = 1, Total = 2, MsgSN = 2, Cmd = " .. 'b'" },
+                new CmdTextMessage { MsgSN = 1, Compressed = true, Cmd = Convert.ToBase64String(zipped.ToArray()) },
+                new SubCmdTextMessage { CmdId = "c2", Sequence = 0, Total = 2, MsgSN = 2, Cmd = "gm = gm" },
+            })
+                Await(sys.SendMessageAsync(cmd));
+            EngineLoop.RunFrames(40);
+
+            Assert.Equal("ab", XLuaEnvManager.Inst.Env.Global.Get<string>("gm"));
+            AV.Logout();
+            Object.DestroyImmediate(handler.gameObject);
+            Object.DestroyImmediate(avObject);
+        }
+
         static T Msg<T>(string id, string conv, long time, int sender) where T : ChatMessage, new()
         {
             return new T { Id = id, ConversationId = conv, ServerTimestamp = time, SenderId = sender };

@@ -1,11 +1,11 @@
-// Stand-in for xLua's XLua.LuaDLL.Lua (the native Lua C API): there is no Lua state, so calls act on nothing and reads give the empty/nil answer.
+// Stand-in for xLua's XLua.LuaDLL.Lua (the native Lua C API) as its generated bindings call it: NLua binds C# by itself and these are not used, so calls act on nothing and reads give the empty/nil answer.
 using System;
 
 namespace XLua.LuaDLL
 {
     public static class Lua
     {
-        // Raises a Lua error in the caller's state; with no state there is nothing to raise in.
+        // Raises a Lua error in the caller's state; these bindings run in none, so there is nothing to raise in.
         public static int luaL_error(IntPtr L, string message) { return 0; }
 
         public static int lua_gettop(IntPtr L) { return 0; }

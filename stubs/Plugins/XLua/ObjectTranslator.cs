@@ -1,5 +1,5 @@
 // Stand-in for xLua's ObjectTranslator, ObjectTranslatorPool, DelegateBridgeBase and Utils: the glue between Lua and C#.
-// No Lua state exists, so nothing is ever on a Lua stack: reads give nothing and pushes and registrations are dropped.
+// xLua's generated bindings are not used (NLua binds C# by itself), so nothing is ever on their stack: reads give nothing and pushes and registrations are dropped.
 using System;
 using System.Collections.Generic;
 
@@ -59,7 +59,7 @@ namespace XLua
         public void PCall(IntPtr L, int nArgs, int nResults, int errFunc) { }
     }
 
-    // Registers the generated wrappers of C# types in a Lua state; there is no state to register in.
+    // Registers the generated wrappers of C# types in a Lua state; NLua binds C# by itself, so nothing is registered.
     public static class Utils
     {
         public const int METHOD_IDX = -3;
