@@ -33,9 +33,12 @@ public class Client : MonoSingleton<Client>
         return Masked(RequestWithoutMask(method, values));
     }
 
+    /// <summary>
+    /// resultProcesser sees the answer after AsyncJsonRPC.ResultProcesser has imported it.
+    /// </summary>
     public static Task<JsonRPCResult> Request(JsonRPCParam rpcParam, Action<JsonRPCParam, JsonRPCResult> resultProcesser)
     {
-        return Masked(AsyncJsonRPC.Request(ServerConfig.Url, GameConfig.Region, rpcParam, resultProcesser));
+        return Masked(AsyncJsonRPC.Request(ServerConfig.Url, GameConfig.Region, rpcParam, AsyncJsonRPC.ResultProcesser + resultProcesser));
     }
 
     public static Task<JsonRPCResult> RequestWithoutMask(string method, params object[] values)

@@ -13,7 +13,7 @@ public class UserProfile : Singleton<UserProfile>
     public UserProfile()
     {
         IsExist = true;
-        OwnerPlanes = new List<string>();
+        _ownerPlanes = new List<string>();
     }
 
     public int id { get; set; }
@@ -39,7 +39,19 @@ public class UserProfile : Singleton<UserProfile>
     public int KeyC { get; set; }
 
     public string CurrentPlane { get; set; }
-    public List<string> OwnerPlanes { get; set; }
+    List<string> _ownerPlanes;
+    /// <summary>
+    /// The owned planes are also the hangar's (PlaneProfile, which reads them as ids or codes).
+    /// </summary>
+    public List<string> OwnerPlanes
+    {
+        get { return _ownerPlanes; }
+        set
+        {
+            _ownerPlanes = value;
+            Dravinix.ProfileMgr.PlaneProfile.LoadProfile(MiniJSON.Json.Serialize(value));
+        }
+    }
 
     public int VSPoint { get; set; }
     /// <summary>
@@ -62,6 +74,11 @@ public class UserProfile : Singleton<UserProfile>
     public string TaskCannonOnly { set { CareerRecordMgr.Inst.LoadRecord(GameModes.CANNON_ONLY, value); } }
     public string TaskDuel { set { CareerRecordMgr.Inst.LoadRecord(GameModes.DUEL, value); } }
     public string TaskScuffle { set { CareerRecordMgr.Inst.LoadRecord(GameModes.SCUFFLE, value); } }
+
+    /// <summary>
+    /// The finished tutorial stages, as JSON of stage name to 1.
+    /// </summary>
+    public string Tutorial { set { MonoSingletonAC<Dravinix.TutorialMgr>.Inst.LoadRecordData(value); } }
 
     public int TeamId { get; set; }
     public double ForbiddenChatTime { get; set; }

@@ -108,58 +108,84 @@ namespace Game.Tests
             return port;
         }
 
-        // Client.Request of method against a loopback server (named by the ServerConfig asset of the
-        // scriptable-config bundle) that answers with status and body; RPCResultProcesser handles the
-        // result, registered as Level0 does.
-        static JsonRPCResult Rpc(string method, int status, string answer, out string posted)
+        // Points the ServerConfig asset of the scriptable-config bundle at url, with the other bundled
+        // assets, and registers RPCResultProcesser as Level0 does; undone by EndRpc.
+        static void BeginRpc(string url, params (string bundle, string entry, string text)[] assets)
+        {
+            LoadBundles(assets.Append(("encrypted/scriptableconfig", "ServerConfig.asset.json",
+                "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}")).ToArray());
+            ForgetCached(typeof(ServerConfig), "_loaded", false);
+            AsyncJsonRPC.ResultProcesser += RPCResultProcesser.Process;
+        }
+
+        static void EndRpc()
+        {
+            AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
+            ForgetCached(typeof(ServerConfig), "_loaded", false);
+            UnloadBundles();
+        }
+
+        static JsonRPCResult Await(Task<JsonRPCResult> task)
+        {
+            for (int i = 0; i < 1000 && !task.IsCompleted; i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+            return task.Result;
+        }
+
+        // Client.Request of method against a loopback server that answers with status and body.
+        static JsonRPCResult Rpc(string method, int status, string answer)
         {
             string url = "http://127.0.0.1:" + FreePort() + "/rpc/";
             using var server = new HttpListener();
             server.Prefixes.Add(url);
             server.Start();
-            string body = null;
             Task serve = server.GetContextAsync().ContinueWith(t =>
             {
                 var ctx = t.Result;
-                using (var reader = new StreamReader(ctx.Request.InputStream)) body = reader.ReadToEnd();
                 byte[] bytes = Encoding.UTF8.GetBytes(answer);
                 ctx.Response.StatusCode = status;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 ctx.Response.Close();
             });
-            LoadBundles(("encrypted/scriptableconfig", "ServerConfig.asset.json",
-                "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}"));
-            ForgetCached(typeof(ServerConfig), "_loaded", false);
-            AsyncJsonRPC.ResultProcesser += RPCResultProcesser.Process;
+            BeginRpc(url);
             try
             {
-                Task<JsonRPCResult> task = Client.Request(method, 42);
-                for (int i = 0; i < 1000 && !task.IsCompleted; i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+                JsonRPCResult result = Await(Client.Request(method, 42));
                 serve.Wait(1000);
-                posted = body;
-                return task.Result;
+                return result;
+            }
+            finally { EndRpc(); }
+        }
+
+        // Login as Level1 sends it, to the game server (the stand-in with the player record that
+        // ships): the answer sets the server clock and fills UserProfile, the hangar's planes and the
+        // finished tutorial stages before Level1 sees it, so Level1 goes on to Level2.
+        [Fact]
+        public void LoginImportsThePlayerRecord()
+        {
+            string url = "http://127.0.0.1:" + FreePort() + "/rpc";
+            using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
+            BeginRpc(url, ("encrypted/configfile", "planeEtcInfo.txt", "{\"101\":{\"ord\":1}}"));
+            ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+            try
+            {
+                ProfileMgr.Reset();
+                bool[] seen = null;
+                Await(Client.Request(new JsonRPCParam("Login"), (p, r) =>
+                    seen = new[] { r.Success, UserProfile.Inst.id == 10001, MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.LearnFight) }));
+                Assert.Equal(new[] { true, true, true }, seen);
+                Assert.Equal("Pilot", UserProfile.Inst.UserAlias);
+                Assert.Equal(5000, UserProfile.Inst.Gold);
+                Assert.Equal(new[] { 101 }, ProfileMgr.PlaneProfile.OwnerPlanes);
+                Assert.True(MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.Rename));
+                Assert.InRange(TimeManager.Inst.ServerTime, (System.DateTime.UtcNow - TimeManager.UNIX_START).TotalSeconds - 60, (System.DateTime.UtcNow - TimeManager.UNIX_START).TotalSeconds + 60);
             }
             finally
             {
-                AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
-                ForgetCached(typeof(ServerConfig), "_loaded", false);
-                UnloadBundles();
+                UserProfile.Inst.id = 0;
+                ProfileMgr.Reset();
+                ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+                EndRpc();
             }
-        }
-
-        // Server RPC: a call goes out as JSON-RPC and the user data of its answer lands in UserProfile.
-        [Fact]
-        public void RpcAnswerFillsTheUserProfile()
-        {
-            JsonRPCResult result = Rpc("Login", 200, "{\"jsonrpc\":\"2.0\",\"id\":1,\"result\":{\"id\":7001,\"UserAlias\":\"Ace\",\"Gold\":500,\"OwnerPlanes\":[\"F16\",\"Su27\"]}}", out string posted);
-            Assert.True(result.Success);
-            Assert.Contains("\"method\":\"Login\"", posted);
-            Assert.Contains("\"params\":[[42],", posted);
-            Assert.Equal(7001, UserProfile.Inst.id);
-            Assert.Equal("Ace", UserProfile.Inst.UserAlias);
-            Assert.Equal(500, UserProfile.Inst.Gold);
-            Assert.Equal(new[] { "F16", "Su27" }, UserProfile.Inst.OwnerPlanes);
-            UserProfile.Inst.id = 0;
         }
 
         // An error answer reaches its handler (a team that is gone shows a warning tip); a failed
@@ -167,7 +193,7 @@ namespace Game.Tests
         [Fact]
         public void RpcErrorsReachTheirHandlers()
         {
-            JsonRPCResult result = Rpc("JoinTeam", 200, "{\"jsonrpc\":\"2.0\",\"id\":1,\"error\":{\"code\":-50111,\"message\":\"no such team\"}}", out _);
+            JsonRPCResult result = Rpc("JoinTeam", 200, "{\"jsonrpc\":\"2.0\",\"id\":1,\"error\":{\"code\":-50111,\"message\":\"no such team\"}}");
             Assert.False(result.Success);
             Assert.Equal(-50111, result.Code);
             Assert.Equal("no such team", result.ErrorMsg);
@@ -176,7 +202,7 @@ namespace Game.Tests
             Object.DestroyImmediate(tip);
 
             UserProfile.Inst.UserAlias = "Ace";
-            result = Rpc("Login", 500, "{\"result\":{\"UserAlias\":\"Bad\"}}", out _);
+            result = Rpc("Login", 500, "{\"result\":{\"UserAlias\":\"Bad\"}}");
             Assert.Equal(AcountResultCode.NetworkError, result.Code);
             Assert.Equal("Ace", UserProfile.Inst.UserAlias);
         }
