@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.AssetBundle: here a bundle is a zip file whose entries are assets, read the way
-// Resources reads files ("<name>.<ext>" a TextAsset, "<name>.asset.json" a ScriptableObject); no prefabs.
+// Resources reads files ("<name>.<ext>" a TextAsset, "<name>.asset.json" a ScriptableObject, "<name>.prefab.json" a prefab).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,8 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         readonly Dictionary<string, byte[]> m_Entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+        // The prefabs loaded, by entry: loaded once, as long as the bundle is.
+        readonly Dictionary<string, GameObject> m_Prefabs = new Dictionary<string, GameObject>();
         string m_First;
 
         public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path)) : null; }
@@ -45,14 +47,20 @@ namespace UnityEngine
             return entry == null ? null : Asset(entry, type);
         }
 
-        public void Unload(bool unloadAllLoadedObjects) { m_Entries.Clear(); m_Destroyed = true; }
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects) foreach (GameObject go in m_Prefabs.Values) DestroyImmediate(go);
+            m_Prefabs.Clear();
+            m_Entries.Clear();
+            m_Destroyed = true;
+        }
 
         // The entry whose path, or file name, without extension is the name asked for.
         string Find(string name, Type type = null)
         {
             foreach (string e in m_Entries.Keys)
             {
-                string bare = e.EndsWith(".asset.json") ? e.Substring(0, e.Length - 11) : Path.ChangeExtension(e, null);
+                string bare = Resources.Bare(e);
                 if ((string.Equals(bare, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Path.GetFileName(bare), name, StringComparison.OrdinalIgnoreCase))
                     && (type == null || Asset(e, type) != null)) return e;
             }
@@ -61,6 +69,7 @@ namespace UnityEngine
 
         Object Asset(string entry, Type type)
         {
+            if (entry.EndsWith(".prefab.json")) return Prefab.As(Prefab.Load(m_Prefabs, entry, m_Entries[entry], LoadAsset), type);
             return Resources.FromBytes(Path.GetFileName(entry), m_Entries[entry], type);
         }
     }

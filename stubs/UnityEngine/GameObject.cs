@@ -12,7 +12,7 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal SceneData m_Scene;
         internal bool m_ActiveSelf = true;
-        // Set while Instantiate builds a copy: no message is sent until it is whole.
+        // Set while Instantiate builds a copy, and on a prefab asset: no message is sent to it (until it is whole).
         internal bool m_Building;
 
         public GameObject() : this("New Game Object") { }

@@ -64,10 +64,11 @@ namespace UnityEngine
             return o;
         }
 
-        static object FromNode(JsonNode n, Type t, object existing)
+        // refs gives the value of an engine object field (a prefab's path or asset name); without it, null.
+        internal static object FromNode(JsonNode n, Type t, object existing, Func<JsonNode, Type, object> refs = null)
         {
             if (n == null) return t.IsValueType ? Activator.CreateInstance(t) : null;
-            if (t.IsEnum) return Enum.ToObject(t, n.GetValue<JsonElement>().GetInt64());
+            if (t.IsEnum) return n.GetValueKind() == JsonValueKind.String ? Enum.Parse(t, (string)n) : Enum.ToObject(t, n.GetValue<JsonElement>().GetInt64());
             if (Simple(t)) return n.Deserialize(t);
             if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
@@ -75,7 +76,7 @@ namespace UnityEngine
                 JsonArray a = n.AsArray();
                 IList list = t.IsArray ? Array.CreateInstance(et, a.Count) : (IList)Activator.CreateInstance(t);
                 for (int i = 0; i < a.Count; i++)
-                    if (t.IsArray) list[i] = FromNode(a[i], et, null); else list.Add(FromNode(a[i], et, null));
+                    if (t.IsArray) list[i] = FromNode(a[i], et, null, refs); else list.Add(FromNode(a[i], et, null, refs));
                 return list;
             }
             // A dictionary (a SerializableDictionary in an asset) is a JSON object of key name: value.
@@ -86,14 +87,14 @@ namespace UnityEngine
                 Type kt = dt.GetGenericArguments()[0], vt = dt.GetGenericArguments()[1];
                 IDictionary d = (IDictionary)(existing ?? (t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : RuntimeHelpers.GetUninitializedObject(t)));
                 foreach (KeyValuePair<string, JsonNode> p in n.AsObject())
-                    d[kt.IsEnum ? Enum.Parse(kt, p.Key) : Convert.ChangeType(p.Key, kt, System.Globalization.CultureInfo.InvariantCulture)] = FromNode(p.Value, vt, null);
+                    d[kt.IsEnum ? Enum.Parse(kt, p.Key) : Convert.ChangeType(p.Key, kt, System.Globalization.CultureInfo.InvariantCulture)] = FromNode(p.Value, vt, null, refs);
                 return d;
             }
-            if (typeof(Object).IsAssignableFrom(t) && existing == null) return null;
+            if (typeof(Object).IsAssignableFrom(t) && existing == null) return refs?.Invoke(n, t);
             object obj = existing ?? (t.IsValueType ? Activator.CreateInstance(t) : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t));
             JsonObject o = n.AsObject();
             foreach (FieldInfo f in Fields(t))
-                if (o.TryGetPropertyValue(f.Name, out JsonNode fn)) f.SetValue(obj, FromNode(fn, f.FieldType, null));
+                if (o.TryGetPropertyValue(f.Name, out JsonNode fn)) f.SetValue(obj, FromNode(fn, f.FieldType, null, refs));
             return obj;
         }
     }

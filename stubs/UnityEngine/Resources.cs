@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources: loads from the Resources folder under Application.dataPath where there is one.
 // A file "<path>.<ext>" loads as a TextAsset; "<path>.asset.json" as a ScriptableObject filled by JsonUtility (its class
-// named by an "m_Script" key or the type asked for). No prefabs.
+// named by an "m_Script" key or the type asked for); "<path>.prefab.json" as a prefab (see Prefab), loaded once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class Resources
     {
         static string Folder { get { return Path.Combine(Application.dataPath, "Resources"); } }
+        static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -19,7 +20,8 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return null;
             foreach (string f in Directory.GetFiles(dir, Path.GetFileName(full) + ".*"))
             {
-                Object o = FromBytes(Path.GetFileName(f), File.ReadAllBytes(f), systemTypeInstance);
+                Object o = f.EndsWith(".prefab.json") ? Prefab.As(Prefab.Load(s_Prefabs, f, File.ReadAllBytes(f), Load), systemTypeInstance)
+                    : FromBytes(Path.GetFileName(f), File.ReadAllBytes(f), systemTypeInstance);
                 if (o != null) return o;
             }
             return null;
@@ -43,6 +45,13 @@ namespace UnityEngine
             return type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(Path.GetFileNameWithoutExtension(fileName), bytes) : null;
         }
 
+        // An asset's path or file name less ".asset.json", ".prefab.json" or its extension.
+        internal static string Bare(string file)
+        {
+            foreach (string x in new[] { ".asset.json", ".prefab.json" }) if (file.EndsWith(x)) return file.Substring(0, file.Length - x.Length);
+            return Path.ChangeExtension(file, null);
+        }
+
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
@@ -52,9 +61,7 @@ namespace UnityEngine
             if (Directory.Exists(dir))
                 foreach (string f in Directory.GetFiles(dir))
                 {
-                    string name = Path.GetFileName(f);
-                    name = name.EndsWith(".asset.json") ? name.Substring(0, name.Length - 11) : Path.GetFileNameWithoutExtension(f);
-                    Object o = Load(Path.Combine(path, name), systemTypeInstance);
+                    Object o = Load(Path.Combine(path, Bare(Path.GetFileName(f))), systemTypeInstance);
                     if (o != null) all.Add(o);
                 }
             return all.ToArray();

@@ -84,8 +84,8 @@ namespace Game.Tests
         }
 
         // The data of an installed app in a fresh data folder: the HardCode resource with the
-        // bundle key, the synced bundles (manifest and the encrypted config bundle holding the
-        // update settings).
+        // bundle key, the synced bundles (manifest, the encrypted config bundle holding the
+        // update settings, and the ui/prefabs bundle holding the ConfirmPage prefab).
         static void InstallApp(string url)
         {
             Application.DataFolder = Path.Combine(Path.GetTempPath(), "UiFlowTests-" + Guid.NewGuid().ToString("N"));
@@ -95,10 +95,14 @@ namespace Game.Tests
                 "{\"_assetBundle\":\"" + DESEncryption.Encrypt("bundleK1", "HardCode") + "\"}");
             string dir = Path.Combine(Application.persistentDataPath, "Windows");
             Directory.CreateDirectory(Path.Combine(dir, "encrypted"));
-            File.WriteAllText(Path.Combine(dir, "Windows"), "{\"Builds\":[{\"AssetBundleName\":\"encrypted/scriptableconfig\"},{\"AssetBundleName\":\"audio\"}]}");
+            File.WriteAllText(Path.Combine(dir, "Windows"), "{\"Builds\":[{\"AssetBundleName\":\"encrypted/scriptableconfig\"},{\"AssetBundleName\":\"audio\"},{\"AssetBundleName\":\"ui/prefabs\"}]}");
             File.WriteAllBytes(Path.Combine(dir, "encrypted", "scriptableconfig"), DESEncryption.Encrypt(Bundle("AppUpdateSettings.asset.json",
                 "{\"VersionUpdate\":\"" + url + "version\",\"AssetUpdate\":\"" + url + "asset\",\"Timeout\":5}"), HardCode.AssetBundle));
             File.WriteAllBytes(Path.Combine(dir, "audio"), Bundle("AudioConfig.json", "{}"));
+            Directory.CreateDirectory(Path.Combine(dir, "ui"));
+            File.WriteAllBytes(Path.Combine(dir, "ui", "prefabs"), Bundle("ConfirmPage.prefab.json",
+                "{\"name\":\"ConfirmPage\",\"rect\":true,\"components\":{\"VelviVo.ConfirmPage\":{}},\"children\":[{\"name\":\"Close\",\"rect\":true," +
+                "\"components\":{\"Button\":{},\"CanvasGroup\":{},\"UGUIActiveAlphaBinding\":{\"Path\":\"CloseVisible\",\"ActiveAlpha\":0.5,\"CanvasGroup\":\"Close\"}}}]}"));
             PlayerPrefs.SetInt("StreamingAssetsSynced", 1);
             PlayerPrefs.SetInt("StreamingAssetsUncompressed", 1);
         }
@@ -116,20 +120,16 @@ namespace Game.Tests
             var level0 = go.AddComponent<Level0>();
             level0.AppUpdateMgr = go.AddComponent<AppUpdateMgr>();
             GameObject loadingPrefab = level0.LoadingPagePrefab = PagePrefab<LoadingPage>("LoadingPage").gameObject;
-            GameObject confirmPrefab = PagePrefab<ConfirmPage>("ConfirmPage").gameObject;
             try
             {
                 go.SetActive(true);
                 Assert.Equal(new Func<string, GameObject>(Loader.UIPrefabLoader), PageMgr.PageLoader);
-                // The ui/prefabs bundle holds prefabs, which the engine stand-in cannot read: the
-                // test hands over the page prefab in its place.
-                PageMgr.PageLoader = name => name == "ConfirmPage" ? confirmPrefab : null;
                 run();
             }
             finally
             {
                 ResetPages();
-                foreach (var o in new[] { go, loadingPrefab, confirmPrefab }) Object.DestroyImmediate(o);
+                foreach (var o in new[] { go, loadingPrefab }) Object.DestroyImmediate(o);
                 Release<TempData>();
                 Release<XLuaEnvManager>();
                 Release<LanguageManager>();
@@ -170,6 +170,12 @@ namespace Game.Tests
                 Assert.Equal("VersionUpgradeTitle", confirm.Title);
                 Assert.Equal(1, confirm.BtnNum);
                 Assert.Equal("Ok", confirm.CenterBtnTxt);
+                // The page is a copy of the bundled prefab, its binding set from it; only the copy woke.
+                var closeAlpha = confirm.transform.Find("Close").GetComponent<CanvasGroup>();
+                Assert.Same(closeAlpha, confirm.GetComponentInChildren<UGUIActiveAlphaBinding>().CanvasGroup);
+                Assert.Equal(0.5f, closeAlpha.alpha);
+                Assert.Equal(1f, Loader.UIPrefabLoader("ConfirmPage").transform.Find("Close").GetComponent<CanvasGroup>().alpha);
+                Assert.Single(Object.FindObjectsOfType<ConfirmPage>());
                 float stopped = loading.LoadingProgress;
                 EngineLoop.RunFrames(3);
                 Assert.Equal(stopped, loading.LoadingProgress);
