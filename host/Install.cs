@@ -29,7 +29,7 @@ namespace Host
             foreach (string dir in Directory.GetDirectories(streaming, "*", SearchOption.AllDirectories).Where(d => Directory.GetFiles(d).Length > 0).OrderBy(d => d, StringComparer.Ordinal))
             {
                 string name = Path.GetRelativePath(streaming, dir).Replace('\\', '/');
-                byte[] bundle = Pack(dir);
+                byte[] bundle = Pack(Directory.GetFiles(dir));
                 if (name.StartsWith("encrypted/"))
                     bundle = DESEncryption.Encrypt(bundle, HardCode.AssetBundle);
                 string file = Path.Combine(output, name);
@@ -55,12 +55,13 @@ namespace Host
             }
         }
 
-        // The files of one folder as one bundle of the stand-in's form (a zip), the same bytes for the same files.
-        internal static byte[] Pack(string dir)
+        // Files as one bundle of the stand-in's form (a zip), the same bytes for the same files; a folder
+        // gives all the files under it.
+        internal static byte[] Pack(params string[] files)
         {
             var zip = new MemoryStream();
             using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-                foreach (string f in Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal))
+                foreach (string f in files.SelectMany(f => Directory.Exists(f) ? Directory.GetFiles(f, "*", SearchOption.AllDirectories) : new[] { f }).OrderBy(f => f, StringComparer.Ordinal))
                 {
                     ZipArchiveEntry entry = archive.CreateEntry(Path.GetFileName(f));
                     entry.LastWriteTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);

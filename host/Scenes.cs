@@ -8,14 +8,13 @@ namespace Host
     // class with its inspector fields, the UI roots, and what the code expects to be there already.
     public static class Scenes
     {
-        static AssetBundle s_ScenePrefabs, s_PagePrefabs;
+        static AssetBundle s_Assets;
 
-        // Registers Level0-Level4 on the installed app. The scenes refer to the prefabs of Assets/Prefabs
-        // and to page prefabs of the ui/prefabs bundle.
+        // Registers Level0-Level4. The scenes refer to the project's assets: the prefabs of Assets/Prefabs,
+        // the page prefabs and the assets that they refer to in turn (the AV prefab's AVParams ...).
         public static void Register(string assets)
         {
-            s_ScenePrefabs = AssetBundle.LoadFromMemory(Install.Pack(Path.Combine(assets, "Prefabs")));
-            s_PagePrefabs = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, "Windows", "ui", "prefabs"));
+            s_Assets = AssetBundle.LoadFromMemory(Install.Pack(Path.Combine(assets, "Prefabs"), Path.Combine(assets, "StreamingAssets")));
             EngineLoop.RegisterScene("Level0", Level0);
             EngineLoop.RegisterScene("Level1", Level1);
             EngineLoop.RegisterScene("Level2", Level2);
@@ -23,7 +22,7 @@ namespace Host
             EngineLoop.RegisterScene("Level4", Level4);
         }
 
-        static GameObject Prefab(string name) { return s_ScenePrefabs.LoadAsset<GameObject>(name) ?? s_PagePrefabs.LoadAsset<GameObject>(name); }
+        static GameObject Prefab(string name) { return s_Assets.LoadAsset<GameObject>(name); }
 
         // The scene's canvas with the page roots that PageMgr looks up by name.
         static (Transform ui, Transform block, Camera cam) Canvas()

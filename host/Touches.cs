@@ -136,31 +136,34 @@ namespace Host
             property.SetRawValue(now == null ? text : Value(text, now.GetType()), false);
         }
 
-        // Each binding of the page and its items: where it sits, its path and the value bound to it.
+        // The values that the page's bindings show: its bindable properties and collections, those of
+        // its model and of each item, named as a binding's path names them.
         static void Look(AbstractPage page)
         {
-            foreach (AbstractBinding binding in page.GetComponentsInChildren<AbstractBinding>())
-            {
-                string where = "";
-                for (Transform t = binding.transform; t != page.transform; t = t.parent) where = t.name + "/" + where;
-                Console.WriteLine("[look] " + page.name + " " + where + binding.Path + " = " + Show(Bound(binding, "BoundProperty") ?? Bound(binding, "_collection")));
-            }
+            Look(page.name + " ", page);
         }
 
-        static object Bound(AbstractBinding binding, string field)
+        static void Look(string prefix, object source)
         {
-            for (Type t = binding.GetType(); t != typeof(AbstractBinding); t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(binding);
-            }
-            return null;
+            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object value = f.GetValue(source);
+                    string name = f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
+                    if (name.StartsWith("_private") && name.EndsWith("Property")) name = name.Substring(8, name.Length - 16);
+                    if (value is Property property)
+                        Console.WriteLine("[look] " + prefix + name + " = " + Show(property.GetRawValue()));
+                    else if (value is Collection items)
+                    {
+                        Console.WriteLine("[look] " + prefix + name + " = [" + items.ItemsCount + " items]");
+                        for (int i = 0; i < items.ItemsCount; i++) Look(prefix + name + "[" + i + "].", items.GetBaseItem(i));
+                    }
+                    else if (value is AbstractMode) Look(prefix + name + ".", value);
+                }
         }
 
         static string Show(object value)
         {
-            if (value is Property p) value = p.GetRawValue();
-            if (value is Collection c) return "[" + c.ItemsCount + " items]";
             return value == null ? "null" : value is string ? "\"" + value + "\"" : value.ToString();
         }
 

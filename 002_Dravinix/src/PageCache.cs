@@ -11,6 +11,12 @@ public class PageCache : MonoSingleton<PageCache>
 
     public AbstractPage CurrentBasePage { get; set; }
 
+    // The cache outlives the scene it was made in; pages of an unloaded scene drop out by themselves.
+    protected override void Construct()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
     /// <summary>
     /// Null when the page was never made or has been destroyed.
     /// </summary>

@@ -392,5 +392,49 @@ namespace Game.Tests
             Assert.Equal(new DateTime(2019, 9, 16), TimeManager.Inst.WeekFirstDay);
             Release<TimeManager>();
         }
+
+        // The start program (host/) in a fresh data folder, with the player's touches on stdin;
+        // what it printed.
+        static string RunHost(string touches)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "HostRun-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+            {
+                WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            };
+            using var host = System.Diagnostics.Process.Start(start);
+            host.StandardInput.Write(touches);
+            host.StandardInput.Close();
+            var error = host.StandardError.ReadToEndAsync();
+            string output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            Directory.Delete(dir, true);
+            return output + error.Result;
+        }
+
+        // The login job from the start: Level0's checks against the update server, the server pick
+        // and Level1's login against the RPC server reach Level2 with MainPage shown; a login that
+        // finds no server shows the game's warning instead.
+        [Fact]
+        public void LoginFromTheStartReachesMainPageAndAFailedLoginWarns()
+        {
+            const string enter = "wait SelectServerPage\nset SelectServerPage.IsAgree true\ntap SelectServerPage.OnTapEnterGame\n";
+            string run = RunHost(enter + "wait MainPage\nquit\n");
+            Assert.Contains("LoginSuccess : 10001", run);
+            Assert.Contains("[wait] MainPage shown", run);
+            Assert.DoesNotContain("Exception", run);
+
+            // The RPC server's address held by a listener that drops each call.
+            string url = (string)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,
+                "../../../../../Assets/StreamingAssets/encrypted/scriptableconfig/ServerConfig.asset.json")))["_urls"]["EN"];
+            var held = new TcpListener(IPAddress.Loopback, new Uri(url).Port);
+            held.Start();
+            new Thread(() => { try { while (true) held.AcceptTcpClient().Close(); } catch (SocketException) { } }) { IsBackground = true }.Start();
+            try { run = RunHost(enter + "wait ConfirmPage\nlook ConfirmPage\nquit\n"); }
+            finally { held.Stop(); }
+            Assert.Contains("[look] ConfirmPage Title = \"Warning\"", run);
+            Assert.DoesNotContain("MainPage", run);
+        }
     }
 }
