@@ -32,9 +32,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// {"result": ...} with the server time (milliseconds since 1970), the record's fields and the
-        /// call's own data; {"error": ...} to a purchase (method InAppPurchase_*) or to a body that
-        /// is no call.
+        /// {"result": ...} with the server time (milliseconds since 1970), the record's fields (to
+        /// Login and UpdateUserProfile) and the call's own data, which the record keeps from then on;
+        /// {"error": ...} to a purchase (method InAppPurchase_*) or to a body that is no call.
         /// </summary>
         protected override string Answer(string path, string body)
         {
@@ -57,15 +57,19 @@ namespace GameServer
                 return Reply(id, "error", Error(ReceiptVerifyFailed, "billing is not available"));
             }
             var result = new JsonObject { ["ServerTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
-            foreach (var field in _profile)
-            {
-                result[field.Key] = field.Value?.DeepClone();
-            }
             if (_calls[method] is JsonObject data)
             {
                 foreach (var entry in data)
                 {
+                    _profile[entry.Key] = entry.Value?.DeepClone();
                     result[entry.Key] = entry.Value?.DeepClone();
+                }
+            }
+            if (method == "Login" || method == "UpdateUserProfile")
+            {
+                foreach (var field in _profile)
+                {
+                    result[field.Key] = field.Value?.DeepClone();
                 }
             }
             return Reply(id, "result", result);
