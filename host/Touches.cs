@@ -46,7 +46,8 @@ namespace Host
                 _until = null;
                 Action then = _then;
                 _then = null;
-                then?.Invoke();
+                try { then?.Invoke(); }
+                catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
             }
             else if (Time.realtimeSinceStartup > _deadline)
             {
