@@ -74,6 +74,9 @@ namespace Host
         static void Level2()
         {
             var (ui, block, cam) = Canvas();
+            // The hangar: the plane stand with its shadow, and the camera that orbits it.
+            Object.Instantiate(Prefab("Han")).name = "Han";
+            Object.Instantiate(Prefab("CameraCloseUp")).name = "CameraCloseUp";
             Start<global::Level2>("Level2", l =>
             {
                 l.UIParent = ui;

@@ -17,6 +17,7 @@ namespace Host
         const float WaitSeconds = 60f;
 
         readonly Dictionary<AbstractPage, bool> _shown = new Dictionary<AbstractPage, bool>();
+        readonly HashSet<UnityEngine.UI.Text> _tips = new HashSet<UnityEngine.UI.Text>();
         Func<bool> _until;
         string _waitFor;
         float _deadline;
@@ -25,7 +26,7 @@ namespace Host
         // True while a touch waits for its page or for input to be taken again.
         public bool Busy { get { return _until != null; } }
 
-        // Prints each page as it is shown or hidden.
+        // Prints each page as it is shown or hidden, and each tip as it appears.
         public void ReportPages()
         {
             foreach (AbstractPage page in Resources.FindObjectsOfTypeAll<AbstractPage>())
@@ -37,6 +38,10 @@ namespace Host
             }
             foreach (AbstractPage gone in _shown.Keys.Where(p => p == null).ToList())
                 _shown.Remove(gone);
+            // The game's short messages (TipsMar) as they appear.
+            foreach (UnityEngine.UI.Text tip in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+                if (tip.name.StartsWith("Tips_") && _tips.Add(tip)) Console.WriteLine("[tip] " + tip.text);
+            _tips.RemoveWhere(t => t == null);
         }
 
         public void Continue()
@@ -110,10 +115,20 @@ namespace Host
             return Shown(name) ?? throw new ArgumentException(name + " is not shown");
         }
 
-        // The page's public method of that name and number of arguments, on any script of the page's object.
+        // The page's public method of that name and number of arguments, on any script of the page's object;
+        // "List[2].Click" taps the third item of the page's list (its item object's button).
         static void Tap(AbstractPage page, string method, string[] args)
         {
-            foreach (MonoBehaviour script in page.GetComponents<MonoBehaviour>())
+            int dot = method.LastIndexOf('.'), at = method.LastIndexOf('[');
+            object[] targets = page.GetComponents<MonoBehaviour>();
+            if (dot > at && at > 0)
+            {
+                var items = UIBindingHelper.Resolve(page, method.Substring(0, at)) as Collection;
+                object item = items?.GetBaseItem(int.Parse(method.Substring(at + 1, method.IndexOf(']') - at - 1)));
+                targets = new[] { item ?? throw new ArgumentException(page.name + " has no item " + method.Substring(0, dot)) };
+                method = method.Substring(dot + 1);
+            }
+            foreach (object script in targets)
             {
                 MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
@@ -141,11 +156,14 @@ namespace Host
         static void Look(AbstractPage page)
         {
             Look(page.name + " ", page);
+            // The page's parts that are binding contexts of their own (a panel of the page).
+            foreach (UGUIMonoContext part in page.GetComponentsInChildren<UGUIMonoContext>())
+                if (!(part is AbstractPage)) Look(page.name + "." + part.name + " ", part);
         }
 
         static void Look(string prefix, object source)
         {
-            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(UGUIMonoContext) && t != typeof(ItemContext) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(source);
@@ -170,6 +188,8 @@ namespace Host
         static object Value(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            // A command's parameters (a button that passes its value as object[]).
+            if (type == typeof(object[])) return new object[] { int.TryParse(text, out int n) ? n : (object)text };
             if (type.IsEnum) return Enum.Parse(type, text, true);
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }

@@ -1,4 +1,5 @@
 using System;
+using UIBinding;
 using UnityEngine;
 
 namespace VelviVo
@@ -23,10 +24,147 @@ namespace VelviVo
         /// Flash put on an entry while its unlock icon flies in.
         /// </summary>
         public GameObject funcUnlockEffect;
+        /// <summary>
+        /// Name, power and attributes of the plane that the hangar shows.
+        /// </summary>
+        public PlaneAttrProgress_UGUI planeAttr;
 
         int _newPlaneId;
         int _newCoatId;
         Action _onExit;
+
+        readonly BoolProperty _privateModeVisibleProperty = new BoolProperty();
+
+        /// <summary>
+        /// The game mode buttons (singleBtn and the online modes) that fightBtn opens.
+        /// </summary>
+        public bool ModeVisible
+        {
+            get { return _privateModeVisibleProperty.GetValue(); }
+            set { _privateModeVisibleProperty.SetValue(value, false); }
+        }
+
+        /// <summary>
+        /// The plane panel follows the plane that the hangar shows, for as long as the page lives.
+        /// </summary>
+        public override void OnCreate()
+        {
+            Messenger<int>.AddListener("ChangePlane", OnChangePlane);
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            Messenger<int>.RemoveListener("ChangePlane", OnChangePlane);
+        }
+
+        /// <summary>
+        /// Each bring-in starts with the mode buttons closed and the hangar's plane cards shown.
+        /// </summary>
+        public override void OnBringIn()
+        {
+            ModeVisible = false;
+            PageMgr.ShowPopPage(PageNames.PlaneCardPage);
+            OnChangePlane(MonoSingleton<Han>.Inst.CurrentPlaneId);
+        }
+
+        void OnChangePlane(int planeId)
+        {
+            if (planeAttr != null)
+            {
+                planeAttr.Refresh(planeId);
+            }
+        }
+
+        public void OnTapFight()
+        {
+            ModeVisible = !ModeVisible;
+            GuideClick();
+        }
+
+        public void OnTapSingle()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_SelectPlane);
+            GuideClick();
+        }
+
+        public void OnTapVS()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_VS);
+        }
+
+        public void OnTapAct()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_ActiveRoom);
+        }
+
+        /// <summary>
+        /// The weapon page opens on its missile tab, which moves the hangar tutorial on itself.
+        /// </summary>
+        public void OnTapMissile()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Weapon);
+        }
+
+        /// <summary>
+        /// Research (function menu entry 2): the refit page, once equipment is unlocked; its
+        /// equipment tab moves the hangar tutorial on.
+        /// </summary>
+        public void OnTapRefit()
+        {
+            if (!GameFuncMgr.IsEquipmentUnlocked)
+            {
+                TipsMar.Inst.Create(LanguageManager.GetValue("ResearchLockedTip", GameFuncMgr.CrtstalLimitLev), TipsType.Common);
+                return;
+            }
+            PageMgr.HideAllPopPage();
+            PageMgr.ShowBasePage("RefitPage");
+        }
+
+        /// <summary>
+        /// Function menu entry 3: the player's team, or the team search without one.
+        /// </summary>
+        public void OnTapTeam()
+        {
+            PageMgr.HideAllPopPage();
+            if (Singleton<UserProfile>.Inst.InTeam)
+            {
+                PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile));
+            }
+            else
+            {
+                PageMgr.ShowBasePage("Team_SearchPage");
+            }
+        }
+
+        public void OnTapFriend()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_FriendPage);
+        }
+
+        public void OnTapTask()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_TaskPage);
+        }
+
+        public void OnTapShop()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Hypermarket_Gold);
+        }
+
+        public void OnTapRepository()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Repository);
+        }
+
+        // The hangar tutorial waits for a tap on the button it points at.
+        static void GuideClick()
+        {
+            if (TutorialMgr.Inst.IsWork)
+            {
+                HangarGuider.Inst.OnActiveUIObjClick();
+            }
+        }
 
         /// <summary>
         /// A duplicate (a plane already owned, given as other rewards) is not welcomed.

@@ -117,7 +117,7 @@ namespace VelviVo
             // them.
             for (int i = 1; i <= 16; i++)
             {
-                TechItemContext item = UIBinding.UIBindingHelper.GetItem<TechItemContext>(i, TechTree);
+                TechItemContext item = UIBinding.UIBindingHelper.GetItem<TechItemContext>(i - 1, TechTree);
                 item.TechPos = i;
                 if (i < 10)
                 {

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Dravinix;
+using GameFramework;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VelviVo;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The main menu and the hangar (Level2) over the app's own data (Assets/), logged in against the
+    // RPC stand-in with a player record: each job through its page's handler, to the request and the
+    // server's answer applied to the profile and the page.
+    [Collection("Engine")]
+    public class HangarTests
+    {
+        static readonly string Assets = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../Assets"));
+
+        // The config tables and profiles that the game keeps for the whole run, dropped.
+        static void Forget()
+        {
+            foreach (FieldInfo f in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (!f.IsLiteral && !f.FieldType.IsValueType) f.SetValue(null, null);
+            UserProfile.Inst.id = 0;
+            ProfileMgr.Reset();
+            PlayerPrefs.DeleteAll();
+        }
+
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 2000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+            Assert.True(done());
+        }
+
+        static T Page<T>(string name) where T : AbstractPage
+        {
+            Until(() => PageMgr.IsPageActice(name) && PageMgr.GetPage(name, null, false).Shown);
+            return (T)PageMgr.GetPage(name, null, false);
+        }
+
+        // The hangar scene after the login with the record (a file of stubs/GameServer), as Level1
+        // leaves it: the app's bundles loaded, the record's answer imported, Level2 with MainPage shown.
+        static void InHangar(string record, Action run)
+        {
+            string url = (string)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(Assets,
+                "StreamingAssets/encrypted/scriptableconfig/ServerConfig.asset.json")))["_urls"]["EN"];
+            // The server address for the region that this build has.
+            string serverConfig = "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}";
+            DataTests.LoadBundles(Directory.GetFiles(Path.Combine(Assets, "StreamingAssets"), "*", SearchOption.AllDirectories)
+                .Select(f => (Path.GetRelativePath(Path.Combine(Assets, "StreamingAssets"), Path.GetDirectoryName(f)).Replace('\\', '/'),
+                    Path.GetFileName(f), f.EndsWith("ServerConfig.asset.json") ? serverConfig : File.ReadAllText(f))).ToArray());
+            typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            Forget();
+            LanguageManager.Inst.LoadLanguage();
+            PageMgr.PageLoader = Loader.UIPrefabLoader;
+            var processer = AsyncJsonRPC.ResultProcesser;
+            AsyncJsonRPC.ResultProcesser = RPCResultProcesser.Process;
+            using var server = new GameServer.RpcServer(url, Path.Combine(AppContext.BaseDirectory, record));
+            try
+            {
+                Task<JsonRPCResult> login = Client.Request("Login");
+                Until(() => login.IsCompleted);
+                Assert.True(login.Result.Success);
+                Host.Scenes.Register(Assets);
+                SceneManager.LoadScene("Level2", LoadSceneMode.Additive);
+                Page<MainPage>("MainPage");
+                run();
+            }
+            finally
+            {
+                if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
+                if (MonoSingleton<PageCache>.Exist()) Object.DestroyImmediate(MonoSingleton<PageCache>.Inst.gameObject);
+                SceneManager.UnloadSceneAsync("Level2");
+                EngineLoop.RunFrames(2);
+                AsyncJsonRPC.ResultProcesser = processer;
+                typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                Forget();
+                DataTests.UnloadBundles();
+            }
+        }
+
+        // The planes: a card shows its plane in the hangar; the plane not owned is bought from its
+        // card (PurchaseNormalPlane), the server's answer owns it, pays it and the hangar makes it
+        // the player's plane.
+        [Fact]
+        public void APlaneIsShownBoughtAndMadeThePlayersPlane()
+        {
+            InHangar("player.json", () =>
+            {
+                var cards = Page<PlaneCardPage>("PlaneCardPage");
+                var main = Page<MainPage>("MainPage");
+                Assert.Equal("F-16 Falcon", main.planeAttr.CurrentPlaneName);
+                cards.PlaneCardList.GetItem(1).Click();
+                Assert.Equal("Su-27 Flanker", main.planeAttr.CurrentPlaneName);
+                Assert.Equal(101, ProfileMgr.PlaneProfile.CurrentPlane);
+                Assert.Equal((int)PlaneState.Unlocked, cards.PlaneCardList.GetItem(1).State);
+
+                cards.OnTapBuy();
+                var buy = Page<Hypermarket_Plane_BuyPage>("Hypermarket_Plane_BuyPage");
+                Assert.Equal(2000, buy.Price);
+                buy.BuyPlane();
+                Until(() => !buy.Shown && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(new[] { 101, 102 }, ProfileMgr.PlaneProfile.OwnerPlanes);
+                Assert.Equal(3000, UserProfile.Inst.Gold);
+                Assert.Equal((int)PlaneState.Owner, cards.PlaneCardList.GetItem(1).State);
+                Assert.Equal(102, ProfileMgr.PlaneProfile.CurrentPlane);
+            });
+        }
+    }
+}
