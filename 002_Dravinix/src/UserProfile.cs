@@ -76,6 +76,17 @@ public class UserProfile : Singleton<UserProfile>
     public string TaskScuffle { set { CareerRecordMgr.Inst.LoadRecord(GameModes.SCUFFLE, value); } }
 
     /// <summary>
+    /// The hangar's records, as JSON, each handed to its profile: weapon stock (id to amount),
+    /// equipment (plane, equipment id to [star, level]), coats owned (plane to coat ids), technology
+    /// levels (plane, tech id to level) and the repository (item id to amount).
+    /// </summary>
+    public string Weapon { set { Dravinix.ProfileMgr.WeaponProfile.LoadProfile(value); } }
+    public string Equipment { set { Dravinix.ProfileMgr.EquipmentProfile.LoadProfile(value); } }
+    public string Coat { set { Dravinix.ProfileMgr.CoatProfile.LoadProfile(value); } }
+    public string Technology { set { Dravinix.ProfileMgr.TechnologyProfile.LoadProfile(value); } }
+    public string Repository { set { Dravinix.ProfileMgr.RepositoryProfile.LoadProfile(value); } }
+
+    /// <summary>
     /// The finished tutorial stages, as JSON of stage name to 1.
     /// </summary>
     public string Tutorial { set { MonoSingletonAC<Dravinix.TutorialMgr>.Inst.LoadRecordData(value); } }

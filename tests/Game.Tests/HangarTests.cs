@@ -112,5 +112,31 @@ namespace Game.Tests
                 Assert.Equal(102, ProfileMgr.PlaneProfile.CurrentPlane);
             });
         }
+    
+        // Weapons: the weapon page from the main menu lists the missiles; a missile bought from its
+        // row (PopPage_BuyWeapon, PurchaseWeapon) is paid, stocked from the server's answer and
+        // made the active missile.
+        [Fact]
+        public void AMissileIsBoughtAndMadeActive()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapMissile();
+                var weapons = Page<WeaponPage>("WeaponPage");
+                WeaponContext row = weapons.WeaponList.GetItem(1);
+                Assert.Equal(13, row.weaponId);
+                Assert.Equal(0, row.State);
+                row.OnTapBuy();
+                var buy = Page<PopPage_BuyWeapon>("PopPage_BuyWeapon");
+                Assert.Equal(500, buy.CostVal);
+                buy.OnTapBuy();
+                Until(() => row.State == 2);
+                Assert.Equal(10, ProfileMgr.WeaponProfile.GetAmount(13));
+                Assert.Equal(4500, UserProfile.Inst.Gold);
+                Assert.Equal(13, ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile));
+                Assert.Equal(2, row.State);
+                Assert.Equal(10, row.LeftAmt);
+            });
+        }
     }
 }
