@@ -58,7 +58,7 @@ namespace Game.Tests
             typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             Forget();
             LanguageManager.Inst.LoadLanguage();
-            PageMgr.PageLoader = Loader.UIPrefabLoader;
+            PageMgr.PageLoader = UIBinding.UGUIItemCollectionBinding.PrefabLoader = Loader.UIPrefabLoader;
             var processer = AsyncJsonRPC.ResultProcesser;
             AsyncJsonRPC.ResultProcesser = RPCResultProcesser.Process;
             using var server = new GameServer.RpcServer(url, Path.Combine(AppContext.BaseDirectory, record));
@@ -74,11 +74,15 @@ namespace Game.Tests
             }
             finally
             {
+                // The pages are left as the player leaves them for a fight: hidden, then gone with the scene.
+                foreach (AbstractPage page in Object.FindObjectsOfType<AbstractPage>()) page.Hide();
+                EngineLoop.RunFrames(2);
                 if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
                 if (MonoSingleton<PageCache>.Exist()) Object.DestroyImmediate(MonoSingleton<PageCache>.Inst.gameObject);
                 SceneManager.UnloadSceneAsync("Level2");
                 EngineLoop.RunFrames(2);
                 AsyncJsonRPC.ResultProcesser = processer;
+                UIBinding.UGUIItemCollectionBinding.PrefabLoader = null;
                 typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
                 Forget();
                 DataTests.UnloadBundles();
@@ -136,6 +140,29 @@ namespace Game.Tests
                 Assert.Equal(13, ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile));
                 Assert.Equal(2, row.State);
                 Assert.Equal(10, row.LeftAmt);
+            });
+        }
+    
+        // Equipment: research (the refit page) from the main menu; an engine tapped in its list is
+        // made (PopPage_UpgradeEquipment, UpgradeEquipment), paid in power fragments and owned as
+        // the server answers.
+        [Fact]
+        public void AnEngineIsMadeOnTheRefitPage()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapRefit();
+                var equips = Page<Refit_EquipPage>("Refit_EquipPage");
+                EquipContext engine = equips.EquipList.GetItem(0);
+                Assert.False(engine.Own);
+                engine.Click();
+                var make = Page<PopPage_UpgradeEquipment>("PopPage_UpgradeEquipment");
+                Assert.Equal(10, make.CostVal);
+                make.OnTapUpgrade();
+                Until(() => engine.Own && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(1, ProfileMgr.EquipmentProfile.GetEquipmentRecordItem(101, 1).star);
+                Assert.Equal(90, UserProfile.Inst.PowerFragment);
+                Assert.Equal("lv0", engine.EquipLevel);
             });
         }
     }
