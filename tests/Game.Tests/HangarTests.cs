@@ -165,5 +165,30 @@ namespace Game.Tests
                 Assert.Equal("lv0", engine.EquipLevel);
             });
         }
+    
+        // Coats: the refit page's coat tab lists the plane's coats; one not owned is bought from the
+        // coat dialog (PopPage_BuyCoat, PurchaseCoatCommon), paid, owned as the server answers and
+        // put on the plane.
+        [Fact]
+        public void ACoatIsBoughtAndPutOn()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapRefit();
+                Page<RefitPage>("RefitPage").OnTapCoat();
+                var coats = Page<Refit_CoatPage>("Refit_CoatPage");
+                CoatContext camo = coats.CoatList.GetItem(1);
+                Assert.Equal(10101, camo.coatId);
+                Assert.Equal(2, camo.State);
+                camo.Click();
+                coats.OnTapBtn();
+                var buy = Page<Hypermarket_Coat_BuyPage>("PopPage_BuyCoat");
+                Assert.Equal(1000, buy.Price);
+                buy.BuyCoat();
+                Until(() => camo.State == 5 && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(10101, ProfileMgr.CoatProfile.GetActiveCoat(101));
+                Assert.Equal(4000, UserProfile.Inst.Gold);
+            });
+        }
     }
 }

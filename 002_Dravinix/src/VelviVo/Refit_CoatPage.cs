@@ -35,7 +35,7 @@ namespace VelviVo
 
         public bool IsShowCamera { get; set; }
 
-        public UIBinding.Collection<CoatContext> CoatList { get; }
+        public UIBinding.Collection<CoatContext> CoatList { get; } = new UIBinding.Collection<CoatContext>();
         
 
         private int coatId;
