@@ -190,5 +190,29 @@ namespace Game.Tests
                 Assert.Equal(4000, UserProfile.Inst.Gold);
             });
         }
+    
+        // Technology: the refit page's technology tab shows the plane's tree; its first tech,
+        // upgraded from its dialog (PopPage_TechUpgrade, UpgradeTechnology), is paid and its level
+        // is the server's.
+        [Fact]
+        public void ATechnologyIsUpgraded()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapRefit();
+                Page<RefitPage>("RefitPage").OnTapTech();
+                var tree = Page<Refit_TechPage>("Refit_TechPage");
+                TechItemContext first = tree.TechTree.GetItem(0);
+                Assert.Equal(1, first.TechPos);
+                Assert.Equal("0/2", first.ProgressStr);
+                first.Click();
+                var upgrade = Page<PopPage_TechUpgrade>("PopPage_TechUpgrade");
+                Assert.Equal(100, upgrade.CostVal);
+                upgrade.OnTapUpgrade();
+                Until(() => first.ProgressStr == "1/2" && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(1, ProfileMgr.TechnologyProfile.GetTechLevel(101, 1));
+                Assert.Equal(4900, UserProfile.Inst.Gold);
+            });
+        }
     }
 }
