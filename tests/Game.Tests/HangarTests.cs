@@ -214,5 +214,34 @@ namespace Game.Tests
                 Assert.Equal(4900, UserProfile.Inst.Gold);
             });
         }
+    
+        // The repository: from the main menu, an item picked in the list is used from the item
+        // dialog (Repository_SellPage, UseRepositoryRes), then one is sold (SellRepositoryRes); the
+        // server's answers set what is left and the gold.
+        [Fact]
+        public void ARepositoryItemIsUsedAndSold()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapRepository();
+                var repository = Page<RepositoryPage>("RepositoryPage");
+                RepositoryItem vip = repository.RepositoryItemList.GetItem(1);
+                Assert.Equal("2", vip.RepositoryItemAmount);
+                vip.OnRepositoryItemClick();
+                repository.OnUseClick();
+                var dialog = Page<Repository_SellPage>("Repository_SellPage");
+                Assert.False(dialog.IsUse);
+                dialog.OnSoldClick();
+                Until(() => vip.RepositoryItemAmount == "1" && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(1, ProfileMgr.RepositoryProfile.GetAmount("VIP_7"));
+
+                repository.OnSellClick();
+                dialog = Page<Repository_SellPage>("Repository_SellPage");
+                Assert.True(dialog.IsUse);
+                Assert.Equal(50, dialog.ItemPrice);
+                dialog.OnSoldClick();
+                Until(() => UserProfile.Inst.Gold == 5050 && !PageMgr.IsPageActice("BlockPage"));
+            });
+        }
     }
 }
