@@ -58,6 +58,7 @@ namespace Game.Tests
             typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             Forget();
             LanguageManager.Inst.LoadLanguage();
+            FilterWordManager.Init();
             PageMgr.PageLoader = UIBinding.UGUIItemCollectionBinding.PrefabLoader = Loader.UIPrefabLoader;
             var processer = AsyncJsonRPC.ResultProcesser;
             AsyncJsonRPC.ResultProcesser = RPCResultProcesser.Process;
@@ -241,6 +242,35 @@ namespace Game.Tests
                 Assert.Equal(50, dialog.ItemPrice);
                 dialog.OnSoldClick();
                 Until(() => UserProfile.Inst.Gold == 5050 && !PageMgr.IsPageActice("BlockPage"));
+            });
+        }
+    
+        // The player's name: the rename card of the repository opens the name dialog; an empty name
+        // and one with a sensitive word are refused with the game's warning, a new one is confirmed
+        // and sent (ChangeAlias), and the server's answer names the player and takes the card.
+        [Fact]
+        public void TheNameIsChangedWithTheRenameCardAndABadNameIsRefused()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapRepository();
+                Page<RepositoryPage>("RepositoryPage").OnUseClick();
+                var rename = Page<PopPage_ChangeAlias>("PopPage_ChangeAlias");
+                Assert.Equal(1, rename.CardCnt);
+                foreach (string bad in new[] { "  ", "admin" })
+                {
+                    rename.NewAlias = bad;
+                    rename.OnTapOk();
+                    Assert.True(rename.Shown);
+                    Assert.False(PageMgr.IsPageActice("ConfirmPage"));
+                }
+                Assert.Equal(new[] { "NameIsNull", "SensitiveWordsWarning" }.Select(k => LanguageManager.GetValue(k)).OrderBy(t => t),
+                    Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.name == "Tips_Warning").Select(t => t.text).OrderBy(t => t));
+                rename.NewAlias = "Maverick";
+                rename.OnTapOk();
+                Page<ConfirmPage>("ConfirmPage").OnTapCenterBtn();
+                Until(() => UserProfile.Inst.UserAlias == "Maverick" && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(0, ProfileMgr.RepositoryProfile.GetAmount("GMK_1"));
             });
         }
     }
