@@ -273,5 +273,30 @@ namespace Game.Tests
                 Assert.Equal(0, ProfileMgr.RepositoryProfile.GetAmount("GMK_1"));
             });
         }
+    
+        // A price that the record's gold can't pay (eleven packs of missiles) shows the game's
+        // warning (PopPage_NeedMoreMoney) with the diamonds that would make up the rest; nothing is
+        // paid or sent.
+        [Fact]
+        public void APriceTheGoldCantPayShowsTheWarning()
+        {
+            InHangar("player.json", () =>
+            {
+                Page<MainPage>("MainPage").OnTapMissile();
+                WeaponContext row = Page<WeaponPage>("WeaponPage").WeaponList.GetItem(1);
+                for (int i = 0; i < 10; i++) row.OnTapAdd();
+                Assert.False(row.MoneyEnough);
+                row.OnTapBuy();
+                var buy = Page<PopPage_BuyWeapon>("PopPage_BuyWeapon");
+                Assert.Equal(5500, buy.CostVal);
+                buy.OnTapBuy();
+                var warning = Page<PopPage_NeedMoreMoney>("PopPage_NeedMoreMoney");
+                Assert.Equal(LanguageManager.GetValue("NotEnoughResource"), warning.Title);
+                Assert.True(warning.UseDiamond);
+                Assert.True(warning.NeedDiamond > 0);
+                Assert.Equal(5000, UserProfile.Inst.Gold);
+                Assert.Equal(0, ProfileMgr.WeaponProfile.GetAmount(13));
+            });
+        }
     }
 }
