@@ -76,6 +76,8 @@ namespace Game.Tests
             finally
             {
                 // The pages are left as the player leaves them for a fight: hidden, then gone with the scene.
+                if (Dravinix.TutorialMgr.Inst.IsWork) Dravinix.TutorialMgr.Inst.StopWork();
+                Dravinix.HangarGuider.Inst.CancelInvoke();
                 foreach (AbstractPage page in Object.FindObjectsOfType<AbstractPage>()) page.Hide();
                 EngineLoop.RunFrames(2);
                 if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
@@ -296,6 +298,45 @@ namespace Game.Tests
                 Assert.True(warning.NeedDiamond > 0);
                 Assert.Equal(5000, UserProfile.Inst.Gold);
                 Assert.Equal(0, ProfileMgr.WeaponProfile.GetAmount(13));
+            });
+        }
+    
+        // The hangar tutorial for a new player (newplayer.json): the welcome gift, the basic plane
+        // bought where fightBtn leads, the name given in the tutorial's dialog (ChangeAlias), then
+        // fightBtn opens the modes and singleBtn is pointed at.
+        [Fact]
+        public void TheHangarTutorialTakesANewPlayerFromTheGiftToTheModes()
+        {
+            InHangar("newplayer.json", () =>
+            {
+                var main = Page<MainPage>("MainPage");
+                var guide = Page<HangarTutorialPage>("HangarTutorialPage");
+                var reward = Page<VelviVo.GuideRewardPage>("GuideRewardPage");
+                Assert.Equal(1000, reward.GoldVal);
+                reward.OnTapAccept();
+                Assert.Equal(1000, UserProfile.Inst.Gold);
+                Assert.Equal(main.fightBtn, guide.mask.targetRect);
+
+                main.OnTapFight();
+                var buy = Page<Hypermarket_Plane_BuyPage>("Hypermarket_Plane_BuyPage");
+                Assert.Equal(buy.buyBtn, guide.mask.targetRect);
+                buy.BuyPlane();
+                Until(() => reward.Shown && reward.Message == LanguageManager.GetValue("tHint_changeName"));
+                Assert.Equal(new[] { 101 }, ProfileMgr.PlaneProfile.OwnerPlanes);
+
+                reward.OnTapContinue();
+                Assert.Equal(2, reward.State);
+                reward.NewAlias = "Maverick";
+                reward.OnTapChangeAlias();
+                Until(() => reward.Message == LanguageManager.GetValue("tHint_useNewPlaneToFight"));
+                Assert.Equal("Maverick", UserProfile.Inst.UserAlias);
+                Assert.True(Dravinix.TutorialMgr.Inst.IsComplete(Dravinix.TutorialStage.Rename));
+
+                reward.OnTapContinue();
+                Assert.Equal(main.fightBtn, guide.mask.targetRect);
+                main.OnTapFight();
+                Assert.True(main.ModeVisible);
+                Assert.Equal(main.singleBtn, guide.mask.targetRect);
             });
         }
     }

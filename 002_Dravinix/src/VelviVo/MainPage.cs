@@ -76,9 +76,12 @@ namespace VelviVo
             }
         }
 
+        /// <summary>
+        /// Shows the mode buttons, where the hangar tutorial points at singleBtn next.
+        /// </summary>
         public void OnTapFight()
         {
-            ModeVisible = !ModeVisible;
+            ModeVisible = true;
             GuideClick();
         }
 
