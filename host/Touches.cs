@@ -115,12 +115,13 @@ namespace Host
             return Shown(name) ?? throw new ArgumentException(name + " is not shown");
         }
 
-        // The page's public method of that name and number of arguments, on any script of the page's object;
-        // "List[2].Click" taps the third item of the page's list (its item object's button).
+        // The page's public method of that name and number of arguments, on any script of the page's object,
+        // else of an object in it (a button's own script); "List[2].Click" taps the third item of the page's
+        // list (its item object's button).
         static void Tap(AbstractPage page, string method, string[] args)
         {
             int dot = method.LastIndexOf('.'), at = method.LastIndexOf('[');
-            object[] targets = page.GetComponents<MonoBehaviour>();
+            object[] targets = page.GetComponents<MonoBehaviour>().Concat(page.GetComponentsInChildren<MonoBehaviour>()).ToArray();
             if (dot > at && at > 0)
             {
                 var items = UIBindingHelper.Resolve(page, method.Substring(0, at)) as Collection;

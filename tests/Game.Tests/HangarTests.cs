@@ -339,5 +339,57 @@ namespace Game.Tests
                 Assert.Equal(main.singleBtn, guide.mask.targetRect);
             });
         }
+    
+        // The hangar tutorial's missile and engine stages (hangarguide.json): missileBtn to the
+        // weapon page, where the tutorial's missile row and then the buy button are pointed at; back
+        // in the hangar refitBtn, the power fragment gift, the engine and its create button, until
+        // the engine is made and the tutorial ends.
+        [Fact]
+        public void TheHangarTutorialLeadsToTheMissilesAndTheEngine()
+        {
+            InHangar("hangarguide.json", () =>
+            {
+                var main = Page<MainPage>("MainPage");
+                var guide = Page<HangarTutorialPage>("HangarTutorialPage");
+                var reward = Page<VelviVo.GuideRewardPage>("GuideRewardPage");
+                reward.OnTapContinue();
+                Assert.Equal(main.missileBtn, guide.mask.targetRect);
+                main.OnTapMissile();
+                var weapons = Page<WeaponPage>("WeaponPage");
+                Until(() => guide.mask.targetRect == weapons.scroll.content.GetChild(1));
+                weapons.WeaponList.GetItem(1).OnTapBuy();
+                var buy = Page<PopPage_BuyWeapon>("PopPage_BuyWeapon");
+                Assert.Equal(buy.buyBtn, guide.mask.targetRect);
+                buy.OnTapBuy();
+                Until(() => reward.Shown && reward.Message == LanguageManager.GetValue("tHint_rentCompleted"));
+                Assert.Equal(10, ProfileMgr.WeaponProfile.GetAmount(13));
+                reward.OnTapContinue();
+                reward.OnTapContinue();
+                Assert.False(Dravinix.TutorialMgr.Inst.IsWork);
+
+                weapons.OnTapReturn();
+                Until(() => reward.Shown && reward.Message == LanguageManager.GetValue("tHint_unlockEquipCreate"));
+                reward.OnTapContinue();
+                Assert.Equal(main.refitBtn, guide.mask.targetRect);
+                main.OnTapRefit();
+                Until(() => reward.Shown && reward.PowerFragmentVal == 50);
+                reward.OnTapAccept();
+                Assert.Equal(50, UserProfile.Inst.PowerFragment);
+                reward.OnTapContinue();
+                var equips = Page<Refit_EquipPage>("Refit_EquipPage");
+                Assert.Equal(equips.equipRoot.GetChild(0), guide.mask.targetRect);
+                equips.EquipList.GetItem(0).Click();
+                var make = Page<PopPage_UpgradeEquipment>("PopPage_UpgradeEquipment");
+                Assert.Equal(make.createBtn, guide.mask.targetRect);
+                make.OnTapUpgrade();
+                make.createBtn.GetComponent<Dravinix.BindHGStateUIObj>().OnClick();
+                Until(() => reward.Shown && reward.Message == LanguageManager.GetValue("tHint_engineCreated"));
+                Until(() => equips.EquipList.GetItem(0).Own);
+                reward.OnTapContinue();
+                reward.OnTapContinue();
+                Assert.False(Dravinix.TutorialMgr.Inst.IsWork);
+                Assert.Equal(40, UserProfile.Inst.PowerFragment);
+            });
+        }
     }
 }
