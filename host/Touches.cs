@@ -8,7 +8,8 @@ using UnityEngine;
 namespace Host
 {
     // The player's touches, one a line:
-    //   tap Page.Method [args]      calls that public handler of the shown page, as its button would
+    //   tap Page.Method [args]      calls that handler of the shown page, as its button would
+    //   tap Page.List[i].Method     calls that handler of the i-th item of the page's bound list
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
     //   look Page                   prints the values that the page's bindings show
@@ -17,6 +18,7 @@ namespace Host
         const float WaitSeconds = 60f;
 
         readonly Dictionary<AbstractPage, bool> _shown = new Dictionary<AbstractPage, bool>();
+        readonly HashSet<GameObject> _tips = new HashSet<GameObject>();
         Func<bool> _until;
         string _waitFor;
         float _deadline;
@@ -37,6 +39,11 @@ namespace Host
             }
             foreach (AbstractPage gone in _shown.Keys.Where(p => p == null).ToList())
                 _shown.Remove(gone);
+            // And each tip (TipsMar) as it appears.
+            foreach (UnityEngine.UI.Text tip in Resources.FindObjectsOfTypeAll<UnityEngine.UI.Text>())
+                if (tip.name.StartsWith("Tips_") && _tips.Add(tip.gameObject))
+                    Console.WriteLine("[tip] " + tip.text);
+            _tips.RemoveWhere(t => t == null);
         }
 
         public void Continue()
@@ -46,7 +53,8 @@ namespace Host
                 _until = null;
                 Action then = _then;
                 _then = null;
-                then?.Invoke();
+                try { then?.Invoke(); }
+                catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
             }
             else if (Time.realtimeSinceStartup > _deadline)
             {
@@ -110,13 +118,18 @@ namespace Host
             return Shown(name) ?? throw new ArgumentException(name + " is not shown");
         }
 
-        // The page's public method of that name and number of arguments, on any script of the page's object.
-        static void Tap(AbstractPage page, string method, string[] args)
+        // The handler of that name and number of arguments (a button may call a private one too), on any
+        // script of the page's object, or on the item at "List[i]" of a list that the page binds.
+        static void Tap(AbstractPage page, string path, string[] args)
         {
-            foreach (MonoBehaviour script in page.GetComponents<MonoBehaviour>())
+            int dot = path.LastIndexOf('.');
+            string method = path.Substring(dot + 1);
+            foreach (object script in dot < 0 ? page.GetComponents<MonoBehaviour>() : new[] { Item(page, path.Substring(0, dot)) })
             {
-                MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                MethodInfo m = null;
+                for (Type t = script.GetType(); m == null && t != null; t = t.BaseType)
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
                 if (m == null) continue;
                 ParameterInfo[] ps = m.GetParameters();
                 object[] values = args.Select((a, i) => Value(a, ps[i].ParameterType)).ToArray();
@@ -124,7 +137,19 @@ namespace Host
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
             }
-            throw new ArgumentException(page.name + " has no handler " + method + " with " + args.Length + " arguments");
+            throw new ArgumentException(page.name + " has no handler " + path + " with " + args.Length + " arguments");
+        }
+
+        // The item at a path such as "TeamList[0]" or "StandardModel.ItemTable[2]".
+        static object Item(AbstractPage page, string path)
+        {
+            int open = path.LastIndexOf('[');
+            if (open < 0 || !path.EndsWith("]") || !(UIBindingHelper.Resolve(page, path.Substring(0, open)) is Collection items))
+                throw new ArgumentException(page.name + " binds no list at " + path);
+            int i = int.Parse(path.Substring(open + 1, path.Length - open - 2));
+            if (i >= items.ItemsCount)
+                throw new ArgumentException(page.name + " lists " + items.ItemsCount + " items at " + path);
+            return items.GetBaseItem(i);
         }
 
         // The page's bound value at that path, written as a two-way binding writes it.
@@ -145,7 +170,7 @@ namespace Host
 
         static void Look(string prefix, object source)
         {
-            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(ItemContext) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(source);
@@ -171,6 +196,8 @@ namespace Host
         {
             if (type == typeof(string)) return text;
             if (type.IsEnum) return Enum.Parse(type, text, true);
+            // A button that passes its parameters as one array (a step such as 1 or -1).
+            if (type == typeof(object[])) return new object[] { int.TryParse(text, out int n) ? n : text };
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
     }

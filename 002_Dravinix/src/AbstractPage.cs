@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// A UGUI page that PageMgr shows and hides by name. Show runs OnCreate the first time, then
-/// OnBringIn, and OnFinishBringIn once the page's DoTweenPageTweeners have played in; Hide runs
-/// OnDismiss, plays the tweeners back and then deactivates the page and runs OnFinishDismiss.
+/// OnBringIn and OnRefresh, and OnFinishBringIn once the page's DoTweenPageTweeners have played
+/// in; Hide runs OnDismiss, plays the tweeners back and then deactivates the page and runs
+/// OnFinishDismiss.
 /// </summary>
 public abstract class AbstractPage : UGUIMonoContext
 {
@@ -60,6 +61,7 @@ public abstract class AbstractPage : UGUIMonoContext
         }
         Shown = true;
         OnBringIn();
+        OnRefresh();
         PlayTweeners(true, () =>
         {
             IsFinishedBringIn = true;

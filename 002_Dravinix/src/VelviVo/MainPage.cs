@@ -98,6 +98,37 @@ namespace VelviVo
         }
 
         /// <summary>
+        /// The team entry: the player's own team, or the team search while in none.
+        /// </summary>
+        public void OnTapTeam()
+        {
+            if (Singleton<UserProfile>.Inst.InTeam)
+            {
+                PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile));
+            }
+            else
+            {
+                PageMgr.ShowBasePage("Team_SearchPage");
+            }
+        }
+
+        /// <summary>
+        /// The ranked versus modes; refused while the player is in a group room.
+        /// </summary>
+        public void OnTapVS()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_VS);
+        }
+
+        /// <summary>
+        /// The online activity modes; refused while the player is in a group room.
+        /// </summary>
+        public void OnTapActiveRoom()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_ActiveRoom);
+        }
+
+        /// <summary>
         /// Hides the page; onExit runs once it has finished going out.
         /// </summary>
         public void ExitMe(Action onExit)

@@ -162,8 +162,8 @@ namespace VelviVo
 			{
 				if (t.Result.Success)
 				{
-					// isBackTeam is never set in this class, so this page reload runs only if
-					// something outside sets it.
+					// Opened from the edit page, the team page and the edit page come back with the
+					// new name.
 					if (this.isBackTeam)
 					{
 						PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash(new object[]
@@ -205,6 +205,16 @@ namespace VelviVo
             this.Hide();
         }
 
+		/// <summary>
+		/// Starts from the name that the opening page passes, which a rename must change.
+		/// </summary>
+		[DoNotToLua]
+		public override void OnBringIn()
+		{
+			this._teamName = this.Param.ContainsKey("TeamName") ? (string)this.Param["TeamName"] : null;
+			this.TeamName = this._teamName;
+			this.isBackTeam = this.Param.ContainsKey("IsBackTeam") && (bool)this.Param["IsBackTeam"];
+		}
 		[DoNotToLua]
 		public override void OnCreate()
 		{

@@ -131,29 +131,31 @@ namespace VelviVo {
             Title = LanguageManager.GetValue("SearchTeamTitle");
         }
         /// <summary>
-        /// Every time the page is shown, the filters reset to their defaults and the recommendation
-        /// paging restarts at page 1.
+        /// Every time the page is shown, the filters take those that the advanced search passes, or
+        /// their defaults, and the recommendation paging restarts at page 1.
         /// </summary>
         public override void OnBringIn() {
             PageHepler.ActiveCamera3D(false);
             ScrollViewPosition = 0f;
-            _canJoinOnly = false;
-            _memberMin = 1;
+            _canJoinOnly = Param.ContainsKey("CanJoinOnly") && (bool)Param["CanJoinOnly"];
+            _memberMin = Param.ContainsKey("MinMember") ? (int)Param["MinMember"] : 1;
             // The configured maximum replaces the field's initial 30, so an advanced search opened
             // later starts from the configured team size.
-            _memberMax = CfgDataCollection.GetMiscCfgData(true).Get("MaxTeamMembers", 0);
-            _minHonorValue = 0;
+            _memberMax = Param.ContainsKey("MaxMember") ? (int)Param["MaxMember"] : CfgDataCollection.GetMiscCfgData(true).Get("MaxTeamMembers", 0);
+            _minHonorValue = Param.ContainsKey("MinHonorValue") ? (int)Param["MinHonorValue"] : 0;
             // The guard avoids starting a second repeating timer if one is still running;
             // OnDismiss cancels all invokes.
             if (!IsInvoking("CheckLeftTime")) {
                 InvokeRepeating("CheckLeftTime", 0f, 1f);
             }
             _recommendPage = 1;
+            TeamList.OnItemSelect += TeamList_OnItemSelect;
             // Without forceUpdate, a cached non-empty recommended list is shown again without a
             // request, even though the page number was reset to 1.
             GetRecommendTeams(_recommendPage);
         }
         public override void OnDismiss() {
+            TeamList.OnItemSelect -= TeamList_OnItemSelect;
             CancelInvoke();
             PageHepler.ActiveCamera3D(true);
         }
@@ -275,6 +277,16 @@ namespace VelviVo {
             // that puts the highest honour first depends on how Sort.QuikSort reads the predicate.
             Sort.QuikSort(list, CompareHonorValue);
             return list;
+        }
+        /// <summary>
+        /// A team tapped in the list (once the server has it still) opens its team page.
+        /// </summary>
+        private void TeamList_OnItemSelect(UIBinding.ItemContext itemContext) {
+            TeamList.SelectedItem = null;
+            var teams = _isRecommend ? _recommendTeams : _searchTeams;
+            if (itemContext.PositionIndex < teams.Count) {
+                PageMgr.ShowBasePage("Team_TeamPage", PageParam.Hash("TeamProfile", teams[itemContext.PositionIndex], "IsRankPage", false));
+            }
         }
         private bool CompareHonorValue(TeamProfile l1, TeamProfile l2) {
             return l1.TotalHonorValue < l2.TotalHonorValue;

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Dravinix;
+using GameFramework;
+using UnityEngine;
+using UnityEngine.UI;
+using VelviVo;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The team jobs: the team pages (their prefabs and config rows of Assets/) against the RPC server
+    // stand-in, logged in with a shipped player record.
+    [Collection("Engine")]
+    public class TeamTests : IDisposable
+    {
+        static readonly string Assets = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/StreamingAssets");
+
+        GameServer.RpcServer _server;
+        Transform _ui;
+
+        // The app's page prefabs and config tables, the RPC server serving record, and the player
+        // logged in as Level1 does it.
+        void Login(string record)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/rpc";
+            listener.Stop();
+            _server = new GameServer.RpcServer(url, Path.Combine(AppContext.BaseDirectory, record));
+            var assets = new List<(string, string, string)> { ("encrypted/scriptableconfig", "ServerConfig.asset.json",
+                "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}") };
+            foreach (string bundle in new[] { "ui/prefabs", "encrypted/configfile" })
+                foreach (string file in Directory.GetFiles(Path.Combine(Assets, bundle)))
+                    assets.Add((bundle, Path.GetFileName(file), File.ReadAllText(file)));
+            DataTests.LoadBundles(assets.ToArray());
+            ForgetCached();
+            AsyncJsonRPC.ResultProcesser += RPCResultProcesser.Process;
+            _ui = new GameObject("UIParent", typeof(RectTransform)).transform;
+            PageMgr.UIParent = _ui;
+            PageMgr.PageLoader = Loader.UIPrefabLoader;
+            ProfileMgr.Reset();
+            Await(Client.Request(new JsonRPCParam("Login"), null));
+        }
+
+        public void Dispose()
+        {
+            AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
+            _server?.Dispose();
+            if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
+            if (_ui != null) Object.DestroyImmediate(_ui.gameObject);
+            UserProfile.Inst.id = 0;
+            UserProfile.Inst.TeamId = 0;
+            ProfileMgr.Reset();
+            ForgetCached();
+            DataTests.UnloadBundles();
+        }
+
+        static void ForgetCached()
+        {
+            foreach (string field in new[] { "_CoatCfgData", "_MiscCfgData", "_RepositoryCfgData", "_PlaneEtcInfoCfgData" })
+                typeof(CfgDataCollection).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+
+        static void Await(Task task)
+        {
+            for (int i = 0; i < 1000 && !task.IsCompleted; i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+            EngineLoop.RunFrames(2);
+        }
+
+        // Runs frames until the condition holds (a server answer has reached the pages).
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
+            Assert.True(done());
+        }
+
+        static T Shown<T>(string name) where T : AbstractPage
+        {
+            Until(() => PageMgr.IsPageActice(name) && PageMgr.GetPage(name).Shown);
+            return (T)PageMgr.GetPage(name);
+        }
+
+        // A handler that the page's button calls, though the class keeps it private.
+        static void Tap(object page, string handler, params object[] args)
+        {
+            page.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(page, args);
+        }
+
+        // The texts of the tips shown (and clears them).
+        List<string> Tips()
+        {
+            var tips = _ui.GetComponentsInChildren<Text>(true).Where(t => t.name.StartsWith("Tips_")).ToList();
+            tips.ForEach(t => Object.DestroyImmediate(t.gameObject));
+            return tips.ConvertAll(t => t.text);
+        }
+
+        // Search and join: the team entry of the main page opens the search with the recommended
+        // teams; a search lists what the server finds, a tapped team opens its page (once the
+        // server still has it), and a join sends the request and goes back to the search.
+        [Fact]
+        public void SearchedTeamOpensItsPageAndTakesAJoinRequest()
+        {
+            Login("player.json");
+            PageMgr.ShowBasePage("MainPage").GetComponent<MainPage>().OnTapTeam();
+            var search = Shown<Team_SearchPage>("Team_SearchPage");
+            Until(() => search.TeamList.Count == 1);
+            search.SearchText = "Fal";
+            search.OnTapSearch();
+            Until(() => search.SearchResultLabel == "");
+            search.TeamList.GetItem(0).Click();
+            var team = Shown<Team_TeamPage>("Team_TeamPage");
+            Assert.Equal(("Falcons", "1/10", true), (team.TeamName, team.TeamMemberValue, team.JoinTeamVisible));
+            Until(() => team.CanJoinTeam);
+
+            Tap(team, "OnTapJoin");
+            Shown<Team_SearchPage>("Team_SearchPage");
+            Assert.Contains(LanguageManager.GetValue("SendApplication"), Tips());
+            Assert.False(team.Shown);
+        }
+
+        // Create: the creation page starts from the default avatar; a team without a name is
+        // refused, a named one is created and the player's team page shows it.
+        [Fact]
+        public void CreatedTeamBecomesThePlayersTeam()
+        {
+            Login("player.json");
+            var search = (Team_SearchPage)PageMgr.ShowBasePage("Team_SearchPage");
+            Until(() => search.CanCreateTeam);
+            search.OnTapCreateTeam();
+            var create = Shown<Team_CreatePage>("Team_CreatePage");
+            Assert.Equal("0101", create.TeamAvatar);
+            create.OnTapCreate();
+            Assert.Equal(new[] { LanguageManager.GetValue("TeamNameIsNull") }, Tips());
+
+            create.TeamName = "Aces";
+            create.OnTapCreate();
+            var my = Shown<Team_MyPage>("Team_MyPage");
+            Assert.True(UserProfile.Inst.InTeam);
+            Assert.Equal(("Aces", true), (my.TeamName, my.EditVisible));
+            Assert.False(create.Shown);
+        }
+
+        // Requests: the commander's request list shows the waiting player; accepting it sends the
+        // answer, and the team and the list come back from the server's new team.
+        [Fact]
+        public void AcceptedRequestJoinsTheTeam()
+        {
+            Login("team.json");
+            PageMgr.ShowBasePage("MainPage").GetComponent<MainPage>().OnTapTeam();
+            Shown<Team_MyPage>("Team_MyPage").OnTapRequest();
+            var requests = Shown<Team_JoinRequestPage>("Team_JoinRequestPage");
+            Assert.Equal((1, "Cadet", "2/10"), (requests.RequestListCount, requests.RequestList.GetItem(0).UserAlias, requests.TeamMemberValue));
+
+            requests.RequestList.GetItem(0).OnTapAccept();
+            Until(() => requests.RequestListCount == 0);
+            Assert.Equal("3/10", requests.TeamMemberValue);
+            Assert.True(ProfileMgr.TeamProfile.InTeam(20103));
+        }
+
+        // Leave: after the confirm, the server takes the player out and the team page gives way to
+        // the search.
+        [Fact]
+        public void LeavingTheTeamReturnsToTheSearch()
+        {
+            Login("team.json");
+            var my = (Team_MyPage)PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile));
+            my.OnTapLeave();
+            var confirm = Shown<ConfirmPage>("ConfirmPage");
+            Assert.Equal(LanguageManager.GetValue("LeftTeam"), confirm.Title);
+            confirm.OnTapRightBtn();
+            Shown<Team_SearchPage>("Team_SearchPage");
+            Assert.False(UserProfile.Inst.InTeam);
+            Assert.False(my.Shown);
+        }
+
+        // Rename: opened from the edit page, the rename page starts from the team's name, refuses
+        // it unchanged, and with a card in store renames the team; both pages show the new name.
+        [Fact]
+        public void RenameUsesTheCardAndRenamesTheTeam()
+        {
+            Login("team.json");
+            PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile));
+            var edit = (Team_EditPage)PageMgr.ShowPopPage("Team_EditPage");
+            Tap(edit, "OnTapRename");
+            var rename = Shown<Team_RenamePage>("Team_RenamePage");
+            Assert.Equal("Pilots", rename.TeamName);
+            rename.OnTapConfirm();
+            Assert.Equal(new[] { LanguageManager.GetValue("NameNotChanged") }, Tips());
+
+            rename.TeamName = "Aces";
+            rename.OnTapConfirm();
+            Shown<ConfirmPage>("ConfirmPage").OnTapRightBtn();
+            Until(() => ProfileMgr.TeamProfile.TeamName == "Aces");
+            EngineLoop.RunFrames(2);
+            Assert.Equal(new[] { LanguageManager.GetValue("ChangeTeamNameSuc") }, Tips());
+            Assert.Equal(("Aces", "Aces"), (edit.TeamName, ((Team_MyPage)PageMgr.GetPage("Team_MyPage")).TeamName));
+            Assert.False(ProfileMgr.RepositoryProfile.IsEnough("GMK_2", 1));
+        }
+
+        // Avatar: the avatar page steps a part of the edit page's avatar (wrapping at the ends) and
+        // hands it back; confirming the edit sends it and the team page shows the server's team.
+        [Fact]
+        public void PickedAvatarIsSentWithTheEdit()
+        {
+            Login("team.json");
+            PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile));
+            var edit = (Team_EditPage)PageMgr.ShowPopPage("Team_EditPage");
+            edit.OnTapEditAvatar();
+            var avatar = Shown<Team_AvatarPage>("Team_AvatarPage");
+            avatar.OnTapForeground(new object[] { -1 });
+            Assert.Equal("118", avatar.TeamAvatar);
+            avatar.OnTapForeground(new object[] { 1 });
+            avatar.OnTapBackground(new object[] { 1 });
+            avatar.OnTapConfirm();
+            Assert.Equal("201", edit.TeamAvatar);
+            Assert.False(avatar.Shown);
+
+            Tap(edit, "OnTapConfirm");
+            Until(() => ProfileMgr.TeamProfile.TeamAvatar == "201");
+            Assert.Equal("201", Shown<Team_MyPage>("Team_MyPage").TeamAvatar);
+        }
+
+        // Gifts: a member's gift is listed as claimable; claiming it gets the diamonds and lists it
+        // as claimed.
+        [Fact]
+        public void ClaimedGiftGivesItsDiamonds()
+        {
+            Login("team.json");
+            PageMgr.ShowBasePage("Team_MyPage", PageParam.Hash("TeamProfile", ProfileMgr.TeamProfile)).GetComponent<Team_MyPage>().OnTapGift();
+            var gifts = Shown<Team_GiftPage>("Team_GiftPage");
+            TeamGiftItem gift = gifts.GiftList.GetItem(0);
+            Assert.Equal((0, 50, "Rook"), (gift.State, gift.Quantity, gift.TycoonName));
+
+            gift.OnTapReceive();
+            Until(() => gift.State == 1);
+            Assert.Equal((150, 2), (UserProfile.Inst.Diamond, gift.LeftCount));
+            Assert.Contains(LanguageManager.GetValue("ReceiveTeamGiftSuccess", 50, TipsType.CommonBuy), Tips());
+        }
+    }
+}
