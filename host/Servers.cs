@@ -9,7 +9,8 @@ namespace Host
 {
     // The server stand-ins on loopback, at the addresses that the app's own data gives: the update
     // server at AppUpdateSettings' addresses, the RPC server at ServerConfig's address for the
-    // GameConfig's region, serving the player record (player.json unless --player names another).
+    // GameConfig's region, serving the player record (player.json unless --player names another);
+    // the group lobby of the Photon master server, in process.
     public sealed class Servers : IDisposable
     {
         UpdateServer _update;
@@ -21,6 +22,7 @@ namespace Host
             JsonNode settings = Read(Path.Combine(config, "AppUpdateSettings.asset.json"));
             JsonNode game = Read(Path.Combine(assets, "Resources", "ScriptableObjects", "GameConfig", "GameConfig.asset.json"));
             string region = ((ServerRegion)(int)game["region"]).ToString();
+            Photon.LoadBalancing.MasterServer.Group.GroupLobby.Start();
             return new Servers
             {
                 _update = Started(() => new UpdateServer((string)settings["AppState"], (string)settings["VersionUpdate"], (string)settings["AssetUpdate"])),
@@ -43,6 +45,7 @@ namespace Host
 
         public void Dispose()
         {
+            Photon.LoadBalancing.MasterServer.Group.GroupLobby.Stop();
             _update?.Dispose();
             _rpc?.Dispose();
         }

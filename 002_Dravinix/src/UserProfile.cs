@@ -85,6 +85,11 @@ public class UserProfile : Singleton<UserProfile>
     /// </summary>
     public string Repository { set { Dravinix.ProfileMgr.RepositoryProfile.LoadProfile(value); } }
 
+    /// <summary>
+    /// The player's reputation (its value and when it was last given back), which online battles need.
+    /// </summary>
+    public string Reputation { set { Dravinix.ProfileMgr.ReputationProfile.LoadProfile(value); } }
+
     public int TeamId { get; set; }
     public double ForbiddenChatTime { get; set; }
     public string LastChangeYearMonth { get; set; }
@@ -134,13 +139,13 @@ public class UserProfile : Singleton<UserProfile>
     }
 
     /// <summary>
-    /// Records what a fight starts with: weapon stock, active premiums and the owned planes.
+    /// Records what a fight starts with: the active premiums and the owned planes (the profiles'
+    /// snapshots, which the battle and its result pages read).
     /// </summary>
     public void TakeSnapshot()
     {
-        WeaponRecordHelper.TakeSnapshot();
-        PremiumRecordMgr.Inst.TakeSnapshoot();
-        PlaneUnlockedPage.TakeSnapshot();
+        Dravinix.ProfileMgr.PremiumProfile.TakeSnapshoot();
+        VelviVo.PopPage_PlaneUnlock.TakeSnapshot();
     }
 
     public bool IsMoneyEnough(Cost cost, bool tryUseDiamondIfNeed)

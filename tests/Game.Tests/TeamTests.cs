@@ -17,19 +17,17 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    // The team jobs: the team pages (their prefabs and config rows of Assets/) against the RPC server
-    // stand-in, logged in with a shipped player record.
-    [Collection("Engine")]
-    public class TeamTests : IDisposable
+    // A player's session as the program runs it: the app's page prefabs and config tables (Assets/)
+    // in their bundles, the RPC server stand-in serving a shipped player record, the player logged
+    // in as Level1 does it; pages shown under a UI root.
+    sealed class Session : IDisposable
     {
         static readonly string Assets = Path.Combine(AppContext.BaseDirectory, "../../../../../Assets/StreamingAssets");
 
-        GameServer.RpcServer _server;
-        Transform _ui;
+        readonly GameServer.RpcServer _server;
+        readonly Transform _ui;
 
-        // The app's page prefabs and config tables, the RPC server serving record, and the player
-        // logged in as Level1 does it.
-        void Login(string record)
+        public Session(string record)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -38,8 +36,8 @@ namespace Game.Tests
             _server = new GameServer.RpcServer(url, Path.Combine(AppContext.BaseDirectory, record));
             var assets = new List<(string, string, string)> { ("encrypted/scriptableconfig", "ServerConfig.asset.json",
                 "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}") };
-            foreach (string bundle in new[] { "ui/prefabs", "encrypted/configfile" })
-                foreach (string file in Directory.GetFiles(Path.Combine(Assets, bundle)))
+            foreach (string bundle in new[] { "ui/prefabs", "encrypted/configfile", "encrypted/scriptableconfig" })
+                foreach (string file in Directory.GetFiles(Path.Combine(Assets, bundle)).Where(f => !f.EndsWith("ServerConfig.asset.json")))
                     assets.Add((bundle, Path.GetFileName(file), File.ReadAllText(file)));
             DataTests.LoadBundles(assets.ToArray());
             ForgetCached();
@@ -47,6 +45,7 @@ namespace Game.Tests
             _ui = new GameObject("UIParent", typeof(RectTransform)).transform;
             PageMgr.UIParent = _ui;
             PageMgr.PageLoader = Loader.UIPrefabLoader;
+            PlayerPrefs.DeleteAll();
             ProfileMgr.Reset();
             Await(Client.Request(new JsonRPCParam("Login"), null));
         }
@@ -54,54 +53,72 @@ namespace Game.Tests
         public void Dispose()
         {
             AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
-            _server?.Dispose();
+            _server.Dispose();
             if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
-            if (_ui != null) Object.DestroyImmediate(_ui.gameObject);
+            Object.DestroyImmediate(_ui.gameObject);
             UserProfile.Inst.id = 0;
             UserProfile.Inst.TeamId = 0;
             ProfileMgr.Reset();
+            PlayerPrefs.DeleteAll();
             ForgetCached();
             DataTests.UnloadBundles();
         }
 
         static void ForgetCached()
         {
-            foreach (string field in new[] { "_CoatCfgData", "_MiscCfgData", "_RepositoryCfgData", "_PlaneEtcInfoCfgData" })
-                typeof(CfgDataCollection).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (FieldInfo field in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => f.Name.EndsWith("CfgData")))
+                field.SetValue(null, null);
             typeof(ServerConfig).GetField("_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
-        static void Await(Task task)
+        public static void Await(Task task)
         {
             for (int i = 0; i < 1000 && !task.IsCompleted; i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
             EngineLoop.RunFrames(2);
         }
 
         // Runs frames until the condition holds (a server answer has reached the pages).
-        static void Until(Func<bool> done)
+        public static void Until(Func<bool> done)
         {
             for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
             Assert.True(done());
         }
 
-        static T Shown<T>(string name) where T : AbstractPage
+        public static T Shown<T>(string name) where T : AbstractPage
         {
             Until(() => PageMgr.IsPageActice(name) && PageMgr.GetPage(name).Shown);
             return (T)PageMgr.GetPage(name);
         }
 
-        // A handler that the page's button calls, though the class keeps it private.
-        static void Tap(object page, string handler, params object[] args)
-        {
-            page.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(page, args);
-        }
-
         // The texts of the tips shown (and clears them).
-        List<string> Tips()
+        public List<string> Tips()
         {
             var tips = _ui.GetComponentsInChildren<Text>(true).Where(t => t.name.StartsWith("Tips_")).ToList();
             tips.ForEach(t => Object.DestroyImmediate(t.gameObject));
             return tips.ConvertAll(t => t.text);
+        }
+    }
+
+    // The team jobs: the team pages against the RPC server, logged in with the shipped records.
+    [Collection("Engine")]
+    public class TeamTests : IDisposable
+    {
+        Session _session;
+
+        void Login(string record) { _session = new Session(record); }
+
+        public void Dispose() { _session?.Dispose(); }
+
+        static void Until(Func<bool> done) { Session.Until(done); }
+
+        static T Shown<T>(string name) where T : AbstractPage { return Session.Shown<T>(name); }
+
+        List<string> Tips() { return _session.Tips(); }
+
+        // A handler that the page's button calls, though the class keeps it private.
+        static void Tap(object page, string handler, params object[] args)
+        {
+            page.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(page, args);
         }
 
         // Search and join: the team entry of the main page opens the search with the recommended

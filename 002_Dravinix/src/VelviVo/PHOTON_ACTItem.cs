@@ -106,7 +106,7 @@ namespace VelviVo
                 MonoSingleton<TipsMar>.Inst.Create(LockActive ? LockInfo : LanguageManager.GetValue("EventClosedChooseModeAgain"), TipsType.Common);
                 return;
             }
-            if (!ProfileMgr.PlaneProfile.ReadyForVersusMode())
+            if (!ProfileMgr.PlaneProfile.ReadyForActMode())
             {
                 HasNewPlane = false;
                 PageMgr.ShowPopPage("SelectPlanePage", PageParam.Hash(new object[] { "Mode", mMode }));
@@ -118,7 +118,7 @@ namespace VelviVo
                 return;
             }
             Singleton<UserProfile>.Inst.TakeSnapshot();
-            PhotonHelper.GroupAutoMatch(mMode, 0, null).ContinueWith(t =>
+            PhotonHelper.GroupAutoMatch(mMode, 0, null, 0, true).ContinueWith(t =>
             {
                 if (!t.Result.Success)
                     PageHepler.ShowDisconnectPage();

@@ -209,7 +209,7 @@ namespace VelviVo
 			case Dravinix.GameMode.PHOTON_VER_4V4:
 				// On failure the disconnect page is shown; on success the matching popup is opened
 				// unless it is already active, so it never opens twice.
-				PhotonHelper.GroupAutoMatch(mMode, 1, null).ContinueWith(t=>
+				PhotonHelper.GroupAutoMatch(mMode, 1, null, 0, true).ContinueWith(t=>
 					{
 						if(!t.Result.Success)
 						{

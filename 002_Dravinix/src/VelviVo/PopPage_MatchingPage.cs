@@ -103,6 +103,18 @@ namespace VelviVo
             }
         }
 
+        /// <summary>
+        /// "AutoStart" tells a group made for this match alone, which a cancel leaves. The clock
+        /// starts again, and a failed room join or creation is heard while the page is shown.
+        /// </summary>
+        public override void OnBringIn()
+        {
+            _autoStart = Param.ContainsKey("AutoStart") && (bool)Param["AutoStart"];
+            _matchTime = 0f;
+            this.enabled = true;
+            PhotonPlugin.OnPhotonJoinRoomFailedEvent += OnPhotonJoinRoomFailedEvent;
+            PhotonPlugin.OnPhotonCreateRoomFailedEvent += OnPhotonCreateRoomFailedEvent;
+        }
         public override void OnDismiss()
         {
             PhotonPlugin.OnPhotonJoinRoomFailedEvent -= OnPhotonJoinRoomFailedEvent;

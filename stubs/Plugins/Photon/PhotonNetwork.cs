@@ -12,10 +12,26 @@ public class NetworkingPeer : PhotonPeer
 {
     public string MasterServerAddress { get; internal set; }
 
-    // Sends an operation of the game's own server plug-ins; the in-process server runs none, so nothing is sent.
+    // The game's own server plug-in that runs in process, if any (a stand-in of the game's side): it takes the operations
+    // of its codes (false for others) and answers with events through ReceiveEvent.
+    public Func<byte, Dictionary<byte, object>, bool> ServerPlugin;
+
+    // Sends an operation of the game's own server plug-ins; false when none takes it.
     public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
     {
-        return false;
+        return PhotonNetwork.connected && ServerPlugin != null && ServerPlugin(customOpCode, customOpParameters);
+    }
+
+    // An event of the server to this client, heard on a later frame.
+    public void ReceiveEvent(byte eventCode, Dictionary<byte, object> content)
+    {
+        PhotonNetwork.Answer(() =>
+        {
+            if (PhotonNetwork.OnEventCall != null)
+            {
+                PhotonNetwork.OnEventCall(eventCode, content, 0);
+            }
+        });
     }
 }
 

@@ -1,0 +1,91 @@
+using System;
+using Dravinix;
+using Photon;
+using Photon.LoadBalancing.MasterServer.Group;
+using UnityEngine;
+using VelviVo;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The online modes up to the battle: the mode pages, the line-up, the group lobby stand-in and
+    // the match room, for a player with three planes (pvp.json).
+    [Collection("Engine")]
+    public class PvpTests : IDisposable
+    {
+        readonly Session _session = new Session("pvp.json");
+        readonly PhotonPlugin _plugin;
+        readonly string _version = GameFramework.GameConfig.Current.CurrentConfig.version;
+
+        public PvpTests()
+        {
+            // The build's version, which the match query carries.
+            GameFramework.GameConfig.Current.CurrentConfig.version = "1.0";
+            PhotonNetwork.isMessageQueueRunning = true;
+            PhotonNetwork.SendMonoMessageTargets = null;
+            Identifys.UserId = "u1";
+            _plugin = new GameObject("PhotonPlugin").AddComponent<PhotonPlugin>();
+            _plugin.SetAuth();
+            GroupLobby.Start();
+        }
+
+        public void Dispose()
+        {
+            GroupLobby.Stop();
+            PhotonNetwork.Disconnect();
+            EngineLoop.RunFrames(2);
+            Object.DestroyImmediate(_plugin.gameObject);
+            MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
+            _session.Dispose();
+            GameFramework.GameConfig.Current.CurrentConfig.version = _version;
+        }
+
+        // Taps each plane card of the line-up page once, then closes it.
+        static void PickPlanes(int count)
+        {
+            var select = Session.Shown<SelectPlanePage>("SelectPlanePage");
+            for (int i = 0; i < count; i++) select.PlaneList.GetItem(i).Click();
+            select.OnTapClose();
+        }
+
+        // Ranked 1v1: without a line-up the mode cell opens the line-up page; with three planes in
+        // it the cell makes a group for this match, which the lobby matches at once, and the
+        // player is in its match room with the matching page up, the mode kept for the way back.
+        [Fact]
+        public void VersusCellMatchesIntoTheRoom()
+        {
+            PageMgr.ShowBasePage("MainPage").GetComponent<MainPage>().OnTapVS();
+            var cells = Session.Shown<PHOTON_VERSubPage>("PHOTON_VERSubPage").StandardModel.PHOTON_VERItemTable;
+            Assert.Equal("PHOTON_VER_1V1", cells.GetItem(3).ActiveName);
+            cells.GetItem(3).Click();
+            PickPlanes(3);
+            Assert.True(ProfileMgr.PlaneProfile.ReadyForVersusMode());
+
+            cells.GetItem(3).Click();
+            var matching = Session.Shown<PopPage_MatchingPage>("PopPage_MatchingPage");
+            Session.Until(() => PhotonNetwork.inRoom);
+            Assert.True(matching.MatchSuccess);
+            Assert.Equal(PhotonPlugin.Group.Id, PhotonNetwork.room.name);
+            Assert.Equal(GameMode.PHOTON_VER_1V1, PhotonPlugin.Group.GameMode);
+            Assert.Equal("PHOTON_VER_1V1", MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode"));
+        }
+
+        // Event modes: the first cell is a mode open today; its line-up is one plane, and the
+        // cell's match puts the player in the match room.
+        [Fact]
+        public void EventCellMatchesIntoTheRoom()
+        {
+            PageMgr.ShowBasePage("MainPage").GetComponent<MainPage>().OnTapActiveRoom();
+            var cells = Session.Shown<PHOTON_ACTSubPage>("PHOTON_ACTSubPage").StandardModel.PHOTON_ACTItemTable;
+            Assert.True(cells.GetItem(0).IsOpen);
+            cells.GetItem(0).Click();
+            PickPlanes(1);
+
+            cells.GetItem(0).Click();
+            Session.Shown<PopPage_MatchingPage>("PopPage_MatchingPage");
+            Session.Until(() => PhotonNetwork.inRoom);
+            Assert.True(GameModeHelper.IsActMode(PhotonPlugin.Group.GameMode));
+        }
+    }
+}
