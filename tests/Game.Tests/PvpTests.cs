@@ -71,6 +71,26 @@ namespace Game.Tests
             Assert.Equal("PHOTON_VER_1V1", MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode"));
         }
 
+        // The group room (the daily tasks' team play): the player's last team mode (2v2) gets a
+        // group of its own, the room shows the player in the first seat; the master's start asks
+        // for a match, the matching page comes up, and the player is in the match room.
+        [Fact]
+        public void GroupRoomStartsItsMatch()
+        {
+            SelectPlaneManager.SetPlaneList(GameMode.PHOTON_VER_2V2, new System.Collections.Generic.List<int> { 101, 102, 103 });
+            ProfileMgr.LocalUserProfile.SetInt(ProfilePropertiesKey.LastSelectTeamMode, (int)GameMode.PHOTON_VER_2V2);
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_QuickGameMode);
+            var room = Session.Shown<GroupRoomPage>("GroupRoomPage");
+            Session.Until(() => room.LeftList.Count > 0 && room.LeftList.GetItem(0).UserAlias != null);
+            Assert.Equal(("Pilot", true), (room.LeftList.GetItem(0).UserAlias, PhotonPlugin.IsMasterUser()));
+
+            room.OnTapRightButton();
+            Session.Until(() => PhotonNetwork.inRoom);
+            Assert.True(PhotonPlugin.Group.MatchSuccess);
+            Session.Shown<PopPage_MatchingPage>("PopPage_MatchingPage");
+            Assert.Equal(PhotonPlugin.Group.Id, PhotonNetwork.room.name);
+        }
+
         // Event modes: the first cell is a mode open today; its line-up is one plane, and the
         // cell's match puts the player in the match room.
         [Fact]

@@ -217,9 +217,9 @@ namespace Game.Tests
             rename.TeamName = "Aces";
             rename.OnTapConfirm();
             Shown<ConfirmPage>("ConfirmPage").OnTapRightBtn();
-            Until(() => ProfileMgr.TeamProfile.TeamName == "Aces");
-            EngineLoop.RunFrames(2);
-            Assert.Equal(new[] { LanguageManager.GetValue("ChangeTeamNameSuc") }, Tips());
+            var tips = new List<string>();
+            Until(() => { tips.AddRange(Tips()); return tips.Count > 0; });
+            Assert.Equal(new[] { LanguageManager.GetValue("ChangeTeamNameSuc") }, tips);
             Assert.Equal(("Aces", "Aces"), (edit.TeamName, ((Team_MyPage)PageMgr.GetPage("Team_MyPage")).TeamName));
             Assert.False(ProfileMgr.RepositoryProfile.IsEnough("GMK_2", 1));
         }

@@ -40,6 +40,8 @@ namespace Photon.LoadBalancing.MasterServer.Group
                     _state = GroupState.Wating;
                     _properties = new Dictionary<byte, object>((Dictionary<byte, object>)request[ParameterKey.GroupProperties]);
                     _actor = new Dictionary<byte, object>((Dictionary<byte, object>)request[ParameterKey.ActorProperties]);
+                    // The one member takes the first seat.
+                    _actor[PlayerPropertiesKey.Pos] = 0;
                     _opinion = new Hashtable();
                     return Answer(code, GroupResultCode.Ok);
                 case EventCode.JoinGroup:
