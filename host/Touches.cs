@@ -8,7 +8,8 @@ using UnityEngine;
 namespace Host
 {
     // The player's touches, one a line:
-    //   tap Page.Method [args]      calls that public handler of the shown page, as its button would
+    //   tap Page.Method [args]      calls that handler of the shown page, as its button would
+    //   tap Page.List[i].Method     calls that handler of the i-th item of the page's bound list
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
     //   look Page                   prints the values that the page's bindings show
@@ -17,7 +18,7 @@ namespace Host
         const float WaitSeconds = 60f;
 
         readonly Dictionary<AbstractPage, bool> _shown = new Dictionary<AbstractPage, bool>();
-        readonly HashSet<UnityEngine.UI.Text> _tips = new HashSet<UnityEngine.UI.Text>();
+        readonly HashSet<GameObject> _tips = new HashSet<GameObject>();
         Func<bool> _until;
         string _waitFor;
         float _deadline;
@@ -38,9 +39,10 @@ namespace Host
             }
             foreach (AbstractPage gone in _shown.Keys.Where(p => p == null).ToList())
                 _shown.Remove(gone);
-            // The game's short messages (TipsMar) as they appear.
-            foreach (UnityEngine.UI.Text tip in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
-                if (tip.name.StartsWith("Tips_") && _tips.Add(tip)) Console.WriteLine("[tip] " + tip.text);
+            // The game's short messages (TipsMar).
+            foreach (UnityEngine.UI.Text tip in Resources.FindObjectsOfTypeAll<UnityEngine.UI.Text>())
+                if (tip.name.StartsWith("Tips_") && _tips.Add(tip.gameObject))
+                    Console.WriteLine("[tip] " + tip.text);
             _tips.RemoveWhere(t => t == null);
         }
 
@@ -116,24 +118,19 @@ namespace Host
             return Shown(name) ?? throw new ArgumentException(name + " is not shown");
         }
 
-        // The page's public method of that name and number of arguments, on any script of the page's object,
-        // else of an object in it (a button's own script); "List[2].Click" taps the third item of the page's
-        // list (its item object's button).
-        static void Tap(AbstractPage page, string method, string[] args)
+        // The handler of that name and number of arguments (a button may call a private one too), on any
+        // script of the page's object or of an object in it (a button's own script), or on what a path
+        // names from the page: its model, the item of a list ("List[2].Click", "StandardModel.Table.0.Click").
+        static void Tap(AbstractPage page, string path, string[] args)
         {
-            int dot = method.LastIndexOf('.'), at = method.LastIndexOf('[');
-            object[] targets = page.GetComponents<MonoBehaviour>().Concat(page.GetComponentsInChildren<MonoBehaviour>()).ToArray();
-            if (dot > at && at > 0)
+            int dot = path.LastIndexOf('.');
+            string method = path.Substring(dot + 1);
+            foreach (object script in dot < 0 ? page.GetComponentsInChildren<MonoBehaviour>() : new[] { Follow(page, path.Substring(0, dot)) })
             {
-                var items = UIBindingHelper.Resolve(page, method.Substring(0, at)) as Collection;
-                object item = items?.GetBaseItem(int.Parse(method.Substring(at + 1, method.IndexOf(']') - at - 1)));
-                targets = new[] { item ?? throw new ArgumentException(page.name + " has no item " + method.Substring(0, dot)) };
-                method = method.Substring(dot + 1);
-            }
-            foreach (object script in targets)
-            {
-                MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                MethodInfo m = null;
+                for (Type t = script.GetType(); m == null && t != null; t = t.BaseType)
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
                 if (m == null) continue;
                 ParameterInfo[] ps = m.GetParameters();
                 object[] values = args.Select((a, i) => Value(a, ps[i].ParameterType)).ToArray();
@@ -141,7 +138,25 @@ namespace Host
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
             }
-            throw new ArgumentException(page.name + " has no handler " + method + " with " + args.Length + " arguments");
+            throw new ArgumentException(page.name + " has no handler " + path + " with " + args.Length + " arguments");
+        }
+
+        // What a path of member names names from the page, as a binding's path does; "Name[i]" or a
+        // number names an item of a list.
+        static object Follow(AbstractPage page, string path)
+        {
+            object source = page;
+            foreach (string part in path.Split('.'))
+            {
+                int open = part.IndexOf('['), index;
+                string name = open < 0 ? part : part.Substring(0, open);
+                if (!int.TryParse(name, out index)) source = UIBindingHelper.Resolve(source, name);
+                if (open >= 0) index = int.Parse(part.Substring(open + 1).TrimEnd(']'));
+                if (open >= 0 || int.TryParse(name, out _))
+                    source = source is Collection items && index < items.ItemsCount ? items.GetBaseItem(index) : null;
+                if (source == null) throw new ArgumentException(page.name + " has nothing at " + path);
+            }
+            return source;
         }
 
         // The page's bound value at that path, written as a two-way binding writes it.
@@ -190,9 +205,9 @@ namespace Host
         static object Value(string text, Type type)
         {
             if (type == typeof(string)) return text;
-            // A command's parameters (a button that passes its value as object[]).
-            if (type == typeof(object[])) return new object[] { int.TryParse(text, out int n) ? n : (object)text };
             if (type.IsEnum) return Enum.Parse(type, text, true);
+            // A button that passes its parameters as one array (a step such as 1 or -1).
+            if (type == typeof(object[])) return new object[] { int.TryParse(text, out int n) ? n : text };
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
     }

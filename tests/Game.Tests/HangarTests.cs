@@ -69,6 +69,8 @@ namespace Game.Tests
                 Until(() => login.IsCompleted);
                 Assert.True(login.Result.Success);
                 Host.Scenes.Register(Assets);
+                // A hangar that an earlier page made on its own gives way to the scene's.
+                if (MonoSingleton<Han>.Exist()) Object.DestroyImmediate(MonoSingleton<Han>.Inst.gameObject);
                 SceneManager.LoadScene("Level2", LoadSceneMode.Additive);
                 Page<MainPage>("MainPage");
                 run();
