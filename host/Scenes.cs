@@ -74,6 +74,8 @@ namespace Host
         static void Level2()
         {
             var (ui, block, cam) = Canvas();
+            // The lucky chest stage of the hangar, with its camera.
+            Object.Instantiate(Prefab("LuckyChestManager"));
             Start<global::Level2>("Level2", l =>
             {
                 l.UIParent = ui;

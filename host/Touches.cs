@@ -17,6 +17,7 @@ namespace Host
         const float WaitSeconds = 60f;
 
         readonly Dictionary<AbstractPage, bool> _shown = new Dictionary<AbstractPage, bool>();
+        readonly HashSet<UnityEngine.UI.Text> _tips = new HashSet<UnityEngine.UI.Text>();
         Func<bool> _until;
         string _waitFor;
         float _deadline;
@@ -25,7 +26,7 @@ namespace Host
         // True while a touch waits for its page or for input to be taken again.
         public bool Busy { get { return _until != null; } }
 
-        // Prints each page as it is shown or hidden.
+        // Prints each page as it is shown or hidden, and each tip.
         public void ReportPages()
         {
             foreach (AbstractPage page in Resources.FindObjectsOfTypeAll<AbstractPage>())
@@ -37,6 +38,11 @@ namespace Host
             }
             foreach (AbstractPage gone in _shown.Keys.Where(p => p == null).ToList())
                 _shown.Remove(gone);
+            // And each tip (TipsMar's "Tips_" texts) as it comes up.
+            foreach (UnityEngine.UI.Text tip in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+                if (tip.name.StartsWith("Tips_") && _tips.Add(tip))
+                    Console.WriteLine("[tip] " + tip.text);
+            _tips.RemoveWhere(t => t == null);
         }
 
         public void Continue()
@@ -110,10 +116,15 @@ namespace Host
             return Shown(name) ?? throw new ArgumentException(name + " is not shown");
         }
 
-        // The page's public method of that name and number of arguments, on any script of the page's object.
+        // The page's public method of that name and number of arguments, on any script of the page's object;
+        // "Path.Method" taps the object that the path names from the page instead, as the item's button
+        // would ("StandardModel.ItemList[2].Click": its model, an item of a list).
         static void Tap(AbstractPage page, string method, string[] args)
         {
-            foreach (MonoBehaviour script in page.GetComponents<MonoBehaviour>())
+            int dot = method.LastIndexOf('.');
+            object[] targets = dot < 0 ? page.GetComponents<MonoBehaviour>() : new[] { Follow(page, method.Substring(0, dot)) };
+            method = method.Substring(dot + 1);
+            foreach (object script in targets)
             {
                 MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
@@ -125,6 +136,19 @@ namespace Host
                 return;
             }
             throw new ArgumentException(page.name + " has no handler " + method + " with " + args.Length + " arguments");
+        }
+
+        static object Follow(object source, string path)
+        {
+            foreach (string part in path.Split('.'))
+            {
+                int open = part.IndexOf('[');
+                source = UIBindingHelper.Resolve(source, open < 0 ? part : part.Substring(0, open));
+                if (open >= 0 && source is Collection items)
+                    source = items.GetBaseItem(int.Parse(part.Substring(open + 1).TrimEnd(']')));
+                if (source == null) throw new ArgumentException("nothing at " + path);
+            }
+            return source;
         }
 
         // The page's bound value at that path, written as a two-way binding writes it.
@@ -145,12 +169,12 @@ namespace Host
 
         static void Look(string prefix, object source)
         {
-            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(ItemContext) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(source);
                     string name = f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
-                    if (name.StartsWith("_private") && name.EndsWith("Property")) name = name.Substring(8, name.Length - 16);
+                    if (name.StartsWith("_private")) name = name.Substring(8, name.Length - (name.EndsWith("Property") ? 16 : 8));
                     if (value is Property property)
                         Console.WriteLine("[look] " + prefix + name + " = " + Show(property.GetRawValue()));
                     else if (value is Collection items)

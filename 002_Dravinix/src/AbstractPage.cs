@@ -38,6 +38,11 @@ public abstract class AbstractPage : UGUIMonoContext
         get { return transform.parent != null ? transform.parent.GetComponentInParent<AbstractPage>() : null; }
     }
 
+    /// <summary>
+    /// True while OnBringIn runs: hiding all pop pages from there (the reward pop-ups do) leaves this one up.
+    /// </summary>
+    public bool BringingIn { get; private set; }
+
     bool _created;
 
     AbstractPage _tabPage;
@@ -59,7 +64,9 @@ public abstract class AbstractPage : UGUIMonoContext
             OnCreate();
         }
         Shown = true;
+        BringingIn = true;
         OnBringIn();
+        BringingIn = false;
         PlayTweeners(true, () =>
         {
             IsFinishedBringIn = true;

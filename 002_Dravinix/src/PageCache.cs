@@ -35,7 +35,7 @@ public class PageCache : MonoSingleton<PageCache>
     {
         foreach (var page in _pages.Values.ToList())
         {
-            if (page != null && page.PageType == PageType.PopPage)
+            if (page != null && page.PageType == PageType.PopPage && !page.BringingIn)
             {
                 page.Hide();
             }

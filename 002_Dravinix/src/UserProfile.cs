@@ -80,6 +80,11 @@ public class UserProfile : Singleton<UserProfile>
     /// </summary>
     public string Tutorial { set { MonoSingletonAC<Dravinix.TutorialMgr>.Inst.LoadRecordData(value); } }
 
+    /// <summary>
+    /// The items in store, as JSON of item id to amount.
+    /// </summary>
+    public string Repository { set { Dravinix.ProfileMgr.RepositoryProfile.LoadProfile(value); } }
+
     public int TeamId { get; set; }
     public double ForbiddenChatTime { get; set; }
     public string LastChangeYearMonth { get; set; }

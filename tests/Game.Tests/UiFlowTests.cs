@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         // A page prefab as the ui/prefabs bundle holds it: an inactive object with the page.
-        static T PagePrefab<T>(string name) where T : AbstractPage
+        internal static T PagePrefab<T>(string name) where T : AbstractPage
         {
             var prefab = new GameObject(name, typeof(RectTransform));
             prefab.SetActive(false);
@@ -43,7 +43,7 @@ namespace Game.Tests
             return go;
         }
 
-        static void ResetPages()
+        internal static void ResetPages()
         {
             if (MonoSingleton<PageCache>.Exist()) MonoSingleton<PageCache>.Inst.Unload();
             Release<PageCache>();

@@ -72,7 +72,7 @@ namespace VelviVo
             for (int i = 0; i < mPageNameStr.Length; i++)
             {
 				var item = mBtnName[i];
-                var btn = StandardModel.BtnList.GetItem(i);
+                var btn = UIBinding.UIBindingHelper.GetItem(i, StandardModel.BtnList);
                 btn.BtnName = LanguageManager.GetValue("Store_" + item);
             }
 		}
@@ -252,7 +252,7 @@ namespace VelviVo
 			
 			for (int i = 0; i < count; i++)
 			{
-				var res = StandardModel.ResList.GetItem(i);
+				var res = UIBinding.UIBindingHelper.GetItem(i, StandardModel.ResList);
 				res.Init(resList[i], true);
 				res.inHypermarket = true;
 				res.Refresh();

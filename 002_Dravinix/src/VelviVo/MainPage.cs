@@ -97,6 +97,42 @@ namespace VelviVo
             funcUnlockEffect.SetActive(true);
         }
 
+        // The menu buttons: each opens its page the way the game's page switch ids do.
+        public void OnTapHypermarket()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Hypermarket_Gold);
+        }
+
+        public void OnTapLuckyChest()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_LuckyChest);
+        }
+
+        public void OnTapTask()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_TaskPage);
+        }
+
+        public void OnTapChat()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Chat);
+        }
+
+        public void OnTapFriend()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_FriendPage);
+        }
+
+        public void OnTapDailySign()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_DailySign);
+        }
+
+        public void OnTapSetting()
+        {
+            PageMgr.ShowPopPage("PopPage_Setting");
+        }
+
         /// <summary>
         /// Hides the page; onExit runs once it has finished going out.
         /// </summary>
