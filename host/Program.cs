@@ -54,7 +54,7 @@ namespace Host
         }
 
         // The project's Assets folder, above the program's own folder.
-        static string FindAssets()
+        public static string FindAssets()
         {
             for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
                 if (Directory.Exists(Path.Combine(dir, "Assets", "StreamingAssets"))) return Path.Combine(dir, "Assets");

@@ -93,7 +93,7 @@ namespace Host
                         break;
                 }
             }
-            catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException) { Console.WriteLine("[touch] " + e.Message); }
         }
 
         void Wait(string what, Func<bool> until, Action then)
@@ -194,6 +194,8 @@ namespace Host
         static object Value(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            // A button's parameters (params object[]): whole numbers as ints, as the inspector gives them.
+            if (type == typeof(object[])) return text.Split(',').Select(a => int.TryParse(a, out int n) ? (object)n : a).ToArray();
             if (type.IsEnum) return Enum.Parse(type, text, true);
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }

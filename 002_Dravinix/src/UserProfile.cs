@@ -85,6 +85,42 @@ public class UserProfile : Singleton<UserProfile>
     /// </summary>
     public string Repository { set { Dravinix.ProfileMgr.RepositoryProfile.LoadProfile(value); } }
 
+    /// <summary>
+    /// The daily sign-in (JSON, as the other records): the day received last ("day"), the reward scheme ("sch") and when ("tm").
+    /// </summary>
+    public string DailySignRwd { set { Dravinix.ProfileMgr.DailySignRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+
+    /// <summary>
+    /// Today's tasks by slot ("slots": task "id", progress "cur") and the score boxes ("box", score "sc").
+    /// </summary>
+    public string DailyTask { set { Dravinix.ProfileMgr.DailyTaskProfile.LoadProfile(value); } }
+    public string ScoreBox { set { Dravinix.ProfileMgr.ScoreBoxProfile.LoadProfile(value); } }
+
+    /// <summary>
+    /// The achievements' states by id (1 to receive, 2 received) and the grow-up levels received.
+    /// </summary>
+    public string Achievements { set { Dravinix.ProfileMgr.AchievementProfile.LoadProfile(value); } }
+    public string GrowUp { set { Dravinix.ProfileMgr.GrowUpProfile.LoadProfile(value); } }
+
+    /// <summary>
+    /// The newbie activities, each from the player's registration ("reg"): the grow fund, the
+    /// medal of honour, the newbie carnival's tasks and the team carnival.
+    /// </summary>
+    public string GrowFund { set { Dravinix.ProfileMgr.GrowFundProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string MedalOfHonor { set { Dravinix.ProfileMgr.MedalOfHonorProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string NewbieRecord { set { Dravinix.ProfileMgr.NewbieRecord.LoadProfile(value); } }
+    public string TeamCarnival { set { Dravinix.ProfileMgr.TeamCarnivalProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    /// <summary>
+    /// The festival login rewards and the gift code exchange: the period ("id") and what was received in it.
+    /// </summary>
+    public string FestivalLoginRwd { set { Dravinix.ProfileMgr.FestivalLoginRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string GiftCodeExchange { set { Dravinix.ProfileMgr.GiftCodeExchangeProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+
+    /// <summary>
+    /// The bulletins the player has read (their reward got).
+    /// </summary>
+    public string Bulletin { set { Dravinix.ProfileMgr.BulletinProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as List<object>); } }
+
     public int TeamId { get; set; }
     public double ForbiddenChatTime { get; set; }
     public string LastChangeYearMonth { get; set; }

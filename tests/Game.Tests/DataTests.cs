@@ -60,6 +60,20 @@ namespace Game.Tests
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
         }
 
+        // Drops every config table that the game has cached, so the next read loads it from the bundles.
+        internal static void ForgetTables()
+        {
+            foreach (FieldInfo field in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (!field.IsLiteral && !field.FieldType.IsValueType) field.SetValue(null, null);
+        }
+
+        // The config tables that ship in Assets, which the shipped player record's login reads.
+        internal static (string, string, string)[] ShippedConfigs()
+        {
+            string tables = Path.Combine(Host.Program.FindAssets(), "StreamingAssets", "encrypted", "configfile");
+            return Directory.GetFiles(tables).Select(f => ("encrypted/configfile", Path.GetFileName(f), File.ReadAllText(f))).ToArray();
+        }
+
         static IExpCfgData LoadExpTable(string rows)
         {
             LoadBundles(("encrypted/configfile", "expData.txt", rows));
@@ -164,8 +178,8 @@ namespace Game.Tests
         {
             string url = "http://127.0.0.1:" + FreePort() + "/rpc";
             using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
-            BeginRpc(url, ("encrypted/configfile", "planeEtcInfo.txt", "{\"101\":{\"ord\":1}}"));
-            ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+            BeginRpc(url, ShippedConfigs());
+            ForgetTables();
             try
             {
                 ProfileMgr.Reset();
@@ -183,7 +197,7 @@ namespace Game.Tests
             {
                 UserProfile.Inst.id = 0;
                 ProfileMgr.Reset();
-                ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+                ForgetTables();
                 EndRpc();
             }
         }

@@ -13,38 +13,31 @@ namespace Game.Tests
     [Collection("Engine")]
     public class ShopSocialTests
     {
-        static readonly (string, string, string)[] Configs =
-        {
-            ("encrypted/configfile", "storeProp.json", "{\"1\":{\"fromRes\":\"diamond\",\"toRes\":\"GMK_1\",\"fromAmount\":10}}"),
-            ("encrypted/configfile", "repository.json", "{\"GMK_1\":{\"max\":99}}"),
-            ("encrypted/configfile", "uiMisc.json", "{\"iconId2Name\":{},\"resId2IconName\":{},\"resId2NameKey\":{},\"weaponId2IconName\":{}}"),
-        };
-
-        static readonly string[] Cached = { "_StorePropCfgData", "_RepositoryCfgData", "_UIMiscCfgData" };
-
         // Runs frames until done holds (or about two seconds pass).
         static void RunUntil(System.Func<bool> done)
         {
             for (int i = 0; i < 1000 && !done(); i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
         }
 
-        // Starts the server stand-in with the shipped record and the configs, runs the job and undoes it all.
+        // Starts the server stand-in with the shipped record and the configs, logs in, runs the job and undoes it all.
         static void WithServer(System.Action job)
         {
             string url = "http://127.0.0.1:" + DataTests.FreePort() + "/rpc";
             using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
-            DataTests.BeginRpc(url, Configs);
-            foreach (string table in Cached) DataTests.ForgetCached(typeof(CfgDataCollection), table);
+            DataTests.BeginRpc(url, DataTests.ShippedConfigs());
+            DataTests.ForgetTables();
             UiFlowTests.ResetPages();
             PageMgr.UIParent = new GameObject("UIParent", typeof(RectTransform)).transform;
             ProfileMgr.Reset();
+            DataTests.Await(Client.Request("Login"));
             try { job(); }
             finally
             {
                 UiFlowTests.ResetPages();
                 Object.DestroyImmediate(PageMgr.UIParent.gameObject);
+                UserProfile.Inst.id = 0;
                 ProfileMgr.Reset();
-                foreach (string table in Cached) DataTests.ForgetCached(typeof(CfgDataCollection), table);
+                DataTests.ForgetTables();
                 DataTests.EndRpc();
             }
         }
@@ -60,7 +53,6 @@ namespace Game.Tests
                 prefab.slider = new GameObject("Slider", typeof(RectTransform), typeof(UnityEngine.UI.Slider)).GetComponent<UnityEngine.UI.Slider>();
                 prefab.slider.transform.SetParent(prefab.transform, false);
                 PageMgr.PageLoader = name => name == "PopPage_PurchaseProp" ? prefab.gameObject : null;
-                UserProfile.Inst.Diamond = 100;
 
                 new PropItem { mId = 1 }.Click();
                 var page = (PopPage_PurchaseProp)PageMgr.GetPage("PopPage_PurchaseProp", null, false);
@@ -72,6 +64,52 @@ namespace Game.Tests
                 Assert.Equal(80, UserProfile.Inst.Diamond);
                 RunUntil(() => ProfileMgr.RepositoryProfile.GetAmount("GMK_1") > 0);
                 Assert.Equal(2, ProfileMgr.RepositoryProfile.GetAmount("GMK_1"));
+                Object.DestroyImmediate(prefab.gameObject);
+            });
+        }
+    
+        // Activities: today's sign-in reward is asked of the server; its answer brings the gold, the
+        // reward pop-up comes up and today is received.
+        [Fact]
+        public void DailySignRewardIsReceivedFromTheServer()
+        {
+            WithServer(() =>
+            {
+                var reward = UiFlowTests.PagePrefab<PopPage_ShowReward>("PopPage_ShowReward");
+                PageMgr.PageLoader = name => name == "PopPage_ShowReward" ? reward.gameObject : null;
+                bool canReceive;
+                Assert.Equal(1, ProfileMgr.DailySignRwdProfile.GetCurrentDayIdx(out canReceive));
+                Assert.True(canReceive);
+
+                new DailySignItem { dayIdx = 1, mStr = "gold", RewardNum = 1000 }.Click();
+                RunUntil(() => PageMgr.IsPageActice("PopPage_ShowReward"));
+                Assert.Equal(6000, UserProfile.Inst.Gold);
+                Assert.True(PageMgr.GetPage("PopPage_ShowReward", null, false).Shown);
+                Assert.Equal(1, ProfileMgr.DailySignRwdProfile.GetCurrentDayIdx(out canReceive));
+                Assert.False(canReceive);
+                Object.DestroyImmediate(reward.gameObject);
+            });
+        }
+
+        // The gift code: an empty code is not sent; a code is exchanged once in the running period.
+        [Fact]
+        public void GiftCodeIsExchangedOncePerPeriod()
+        {
+            WithServer(() =>
+            {
+                var prefab = UiFlowTests.PagePrefab<CouponPage>("Task_SubCouponPage");
+                PageMgr.PageLoader = name => prefab.gameObject;
+                var page = (CouponPage)PageMgr.ShowPopPage("Task_SubCouponPage");
+                page.OnTapExchange();
+                Assert.False(PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(5000, UserProfile.Inst.Gold);
+
+                page.StandardModel.Code = "GIFT2024";
+                Assert.True(ProfileMgr.GiftCodeExchangeProfile.CanDoExchange(page.StandardModel.Code));
+                page.OnTapExchange();
+                RunUntil(() => UserProfile.Inst.Gold == 9000);
+                Assert.Equal(9000, UserProfile.Inst.Gold);
+                Assert.False(ProfileMgr.GiftCodeExchangeProfile.CanDoExchange(page.StandardModel.Code));
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }

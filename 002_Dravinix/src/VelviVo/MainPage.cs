@@ -128,6 +128,16 @@ namespace VelviVo
             PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_DailySign);
         }
 
+        public void OnTapActivity()
+        {
+            PageMgr.ShowPopPage("DailyFilexiblePage");
+        }
+
+        public void OnTapNewbie()
+        {
+            PageMgr.ShowPopPage("NewbiePage");
+        }
+
         public void OnTapSetting()
         {
             PageMgr.ShowPopPage("PopPage_Setting");

@@ -56,5 +56,17 @@ namespace VelviVo
         {
             StandardModel.Info = LanguageManager.GetValue("GiftTip");
         }
+
+        /// <summary>
+        /// The exchange button: the entered code goes to the server when it can be exchanged now
+        /// (not empty, an exchange period running and not yet used in it).
+        /// </summary>
+        public void OnTapExchange()
+        {
+            if (Dravinix.ProfileMgr.GiftCodeExchangeProfile.CanDoExchange(StandardModel.Code))
+            {
+                Dravinix.ProfileMgr.GiftCodeExchangeProfile.ExchangeGiftCode(StandardModel.Code);
+            }
+        }
     }
 }
