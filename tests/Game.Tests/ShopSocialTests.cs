@@ -113,5 +113,27 @@ namespace Game.Tests
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
+    
+        // Friends: the request that another player sent (in the login's record) is listed on the
+        // apply tab; accepting it goes to the server, whose answer makes them a friend.
+        [Fact]
+        public void FriendRequestIsAcceptedThroughTheServer()
+        {
+            WithServer(() =>
+            {
+                var prefab = UiFlowTests.PagePrefab<Friend_Apply>("Friend_Apply");
+                PageMgr.PageLoader = name => prefab.gameObject;
+                var page = (Friend_Apply)PageMgr.ShowPopPage("Friend_Apply");
+                Assert.Equal("Rookie", page.ApplyList.GetItem(0).Alias);
+                Assert.False(ProfileMgr.FriendSysProfile.IsFriend(10003));
+
+                page.ApplyList.GetItem(0).OnTapAccept();
+                RunUntil(() => ProfileMgr.FriendSysProfile.IsFriend(10003));
+                Assert.True(ProfileMgr.FriendSysProfile.IsFriend(10003));
+                Assert.True(page.NoApply);
+                Assert.Equal(0, page.ApplyList.Count);
+                Object.DestroyImmediate(prefab.gameObject);
+            });
+        }
     }
 }
