@@ -135,5 +135,52 @@ namespace Game.Tests
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
+    
+        // Settings: music and picture quality chosen on the settings page are kept in the player's
+        // local settings when it closes, and shown again next time; the 60 fps choice asks first,
+        // and cancelling goes back to 30.
+        [Fact]
+        public void SettingsAreKeptInTheLocalSettings()
+        {
+            DataTests.LoadBundles(("encrypted/configfile", "gameEtc.xml", "<gameEtc><EnableLanguageSetting>true</EnableLanguageSetting></gameEtc>"));
+            DataTests.ForgetTables();
+            UiFlowTests.ResetPages();
+            PageMgr.UIParent = new GameObject("UIParent", typeof(RectTransform)).transform;
+            var setting = UiFlowTests.PagePrefab<PopPage_Setting>("PopPage_Setting");
+            var confirm = UiFlowTests.PagePrefab<ConfirmPage>("ConfirmPage");
+            PageMgr.PageLoader = name => name == "ConfirmPage" ? confirm.gameObject : setting.gameObject;
+            bool music = ProfileMgr.LocalSettings.MusicOn;
+            try
+            {
+                var page = (PopPage_Setting)PageMgr.ShowPopPage("PopPage_Setting");
+                Assert.True(page.IsShowLangugeBtn);
+                page.OnTapMusic();
+                page.PictrueGroup = 2;
+                page.FPSGroup = 1;
+                var ask = (ConfirmPage)PageMgr.GetPage("ConfirmPage", null, false);
+                Assert.True(ask.Shown);
+                ask.OnTapLeftBtn();
+                Assert.Equal(0, page.FPSGroup);
+                page.OnTapClose();
+                Assert.Equal(!music, ProfileMgr.LocalSettings.MusicOn);
+                Assert.Equal(2, ProfileMgr.LocalSettings.PictrueQuality);
+
+                page = (PopPage_Setting)PageMgr.ShowPopPage("PopPage_Setting");
+                Assert.Equal(!music, page.IsMusicOpen);
+                Assert.Equal(2, page.PictrueGroup);
+                page.OnTapClose();
+            }
+            finally
+            {
+                ProfileMgr.LocalSettings.MusicOn = music;
+                ProfileMgr.LocalSettings.PictrueQuality = 0;
+                UiFlowTests.ResetPages();
+                Object.DestroyImmediate(PageMgr.UIParent.gameObject);
+                Object.DestroyImmediate(setting.gameObject);
+                Object.DestroyImmediate(confirm.gameObject);
+                DataTests.ForgetTables();
+                DataTests.UnloadBundles();
+            }
+        }
     }
 }
