@@ -4,15 +4,15 @@ using System.Collections.Generic;
 public static class Sort
 {
     /// <summary>
-    /// Quicksort in place; before(a, b) is true when a belongs before b. Equal items keep no fixed
-    /// order.
+    /// Quicksort in place; after(a, b) is true when a belongs after b, as the callers' comparisons
+    /// read (l1.rank > l2.rank puts rank 1 first). Equal items keep no fixed order.
     /// </summary>
-    public static void QuikSort<T>(this IList<T> list, Func<T, T, bool> before)
+    public static void QuikSort<T>(this IList<T> list, Func<T, T, bool> after)
     {
-        QuikSort(list, before, 0, list.Count - 1);
+        QuikSort(list, after, 0, list.Count - 1);
     }
 
-    static void QuikSort<T>(IList<T> list, Func<T, T, bool> before, int low, int high)
+    static void QuikSort<T>(IList<T> list, Func<T, T, bool> after, int low, int high)
     {
         while (low < high)
         {
@@ -20,8 +20,8 @@ public static class Sort
             int i = low, j = high;
             while (i <= j)
             {
-                while (i < high && before(list[i], pivot)) i++;
-                while (j > low && before(pivot, list[j])) j--;
+                while (i < high && after(pivot, list[i])) i++;
+                while (j > low && after(list[j], pivot)) j--;
                 if (i <= j)
                 {
                     T t = list[i];
@@ -29,7 +29,7 @@ public static class Sort
                     list[j--] = t;
                 }
             }
-            QuikSort(list, before, low, j);
+            QuikSort(list, after, low, j);
             low = i;
         }
     }

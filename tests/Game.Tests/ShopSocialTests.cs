@@ -182,5 +182,27 @@ namespace Game.Tests
                 DataTests.UnloadBundles();
             }
         }
+    
+        // Leaderboards: the season's top players come from the server and are listed by rank,
+        // rank 1 first, with the player's own row marked.
+        [Fact]
+        public void TopPlayersAreListedByRank()
+        {
+            WithServer(() =>
+            {
+                var prefab = UiFlowTests.PagePrefab<TopPlayerPage>("TopPlayerPage");
+                prefab.rect = new GameObject("Scroll", typeof(RectTransform), typeof(UnityEngine.UI.ScrollRect)).GetComponent<UnityEngine.UI.ScrollRect>();
+                prefab.rect.transform.SetParent(prefab.transform, false);
+                prefab.LoopItemWrapper = prefab.rect.gameObject.AddComponent<UIBinding.LoopItemWrapper>();
+                PageMgr.PageLoader = name => prefab.gameObject;
+                var page = (TopPlayerPage)PageMgr.ShowPopPage("TopPlayerPage");
+                RunUntil(() => page.FirstName != null);
+                Assert.Equal(new[] { "Ace", "Pilot" }, new[] { page.ItemList.GetItem(0).Name, page.ItemList.GetItem(1).Name });
+                Assert.False(page.ItemList.GetItem(0).IsMy);
+                Assert.True(page.ItemList.GetItem(1).IsMy);
+                Assert.Equal("Falcon", page.FirstName);
+                Object.DestroyImmediate(prefab.gameObject);
+            });
+        }
     }
 }

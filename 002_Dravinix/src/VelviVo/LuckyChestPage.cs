@@ -438,7 +438,7 @@ namespace VelviVo
 			MultiMoneyEnough = ResHelper.IsResEnough(costId, MultiCostVal);
 			MultiTip = GetMultiTip();
 			List<int> coreRewardPlaneList = CfgDataCollection.GetLuckyChestCfgData().GetCoreRewardPlaneList(multiChestId);
-			// Sorts by ascending plane id, so the reward planes keep a stable order on screen.
+			// Sorts by descending plane id, so the reward planes keep a stable order on screen.
 			Sort.QuikSort(coreRewardPlaneList, Comparison);
 			int count = coreRewardPlaneList.Count;
 			for (int i = 0; i < count; i++)

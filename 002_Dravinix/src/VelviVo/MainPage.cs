@@ -138,6 +138,16 @@ namespace VelviVo
             PageMgr.ShowPopPage("NewbiePage");
         }
 
+        public void OnTapTopPlayer()
+        {
+            PageMgr.ShowPopPage("TopPlayerPage");
+        }
+
+        public void OnTapTopTeam()
+        {
+            PageMgr.ShowPopPage("TopTeamPage");
+        }
+
         public void OnTapSetting()
         {
             PageMgr.ShowPopPage("PopPage_Setting");
