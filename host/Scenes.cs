@@ -63,6 +63,8 @@ namespace Host
         static void Level1()
         {
             Canvas();
+            // The SDKs start (analytics among them) once Level0 has loaded the bundles with their settings.
+            new GameObject("SDKInit", typeof(SDKInit));
             Start<global::Level1>("Level1", l =>
             {
                 l.LoadingPagePrefab = Prefab("LoginPage");

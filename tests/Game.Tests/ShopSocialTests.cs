@@ -204,5 +204,35 @@ namespace Game.Tests
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
+    
+        // Analytics: an event before the player's login is dropped; after it, the event reaches the
+        // analytics SDK (its stand-in logs it) with the player's balance buckets.
+        [Fact]
+        public void AnalyticsEventsReachTheLogOnceLoggedIn()
+        {
+            // The calls are compiled where the game is built with TalkingData, so the test calls them as the game does.
+            var account = typeof(GA.GameAnalysis).GetField("_account", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            System.Action<string> call = name => typeof(GA.GameAnalysis).GetMethod(name).Invoke(null, null);
+            var log = new StringWriter();
+            System.IO.TextWriter console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                account.SetValue(null, null);
+                call("GA_TapVideoAd");
+                Assert.DoesNotContain("TalkingData event", log.ToString());
+                UserProfile.Inst.Gold = 150;
+                call("Login");
+                call("GA_TapVideoAd");
+                Assert.Contains("TalkingData event: 点击免费视频广告 {\"参数\":1,", log.ToString());
+                Assert.Contains("\"金币区间\":\"101-200\"", log.ToString());
+            }
+            finally
+            {
+                System.Console.SetOut(console);
+                account.SetValue(null, null);
+                UserProfile.Inst.Gold = 0;
+            }
+        }
     }
 }
