@@ -11,6 +11,7 @@ namespace Host
     //   tap Page.Method [args]      calls that public handler of the shown page, as its button would
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
+    //   wait N                      runs frames for N seconds
     //   look Page                   prints the values that the page's bindings show
     public class Touches
     {
@@ -76,7 +77,14 @@ namespace Host
                 switch (words[0])
                 {
                     case "wait":
-                        Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
+                        // "wait 10": runs frames for that many seconds, as a player who waits (a chat's send interval).
+                        if (float.TryParse(pageName, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                        {
+                            float until = Time.realtimeSinceStartup + seconds;
+                            Wait(pageName + " s", () => Time.realtimeSinceStartup >= until, () => Console.WriteLine("[wait] " + pageName + " s"));
+                        }
+                        else
+                            Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
                         break;
                     case "tap":
                         // A button takes no touch while the game blocks input with its BlockPage (a request is on its way).

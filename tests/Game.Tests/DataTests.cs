@@ -67,11 +67,12 @@ namespace Game.Tests
                 if (!field.IsLiteral && !field.FieldType.IsValueType) field.SetValue(null, null);
         }
 
-        // The config tables that ship in Assets, which the shipped player record's login reads.
-        internal static (string, string, string)[] ShippedConfigs()
+        // The config tables that ship in Assets, which the shipped player record's login reads (or
+        // another bundle of Assets/StreamingAssets).
+        internal static (string, string, string)[] ShippedConfigs(string bundle = "encrypted/configfile")
         {
-            string tables = Path.Combine(Host.Program.FindAssets(), "StreamingAssets", "encrypted", "configfile");
-            return Directory.GetFiles(tables).Select(f => ("encrypted/configfile", Path.GetFileName(f), File.ReadAllText(f))).ToArray();
+            string dir = Path.Combine(Host.Program.FindAssets(), "StreamingAssets", bundle);
+            return Directory.GetFiles(dir).Select(f => (bundle, Path.GetFileName(f), File.ReadAllText(f))).ToArray();
         }
 
         static IExpCfgData LoadExpTable(string rows)

@@ -20,11 +20,11 @@ namespace Game.Tests
         }
 
         // Starts the server stand-in with the shipped record and the configs, logs in, runs the job and undoes it all.
-        static void WithServer(System.Action job)
+        static void WithServer(System.Action job, params (string, string, string)[] assets)
         {
             string url = "http://127.0.0.1:" + DataTests.FreePort() + "/rpc";
             using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
-            DataTests.BeginRpc(url, DataTests.ShippedConfigs());
+            DataTests.BeginRpc(url, assets.Length > 0 ? assets : DataTests.ShippedConfigs());
             DataTests.ForgetTables();
             UiFlowTests.ResetPages();
             PageMgr.UIParent = new GameObject("UIParent", typeof(RectTransform)).transform;
@@ -233,6 +233,49 @@ namespace Game.Tests
                 account.SetValue(null, null);
                 UserProfile.Inst.Gold = 0;
             }
+        }
+    
+        // Chat: on the chat page's friend tab, a message to a friend (from the login's record) goes
+        // through the chat client to their conversation and is filed there as the player's own.
+        [Fact]
+        public void FriendChatMessageIsSentAndFiled()
+        {
+            var configs = System.Linq.Enumerable.ToList(DataTests.ShippedConfigs());
+            configs.RemoveAll(c => c.Item2 == "misc.json");
+            configs.Add(("encrypted/configfile", "misc.json", "{\"FriendChatTimeLimit\":0}"));
+            configs.AddRange(DataTests.ShippedConfigs("ui/prefabs"));
+            WithServer(() =>
+            {
+                var avObject = new GameObject("AV");
+                avObject.SetActive(false);
+                avObject.AddComponent<AV>().Params = ScriptableObject.CreateInstance<AVParams>();
+                avObject.SetActive(true);
+                AV.CreatClient(UserProfile.Inst.id);
+                RunUntil(() => AV.Connected);
+                PageMgr.PageLoader = Loader.UIPrefabLoader;
+                MessageHandler handler = MonoSingleton<MessageHandler>.Inst;
+                try
+                {
+                    PageMgr.ShowBasePage("ChatPage", PageParam.Hash("BtnId", 2));
+                    var chat = (Chat_FriendPage)PageMgr.GetPage("Chat_FriendPage", null, false);
+                    chat.FriendItemList.GetItem(0).Click();
+                    chat.Message = "Hi wingman";
+                    EngineLoop.RunFrame();
+                    chat.OnTapSend();
+                    RunUntil(() => handler.FriendChatMessageHandler.GetFriendChatMessage("conv-10001-10002")?.Count > 0);
+                    var filed = Assert.Single(handler.FriendChatMessageHandler.GetFriendChatMessage("conv-10001-10002"));
+                    Assert.Equal("Hi wingman", filed.TextContent);
+                    Assert.Equal(10001, filed.SenderId);
+                    Assert.Equal("", chat.Message);
+                }
+                finally
+                {
+                    handler.Clear();
+                    AV.Logout();
+                    Object.DestroyImmediate(handler.gameObject);
+                    Object.DestroyImmediate(avObject);
+                }
+            }, configs.ToArray());
         }
     }
 }
