@@ -63,6 +63,8 @@ namespace Host
         static void Level1()
         {
             Canvas();
+            // The SDKs start (analytics among them) once Level0 has loaded the bundles with their settings.
+            new GameObject("SDKInit", typeof(SDKInit));
             Start<global::Level1>("Level1", l =>
             {
                 l.LoadingPagePrefab = Prefab("LoginPage");
@@ -77,6 +79,8 @@ namespace Host
             // The hangar: the plane stand with its shadow, and the camera that orbits it.
             Object.Instantiate(Prefab("Han")).name = "Han";
             Object.Instantiate(Prefab("CameraCloseUp")).name = "CameraCloseUp";
+            // The lucky chest stage of the hangar, with its camera.
+            Object.Instantiate(Prefab("LuckyChestManager"));
             Start<global::Level2>("Level2", l =>
             {
                 l.UIParent = ui;

@@ -12,6 +12,7 @@ namespace Host
     //   tap Page.List[i].Method     calls that handler of the i-th item of the page's bound list
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
+    //   wait N                      runs frames for N seconds
     //   look Page                   prints the values that the page's bindings show
     public class Touches
     {
@@ -78,7 +79,14 @@ namespace Host
                 switch (words[0])
                 {
                     case "wait":
-                        Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
+                        // "wait 10": runs frames for that many seconds, as a player who waits (a chat's send interval).
+                        if (float.TryParse(pageName, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                        {
+                            float until = Time.realtimeSinceStartup + seconds;
+                            Wait(pageName + " s", () => Time.realtimeSinceStartup >= until, () => Console.WriteLine("[wait] " + pageName + " s"));
+                        }
+                        else
+                            Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
                         break;
                     case "tap":
                         // A button takes no touch while the game blocks input with its BlockPage (a request is on its way).
@@ -95,7 +103,7 @@ namespace Host
                         break;
                 }
             }
-            catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException) { Console.WriteLine("[touch] " + e.Message); }
         }
 
         void Wait(string what, Func<bool> until, Action then)
@@ -185,7 +193,7 @@ namespace Host
                 {
                     object value = f.GetValue(source);
                     string name = f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
-                    if (name.StartsWith("_private") && name.EndsWith("Property")) name = name.Substring(8, name.Length - 16);
+                    if (name.StartsWith("_private")) name = name.Substring(8, name.Length - (name.EndsWith("Property") ? 16 : 8));
                     if (value is Property property)
                         Console.WriteLine("[look] " + prefix + name + " = " + Show(property.GetRawValue()));
                     else if (value is Collection items)
@@ -205,9 +213,9 @@ namespace Host
         static object Value(string text, Type type)
         {
             if (type == typeof(string)) return text;
+            // A button's parameters (params object[]): whole numbers as ints, as the inspector gives them.
+            if (type == typeof(object[])) return text.Split(',').Select(a => int.TryParse(a, out int n) ? (object)n : a).ToArray();
             if (type.IsEnum) return Enum.Parse(type, text, true);
-            // A button that passes its parameters as one array (a step such as 1 or -1).
-            if (type == typeof(object[])) return new object[] { int.TryParse(text, out int n) ? n : text };
             return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
     }

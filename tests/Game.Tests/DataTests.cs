@@ -55,9 +55,26 @@ namespace Game.Tests
         }
 
         // Drops a table or setting that the game caches for the whole run, so the next read loads it anew.
-        static void ForgetCached(System.Type type, string field, object value = null)
+        internal static void ForgetCached(System.Type type, string field, object value = null)
         {
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+        }
+
+        // Drops every config table that the game has cached, so the next read loads it from the bundles.
+        internal static void ForgetTables()
+        {
+            foreach (FieldInfo field in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (!field.IsLiteral && !field.FieldType.IsValueType) field.SetValue(null, null);
+        }
+
+        // The config tables that ship in Assets, which the shipped player record's login reads (or
+        // another bundle of Assets/StreamingAssets).
+        internal static (string, string, string)[] ShippedConfigs(params string[] bundles)
+        {
+            // The config tables and the settings (but the server address, which BeginRpc gives) by default.
+            if (bundles.Length == 0) bundles = new[] { "encrypted/configfile", "encrypted/scriptableconfig" };
+            return bundles.SelectMany(bundle => Directory.GetFiles(Path.Combine(Host.Program.FindAssets(), "StreamingAssets", bundle))
+                .Where(f => !f.EndsWith("ServerConfig.asset.json")).Select(f => (bundle, Path.GetFileName(f), File.ReadAllText(f)))).ToArray();
         }
 
         static IExpCfgData LoadExpTable(string rows)
@@ -99,7 +116,7 @@ namespace Game.Tests
             Assert.Equal(0f, exp.CalcLevelProgress(-5));
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -110,7 +127,7 @@ namespace Game.Tests
 
         // Points the ServerConfig asset of the scriptable-config bundle at url, with the other bundled
         // assets, and registers RPCResultProcesser as Level0 does; undone by EndRpc.
-        static void BeginRpc(string url, params (string bundle, string entry, string text)[] assets)
+        internal static void BeginRpc(string url, params (string bundle, string entry, string text)[] assets)
         {
             LoadBundles(assets.Append(("encrypted/scriptableconfig", "ServerConfig.asset.json",
                 "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}")).ToArray());
@@ -118,14 +135,14 @@ namespace Game.Tests
             AsyncJsonRPC.ResultProcesser += RPCResultProcesser.Process;
         }
 
-        static void EndRpc()
+        internal static void EndRpc()
         {
             AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
             ForgetCached(typeof(ServerConfig), "_loaded", false);
             UnloadBundles();
         }
 
-        static JsonRPCResult Await(Task<JsonRPCResult> task)
+        internal static JsonRPCResult Await(Task<JsonRPCResult> task)
         {
             for (int i = 0; i < 1000 && !task.IsCompleted; i++) { EngineLoop.RunFrame(); Thread.Sleep(2); }
             return task.Result;
@@ -164,8 +181,8 @@ namespace Game.Tests
         {
             string url = "http://127.0.0.1:" + FreePort() + "/rpc";
             using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
-            BeginRpc(url, ("encrypted/configfile", "planeEtcInfo.txt", "{\"101\":{\"ord\":1}}"));
-            ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+            BeginRpc(url, ShippedConfigs());
+            ForgetTables();
             try
             {
                 ProfileMgr.Reset();
@@ -183,7 +200,7 @@ namespace Game.Tests
             {
                 UserProfile.Inst.id = 0;
                 ProfileMgr.Reset();
-                ForgetCached(typeof(CfgDataCollection), "_PlaneEtcInfoCfgData");
+                ForgetTables();
                 EndRpc();
             }
         }

@@ -238,6 +238,47 @@ namespace VelviVo
             funcUnlockEffect.SetActive(true);
         }
 
+        // The menu buttons: each opens its page the way the game's page switch ids do.
+        public void OnTapLuckyChest()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_LuckyChest);
+        }
+
+        public void OnTapChat()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_Chat);
+        }
+
+        public void OnTapDailySign()
+        {
+            PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_DailySign);
+        }
+
+        public void OnTapActivity()
+        {
+            PageMgr.ShowPopPage("DailyFilexiblePage");
+        }
+
+        public void OnTapNewbie()
+        {
+            PageMgr.ShowPopPage("NewbiePage");
+        }
+
+        public void OnTapTopPlayer()
+        {
+            PageMgr.ShowPopPage("TopPlayerPage");
+        }
+
+        public void OnTapTopTeam()
+        {
+            PageMgr.ShowPopPage("TopTeamPage");
+        }
+
+        public void OnTapSetting()
+        {
+            PageMgr.ShowPopPage("PopPage_Setting");
+        }
+
         /// <summary>
         /// Hides the page; onExit runs once it has finished going out.
         /// </summary>
