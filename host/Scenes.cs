@@ -96,6 +96,20 @@ namespace Host
                 l.UIParent = ui;
                 l.UICam = cam;
             });
+            // The battle's cameras.
+            Start<CameraManager>("CameraManager", m =>
+            {
+                Camera camera(string name) => new GameObject(name, typeof(Camera)) { transform = { parent = m.transform } }.GetComponent<Camera>();
+                m.tempCamera = camera("TempCamera");
+                m.mainCamera = camera("MainCamera");
+                m.HUDCamera = camera("HUDCamera");
+                m.movieCamera = camera("MovieCamera");
+                m.secCamera = camera("SecCamera");
+                m.watchCamera = camera("WatchCamera");
+            });
+            // The screen's fade sprite, and the battle that the scene runs.
+            Start<FadeControl>("FadeControl", f => f.sprite = f.gameObject.AddComponent<UISprite>());
+            new GameObject("BattleManager", typeof(Dravinix.BattleManager));
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Host
 {
     // The player's touches, one a line:
     //   tap Page.Method [args]      calls that public handler of the shown page, as its button would
+    //                               (or the command a button binds: Page.StandardModel.X, Page.StandardModel.List.0.X)
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
     //   look Page                   prints the values that the page's bindings show
@@ -124,6 +125,18 @@ namespace Host
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
             }
+            // Else the command that a button binds, by its path from the page; a list item by its index
+            // ("StandardModel.CareerClick", "StandardModel.CareerTable.0.Click").
+            object source = page;
+            foreach (string name in method.Split('.'))
+                source = source is Collection items && int.TryParse(name, out int i) && i < items.ItemsCount
+                    ? items.GetBaseItem(i) : source == null ? null : UIBindingHelper.Resolve(source, name);
+            if (args.Length == 0 && source is Action command)
+            {
+                try { command(); }
+                catch (Exception e) { Debug.LogException(e); }
+                return;
+            }
             throw new ArgumentException(page.name + " has no handler " + method + " with " + args.Length + " arguments");
         }
 
@@ -145,7 +158,7 @@ namespace Host
 
         static void Look(string prefix, object source)
         {
-            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != typeof(AbstractPage) && t != typeof(ItemContext) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(source);

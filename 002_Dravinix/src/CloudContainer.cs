@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using Dravinix;
 
 /// <summary>
-/// Each method does nothing unless the battle is online.
+/// The battle events sent to the server. Each method does nothing unless the battle is online,
+/// but ApplyDamage, whose hit an offline battle applies here.
 /// </summary>
 public class CloudContainer
 {
@@ -36,11 +37,29 @@ public class CloudContainer
 		}
 	}
 
+	/// <summary>
+	/// Online the hit goes to the server; offline its target takes the damage that the hit
+	/// computed here, from its attacker, and is destroyed when it has no HP left.
+	/// </summary>
 	public void ApplyDamage(Dictionary<byte, object> parameters)
 	{
 		if (BattleContext.IsOnlineMode)
 		{
 			Photon.PhotonClient.RaiseEvent(Photon.EventCode.ApplyDamage, parameters, true, null);
+			return;
+		}
+		UnitManager target = BattleContext.GetUnit(System.Convert.ToInt32(parameters[CloudMsgKey.HashCode]));
+		if (target == null || !target.IsAlive)
+			return;
+		object attacker, source;
+		float damageReduce;
+		target.Action.ApplyDamage(parameters.TryGetValue(CloudMsgKey.AttackerHashCode, out attacker) ? System.Convert.ToInt32(attacker) : 0,
+			System.Convert.ToSingle(parameters[CloudMsgKey.Damage]),
+			parameters.TryGetValue(CloudMsgKey.DamageSource, out source) ? (Dravinix.DamageSource)System.Convert.ToByte(source) : Dravinix.DamageSource.Unknown, out damageReduce);
+		if (!target.IsAlive)
+		{
+			target.Action.LifeCount--;
+			target.DestroyUnit(null);
 		}
 	}
 

@@ -11,7 +11,7 @@ public class UnitManager : MonoBehaviour
 {
     public UnitActionBase unitAction;
     public UnitHierarchyKeeper Keeper;
-    public MissileTargetManager targetManager;
+    public MissileTarget targetManager;
 
     public int HashCode { get; private set; }
     public Camp Camp { get; private set; }

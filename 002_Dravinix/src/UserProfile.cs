@@ -129,13 +129,12 @@ public class UserProfile : Singleton<UserProfile>
     }
 
     /// <summary>
-    /// Records what a fight starts with: weapon stock, active premiums and the owned planes.
+    /// Records what a fight starts with: the active premiums, which the planes' properties are
+    /// built from (the planes owned are recorded when the fight finishes).
     /// </summary>
     public void TakeSnapshot()
     {
-        WeaponRecordHelper.TakeSnapshot();
-        PremiumRecordMgr.Inst.TakeSnapshoot();
-        PlaneUnlockedPage.TakeSnapshot();
+        Dravinix.ProfileMgr.PremiumProfile.TakeSnapshoot();
     }
 
     public bool IsMoneyEnough(Cost cost, bool tryUseDiamondIfNeed)

@@ -3,7 +3,7 @@
 //                                                          build() creates its objects; SceneManager.LoadScene(name) runs it.
 //   EngineLoop.FrameStep                                 - seconds one frame advances Time by (default 1/30).
 //   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, finished web requests,
-//                                                          Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
+//                                                          Start, FixedUpdate, trigger contacts, Update, Invoke, coroutines, LateUpdate,
 //                                                          end of frame, Destroy.
 //   EngineLoop.QuitRequested                             - set once Application.Quit() was called.
 using System;
@@ -59,6 +59,7 @@ namespace UnityEngine
                     Time.deltaTime = fdt;
                     Each("FixedUpdate");
                 }
+                Physics.Simulate();
                 Time.deltaTime = dt;
                 Each("Update");
                 RunInvokes();

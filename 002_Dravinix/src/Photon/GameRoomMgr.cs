@@ -109,6 +109,31 @@ namespace Photon
         }
 
         /// <summary>
+        /// Takes the battle of the room: data[0] each actor's properties, data[1] the group's (mode,
+        /// terrain ...), as PhotonHelper.OfflineMode packs them, and loads the battle scene through
+        /// the loading scene once the battlefield may load. An offline battle starts with it.
+        /// </summary>
+        public void LoadBattlefield(IDictionary<byte, object> data)
+        {
+            this.ActorsProperties = (Dictionary<byte, object>[])data[0];
+            this._gameProperties = (Dictionary<byte, object>)data[1];
+            this.GameMode = (GameMode)System.Convert.ToInt32(this._gameProperties[GroupPropertiesKey.GameMode]);
+            this.TerrainName = (TerrainName)System.Convert.ToByte(this._gameProperties[GroupPropertiesKey.Terrain]);
+            this.MaxPlayers = this.ActorsProperties.Length;
+            this.RoomName = PhotonNetwork.room.name;
+            StartCoroutine(this.LoadBattlefield_Coroutine(data));
+        }
+
+        private IEnumerator LoadBattlefield_Coroutine(IDictionary<byte, object> data)
+        {
+            yield return StartCoroutine(this.StartLoadBattlefield(data));
+            if (this.IsOfflineMode)
+                this.StartGame();
+            Level3.NextLevel = "Level4";
+            SceneManager.LoadScene("Level3");
+        }
+
+        /// <summary>
         /// Copies the mode and terrain into BattleContext so battle code reads the values fixed at
         /// start.
         /// </summary>

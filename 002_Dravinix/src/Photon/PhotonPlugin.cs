@@ -306,6 +306,9 @@ namespace Photon
             PhotonClient.OnJoinedRoom(true);
             if (OnJoinedRoomEvent != null)
                 OnJoinedRoomEvent();
+            // An offline room holds its battle itself (PhotonHelper.OfflineMode).
+            if (PhotonNetwork.offlineMode && PhotonNetwork.room.customProperties.ContainsKey("OfflineData"))
+                MonoSingletonAC<GameRoomMgr>.Inst.LoadBattlefield((Dictionary<byte, object>)PhotonNetwork.room.customProperties["OfflineData"]);
         }
 
         private void OnLeftRoom()

@@ -29,6 +29,14 @@ namespace VelviVo
         Action _onExit;
 
         /// <summary>
+        /// singleBtn: the single player modes (survival, career, missions).
+        /// </summary>
+        public void OnTapSingle()
+        {
+            PageMgr.ShowBasePage("SingleModePage");
+        }
+
+        /// <summary>
         /// A duplicate (a plane already owned, given as other rewards) is not welcomed.
         /// </summary>
         public void RecordNewPlane(int planeId, bool isDuplicate)

@@ -3,6 +3,8 @@ namespace UnityEngine
 {
 	public class BoxCollider : Collider
 	{
-		public Vector3 size { get; set; } = Vector3.one;
+		[SerializeField] Vector3 m_Size = Vector3.one;
+
+		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 	}
 }

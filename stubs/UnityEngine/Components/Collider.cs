@@ -1,10 +1,13 @@
-// Stand-in for Unity's UnityEngine.Collider: a physics shape (no physics runs here).
+// Stand-in for Unity's UnityEngine.Collider: a physics shape; only trigger contacts are found (Physics).
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
+		[SerializeField] bool m_Enabled = true;
+		[SerializeField] bool m_IsTrigger;
 
-		public bool isTrigger { get; set; }
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+
+		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 	}
 }
