@@ -96,20 +96,30 @@ namespace Host
                 l.UIParent = ui;
                 l.UICam = cam;
             });
-            // The battle's cameras.
+            // The battle's cameras (the main one comes with the player's plane).
             Start<CameraManager>("CameraManager", m =>
             {
                 Camera camera(string name) => new GameObject(name, typeof(Camera)) { transform = { parent = m.transform } }.GetComponent<Camera>();
                 m.tempCamera = camera("TempCamera");
-                m.mainCamera = camera("MainCamera");
                 m.HUDCamera = camera("HUDCamera");
                 m.movieCamera = camera("MovieCamera");
                 m.secCamera = camera("SecCamera");
                 m.watchCamera = camera("WatchCamera");
             });
-            // The screen's fade sprite, and the battle that the scene runs.
+            // The rig that the player's plane enters the battle on, with a clip of its length (no art).
+            Start<Dravinix.EnterAnimMgr>("EnterAnimMgr", e =>
+            {
+                e.gameObject.AddComponent<Animation>();
+                Transform child(string name) => new GameObject(name) { transform = { parent = e.transform } }.transform;
+                e.actorTrans = child("Actor");
+                e.unitTrans = child("Unit");
+                e.cameraTrans = child("Camera");
+                e.playerAnimClips = new[] { new AnimationClip { name = "PlayerEnter", length = 2f } };
+            });
+            // The screen's fade sprite, the battle that the scene runs and its explosions' pools.
             Start<FadeControl>("FadeControl", f => f.sprite = f.gameObject.AddComponent<UISprite>());
             new GameObject("BattleManager", typeof(Dravinix.BattleManager));
+            new GameObject("ExplosionManager", typeof(Dravinix.ExplosionManager));
         }
     }
 }

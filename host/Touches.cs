@@ -12,6 +12,7 @@ namespace Host
     //                               (or the command a button binds: Page.StandardModel.X, Page.StandardModel.List.0.X)
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
+    //   wait Seconds                runs frames for that many seconds (at most as long as a page wait)
     //   look Page                   prints the values that the page's bindings show
     public class Touches
     {
@@ -71,7 +72,13 @@ namespace Host
                 switch (words[0])
                 {
                     case "wait":
-                        Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
+                        if (float.TryParse(target, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                        {
+                            float until = Time.realtimeSinceStartup + seconds;
+                            Wait(target + " s", () => Time.realtimeSinceStartup >= until, null);
+                        }
+                        else
+                            Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
                         break;
                     case "tap":
                         // A button takes no touch while the game blocks input with its BlockPage (a request is on its way).

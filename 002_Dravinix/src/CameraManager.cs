@@ -133,11 +133,16 @@ public class CameraManager:MonoSingleton<CameraManager>
     }
 
     /// <summary>
-    /// 初始化单位
+    /// 初始化单位: the local player's plane brings the battle's main camera.
     /// </summary>
     /// <param name="unitManager"></param>
     void OnUnitInit(UnitManager unitManager)
     {
+        var keeper = unitManager.Keeper as PlayerPlaneHierarchyKeeper;
+        if (keeper != null && unitManager.IsMyself)
+        {
+            mainCamera = keeper.MainCamera;
+        }
     }
     /// <summary>
     /// 切换观战视窗

@@ -43,6 +43,8 @@ public class Level3 : MonoBehaviour {
                 MonoSingletonAC<Photon.GameRoomMgr>.Inst.LoadingScnenDisplyEnd = false;
                 var loadingPage = PageMgr.ShowBasePage("LoadingPage", prefab: LoadingPagePrefab) as LoadingPage;
                 yield return Yielders.GetWaitForSeconds(0.5f);
+                // The bar fills before the battle scene comes up, whose HUD takes the page's place.
+                yield return StartCoroutine(loadingPage.WaitForFilled(1f, 0.5f));
                 SceneManager.LoadSceneAsync(NextLevel, LoadSceneMode.Additive);
 
                 while (loadingPage.LoadingProgress < 1)

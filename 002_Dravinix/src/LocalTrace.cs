@@ -41,7 +41,8 @@ public class LocalTrace
     {
         if (flyTime < downTime)
             missile.Translate(0, -100f * deltaTime, 0);
-        speed = Mathf.MoveTowards(speed, property.Speed, Mathf.Max(property.SpeedUp, 0f) * deltaTime);
+        // A missile without an acceleration flies at its speed at once.
+        speed = property.SpeedUp > 0f ? Mathf.MoveTowards(speed, property.Speed, property.SpeedUp * deltaTime) : (float)property.Speed;
 
         if (flyTime < rotateTime)
         {

@@ -27,7 +27,7 @@ public class LuaScriptMgr : DataMgrSingleton<LuaScriptMgr>
     private void LoadLuaScriptMain()
     {
         LuaEnv luaenv = XLuaEnvManager.Inst.Env;
-        luaenv.DoString(ConfigDataHelper.ReadBytes("luaScript_main"),"chunk",null);
+        luaenv.DoString(Loader.LuaLoader("luaScript_main").bytes,"chunk",null);
         // The first load creates FuncMgr, and later reloads refresh the same instance against the
         // environment.
         if ( funcMgr == null)

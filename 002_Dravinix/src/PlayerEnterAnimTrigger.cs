@@ -46,7 +46,7 @@ public class PlayerEnterAnimTrigger : MonoBehaviour
 		}
 		// Once the entry clip stops, the trigger clears its state, resets flight input and
 		// disables itself, so it runs once per spawn.
-		if (!EnterAnimMgr.IsAnimPlaying)
+		if (!Dravinix.EnterAnimMgr.IsAnimPlaying)
 		{
 			this.isPlaying = false;
 			this.playerControl = null;
@@ -97,8 +97,8 @@ public class PlayerEnterAnimTrigger : MonoBehaviour
 	{
 		this.playerControl = base.GetComponent<FlyController>();
 		// The clip index depends on game mode, death count and how many player clips exist.
-		int playerEnterAnimIdx = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPlayerEnterAnimIdx(CareerTaskMgr.ToGameMode(MonoSingleton<BeforeGameInfo>.inst.GameMode), MonoSingleton<FightStatusDataMgr>.inst.PlayerKilledCnt, EnterAnimMgr.Inst.PlayerAnimClipsCount);
-		EnterAnimMgr.Inst.PlayPlayerBeginAnim(playerEnterAnimIdx);
+		int playerEnterAnimIdx = DataMgrSingleton<LuaScriptMgr>.Inst.FuncMgr.GetPlayerEnterAnimIdx(CareerTaskMgr.ToGameMode(MonoSingleton<BeforeGameInfo>.inst.GameMode), MonoSingleton<FightStatusDataMgr>.inst.PlayerKilledCnt, Dravinix.EnterAnimMgr.Inst.PlayerAnimClipsCount);
+		Dravinix.EnterAnimMgr.Inst.PlayPlayerBeginAnim(playerEnterAnimIdx);
 		this.isPlaying = true;
 	}
 	private void PlayHUDPartTween()

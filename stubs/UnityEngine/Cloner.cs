@@ -85,6 +85,10 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    // A field of a class that Unity does not serialize keeps the copy's own value (its initializer's).
+                    Type ft = f.FieldType;
+                    if (ft.IsClass && ft != typeof(string) && !ft.IsArray && !typeof(Object).IsAssignableFrom(ft) && !ft.IsDefined(typeof(SerializableAttribute), false)
+                        && !(ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
                 }
         }
