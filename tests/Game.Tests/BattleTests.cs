@@ -1,4 +1,7 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using Dravinix;
 using UnityEngine;
@@ -384,6 +387,86 @@ namespace Game.Tests
             }
             finally { Messenger<int, int>.RemoveListener("ApplyResult", onResult); }
             EndBattle();
+        }
+
+        // Issue 16: a career mission from its battle scene on, as the game plays it with the app's
+        // shipped data and scenes: the mission's offline room brings up Level3 and Level4, the
+        // player's missiles fired from the HUD bring the boss down (the hit applied on this
+        // machine), the mission ends as won and its result goes to the game server (the stand-in
+        // with the shipped record), whose answer the game takes.
+        [Fact]
+        public void CareerMissionFromLevel4SendsItsResult()
+        {
+            string assets = Path.GetFullPath(Path.Combine(System.AppContext.BaseDirectory, "../../../../../Assets"));
+            string streaming = Path.Combine(assets, "StreamingAssets");
+            var files = Directory.GetFiles(streaming, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith("ServerConfig.asset.json"))
+                .Select(f => (Path.GetRelativePath(streaming, Path.GetDirectoryName(f)).Replace('\\', '/'), Path.GetFileName(f), File.ReadAllText(f))).ToArray();
+            // The build's config, as the app ships it.
+            JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(assets, "Resources/ScriptableObjects/GameConfig/GameConfig.asset.json")), GameFramework.GameConfig.Current);
+            string url = "http://127.0.0.1:" + DataTests.FreePort() + "/rpc";
+            using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
+            DataTests.BeginRpc(url, files);
+            // The tables that the game keeps for the whole run, read afresh from these bundles.
+            foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
+            foreach (var table in typeof(MatchFactorCalc).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                table.SetValue(null, typeof(CfgDataCollection).GetMethods().First(m => table.FieldType.IsAssignableFrom(m.ReturnType)).Invoke(null, new object[] { true }));
+            var answers = new ConcurrentQueue<(JsonRPCParam call, JsonRPCResult answer)>();
+            System.Action<JsonRPCParam, JsonRPCResult> seen = (call, answer) => answers.Enqueue((call, answer));
+            AsyncJsonRPC.ResultProcesser += seen;
+            Random.InitState(16);
+            System.Func<System.Func<bool>, bool> runUntil = done =>
+            {
+                for (int i = 0; i < 20000 && !done(); i++) { EngineLoop.RunFrame(); System.Threading.Thread.Sleep(i % 100 == 0 ? 1 : 0); }
+                return done();
+            };
+            try
+            {
+                // What the start (Level0 and its scene) sets up: the page loader, the music.
+                PageMgr.PageLoader = Loader.UIPrefabLoader;
+                new GameObject("BGMController", typeof(AudioSource), typeof(DontDestroy), typeof(BGMController));
+                Host.Scenes.Register(assets);
+                var login = Client.Request(new JsonRPCParam("Login"), null);
+                Assert.True(runUntil(() => login.IsCompleted));
+                new GameObject("PhotonPlugin", typeof(Photon.PhotonPlugin));
+                BattleContext.MissionIndex = 1;
+                Photon.PhotonHelper.OfflineMode(GameMode.BOSS, TerrainName.HD, new Dictionary<byte, object> { [153] = 1 });
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage")));
+
+                var hud = (VelviVo.HUDPage)PageMgr.GetPage("HUDPage");
+                var status = (BattleStatus_Career)BattleStatusMgr.BattleStatus;
+                // The player fires as soon as the HUD's missile is locked on and ready.
+                var locker = Object.FindObjectOfType<TargetLockerManager>();
+                for (int frame = 0; frame < 6000 && !BattleManager.Inst.IsFinished; frame++)
+                {
+                    if (locker.GetAirTargets().Count > 0 && hud.MissileReloaded)
+                        hud.ClickMissile();
+                    EngineLoop.RunFrame();
+                }
+                Assert.Equal(Dravinix.GameResult.Win, status.gameResult);
+                Assert.Equal(new[] { 11301 }, status.npcPlaneList);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                var sent = answers.First(a => a.call.Method == "HandleGameResult");
+                Assert.True(sent.answer.Success);
+                Assert.Contains("\"#win\":1", (string)sent.call.Values[0]);
+                Assert.True(PageMgr.IsPageActice("GameOver_Career"));
+            }
+            finally
+            {
+                AsyncJsonRPC.ResultProcesser -= seen;
+                EngineLoop.RegisterScene("Empty", () => { });
+                UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
+                EngineLoop.RunFrame();
+                foreach (var keep in new MonoBehaviour[] { Object.FindObjectOfType<Photon.PhotonPlugin>(), Object.FindObjectOfType<Photon.GameRoomMgr>(), Object.FindObjectOfType<PageCache>(), Object.FindObjectOfType<BGMController>() })
+                    if (keep) Object.DestroyImmediate(keep.gameObject);
+                PhotonNetwork.LeaveRoom();
+                PhotonNetwork.offlineMode = false;
+                TimeEx.ResumeTime();
+                BattleContext.Clear();
+                foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
+                UserProfile.Inst.id = 0;
+                ProfileMgr.Reset();
+                DataTests.EndRpc();
+            }
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Game.Tests
         }
 
         // Drops a table or setting that the game caches for the whole run, so the next read loads it anew.
-        static void ForgetCached(System.Type type, string field, object value = null)
+        internal static void ForgetCached(System.Type type, string field, object value = null)
         {
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
         }
@@ -99,7 +99,7 @@ namespace Game.Tests
             Assert.Equal(0f, exp.CalcLevelProgress(-5));
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -110,7 +110,7 @@ namespace Game.Tests
 
         // Points the ServerConfig asset of the scriptable-config bundle at url, with the other bundled
         // assets, and registers RPCResultProcesser as Level0 does; undone by EndRpc.
-        static void BeginRpc(string url, params (string bundle, string entry, string text)[] assets)
+        internal static void BeginRpc(string url, params (string bundle, string entry, string text)[] assets)
         {
             LoadBundles(assets.Append(("encrypted/scriptableconfig", "ServerConfig.asset.json",
                 "{\"m_Script\":\"ServerConfig\",\"_urls\":{\"" + GameConfig.Region + "\":\"" + url + "\"},\"_timeOut\":5}")).ToArray());
@@ -118,7 +118,7 @@ namespace Game.Tests
             AsyncJsonRPC.ResultProcesser += RPCResultProcesser.Process;
         }
 
-        static void EndRpc()
+        internal static void EndRpc()
         {
             AsyncJsonRPC.ResultProcesser -= RPCResultProcesser.Process;
             ForgetCached(typeof(ServerConfig), "_loaded", false);
