@@ -104,6 +104,7 @@ namespace Host
                 m.HUDCamera = camera("HUDCamera");
                 m.movieCamera = camera("MovieCamera");
                 m.secCamera = camera("SecCamera");
+                m.secCamera.gameObject.AddComponent<Dravinix.SecondCameraUtil>();
                 m.watchCamera = camera("WatchCamera");
             });
             // The rig that the player's plane enters the battle on, with a clip of its length (no art).

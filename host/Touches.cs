@@ -14,6 +14,8 @@ namespace Host
     //   wait Page                   runs frames until the page is shown (or says it timed out)
     //   wait Seconds                runs frames for that many seconds (at most as long as a page wait)
     //   look Page                   prints the values that the page's bindings show
+    //   tilt X Y Z                  holds the device at that gravity reading (as Input.acceleration reads it)
+    //   swipe Left|Right|Up|Down    a finger swipes across the screen that way
     public class Touches
     {
         const float WaitSeconds = 60f;
@@ -90,12 +92,33 @@ namespace Host
                     case "look":
                         Look(Page(pageName));
                         break;
+                    case "tilt":
+                        EngineLoop.Acceleration = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
+                            float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
+                    case "swipe":
+                        Swipe((Vector2)(Quaternion.Euler(0, 0, Array.IndexOf(new[] { "Right", "Up", "Left", "Down" }, target) * 90) * Vector3.right));
+                        break;
                     default:
                         Console.WriteLine("[touch] unknown: " + words[0]);
                         break;
                 }
             }
             catch (ArgumentException e) { Console.WriteLine("[touch] " + e.Message); }
+        }
+
+        // A finger that goes down at the screen's middle and moves 300 points that way, a frame each step.
+        void Swipe(Vector2 direction)
+        {
+            Vector2 from = new Vector2(Screen.width, Screen.height) / 2;
+            var steps = new Queue<Touch[]>(new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, 150f), (TouchPhase.Ended, 300f) }
+                .Select(s => new[] { new Touch { phase = s.Item1, position = from + direction * s.Item2 } }).Append(new Touch[0]));
+            Wait("swipe", () =>
+            {
+                if (steps.Count == 0) return true;
+                EngineLoop.Touches = steps.Dequeue();
+                return false;
+            }, null);
         }
 
         void Wait(string what, Func<bool> until, Action then)

@@ -10,7 +10,23 @@ public static class FlightAcceleration
 
     public static float sensitivityX = 1f;
     public static float sensitivityY = 1f;
-    public static Vector2 currentAcceleration;
+    private static Vector2 lastAcceleration;
+
+    /// <summary>
+    /// What the bound input system reads now (the flight updates it each frame), scaled by the
+    /// sensitivities; with none bound, what was set last.
+    /// </summary>
+    public static Vector2 currentAcceleration
+    {
+        get
+        {
+            if (inputSystem == null)
+                return lastAcceleration;
+            Vector2 input = inputSystem.GetInput();
+            return new Vector2(input.x * sensitivityX, input.y * sensitivityY);
+        }
+        set { lastAcceleration = value; }
+    }
 
     /// <summary>
     /// The tilt that gives full steering; the input's default until an input system reports its

@@ -171,6 +171,8 @@ public static partial class GameObjectCreator
         // 创建出来，不同的UnitType只是换个UnitController
         PlayerPlaneHierarchyKeeper localPlayer = CreateLocalPlayerPlane(parameters);
         localPlayer.UnitManager.BuildUnit(parameters);
+        // The player's commands (swipes, weapons, cameras) operate this plane.
+        MonoSingletonAC<FightOperateController>.Inst.SetPlayer(localPlayer.RootObj);
 
         return localPlayer;
     }

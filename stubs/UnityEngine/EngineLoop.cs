@@ -6,6 +6,8 @@
 //                                                          Start, FixedUpdate, trigger contacts, Update, Invoke, coroutines, LateUpdate,
 //                                                          end of frame, Destroy.
 //   EngineLoop.QuitRequested                             - set once Application.Quit() was called.
+//   EngineLoop.Acceleration / EngineLoop.Touches         - the device's tilt and the fingers on its screen, as the host gives
+//                                                          them (what Input reads).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -26,6 +28,8 @@ namespace UnityEngine
 
         public static float FrameStep { get; set; } = 1f / 30f;
         public static bool QuitRequested { get; internal set; }
+        public static Vector3 Acceleration { get; set; }
+        public static Touch[] Touches { get; set; } = new Touch[0];
 
         public static void RegisterScene(string name, Action build)
         {

@@ -1,10 +1,9 @@
-// Stand-in for Unity's UnityEngine.Input: no keyboard, mouse or touch device here, so nothing is ever pressed or touched.
+// Stand-in for Unity's UnityEngine.Input: no keyboard or mouse here; the device's tilt and touches are what the host gives
+// (EngineLoop.Acceleration, EngineLoop.Touches).
 namespace UnityEngine
 {
     public static class Input
     {
-        static readonly Touch[] s_NoTouches = new Touch[0];
-
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
@@ -13,10 +12,10 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return s_NoTouches; } }
-        public static Touch GetTouch(int index) { return s_NoTouches[index]; }
+        public static Vector3 acceleration { get { return EngineLoop.Acceleration; } }
+        public static int touchCount { get { return EngineLoop.Touches.Length; } }
+        public static Touch[] touches { get { return EngineLoop.Touches; } }
+        public static Touch GetTouch(int index) { return EngineLoop.Touches[index]; }
     }
 
     public struct Touch

@@ -47,6 +47,7 @@ namespace Dravinix
                 case GameMode.LEVEL_RACE: gameObject.AddComponent<LevelRaceController>(); break;
                 case GameMode.LEVEL_RACE_X2: gameObject.AddComponent<LevelRaceX2Controller>(); break;
                 case GameMode.LABS_NAVAL_BATTLE: gameObject.AddComponent<NavalBattleController>(); break;
+                case GameMode.TUTORIAL: gameObject.AddComponent<TutorialController>(); break;
             }
         }
 
