@@ -389,13 +389,10 @@ namespace Game.Tests
             EndBattle();
         }
 
-        // Issue 16: a career mission from its battle scene on, as the game plays it with the app's
-        // shipped data and scenes: the mission's offline room brings up Level3 and Level4, the
-        // player's missiles fired from the HUD bring the boss down (the hit applied on this
-        // machine), the mission ends as won and its result goes to the game server (the stand-in
-        // with the shipped record), whose answer the game takes.
-        [Fact]
-        public void CareerMissionFromLevel4SendsItsResult()
+        // The game from the login on, as the start and the host set it up (the app's shipped data and
+        // scenes, the RPC stand-in with the record of that name): play runs with the server's answers
+        // and a way to run frames until a condition holds.
+        static void FromTheLogin(string record, System.Action<ConcurrentQueue<(JsonRPCParam call, JsonRPCResult answer)>, System.Func<System.Func<bool>, bool>> play)
         {
             string assets = Path.GetFullPath(Path.Combine(System.AppContext.BaseDirectory, "../../../../../Assets"));
             string streaming = Path.Combine(assets, "StreamingAssets");
@@ -404,7 +401,7 @@ namespace Game.Tests
             // The build's config, as the app ships it.
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(assets, "Resources/ScriptableObjects/GameConfig/GameConfig.asset.json")), GameFramework.GameConfig.Current);
             string url = "http://127.0.0.1:" + DataTests.FreePort() + "/rpc";
-            using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, "player.json"));
+            using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, record));
             DataTests.BeginRpc(url, files);
             // The tables that the game keeps for the whole run, read afresh from these bundles.
             foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
@@ -421,13 +418,45 @@ namespace Game.Tests
             };
             try
             {
-                // What the start (Level0 and its scene) sets up: the page loader, the music.
+                // What the start (Level0 and its scene, Level1) sets up: the page loader, the music, Photon.
                 PageMgr.PageLoader = Loader.UIPrefabLoader;
                 new GameObject("BGMController", typeof(AudioSource), typeof(DontDestroy), typeof(BGMController));
+                new GameObject("PhotonPlugin", typeof(Photon.PhotonPlugin));
                 Host.Scenes.Register(assets);
                 var login = Client.Request(new JsonRPCParam("Login"), null);
                 Assert.True(runUntil(() => login.IsCompleted));
-                new GameObject("PhotonPlugin", typeof(Photon.PhotonPlugin));
+                play(answers, runUntil);
+            }
+            finally
+            {
+                AsyncJsonRPC.ResultProcesser -= seen;
+                EngineLoop.Acceleration = Vector3.zero;
+                EngineLoop.RegisterScene("Empty", () => { });
+                UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
+                EngineLoop.RunFrame();
+                foreach (var keep in new MonoBehaviour[] { Object.FindObjectOfType<Photon.PhotonPlugin>(), Object.FindObjectOfType<Photon.GameRoomMgr>(),
+                    Object.FindObjectOfType<PageCache>(), Object.FindObjectOfType<BGMController>(), Object.FindObjectOfType<Dravinix.TutorialMgr>() })
+                    if (keep) Object.DestroyImmediate(keep.gameObject);
+                PhotonNetwork.LeaveRoom();
+                PhotonNetwork.offlineMode = false;
+                TimeEx.ResumeTime();
+                BattleContext.Clear();
+                foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
+                UserProfile.Inst.id = 0;
+                ProfileMgr.Reset();
+                DataTests.EndRpc();
+            }
+        }
+
+        // Issue 16: a career mission from its battle scene on, as the game plays it: the mission's
+        // offline room brings up Level3 and Level4, the player's missiles fired from the HUD bring
+        // the boss down (the hit applied on this machine), the mission ends as won and its result
+        // goes to the game server, whose answer the game takes.
+        [Fact]
+        public void CareerMissionFromLevel4SendsItsResult()
+        {
+            FromTheLogin("player.json", (answers, runUntil) =>
+            {
                 BattleContext.MissionIndex = 1;
                 Photon.PhotonHelper.OfflineMode(GameMode.BOSS, TerrainName.HD, new Dictionary<byte, object> { [153] = 1 });
                 Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage")));
@@ -449,24 +478,72 @@ namespace Game.Tests
                 Assert.True(sent.answer.Success);
                 Assert.Contains("\"#win\":1", (string)sent.call.Values[0]);
                 Assert.True(PageMgr.IsPageActice("GameOver_Career"));
-            }
-            finally
+                // The mission's one subtask (its victory) is met: a star, and the page says so.
+                Assert.Equal(1, BattleStatusMgr.BattleResult.TryGetInt("newStar"));
+                Assert.Equal(LanguageManager.GetValue("Result_CareerComplete"), ((VelviVo.GameOver_Career)PageMgr.GetPage("GameOver_Career")).Title);
+            });
+        }
+
+        // A finger that swipes across the screen that way, a frame each step.
+        static void Swipe(Vector2 direction)
+        {
+            foreach (var (phase, step) in new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, 150f), (TouchPhase.Ended, 300f) })
             {
-                AsyncJsonRPC.ResultProcesser -= seen;
-                EngineLoop.RegisterScene("Empty", () => { });
-                UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
+                EngineLoop.Touches = new[] { new Touch { phase = phase, position = new Vector2(400, 300) + direction * step } };
                 EngineLoop.RunFrame();
-                foreach (var keep in new MonoBehaviour[] { Object.FindObjectOfType<Photon.PhotonPlugin>(), Object.FindObjectOfType<Photon.GameRoomMgr>(), Object.FindObjectOfType<PageCache>(), Object.FindObjectOfType<BGMController>() })
-                    if (keep) Object.DestroyImmediate(keep.gameObject);
-                PhotonNetwork.LeaveRoom();
-                PhotonNetwork.offlineMode = false;
-                TimeEx.ResumeTime();
-                BattleContext.Clear();
-                foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
-                UserProfile.Inst.id = 0;
-                ProfileMgr.Reset();
-                DataTests.EndRpc();
             }
+            EngineLoop.Touches = new Touch[0];
+        }
+
+        // Issue 16: the fight tutorial as a new player's login starts it: the tutorial battle takes
+        // the player through its steps by the device's tilt, the HUD's weapons and swipes; once its
+        // enemy is down the stage is learned, the game server is told and the player goes on to the
+        // hangar.
+        [Fact]
+        public void FightTutorialOfANewPlayerIsLearnedAndGoesOnToTheHangar()
+        {
+            FromTheLogin("newplayer.json", (answers, runUntil) =>
+            {
+                System.Func<Dravinix.FightTutorialState, bool> reach = state => runUntil(() => TutorialController.CurFTState == state);
+                EngineLoop.Acceleration = new Vector3(0, 0, -1);
+                MonoSingletonAC<Dravinix.TutorialMgr>.Inst.LearnHowToFight();
+                Assert.True(reach(Dravinix.FightTutorialState.s01_DialogWelcome));
+                ((VelviVo.ConfirmPage)PageMgr.GetPage("Tutorial_ConfirmDialog")).OnTapCenterBtn();
+                Assert.True(reach(Dravinix.FightTutorialState.s03_DialogCompleteCalibrate));
+                ((VelviVo.ConfirmPage)PageMgr.GetPage("Tutorial_ConfirmDialog")).OnTapCenterBtn();
+                Assert.True(reach(Dravinix.FightTutorialState.s04_LeftTilt));
+                EngineLoop.Acceleration = new Vector3(-0.3f, 0, -0.95f);
+                Assert.True(reach(Dravinix.FightTutorialState.s05_RightTilt));
+                EngineLoop.Acceleration = new Vector3(0.3f, 0, -0.95f);
+                Assert.True(reach(Dravinix.FightTutorialState.s07_FireMissile));
+                EngineLoop.Acceleration = new Vector3(0, 0, -1);
+                var hud = (VelviVo.HUDPage)PageMgr.GetPage("HUDPage");
+                hud.ClickMissile();
+                Assert.True(reach(Dravinix.FightTutorialState.s08_FireCannon));
+                hud.CannonBtnPress();
+                EngineLoop.RunFrames(30);
+                hud.CannonBtnRelease();
+                Assert.True(reach(Dravinix.FightTutorialState.s10_LeftRoll));
+                Swipe(Vector2.left);
+                Assert.True(reach(Dravinix.FightTutorialState.s11_RightRoll));
+                Swipe(Vector2.right);
+                Assert.True(reach(Dravinix.FightTutorialState.s17_DownRoll));
+                Swipe(Vector2.down);
+                Assert.True(reach(Dravinix.FightTutorialState.s14_DialogDestroyEnemy));
+                // Back round towards the enemy, firing once locked on.
+                Swipe(Vector2.down);
+                var locker = Object.FindObjectOfType<TargetLockerManager>();
+                Assert.True(runUntil(() =>
+                {
+                    if (locker.GetAirTargets().Count > 0 && hud.MissileReloaded)
+                        hud.ClickMissile();
+                    return TutorialController.CurFTState == Dravinix.FightTutorialState.s16_DialogCompleteFight;
+                }));
+                Assert.True(MonoSingletonAC<Dravinix.TutorialMgr>.Inst.IsComplete(Dravinix.TutorialStage.LearnFight));
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "CompleteTutorialStage" && a.answer.Success)));
+                ((VelviVo.ConfirmPage)PageMgr.GetPage("Tutorial_ConfirmDialog")).OnTapRightBtn();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage")));
+            });
         }
     }
 }

@@ -10,7 +10,43 @@ namespace Dravinix
     {
         public static Dictionary<string, object> CalcBattleResult_Offline(BattleStatus_Offline status)
         {
-            return status.ExportStatus();
+            var result = status.ExportStatus();
+            var career = status as BattleStatus_Career;
+            if (career != null)
+            {
+                // A career mission's stars: its subtasks met in order, and those it had before.
+                result["newStar"] = CalcCareerStars(career);
+                result["oldStar"] = CareerRecordMgr.Inst.GetStarNum(career.gameMode, career.missionID);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The mission's subtasks met by this battle, counted from the first until one is not met.
+        /// </summary>
+        static int CalcCareerStars(BattleStatus_Career status)
+        {
+            var task = CfgDataCollection.GetCareerCfgData().GetCareerTask(status.gameMode, status.missionID);
+            int stars = 0;
+            if (task == null)
+                return stars;
+            foreach (var subtask in task.TaskList)
+            {
+                bool met = false;
+                switch (subtask.TaskType)
+                {
+                    case CareerSubtaskType.Victory: met = status.gameResult == GameResult.Win; break;
+                    case CareerSubtaskType.HpLimit: met = status.hpRemainRate * 100 >= subtask.TaskArg; break;
+                    case CareerSubtaskType.KillNum: met = status.GetKillNpcCount() >= subtask.TaskArg; break;
+                    case CareerSubtaskType.TimeLimit: met = status.gameTime <= subtask.TaskArg; break;
+                    case CareerSubtaskType.HitRate: met = status.cannonHitRate * 100 >= subtask.TaskArg; break;
+                    case CareerSubtaskType.Rank: met = status.rank <= subtask.TaskArg; break;
+                }
+                if (!met)
+                    break;
+                stars++;
+            }
+            return stars;
         }
 
         /// <summary>
