@@ -9,11 +9,14 @@ namespace Host
 {
     // The player's touches, one a line:
     //   tap Page.Method [args]      calls that handler of the shown page, as its button would
-    //   tap Page.List[i].Method     calls that handler of the i-th item of the page's bound list
+    //   tap Page.Path.Method [args] calls it on what the path names from the page: its model, an item of a
+    //                               list (Page.List[i].Click, Page.StandardModel.List.0.Click) or a bound command
     //   set Page.Property value     sets the page's bound value, as its toggle or input field would
     //   wait Page                   runs frames until the page is shown (or says it timed out)
-    //   wait N                      runs frames for N seconds
+    //   wait Seconds                runs frames for that many seconds (at most as long as a page wait)
     //   look Page                   prints the values that the page's bindings show
+    //   tilt X Y Z                  holds the device at that gravity reading (as Input.acceleration reads it)
+    //   swipe Left|Right|Up|Down    a finger swipes across the screen that way
     public class Touches
     {
         const float WaitSeconds = 60f;
@@ -80,10 +83,10 @@ namespace Host
                 {
                     case "wait":
                         // "wait 10": runs frames for that many seconds, as a player who waits (a chat's send interval).
-                        if (float.TryParse(pageName, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
+                        if (float.TryParse(target, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
                         {
                             float until = Time.realtimeSinceStartup + seconds;
-                            Wait(pageName + " s", () => Time.realtimeSinceStartup >= until, () => Console.WriteLine("[wait] " + pageName + " s"));
+                            Wait(target + " s", () => Time.realtimeSinceStartup >= until, () => Console.WriteLine("[wait] " + target + " s"));
                         }
                         else
                             Wait(pageName, () => Shown(pageName) != null, () => Console.WriteLine("[wait] " + pageName + " shown"));
@@ -98,12 +101,33 @@ namespace Host
                     case "look":
                         Look(Page(pageName));
                         break;
+                    case "tilt":
+                        EngineLoop.Acceleration = new Vector3(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
+                            float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
+                    case "swipe":
+                        Swipe((Vector2)(Quaternion.Euler(0, 0, Array.IndexOf(new[] { "Right", "Up", "Left", "Down" }, target) * 90) * Vector3.right));
+                        break;
                     default:
                         Console.WriteLine("[touch] unknown: " + words[0]);
                         break;
                 }
             }
             catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException) { Console.WriteLine("[touch] " + e.Message); }
+        }
+
+        // A finger that goes down at the screen's middle and moves 300 points that way, a frame each step.
+        void Swipe(Vector2 direction)
+        {
+            Vector2 from = new Vector2(Screen.width, Screen.height) / 2;
+            var steps = new Queue<Touch[]>(new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, 150f), (TouchPhase.Ended, 300f) }
+                .Select(s => new[] { new Touch { phase = s.Item1, position = from + direction * s.Item2 } }).Append(new Touch[0]));
+            Wait("swipe", () =>
+            {
+                if (steps.Count == 0) return true;
+                EngineLoop.Touches = steps.Dequeue();
+                return false;
+            }, null);
         }
 
         void Wait(string what, Func<bool> until, Action then)
@@ -144,6 +168,13 @@ namespace Host
                 object[] values = args.Select((a, i) => Value(a, ps[i].ParameterType)).ToArray();
                 try { m.Invoke(script, values); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+                return;
+            }
+            // Else the command that a button binds there.
+            if (args.Length == 0 && dot > 0 && UIBindingHelper.Resolve(Follow(page, path.Substring(0, dot)), method) is Action command)
+            {
+                try { command(); }
+                catch (Exception e) { Debug.LogException(e); }
                 return;
             }
             throw new ArgumentException(page.name + " has no handler " + path + " with " + args.Length + " arguments");

@@ -3,9 +3,11 @@
 //                                                          build() creates its objects; SceneManager.LoadScene(name) runs it.
 //   EngineLoop.FrameStep                                 - seconds one frame advances Time by (default 1/30).
 //   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, finished web requests,
-//                                                          Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
+//                                                          Start, FixedUpdate, trigger contacts, Update, Invoke, coroutines, LateUpdate,
 //                                                          end of frame, Destroy.
 //   EngineLoop.QuitRequested                             - set once Application.Quit() was called.
+//   EngineLoop.Acceleration / EngineLoop.Touches         - the device's tilt and the fingers on its screen, as the host gives
+//                                                          them (what Input reads).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -26,6 +28,8 @@ namespace UnityEngine
 
         public static float FrameStep { get; set; } = 1f / 30f;
         public static bool QuitRequested { get; internal set; }
+        public static Vector3 Acceleration { get; set; }
+        public static Touch[] Touches { get; set; } = new Touch[0];
 
         public static void RegisterScene(string name, Action build)
         {
@@ -59,6 +63,7 @@ namespace UnityEngine
                     Time.deltaTime = fdt;
                     Each("FixedUpdate");
                 }
+                Physics.Simulate();
                 Time.deltaTime = dt;
                 Each("Update");
                 RunInvokes();

@@ -303,13 +303,13 @@ namespace Game.Tests
             });
         }
     
-        // The hangar tutorial for a new player (newplayer.json): the welcome gift, the basic plane
+        // The hangar tutorial for a new player (afterfight.json, back from the fight tutorial): the welcome gift, the basic plane
         // bought where fightBtn leads, the name given in the tutorial's dialog (ChangeAlias), then
         // fightBtn opens the modes and singleBtn is pointed at.
         [Fact]
         public void TheHangarTutorialTakesANewPlayerFromTheGiftToTheModes()
         {
-            InHangar("newplayer.json", () =>
+            InHangar("afterfight.json", () =>
             {
                 var main = Page<MainPage>("MainPage");
                 var guide = Page<HangarTutorialPage>("HangarTutorialPage");

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.RectOffset: left/right/top/bottom insets, as used by layout group padding.
 namespace UnityEngine
 {
+	[System.Serializable]
 	public class RectOffset
 	{
 		public int left, right, top, bottom;
