@@ -1,0 +1,57 @@
+using System.Linq;
+using Dravinix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VelviVo;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The single-player battle modes from the hangar on, through BattleTests' login harness.
+    [Collection("Engine")]
+    public class ModeTests
+    {
+        static T Page<T>(System.Func<System.Func<bool>, bool> runUntil, string name) where T : AbstractPage
+        {
+            Assert.True(runUntil(() => PageMgr.IsPageActice(name) && PageMgr.GetPage(name, null, false).Shown), name);
+            return (T)PageMgr.GetPage(name, null, false);
+        }
+
+        // Issue 15: survival from the single modes' page: its waves come one after another; the
+        // first brought down by the HUD's missiles counts as cleared, the pause page's surrender
+        // ends the battle, the game-over page shows the waves and the result goes to the server;
+        // back leads to the single modes in Level2.
+        [Fact]
+        public void SurvivalCountsItsClearedWavesAndEndsOnSurrender()
+        {
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            {
+                SceneManager.LoadScene("Level2");
+                Page<MainPage>(runUntil, "MainPage").OnTapSingle();
+                Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage").StandardModel.SurverClick();
+                var hud = Page<HUDPage>(runUntil, "HUDPage");
+                var status = (BattleStatus_Survival)BattleStatusMgr.BattleStatus;
+                var locker = Object.FindObjectOfType<TargetLockerManager>();
+                Assert.True(runUntil(() =>
+                {
+                    if (locker.GetAirTargets().Count > 0 && hud.MissileReloaded)
+                        hud.ClickMissile();
+                    return status.wave == 1;
+                }));
+                hud.OnTapPause();
+                Page<PopPage_Pause>(runUntil, "PopPage_Pause").OnTapSurrender();
+                var over = Page<GameOver_Survive>(runUntil, "GameOver_Survive");
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                var sent = answers.First(a => a.call.Method == "HandleGameResult");
+                Assert.True(sent.answer.Success);
+                Assert.Contains("\"wave\":1", (string)sent.call.Values[0]);
+                Assert.Contains("\"#win\":0", (string)sent.call.Values[0]);
+                Assert.Equal(LanguageManager.GetAddColonValue("WaveCompleted", AppendPos.Rear) + 1, over.WaveResult);
+                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                over.OnTapBtn1();
+                Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage");
+            });
+        }
+    }
+}
