@@ -14,6 +14,14 @@ public class CannonBatteryAction : BatteryActionBase
     private float _nextBurstTime;
     private float _lastShotTime;
 
+    public override void InitUnitAction(UnitManager unitManager, System.Collections.Generic.Dictionary<byte, object> parameters)
+    {
+        base.InitUnitAction(unitManager, parameters);
+        object value;
+        if (parameters.TryGetValue((byte)HashCodeMgr.NetEventParam.Index.CannonProperty, out value))
+            CannonProperty = value as CannonProperty;
+    }
+
     protected override Vector3 GetCannonFirePosition()
     {
         return VirtualBarrel.muzzleTrans.position;

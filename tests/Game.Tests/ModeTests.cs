@@ -27,6 +27,7 @@ namespace Game.Tests
         {
             BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
             {
+                MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
                 SceneManager.LoadScene("Level2");
                 Page<MainPage>(runUntil, "MainPage").OnTapSingle();
                 Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage").StandardModel.SurverClick();
@@ -51,6 +52,36 @@ namespace Game.Tests
                 Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
                 over.OnTapBtn1();
                 Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage");
+            });
+        }
+
+        // Issue 15: the naval battle from the single modes' page (the record of a player of level 10
+        // with three planes): the mission's line-up of three planes of its category is picked,
+        // the prepare page starts the battle, and the mission's warship comes with its cannon
+        // battery, an enemy unit of the battle.
+        [Fact]
+        public void NavalBattleMissionStartsWithItsLineUpAndWarship()
+        {
+            BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
+            {
+                MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
+                SceneManager.LoadScene("Level2");
+                Page<MainPage>(runUntil, "MainPage").OnTapSingle();
+                Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage").StandardModel.MissionClick();
+                var missions = Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage").StandardModel.MissionItem;
+                missions.GetItem(0).Click();
+                var select = Page<SelectPlanePage>(runUntil, "SelectPlanePage");
+                for (int i = 0; i < 3; i++)
+                    select.PlaneList.GetItem(i).Click();
+                select.OnTapClose();
+                Assert.True(ProfileMgr.NavalBattlePlaneProfile.IsEnoughPlaneCnt(1, PlaneCategory.B));
+                missions.GetItem(0).Click();
+                Page<VelviVo.AntiWarshipPreparePage>(runUntil, "AntiWarshipPreparePage").OnTapStart();
+                Page<HUDPage>(runUntil, "HUDPage");
+                Assert.Equal(new[] { 101, 102, 103 }, ((BattleStatus_NavalBattle)BattleStatusMgr.BattleStatus).planes);
+                var battery = BattleContext.GetAllUnits().Single(u => u.UnitType == Dravinix.UnitType.CannonBattery);
+                Assert.Equal(Camp.Red, battery.Camp);
+                Assert.NotNull(Object.FindObjectOfType<Warship>());
             });
         }
     }

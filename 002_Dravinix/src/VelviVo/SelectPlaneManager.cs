@@ -61,7 +61,7 @@ namespace VelviVo
 
         /// <summary>
         /// pList must hold at least as many entries as GetPlaneList returns for that mode, or the
-        /// indexing throws. slot, missionID and planeCategory are never read here.
+        /// indexing throws. slot, missionID and planeCategory are read for a naval battle only.
         /// </summary>
         public static void SetPlaneList(GameMode pMode, List<int> pList, int slot = 0, int missionID = 0,
             PlaneCategory planeCategory = PlaneCategory.None)
@@ -94,9 +94,9 @@ namespace VelviVo
                 case GameMode.PHOTON_FREE_FLIGHT:
                     ProfileMgr.PlaneProfile.FreeFlyPlane = pList[0];
                     break;
-                // Naval battle and unlisted modes keep their stored lineup, so writes for them
-                // have no effect.
+                // A naval battle's line-up is kept per mission and plane category.
                 case GameMode.LABS_NAVAL_BATTLE:
+                    ProfileMgr.NavalBattlePlaneProfile.ChoosePlane(pList[slot], slot, missionID, planeCategory);
                                        break;  
                 default:
                     break;

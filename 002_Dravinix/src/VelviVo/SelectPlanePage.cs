@@ -19,17 +19,21 @@ namespace VelviVo
 
         private GameMode _mode;
         private int _missionID;
+        private PlaneCategory _category;
 
         public override void OnBringIn()
         {
             _mode = (GameMode)Param["Mode"];
             _missionID = Param.ContainsKey("MissionID") ? (int)Param["MissionID"] : 0;
+            // A naval battle's line-up is of the plane category of the mission's level.
+            _category = _mode == GameMode.LABS_NAVAL_BATTLE ? CfgDataCollection.GetNavalBattleCfgData(true).GetNavalBattleLevelBean(_missionID, ProfileMgr.NavalBattleProfile.GetMissionLevel(_missionID)).planeCategory : PlaneCategory.None;
             List<int> planes = ProfileMgr.PlaneProfile.OwnerPlanes;
             for (int i = 0; i < planes.Count; i++)
             {
                 SelectPlaneCardContext card = UIBindingHelper.GetItem<SelectPlaneCardContext>(i, PlaneList);
                 card.mMode = _mode;
                 card.missionID = _missionID;
+                card.planeCategroy = _category;
                 card.Setup(planes[i]);
                 card.SetIsSelected();
             }
@@ -45,7 +49,7 @@ namespace VelviVo
         {
             PlaneList.SelectedItem = null;
             var card = (SelectPlaneCardContext)itemContext;
-            List<int> lineUp = SelectPlaneManager.GetPlaneList(_mode, _missionID);
+            List<int> lineUp = SelectPlaneManager.GetPlaneList(_mode, _missionID, _category);
             int slot = lineUp.IndexOf(card.planeId);
             if (slot >= 0)
             {
@@ -60,7 +64,7 @@ namespace VelviVo
                 }
                 lineUp[slot] = card.planeId;
             }
-            SelectPlaneManager.SetPlaneList(_mode, lineUp, slot, _missionID);
+            SelectPlaneManager.SetPlaneList(_mode, lineUp, slot, _missionID, _category);
             for (int i = 0; i < PlaneList.Count; i++)
             {
                 PlaneList.GetItem(i).SetIsSelected();
