@@ -97,6 +97,11 @@ public class UserProfile : Singleton<UserProfile>
     public string Reputation { set { Dravinix.ProfileMgr.ReputationProfile.LoadProfile(value); } }
 
     /// <summary>
+    /// This week's level race info (its first "day" and the "seed" of the enemies' bonuses).
+    /// </summary>
+    public string WeekInfo { set { Dravinix.ProfileMgr.WeekInfoProfile.LoadProfile(value); } }
+
+    /// <summary>
     /// The daily sign-in (JSON, as the other records): the day received last ("day"), the reward scheme ("sch") and when ("tm").
     /// </summary>
     public string DailySignRwd { set { Dravinix.ProfileMgr.DailySignRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }

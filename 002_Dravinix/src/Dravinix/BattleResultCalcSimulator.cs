@@ -18,6 +18,23 @@ namespace Dravinix
                 result["newStar"] = CalcCareerStars(career);
                 result["oldStar"] = CareerRecordMgr.Inst.GetStarNum(career.gameMode, career.missionID);
             }
+            var race = status as BattleStatus_LevelRace;
+            if (race != null && race.gameResult == GameResult.Win)
+            {
+                // A won level race stage brings the rewards of its row.
+                CostType[] types = null;
+                int[] values = null;
+                if (race.gameMode == GameMode.LEVEL_RACE)
+                {
+                    var data = CfgDataCollection.GetLevelRaceCfgData().GetLevelRaceData(race.raceType, race.missionID);
+                    types = new[] { CostType.diamond, CostType.gold, CostType.powerFragment, CostType.powerShard, CostType.powerCrystal };
+                    values = new[] { data.Diamond, data.Gold, data.PowerFragment, data.PowerShard, data.PowerCrystal };
+                }
+                else
+                    CfgDataCollection.GetLevelRaceX2CfgData().CalcBonus(ref types, ref values, null, race.raceType, race.missionID);
+                for (int i = 0; i < types.Length; i++)
+                    result[types[i].ToString()] = values[i];
+            }
             return result;
         }
 

@@ -19,17 +19,20 @@ namespace VelviVo
 
         private GameMode _mode;
         private int _missionID;
+        private LevelRaceType _raceType;
 
         public override void OnBringIn()
         {
             _mode = (GameMode)Param["Mode"];
             _missionID = Param.ContainsKey("MissionID") ? (int)Param["MissionID"] : 0;
+            _raceType = Param.ContainsKey("LevelRaceType") ? (LevelRaceType)Param["LevelRaceType"] : LevelRaceType.B;
             List<int> planes = ProfileMgr.PlaneProfile.OwnerPlanes;
             for (int i = 0; i < planes.Count; i++)
             {
                 SelectPlaneCardContext card = UIBindingHelper.GetItem<SelectPlaneCardContext>(i, PlaneList);
                 card.mMode = _mode;
                 card.missionID = _missionID;
+                card.raceType = _raceType;
                 card.Setup(planes[i]);
                 card.SetIsSelected();
             }
@@ -39,12 +42,33 @@ namespace VelviVo
         public override void OnDismiss()
         {
             PlaneList.OnItemSelect -= PlaneList_OnItemSelect;
+            // The level race page lists its tiers again with the planes chosen for them.
+            if (_mode == GameMode.LEVEL_RACE || _mode == GameMode.LEVEL_RACE_X2)
+                Messenger.Broadcast("LevelRaceChoosePlaneFinish");
         }
 
         private void PlaneList_OnItemSelect(ItemContext itemContext)
         {
             PlaneList.SelectedItem = null;
             var card = (SelectPlaneCardContext)itemContext;
+            if (_mode == GameMode.LEVEL_RACE || _mode == GameMode.LEVEL_RACE_X2)
+            {
+                // A level race keeps its line-up per tier: three planes, one in the x2 race.
+                var profile = ProfileMgr.LevelRacePlaneProfile;
+                int chosen = profile.GetChoosePlaneSlotIdx(_raceType, card.planeId);
+                if (profile.IsPlaneMatch(_mode, _raceType) || !profile.CanChoosePlane(_raceType, card.planeId))
+                {
+                    if (chosen >= 0)
+                        profile.RemovePlane(_raceType, chosen);
+                }
+                else
+                {
+                    profile.ChoosePlane(card.planeId, _raceType, 3);
+                }
+                for (int i = 0; i < PlaneList.Count; i++)
+                    PlaneList.GetItem(i).SetIsSelected();
+                return;
+            }
             List<int> lineUp = SelectPlaneManager.GetPlaneList(_mode, _missionID);
             int slot = lineUp.IndexOf(card.planeId);
             if (slot >= 0)
