@@ -1,0 +1,88 @@
+using System.Linq;
+using Dravinix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    // The single-player event battles from the single modes' page, as the player runs them.
+    [Collection("Engine")]
+    public class EventModeTests
+    {
+        // The hangar after the login, then the single modes' event entry and its level race page.
+        static VelviVo.LEVEL_RACEModel OpenLevelRace(System.Func<System.Func<bool>, bool> runUntil)
+        {
+            SceneManager.LoadScene("Level2");
+            Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage")));
+            ((VelviVo.MainPage)PageMgr.GetPage("MainPage")).OnTapSingle();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("SinglePersonModeSelectionPage")));
+            ((VelviVo.SinglePersonModeSelectionPage)PageMgr.GetPage("SinglePersonModeSelectionPage")).StandardModel.ActiveClick();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("LEVEL_RACEPage")));
+            return ((VelviVo.LEVEL_RACEPage)PageMgr.GetPage("LEVEL_RACEPage")).StandardModel;
+        }
+
+        // A tier's row: its planes picked on the plane page first (the owned basic plane in each
+        // slot it needs), then the stage flown and won with the HUD's missiles.
+        static void WinTier(VelviVo.LEVEL_RACEModel race, int planes, System.Func<System.Func<bool>, bool> runUntil)
+        {
+            race.ActiveItem.GetItem(0).Click();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("SelectPlanePage")));
+            var select = (VelviVo.SelectPlanePage)PageMgr.GetPage("SelectPlanePage");
+            for (int i = 0; i < planes; i++)
+                select.PlaneList.GetItem(0).Click();
+            select.OnTapClose();
+            race.ActiveItem.GetItem(0).Click();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage")));
+            var hud = (VelviVo.HUDPage)PageMgr.GetPage("HUDPage");
+            var locker = Object.FindObjectOfType<TargetLockerManager>();
+            Assert.True(runUntil(() =>
+            {
+                if (locker.GetAirTargets().Count > 0 && hud.MissileReloaded)
+                    hud.ClickMissile();
+                return BattleManager.IsGameOver;
+            }));
+        }
+
+        // Issue 15: the level race open this week: a tier's stage won brings its row's rewards to
+        // the result page, the result goes to the game server, the tier counts the stage passed,
+        // and the page's first button goes back to the level race page.
+        [Fact]
+        public void LevelRaceStageIsWonWithItsRewards()
+        {
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            {
+                var race = OpenLevelRace(runUntil);
+                WinTier(race, 3, runUntil);
+                Assert.Equal(GameMode.LEVEL_RACE, BattleContext.GameMode);
+                Assert.Equal(Dravinix.GameResult.Win, ((BattleStatus_LevelRace)BattleStatusMgr.BattleStatus).gameResult);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                var page = (VelviVo.GameOver_LevelRace)PageMgr.GetPage("GameOver_LevelRace");
+                Assert.Equal(new[] { "+5", "+100" }, Enumerable.Range(0, page.RewardList.Count).Select(i => page.RewardList.GetItem(i).RewardAmount));
+                Assert.Equal(1, ProfileMgr.LevelRaceProfile.GetCurLevel(LevelRaceType.B));
+                page.OnTapBtn1();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("LEVEL_RACEPage")));
+            });
+        }
+
+        // The x2 race, in a week where it is open instead: one plane, and the enemy's score reaches
+        // the stage's target.
+        [Fact]
+        public void LevelRaceX2StageReachesItsTargetScore()
+        {
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            {
+                ((ITextCfgData)CfgDataCollection.GetLevelRaceDateLimitCfgData()).LoadConfig("{\"openX2\":{\"days\":0,\"hours\":0,\"minutes\":0},\"closeX2\":{\"days\":7,\"hours\":0,\"minutes\":0}}");
+                var race = OpenLevelRace(runUntil);
+                WinTier(race, 1, runUntil);
+                var status = (BattleStatus_LevelRace)BattleStatusMgr.BattleStatus;
+                Assert.Equal(GameMode.LEVEL_RACE_X2, BattleContext.GameMode);
+                Assert.Equal(Dravinix.GameResult.Win, status.gameResult);
+                Assert.Equal(1, status.score);
+                Assert.Equal(100, BattleStatusMgr.BattleResult.TryGetInt("gold"));
+                Assert.Equal(1, ProfileMgr.LevelRaceX2Profile.GetCurLevel(LevelRaceType.B));
+            });
+        }
+    }
+}
