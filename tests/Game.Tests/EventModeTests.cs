@@ -11,12 +11,18 @@ namespace Game.Tests
     [Collection("Engine")]
     public class EventModeTests
     {
+        // Level2 after the login (or back from a battle, on the single modes), then the single modes.
+        static void SingleModes(System.Func<System.Func<bool>, bool> runUntil)
+        {
+            SceneManager.LoadScene("Level2");
+            Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage") || PageMgr.IsPageActice("SingleModePage")));
+            VelviVo.PageHepler.RedircetToPage((int)VelviVo.PageSwitchID.PageSwitchID_SelectPlane);
+        }
+
         // The hangar after the login, then the single modes' event entry and its level race page.
         static VelviVo.LEVEL_RACEModel OpenLevelRace(System.Func<System.Func<bool>, bool> runUntil)
         {
-            SceneManager.LoadScene("Level2");
-            Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage")));
-            ((VelviVo.MainPage)PageMgr.GetPage("MainPage")).OnTapSingle();
+            SingleModes(runUntil);
             Assert.True(runUntil(() => PageMgr.IsPageActice("SinglePersonModeSelectionPage")));
             ((VelviVo.SinglePersonModeSelectionPage)PageMgr.GetPage("SinglePersonModeSelectionPage")).StandardModel.ActiveClick();
             Assert.True(runUntil(() => PageMgr.IsPageActice("LEVEL_RACEPage")));
@@ -82,6 +88,58 @@ namespace Game.Tests
                 Assert.Equal(1, status.score);
                 Assert.Equal(100, BattleStatusMgr.BattleResult.TryGetInt("gold"));
                 Assert.Equal(1, ProfileMgr.LevelRaceX2Profile.GetCurLevel(LevelRaceType.B));
+            });
+        }
+
+        // A career row of that mode, from the single modes' career list, into its battle.
+        static VelviVo.HUDPage StartCareerRow(int row, System.Func<System.Func<bool>, bool> runUntil)
+        {
+            SingleModes(runUntil);
+            Assert.True(runUntil(() => PageMgr.IsPageActice("SinglePersonModeSelectionPage")));
+            ((VelviVo.SinglePersonModeSelectionPage)PageMgr.GetPage("SinglePersonModeSelectionPage")).StandardModel.CareerClick();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("CareerModePage")));
+            ((VelviVo.CareerModePage)PageMgr.GetPage("CareerModePage")).StandardModel.CareerTable.GetItem(row).Click();
+            Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage")));
+            return (VelviVo.HUDPage)PageMgr.GetPage("HUDPage");
+        }
+
+        // Issue 15: the duel and the scuffle, career rows of their own modes: flown with the HUD's
+        // missiles to their end (the duel's enemy down, the scuffle's time up), the game-over page
+        // shows and the result goes to the game server.
+        [Theory]
+        [InlineData(2, GameMode.DUEL)]
+        [InlineData(3, GameMode.SCUFFLE)]
+        public void DuelAndScuffleAreWonFromTheCareerList(int row, GameMode mode)
+        {
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            {
+                var hud = StartCareerRow(row, runUntil);
+                var locker = Object.FindObjectOfType<TargetLockerManager>();
+                Assert.True(runUntil(() =>
+                {
+                    if (locker.GetAirTargets().Count > 0 && hud.MissileReloaded)
+                        hud.ClickMissile();
+                    return BattleManager.IsGameOver;
+                }));
+                Assert.Equal(mode, BattleContext.GameMode);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                Assert.True(PageMgr.IsPageActice("GameOver_Career"));
+            });
+        }
+
+        // The cannon-only mission, given up from the pause page, ends lost and sends its result.
+        [Fact]
+        public void CannonOnlyMissionGivenUpEndsLost()
+        {
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            {
+                StartCareerRow(1, runUntil).OnTapPause();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PopPage_Pause")));
+                ((VelviVo.PopPage_Pause)PageMgr.GetPage("PopPage_Pause")).OnTapSurrender();
+                Assert.True(runUntil(() => BattleManager.IsGameOver));
+                Assert.Equal(GameMode.CANNON_ONLY, BattleContext.GameMode);
+                Assert.Equal(Dravinix.GameResult.Lose, ((BattleStatus_Offline)BattleStatusMgr.BattleStatus).gameResult);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult" && a.call.Values[0].ToString().Contains("\"#win\":0"))));
             });
         }
     }
