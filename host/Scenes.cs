@@ -20,6 +20,9 @@ namespace Host
             EngineLoop.RegisterScene("Level2", Level2);
             EngineLoop.RegisterScene("Level3", Level3);
             EngineLoop.RegisterScene("Level4", Level4);
+            // The terrains that an online battle loads beside Level4: blank, no art.
+            foreach (string terrain in System.Enum.GetNames(typeof(Dravinix.TerrainName)))
+                EngineLoop.RegisterScene(terrain, () => { });
         }
 
         static GameObject Prefab(string name) { return s_Assets.LoadAsset<GameObject>(name); }

@@ -392,7 +392,7 @@ namespace Game.Tests
         // The game from the login on, as the start and the host set it up (the app's shipped data and
         // scenes, the RPC stand-in with the record of that name): play runs with the server's answers
         // and a way to run frames until a condition holds.
-        static void FromTheLogin(string record, System.Action<ConcurrentQueue<(JsonRPCParam call, JsonRPCResult answer)>, System.Func<System.Func<bool>, bool>> play)
+        internal static void FromTheLogin(string record, System.Action<ConcurrentQueue<(JsonRPCParam call, JsonRPCResult answer)>, System.Func<System.Func<bool>, bool>> play)
         {
             string assets = Path.GetFullPath(Path.Combine(System.AppContext.BaseDirectory, "../../../../../Assets"));
             string streaming = Path.Combine(assets, "StreamingAssets");

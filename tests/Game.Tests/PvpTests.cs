@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Dravinix;
 using Photon;
 using Photon.LoadBalancing.MasterServer.Group;
@@ -89,6 +90,38 @@ namespace Game.Tests
             Assert.True(PhotonPlugin.Group.MatchSuccess);
             Session.Shown<PopPage_MatchingPage>("PopPage_MatchingPage");
             Assert.Equal(PhotonPlugin.Group.Id, PhotonNetwork.room.name);
+        }
+
+        // Issue 15: a ranked 1v1 from its match room to its end, as the game plays it: the battle
+        // room hands over the battle to load, Level3 and Level4 come up in the room's mode, the
+        // player's plane (the first of the line-up) joins the battlefield and flies; the match ends
+        // when the group's game time is up, its result page shows, the game server is asked for
+        // the player's profile, and the page's button goes back towards the hangar (Level3 on to Level2).
+        [Fact]
+        public void VersusMatchIsPlayedFromTheRoomToItsEnd()
+        {
+            Object.DestroyImmediate(_plugin.gameObject);
+            BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
+            {
+                SelectPlaneManager.SetPlaneList(GameMode.PHOTON_VER_1V1, new System.Collections.Generic.List<int> { 102, 101, 103 });
+                PhotonHelper.GroupAutoMatch(GameMode.PHOTON_VER_1V1, 1, null, 0, true);
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage") && GameRoomMgr.Inst.FinishLoadBattlefield));
+                Assert.Equal(GameMode.PHOTON_VER_1V1, BattleContext.GameMode);
+                Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded);
+                var player = BattleContext.FindCurrentPlayerUnit();
+                Assert.Same(player.gameObject.GetComponentInParent<UnitHierarchyKeeper>().UnitManager, player);
+                Assert.Equal(102, MonoSingleton<BattlefieldMgr>.Inst.Player.ActorProperties[PlayerPropertiesKey.Planes] is int[] planes ? planes[0] : 0);
+
+                Assert.True(runUntil(() => PageMgr.IsPageActice("GameOver_PvP")));
+                Assert.True(BattleManager.Inst.IsFinished);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "UpdateUserProfile")));
+                var page = (GameOver_PVP)PageMgr.GetPage("GameOver_PvP");
+                Assert.Equal("0 : 0", page.Score);
+                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                page.OnTapBtn1();
+                Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
+                Assert.Equal("Level2", Level3.NextLevel);
+            });
         }
 
         // Event modes: the first cell is a mode open today; its line-up is one plane, and the

@@ -5,7 +5,7 @@ namespace Dravinix
 {
     /// <summary>
     /// Runs a battle of the battle scene: starts the report and the offline mode's mission
-    /// controller, and finishes the battle once, offline by its controller and online when the
+    /// controller or the online room's battlefield, and finishes the battle once, offline by its controller and online when the
     /// room closes.
     /// </summary>
     public class BattleManager : MonoSingleton<BattleManager>
@@ -33,6 +33,8 @@ namespace Dravinix
             BattleStatusMgr.StartBattle();
             if (!BattleContext.IsOnlineMode)
                 AddMissionController(BattleContext.GameMode);
+            else
+                gameObject.AddComponent<Photon.BattlefieldMgr>();
         }
 
         private void AddMissionController(GameMode gameMode)
@@ -78,6 +80,8 @@ namespace Dravinix
             var status = BattleStatusMgr.BattleStatus as BattleStatus_Online;
             if (status != null)
                 status.legalFinishGame = !isEarlyExit;
+            // The match is settled on the server: the player's profile is asked for once the result shows.
+            GameWatchdog.PutEvent_RequestUpdateUserProfile();
             Messenger.Broadcast("GameOver");
             FightFinishPageController.Inst.FinishGame();
         }

@@ -163,7 +163,8 @@ namespace Photon
 
 		/// <summary>
 		/// A joining unit gets its own object: a plane a PlayerAgent, any other unit an
-		/// OffensiveUnit, named and filed by the data it came with.
+		/// OffensiveUnit, named and filed by the data it came with. The local player's own agent
+		/// is the Player: its plane (the first of its line-up) is built, and the player has joined.
 		/// </summary>
 		private void OnJoinedBattlefield(Dictionary<byte, object> data)
 		{
@@ -173,6 +174,12 @@ namespace Photon
 			unit.Init(Convert.ToInt32(data[CloudMsgKey.ActorNr]), Convert.ToInt32(data[CloudMsgKey.HashCode]), (Camp)Convert.ToInt32(data[CloudMsgKey.Camp]), unitType, data);
 			unit.UnitData = data;
 			AddUnit(unit);
+			if (unit.IsMyself && unit is PlayerAgent)
+			{
+				Player = (PlayerAgent)unit;
+				GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(((int[])data[PlayerPropertiesKey.Planes])[0], NpcBirthPointMgr.GetPlayerDefaultBirthPos(), Vector3.zero, Convert.ToInt32(data[CloudMsgKey.LifeCount]));
+				MonoSingletonAC<GameRoomMgr>.Inst.OnJoinedBattlefield();
+			}
 		}
 
 		private void AddUnit(Unit unit)

@@ -110,8 +110,8 @@ namespace Photon
 
         /// <summary>
         /// Takes the battle of the room: data[0] each actor's properties, data[1] the group's (mode,
-        /// terrain ...), as PhotonHelper.OfflineMode packs them, and loads the battle scene through
-        /// the loading scene once the battlefield may load. An offline battle starts with it.
+        /// terrain, game time ...), as PhotonHelper.OfflineMode and the battle room pack them, and
+        /// loads the battle scene through the loading scene once the battlefield may load.
         /// </summary>
         public void LoadBattlefield(IDictionary<byte, object> data)
         {
@@ -120,6 +120,10 @@ namespace Photon
             this.GameMode = (GameMode)System.Convert.ToInt32(this._gameProperties[GroupPropertiesKey.GameMode]);
             this.TerrainName = (TerrainName)System.Convert.ToByte(this._gameProperties[GroupPropertiesKey.Terrain]);
             this.MaxPlayers = this.ActorsProperties.Length;
+            object time;
+            // The group's game times are in seconds, the battlefield's clock in milliseconds.
+            this.MaxGameTime = this._gameProperties.TryGetValue(GroupPropertiesKey.GameTime, out time) ? System.Convert.ToInt32(time) * 1000 : 0;
+            this.OvertimeTime = this._gameProperties.TryGetValue(GroupPropertiesKey.GameOverTime, out time) ? System.Convert.ToInt32(time) * 1000 : 0;
             this.RoomName = PhotonNetwork.room.name;
             StartCoroutine(this.LoadBattlefield_Coroutine(data));
         }
@@ -127,8 +131,7 @@ namespace Photon
         private IEnumerator LoadBattlefield_Coroutine(IDictionary<byte, object> data)
         {
             yield return StartCoroutine(this.StartLoadBattlefield(data));
-            if (this.IsOfflineMode)
-                this.StartGame();
+            this.StartGame();
             Level3.NextLevel = "Level4";
             SceneManager.LoadScene("Level3");
         }

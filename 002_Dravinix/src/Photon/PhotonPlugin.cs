@@ -195,7 +195,12 @@ namespace Photon
         /// </summary>
         private static void OnEvent(byte code, Dictionary<byte, object> content, int senderId)
         {
-            if (code < GroupCode.StartGame || content == null)
+            if (code < GroupCode.StartGame)
+            {
+                OnRoomEvent(code, content);
+                return;
+            }
+            if (content == null)
                 return;
             object value;
             int resultCode = content.TryGetValue(ParameterKey.ResultCode, out value) ? Convert.ToInt32(value) : GroupResultCode.Ok;
@@ -229,6 +234,29 @@ namespace Photon
                 }
             }
             PhotonClient.OnAnswer(code, resultCode);
+        }
+
+        /// <summary>
+        /// The battle room's events go on to the room and its battlefield: the battle to load (each
+        /// actor's and the group's properties), the units that join it, and its end (the result
+        /// report, and whether a player left early).
+        /// </summary>
+        private static void OnRoomEvent(byte code, Dictionary<byte, object> content)
+        {
+            switch (code)
+            {
+                case EventCode.StartLoadBattlefield:
+                    MonoSingletonAC<GameRoomMgr>.Inst.LoadBattlefield(content);
+                    break;
+                case EventCode.UnitJoinBattlefield:
+                    if (MonoSingleton<BattlefieldMgr>.Exist())
+                        MonoSingleton<BattlefieldMgr>.Inst.UnitJoinedBattlefield((Dictionary<byte, object>[])content[0]);
+                    break;
+                case EventCode.GameOver:
+                    var room = MonoSingletonAC<GameRoomMgr>.Inst;
+                    room.StartCoroutine(room.CloseGame((string)content[0], (bool)content[1]));
+                    break;
+            }
         }
 
         private static void UpdateGroup(Dictionary<byte, object> content)

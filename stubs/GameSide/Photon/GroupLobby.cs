@@ -1,4 +1,4 @@
-// Stand-in for the game's group lobby, a plug-in of its Photon master server: the one local player's group, each request answered by the event of its code; a started match is made at once with the group as it is, in a room named after the group.
+// Stand-in for the game's group lobby, a plug-in of its Photon master server: the one local player's group, each request answered by the event of its code; a started match is made at once with the group as it is, in a room named after the group, whose battle room it opens.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
@@ -18,11 +18,13 @@ namespace Photon.LoadBalancing.MasterServer.Group
         public static void Start()
         {
             PhotonNetwork.networkingPeer.ServerPlugin = Operate;
+            BattleRoom.Listen();
         }
 
         public static void Stop()
         {
             PhotonNetwork.networkingPeer.ServerPlugin = null;
+            BattleRoom.Stop();
             _groupId = null;
         }
 
@@ -72,6 +74,7 @@ namespace Photon.LoadBalancing.MasterServer.Group
                     _state = GroupState.MatchDone;
                     Dictionary<byte, object> match = Content(GroupResultCode.Ok);
                     match[ParameterKey.RoomName] = _groupId;
+                    BattleRoom.Open(_groupId, new[] { new Dictionary<byte, object>(_actor) }, new Dictionary<byte, object>(_properties));
                     PhotonNetwork.networkingPeer.ReceiveEvent(EventCode.MatchSuccess, match);
                     return true;
                 case EventCode.CancelMatch:

@@ -16,6 +16,10 @@ public class NetworkingPeer : PhotonPeer
     // of its codes (false for others) and answers with events through ReceiveEvent.
     public Func<byte, Dictionary<byte, object>, bool> ServerPlugin;
 
+    // The game's room plug-in that runs in process, if any: it hears the events that the client raises in an online room,
+    // and its joining (Photon's Join event, 255, with the actor number), and answers with events through ReceiveEvent.
+    public Action<byte, object> RoomPlugin;
+
     // Sends an operation of the game's own server plug-ins; false when none takes it.
     public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
     {
@@ -374,6 +378,10 @@ public static class PhotonNetwork
         _lastRoomName = target.name;
         _lastActor = actorNumber;
         _state = ClientState.Joined;
+        if (!_offlineMode && networkingPeer.RoomPlugin != null)
+        {
+            networkingPeer.RoomPlugin(255, actorNumber);
+        }
     }
 
     private static void JoinFailed(short code, string message)
@@ -400,13 +408,17 @@ public static class PhotonNetwork
         throw new Exception("AllocateViewID() failed. User " + ownerId + " is out of view IDs.");
     }
 
-    // Sends an event to the other players of the room; none are there in process.
+    // Sends an event to the room: the game's room plug-in hears it online; no other player is there in process.
     public static bool RaiseEvent(byte eventCode, object eventContent, bool sendReliable, RaiseEventOptions options)
     {
         if (!inRoom)
         {
             Debug.LogWarning("RaiseEvent() failed. Your event is not being sent! Check if your are in a Room.");
             return false;
+        }
+        if (!_offlineMode && networkingPeer.RoomPlugin != null)
+        {
+            networkingPeer.RoomPlugin(eventCode, eventContent);
         }
         return true;
     }
