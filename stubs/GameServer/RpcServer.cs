@@ -28,7 +28,8 @@ namespace GameServer
                 new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }).AsObject();
             _profile = record["profile"] as JsonObject ?? new JsonObject();
             _calls = record["calls"] as JsonObject ?? new JsonObject();
-            Listen(url);
+            // Also at the address that the client hands its Photon server for the match results (Hosts).
+            Listen(url, url.Replace("index", "Photon"));
         }
 
         /// <summary>

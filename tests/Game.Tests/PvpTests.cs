@@ -95,8 +95,8 @@ namespace Game.Tests
         // Issue 15: a ranked 1v1 from its match room to its end, as the game plays it: the battle
         // room hands over the battle to load, Level3 and Level4 come up in the room's mode, the
         // player's plane (the first of the line-up) joins the battlefield and flies; the match ends
-        // when the group's game time is up, its result page shows, the game server is asked for
-        // the player's profile, and the page's button goes back towards the hangar (Level3 on to Level2).
+        // when the group's game time is up, its result page shows the rewards that the game server
+        // settled, the player's profile is asked for anew, and the page's button goes back towards the hangar (Level3 on to Level2).
         [Fact]
         public void VersusMatchIsPlayedFromTheRoomToItsEnd()
         {
@@ -115,8 +115,10 @@ namespace Game.Tests
                 Assert.True(runUntil(() => PageMgr.IsPageActice("GameOver_PvP")));
                 Assert.True(BattleManager.Inst.IsFinished);
                 Assert.True(runUntil(() => answers.Any(a => a.call.Method == "UpdateUserProfile")));
+                // The room's report, settled by the game server (the record's rewards), shows on the page.
                 var page = (GameOver_PVP)PageMgr.GetPage("GameOver_PvP");
-                Assert.Equal("0 : 0", page.Score);
+                Assert.Equal(("0 : 0", "+5", 2), (page.Score, page.Medal, page.RewardList.Count));
+                Assert.True(runUntil(() => UserProfile.Inst.Gold == 5120));
                 Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));

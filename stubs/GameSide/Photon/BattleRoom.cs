@@ -1,6 +1,8 @@
-// Stand-in for the game's battle room, a plug-in of its Photon game server: the match room that the group lobby made, for its one local player; it hands the client the battle to load and its units, keeps the group's game time and ends the match when it is up or a player leaves early. It decides no damage and no result.
+// Stand-in for the game's battle room, a plug-in of its Photon game server: the match room that the group lobby made, for its one local player; it hands the client the battle to load and its units, keeps the group's game time and ends the match when it is up or a player leaves early, its report settled by the game server. It decides no damage, no result and no reward.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using Dravinix;
 using UnityEngine;
 
@@ -83,11 +85,32 @@ namespace Photon
                 End(false);
         }
 
-        // The match is over: its report (the members' camp; no score is kept here) and whether a player left early.
+        // The match is over: its report (the members' camp; no score is kept here), settled by the game server at the
+        // address that the members hand over (Hosts), whose answer (the rewards) goes with it; and whether a player left early.
         static void End(bool earlyExit)
         {
-            string report = "{\"camp\":" + (int)Camp.Blue + ",\"score_blue\":0,\"score_red\":0}";
-            Send(EventCode.GameOver, new Dictionary<byte, object> { [0] = report, [1] = earlyExit });
+            var report = new JsonObject { ["camp"] = (int)Camp.Blue, ["score_blue"] = 0, ["score_red"] = 0, ["gameMode"] = Convert.ToInt32(_properties[CloudMsgKey.GameMode]) };
+            object hosts;
+            if (_actors[0].TryGetValue(CloudMsgKey.Url, out hosts))
+            {
+                try
+                {
+                    var call = new JsonObject { ["jsonrpc"] = "2.0", ["method"] = "HandleGameResult", ["params"] = new JsonArray(report.ToJsonString()), ["id"] = 1 };
+                    using (var http = new HttpClient())
+                    {
+                        string answer = http.PostAsync((string)hosts, new StringContent(call.ToJsonString())).Result.Content.ReadAsStringAsync().Result;
+                        if (JsonNode.Parse(answer)?["result"] is JsonObject settled)
+                            foreach (var pair in settled)
+                                if (pair.Key != "ServerTime")
+                                    report[pair.Key] = pair.Value?.DeepClone();
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+            Send(EventCode.GameOver, new Dictionary<byte, object> { [0] = report.ToJsonString(), [1] = earlyExit });
             Close();
         }
 
