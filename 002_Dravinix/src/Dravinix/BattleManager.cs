@@ -5,8 +5,8 @@ namespace Dravinix
 {
     /// <summary>
     /// Runs a battle of the battle scene: starts the report and the offline mode's mission
-    /// controller or the online room's battlefield, and finishes the battle once, offline by its controller and online when the
-    /// room closes.
+    /// controller or the online room's battlefield, and finishes the battle once, offline by its
+    /// controller and online when the room closes.
     /// </summary>
     public class BattleManager : MonoSingleton<BattleManager>
     {
