@@ -403,6 +403,7 @@ namespace Game.Tests
             string url = "http://127.0.0.1:" + DataTests.FreePort() + "/rpc";
             using var server = new GameServer.RpcServer(url, Path.Combine(System.AppContext.BaseDirectory, record));
             DataTests.BeginRpc(url, files);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GA.GAHelper).TypeHandle);
             // The tables that the game keeps for the whole run, read afresh from these bundles.
             foreach (var table in typeof(CfgDataCollection).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) table.SetValue(null, null);
             foreach (var table in typeof(MatchFactorCalc).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
@@ -435,7 +436,7 @@ namespace Game.Tests
                 UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
                 EngineLoop.RunFrame();
                 foreach (var keep in new MonoBehaviour[] { Object.FindObjectOfType<Photon.PhotonPlugin>(), Object.FindObjectOfType<Photon.GameRoomMgr>(),
-                    Object.FindObjectOfType<PageCache>(), Object.FindObjectOfType<BGMController>(), Object.FindObjectOfType<Dravinix.TutorialMgr>() })
+                    Object.FindObjectOfType<PageCache>(), Object.FindObjectOfType<BGMController>(), Object.FindObjectOfType<Dravinix.TutorialMgr>(), Object.FindObjectOfType<TempData>() })
                     if (keep) Object.DestroyImmediate(keep.gameObject);
                 PhotonNetwork.LeaveRoom();
                 PhotonNetwork.offlineMode = false;

@@ -69,8 +69,9 @@ namespace Game.Tests
                 Until(() => login.IsCompleted);
                 Assert.True(login.Result.Success);
                 Host.Scenes.Register(Assets);
-                // A hangar that an earlier page made on its own gives way to the scene's.
+                // A hangar (and its close-up camera) that an earlier page made on its own gives way to the scene's.
                 if (MonoSingleton<Han>.Exist()) Object.DestroyImmediate(MonoSingleton<Han>.Inst.gameObject);
+                if (MonoSingleton<CameraCloseUp>.Exist()) Object.DestroyImmediate(MonoSingleton<CameraCloseUp>.Inst.gameObject);
                 SceneManager.LoadScene("Level2", LoadSceneMode.Additive);
                 Page<MainPage>("MainPage");
                 run();
