@@ -1,7 +1,7 @@
 /// <summary>
-/// Coat kinds; the coat config gives them as numbers.
+/// Coat kinds; the coat config gives them as numbers (1: the coats on sale, with their price).
 /// </summary>
 public enum CoatType
 {
-    PlaneCoat,
+    PlaneCoat = 1,
 }

@@ -196,6 +196,52 @@ namespace Game.Tests
             });
         }
     
+        // The shop's plane tab: today's offered plane (planeEtcInfo "push") is listed at its offer
+        // price; bought from its dialog (PurchasePushPlane), it is the player's as the server answers.
+        [Fact]
+        public void AnOfferedPlaneIsBoughtFromTheShop()
+        {
+            InHangar("player.json", () =>
+            {
+                // The shop opened at its tab, as the game's redirects open it (its diamond tab needs the ad settings of the build's region).
+                PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 2));
+                var planes = Page<Hypermarket_PlanePage>("Hypermarket_PlanePage");
+                Until(() => planes.PlaneItemList.Count == 1);
+                HypermarketPlaneItem offer = planes.PlaneItemList.GetItem(0);
+                Assert.Equal(205, offer.planeId);
+                Assert.Equal(3000, offer.Price);
+                offer.Click();
+                var buy = Page<Hypermarket_Plane_BuyPage>("Hypermarket_Plane_BuyPage");
+                buy.BuyPlane();
+                Until(() => !buy.Shown && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(new[] { 101, 205 }, ProfileMgr.PlaneProfile.OwnerPlanes);
+                Assert.Equal(2000, UserProfile.Inst.Gold);
+                Assert.Equal(2, ProfileMgr.PushPlaneProfile.GetPlanePushStatus(205));
+            });
+        }
+
+        // The shop's coat tab lists the coats on sale that the player has not; one bought from its
+        // dialog (PurchaseCoatCommon) is paid, owned as the server answers and leaves the list.
+        [Fact]
+        public void ACoatOnSaleIsBoughtFromTheShop()
+        {
+            InHangar("player.json", () =>
+            {
+                // The shop opened at its tab, as the game's redirects open it (its diamond tab needs the ad settings of the build's region).
+                PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 3));
+                var coats = Page<Hypermarket_CoatPage>("Hypermarket_CoatPage");
+                Until(() => coats.CoatItemList.Count == 1);
+                HypermarketCoatItem camo = coats.CoatItemList.GetItem(0);
+                Assert.Equal(10101, camo.id);
+                Assert.Equal(1000, camo.Price);
+                camo.Click();
+                Page<Hypermarket_Coat_BuyPage>("Hypermarket_Coat_BuyPage").BuyCoat();
+                Until(() => coats.IsEmpty && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Contains(10101, ProfileMgr.CoatProfile.GetAllOwendCoats());
+                Assert.Equal(4000, UserProfile.Inst.Gold);
+            });
+        }
+
         // Technology: the refit page's technology tab shows the plane's tree; its first tech,
         // upgraded from its dialog (PopPage_TechUpgrade, UpgradeTechnology), is paid and its level
         // is the server's.

@@ -280,5 +280,49 @@ namespace Game.Tests
                 }
             }, configs.ToArray());
         }
+    
+
+        // Calibration: the pause page's recalibrate counts down with play paused; at its end the
+        // way the device is held counts as level flight, and play goes on.
+        [Fact]
+        public void RecalibrationTakesTheHeldPoseAsLevel()
+        {
+            UiFlowTests.ResetPages();
+            PageMgr.UIParent = new GameObject("UIParent", typeof(RectTransform)).transform;
+            var pause = UiFlowTests.PagePrefab<PopPage_Pause>("PopPage_Pause");
+            var calibrate = UiFlowTests.PagePrefab<PopPage_Calibrate>("PopPage_Calibrate");
+            PageMgr.PageLoader = name => name == "PopPage_Pause" ? pause.gameObject : calibrate.gameObject;
+            var input = new InputSystemEF { inputAcceleration = new InputAcceleration() };
+            FlightAcceleration.BindInputSystem(input);
+            try
+            {
+                EngineLoop.Acceleration = new Vector3(0, 0, -1);
+                FlightAcceleration.setNeutralVector();
+                EngineLoop.Acceleration = new Vector3(0.3f, 0, -0.95f);
+                for (int i = 0; i < 30; i++) input.DoUpdate();
+                Assert.True(input.GetInput().magnitude > 0.5f);
+
+                ((PopPage_Pause)PageMgr.ShowPopPage("PopPage_Pause")).OnTapReCalibrate();
+                var page = (PopPage_Calibrate)PageMgr.GetPage("PopPage_Calibrate", null, false);
+                Assert.True(page.Shown);
+                Assert.True(TimeEx.IsPaused);
+                EngineLoop.RunFrames(60);
+                Assert.True(page.Shown);
+                EngineLoop.RunFrames(120);
+                Assert.False(page.Shown);
+                Assert.False(TimeEx.IsPaused);
+                for (int i = 0; i < 30; i++) input.DoUpdate();
+                Assert.True(input.GetInput().magnitude < 0.05f);
+            }
+            finally
+            {
+                FlightAcceleration.ClearInputSystem();
+                EngineLoop.Acceleration = Vector3.zero;
+                UiFlowTests.ResetPages();
+                Object.DestroyImmediate(PageMgr.UIParent.gameObject);
+                Object.DestroyImmediate(pause.gameObject);
+                Object.DestroyImmediate(calibrate.gameObject);
+            }
+        }
     }
 }
