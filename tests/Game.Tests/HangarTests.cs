@@ -242,6 +242,46 @@ namespace Game.Tests
             });
         }
 
+        // The shop's give tab: a coat on sale given to a friend from its dialog, once confirmed, goes
+        // to the server (GiveCoatToOther), whose answer takes its friendship coins.
+        [Fact]
+        public void ACoatIsGivenToAFriend()
+        {
+            // The shop shows its diamond tab again as a give tab opens: its ad settings are the
+            // shipped build's region's (Resources GameConfig, region 1).
+            ServerRegion region = GameConfig.Region;
+            GameConfig.Region = (ServerRegion)1;
+            try
+            {
+                InHangar("player.json", () =>
+                {
+                    PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 7));
+                    Page<Give_PlanePage>("Give_PlanePage");
+                    Page<HypermarketPage>("HypermarketPage").StandardModel.OnTapGiveBtn(2);
+                    var coats = Page<Give_CoatPage>("Give_CoatPage");
+                    Assert.Equal(10101, coats.CoatList.GetItem(0).id);
+                    coats.CoatList.GetItem(0).Click();
+                    var give = Page<PopPage_GiveCoat>("PopPage_GiveCoat");
+                    Assert.Equal(50, give.CostVal);
+                    Assert.Equal("Wingman", give.TargetList.GetItem(0).Alias);
+                    give.TargetList.GetItem(0).Click();
+                    Page<ConfirmPage>("ConfirmPage").OnTapRightBtn();
+                    Until(() => UserProfile.Inst.CoinF == 50 && !PageMgr.IsPageActice("BlockPage"));
+                    Assert.False(give.Shown);
+                });
+            }
+            finally
+            {
+                GameConfig.Region = region;
+                // The diamond tab adds its profile listener at each bring-in and keeps it when it is
+                // gone; the logins of later tests must not reach it.
+                var listeners = (System.Collections.Generic.Dictionary<string, Delegate>)typeof(Messenger)
+                    .GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (Delegate d in listeners["UserProfileUpdated"].GetInvocationList())
+                    if (d.Target is DiamondPage) Messenger.RemoveListener("UserProfileUpdated", (Messegers.Callback)d);
+            }
+        }
+
         // Technology: the refit page's technology tab shows the plane's tree; its first tech,
         // upgraded from its dialog (PopPage_TechUpgrade, UpgradeTechnology), is paid and its level
         // is the server's.
