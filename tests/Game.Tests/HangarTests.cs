@@ -197,6 +197,92 @@ namespace Game.Tests
             });
         }
     
+        // The shop's plane tab: today's offered plane (planeEtcInfo "push") is listed at its offer
+        // price; bought from its dialog (PurchasePushPlane), it is the player's as the server answers.
+        [Fact]
+        public void AnOfferedPlaneIsBoughtFromTheShop()
+        {
+            InHangar("player.json", () =>
+            {
+                // The shop opened at its tab, as the game's redirects open it (its diamond tab needs the ad settings of the build's region).
+                PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 2));
+                var planes = Page<Hypermarket_PlanePage>("Hypermarket_PlanePage");
+                Until(() => planes.PlaneItemList.Count == 1);
+                HypermarketPlaneItem offer = planes.PlaneItemList.GetItem(0);
+                Assert.Equal(205, offer.planeId);
+                Assert.Equal(3000, offer.Price);
+                offer.Click();
+                var buy = Page<Hypermarket_Plane_BuyPage>("Hypermarket_Plane_BuyPage");
+                buy.BuyPlane();
+                Until(() => !buy.Shown && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Equal(new[] { 101, 205 }, ProfileMgr.PlaneProfile.OwnerPlanes);
+                Assert.Equal(2000, UserProfile.Inst.Gold);
+                Assert.Equal(2, ProfileMgr.PushPlaneProfile.GetPlanePushStatus(205));
+            });
+        }
+
+        // The shop's coat tab lists the coats on sale that the player has not; one bought from its
+        // dialog (PurchaseCoatCommon) is paid, owned as the server answers and leaves the list.
+        [Fact]
+        public void ACoatOnSaleIsBoughtFromTheShop()
+        {
+            InHangar("player.json", () =>
+            {
+                // The shop opened at its tab, as the game's redirects open it (its diamond tab needs the ad settings of the build's region).
+                PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 3));
+                var coats = Page<Hypermarket_CoatPage>("Hypermarket_CoatPage");
+                Until(() => coats.CoatItemList.Count == 1);
+                HypermarketCoatItem camo = coats.CoatItemList.GetItem(0);
+                Assert.Equal(10101, camo.id);
+                Assert.Equal(1000, camo.Price);
+                camo.Click();
+                Page<Hypermarket_Coat_BuyPage>("Hypermarket_Coat_BuyPage").BuyCoat();
+                Until(() => coats.IsEmpty && !PageMgr.IsPageActice("BlockPage"));
+                Assert.Contains(10101, ProfileMgr.CoatProfile.GetAllOwendCoats());
+                Assert.Equal(4000, UserProfile.Inst.Gold);
+            });
+        }
+
+        // The shop's give tab: a coat on sale given to a friend from its dialog, once confirmed, goes
+        // to the server (GiveCoatToOther), whose answer takes its friendship coins.
+        [Fact]
+        public void ACoatIsGivenToAFriend()
+        {
+            // The shop shows its diamond tab again as a give tab opens: its ad settings are the
+            // shipped build's region's (Resources GameConfig, region 1).
+            ServerRegion region = GameConfig.Region;
+            GameConfig.Region = (ServerRegion)1;
+            try
+            {
+                InHangar("player.json", () =>
+                {
+                    PageMgr.ShowBasePage("HypermarketPage", PageParam.Hash("Index", 7));
+                    Page<Give_PlanePage>("Give_PlanePage");
+                    Page<HypermarketPage>("HypermarketPage").StandardModel.OnTapGiveBtn(2);
+                    var coats = Page<Give_CoatPage>("Give_CoatPage");
+                    Assert.Equal(10101, coats.CoatList.GetItem(0).id);
+                    coats.CoatList.GetItem(0).Click();
+                    var give = Page<PopPage_GiveCoat>("PopPage_GiveCoat");
+                    Assert.Equal(50, give.CostVal);
+                    Assert.Equal("Wingman", give.TargetList.GetItem(0).Alias);
+                    give.TargetList.GetItem(0).Click();
+                    Page<ConfirmPage>("ConfirmPage").OnTapRightBtn();
+                    Until(() => UserProfile.Inst.CoinF == 50 && !PageMgr.IsPageActice("BlockPage"));
+                    Assert.False(give.Shown);
+                });
+            }
+            finally
+            {
+                GameConfig.Region = region;
+                // The diamond tab adds its profile listener at each bring-in and keeps it when it is
+                // gone; the logins of later tests must not reach it.
+                var listeners = (System.Collections.Generic.Dictionary<string, Delegate>)typeof(Messenger)
+                    .GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (Delegate d in listeners["UserProfileUpdated"].GetInvocationList())
+                    if (d.Target is DiamondPage) Messenger.RemoveListener("UserProfileUpdated", (Messegers.Callback)d);
+            }
+        }
+
         // Technology: the refit page's technology tab shows the plane's tree; its first tech,
         // upgraded from its dialog (PopPage_TechUpgrade, UpgradeTechnology), is paid and its level
         // is the server's.
