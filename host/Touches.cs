@@ -209,8 +209,12 @@ namespace Host
 
         // The values that the page's bindings show: its bindable properties and collections, those of
         // its model and of each item, named as a binding's path names them.
+        // The models already shown: an item's model that leads back to its page's model is not shown again.
+        static readonly HashSet<object> looked = new HashSet<object>();
+
         static void Look(AbstractPage page)
         {
+            looked.Clear();
             Look(page.name + " ", page);
             // The page's parts that are binding contexts of their own (a panel of the page).
             foreach (UGUIMonoContext part in page.GetComponentsInChildren<UGUIMonoContext>())
@@ -232,7 +236,7 @@ namespace Host
                         Console.WriteLine("[look] " + prefix + name + " = [" + items.ItemsCount + " items]");
                         for (int i = 0; i < items.ItemsCount; i++) Look(prefix + name + "[" + i + "].", items.GetBaseItem(i));
                     }
-                    else if (value is AbstractMode) Look(prefix + name + ".", value);
+                    else if (value is AbstractMode && looked.Add(value)) Look(prefix + name + ".", value);
                 }
         }
 
