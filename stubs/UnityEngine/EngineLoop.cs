@@ -82,18 +82,19 @@ namespace UnityEngine
         {
             DefaultExecutionOrder o = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder));
             mb.m_Order = o?.order ?? 0;
-            int i = s_Behaviours.FindLastIndex(b => b.m_Order <= mb.m_Order);
-            s_Behaviours.Insert(i + 1, mb);
+            // An awaited task goes on on the thread pool here, and may add a script there.
+            lock (s_Behaviours) s_Behaviours.Insert(s_Behaviours.FindLastIndex(b => b.m_Order <= mb.m_Order) + 1, mb);
         }
         internal static void Unregister(MonoBehaviour mb)
         {
-            s_Behaviours.Remove(mb);
+            lock (s_Behaviours) s_Behaviours.Remove(mb);
             s_Invokes.RemoveAll(v => v.mb == mb);
         }
 
         static void Each(string message)
         {
-            MonoBehaviour[] all = s_Behaviours.ToArray();
+            MonoBehaviour[] all;
+            lock (s_Behaviours) all = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in all)
                 if (mb.m_ActiveAndEnabled && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
             foreach (MonoBehaviour mb in all)
@@ -103,12 +104,16 @@ namespace UnityEngine
         // Sends a message to every live script (OnApplicationQuit, OnApplicationPause ...).
         internal static void SendAll(string message, object arg = null)
         {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Messages.Send(mb, message, arg, arg != null);
+            MonoBehaviour[] all;
+            lock (s_Behaviours) all = s_Behaviours.ToArray();
+            foreach (MonoBehaviour mb in all) if (!mb.m_Destroyed) Messages.Send(mb, message, arg, arg != null);
         }
 
         static void Coroutines(Coroutine.Phase phase)
         {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            MonoBehaviour[] all;
+            lock (s_Behaviours) all = s_Behaviours.ToArray();
+            foreach (MonoBehaviour mb in all)
                 foreach (Coroutine c in mb.m_Coroutines.ToArray()) c.Step(phase);
         }
 
