@@ -91,10 +91,11 @@ namespace UnityEngine
             s_Invokes.RemoveAll(v => v.mb == mb);
         }
 
+        static MonoBehaviour[] Behaviours() { lock (s_Behaviours) return s_Behaviours.ToArray(); }
+
         static void Each(string message)
         {
-            MonoBehaviour[] all;
-            lock (s_Behaviours) all = s_Behaviours.ToArray();
+            MonoBehaviour[] all = Behaviours();
             foreach (MonoBehaviour mb in all)
                 if (mb.m_ActiveAndEnabled && !mb.m_Started) { mb.m_Started = true; Messages.Send(mb, "Start"); }
             foreach (MonoBehaviour mb in all)
@@ -104,16 +105,12 @@ namespace UnityEngine
         // Sends a message to every live script (OnApplicationQuit, OnApplicationPause ...).
         internal static void SendAll(string message, object arg = null)
         {
-            MonoBehaviour[] all;
-            lock (s_Behaviours) all = s_Behaviours.ToArray();
-            foreach (MonoBehaviour mb in all) if (!mb.m_Destroyed) Messages.Send(mb, message, arg, arg != null);
+            foreach (MonoBehaviour mb in Behaviours()) if (!mb.m_Destroyed) Messages.Send(mb, message, arg, arg != null);
         }
 
         static void Coroutines(Coroutine.Phase phase)
         {
-            MonoBehaviour[] all;
-            lock (s_Behaviours) all = s_Behaviours.ToArray();
-            foreach (MonoBehaviour mb in all)
+            foreach (MonoBehaviour mb in Behaviours())
                 foreach (Coroutine c in mb.m_Coroutines.ToArray()) c.Step(phase);
         }
 
