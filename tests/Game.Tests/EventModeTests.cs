@@ -51,13 +51,25 @@ namespace Game.Tests
             }));
         }
 
-        // Issue 15: the level race open this week: a tier's stage won brings its row's rewards to
-        // the result page, the result goes to the game server, the tier counts the stage passed,
-        // and the page's first button goes back to the level race page.
+        // The game's clock at a time of the shipped week (levelRaceDateLimit): the game takes its
+        // time from each server answer, so each answer carries that time while play runs.
+        static void At(System.DateTime utc, System.Action play)
+        {
+            double ms = (utc - TimeManager.UNIX_START).TotalMilliseconds;
+            System.Action<JsonRPCParam, JsonRPCResult> clock = (call, answer) => answer["ServerTime"] = ms;
+            AsyncJsonRPC.ResultProcesser = clock + AsyncJsonRPC.ResultProcesser;
+            MonoSingleton<TimeManager>.Inst.ResetServerTime(ms);
+            try { play(); }
+            finally { AsyncJsonRPC.ResultProcesser -= clock; }
+        }
+
+        // Issue 15: the level race, open from Monday to Friday (a Wednesday here): a tier's stage
+        // won brings its row's rewards to the result page, the result goes to the game server, the
+        // tier counts the stage passed, and the page's first button goes back to the level race page.
         [Fact]
         public void LevelRaceStageIsWonWithItsRewards()
         {
-            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 16, 4, 0, 0, System.DateTimeKind.Utc), () =>
             {
                 var race = OpenLevelRace(runUntil);
                 WinTier(race, 3, runUntil);
@@ -69,26 +81,28 @@ namespace Game.Tests
                 Assert.Equal(1, ProfileMgr.LevelRaceProfile.GetCurLevel(LevelRaceType.B));
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => PageMgr.IsPageActice("LEVEL_RACEPage")));
-            });
+            }));
         }
 
-        // The x2 race, in a week where it is open instead: one plane, and the enemy's score reaches
-        // the stage's target.
+        // The x2 race, open on Saturday and Sunday in its place (a Saturday here): one plane, the
+        // enemy's score reaches the stage's target, and the result page shows score and rewards.
         [Fact]
         public void LevelRaceX2StageReachesItsTargetScore()
         {
-            BattleTests.FromTheLogin("player.json", (answers, runUntil) =>
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 19, 4, 0, 0, System.DateTimeKind.Utc), () =>
             {
-                ((ITextCfgData)CfgDataCollection.GetLevelRaceDateLimitCfgData()).LoadConfig("{\"openX2\":{\"days\":0,\"hours\":0,\"minutes\":0},\"closeX2\":{\"days\":7,\"hours\":0,\"minutes\":0}}");
                 var race = OpenLevelRace(runUntil);
                 WinTier(race, 1, runUntil);
                 var status = (BattleStatus_LevelRace)BattleStatusMgr.BattleStatus;
                 Assert.Equal(GameMode.LEVEL_RACE_X2, BattleContext.GameMode);
                 Assert.Equal(Dravinix.GameResult.Win, status.gameResult);
                 Assert.Equal(1, status.score);
-                Assert.Equal(100, BattleStatusMgr.BattleResult.TryGetInt("gold"));
+                Assert.True(runUntil(() => PageMgr.IsPageActice("GameOver_LevelRace")));
+                var page = (VelviVo.GameOver_LevelRace)PageMgr.GetPage("GameOver_LevelRace");
+                Assert.Equal("1/1", page.Score);
+                Assert.Equal(new[] { "+5", "+100" }, Enumerable.Range(0, page.RewardList.Count).Select(i => page.RewardList.GetItem(i).RewardAmount));
                 Assert.Equal(1, ProfileMgr.LevelRaceX2Profile.GetCurLevel(LevelRaceType.B));
-            });
+            }));
         }
 
         // A career row of that mode, from the single modes' career list, into its battle.
