@@ -63,13 +63,14 @@ namespace Game.Tests
             finally { AsyncJsonRPC.ResultProcesser -= clock; }
         }
 
-        // Issue 15: the level race, open from Monday to Friday (a Wednesday here): a tier's stage
-        // won brings its row's rewards to the result page, the result goes to the game server, the
-        // tier counts the stage passed, and the page's first button goes back to the level race page.
+        // Issue 15: the level race, open from Monday to Friday in the server's zone (UTC+8; here
+        // Monday 04:00 there, still Sunday in UTC): a tier's stage won brings its row's rewards to
+        // the result page, the result goes to the game server, the tier counts the stage passed,
+        // and the page's first button goes back to the level race page.
         [Fact]
         public void LevelRaceStageIsWonWithItsRewards()
         {
-            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 16, 4, 0, 0, System.DateTimeKind.Utc), () =>
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 20, 20, 0, 0, System.DateTimeKind.Utc), () =>
             {
                 var race = OpenLevelRace(runUntil);
                 WinTier(race, 3, runUntil);
@@ -84,12 +85,13 @@ namespace Game.Tests
             }));
         }
 
-        // The x2 race, open on Saturday and Sunday in its place (a Saturday here): one plane, the
-        // enemy's score reaches the stage's target, and the result page shows score and rewards.
+        // The x2 race, open on Saturday and Sunday in its place (here Saturday 04:00 in UTC+8, still
+        // Friday in UTC): one plane, the enemy's score reaches the stage's target, and the result
+        // page shows score and rewards.
         [Fact]
         public void LevelRaceX2StageReachesItsTargetScore()
         {
-            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 19, 4, 0, 0, System.DateTimeKind.Utc), () =>
+            BattleTests.FromTheLogin("player.json", (answers, runUntil) => At(new System.DateTime(2026, 12, 18, 20, 0, 0, System.DateTimeKind.Utc), () =>
             {
                 var race = OpenLevelRace(runUntil);
                 WinTier(race, 1, runUntil);
