@@ -126,6 +126,37 @@ namespace Game.Tests
             });
         }
 
+        // Issue 15: the event mode that the page offers first today, from its cell to its end: the
+        // battle in the room's mode with its mode's controller, the match ends when the game time is
+        // up, the mode's result page shows the rewards that the game server settled, and its button
+        // goes back to the event page.
+        [Fact]
+        public void EventMatchIsPlayedFromTheCellToItsEndAndBack()
+        {
+            Object.DestroyImmediate(_plugin.gameObject);
+            BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
+            {
+                SelectPlaneManager.SetPlaneList(GameMode.PHOTON_ACT_CFB, new System.Collections.Generic.List<int> { 102 });
+                Dravinix.Utils.LoadToHangar();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage")));
+                PageMgr.GetPage("MainPage").GetComponent<MainPage>().OnTapAct();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PHOTON_ACTSubPage")));
+                ((PHOTON_ACTSubPage)PageMgr.GetPage("PHOTON_ACTSubPage")).StandardModel.PHOTON_ACTItemTable.GetItem(0).Click();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage") && GameRoomMgr.Inst.FinishLoadBattlefield));
+                GameMode mode = BattleContext.GameMode;
+                Assert.True(GameModeHelper.IsActMode(mode));
+                Assert.Equal(mode.ToString().Substring(11) + "Controller", MonoSingleton<BattlefieldMgr>.Inst.GameController.GetType().Name, ignoreCase: true);
+
+                GameOver_OnlineBase page = null;
+                Assert.True(runUntil(() => (page = Object.FindObjectsOfType<GameOver_OnlineBase>().FirstOrDefault(p => p.Shown)) != null));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
+                Assert.Equal((Dravinix.LocalizeUtils.GetGameModeName(mode), 2), (page.SubTitle, page.RewardList.Count));
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "UpdateUserProfile")));
+                page.OnTapBtn1();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PHOTON_ACTSubPage")));
+            });
+        }
+
         // Event modes: the first cell is a mode open today; its line-up is one plane, and the
         // cell's match puts the player in the match room.
         [Fact]
