@@ -38,6 +38,8 @@ namespace Game.Tests
             EngineLoop.RunFrames(2);
             Object.DestroyImmediate(_plugin.gameObject);
             MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
+            // A battle's way back starts the hangar (Level2), and with it the store's back end.
+            IAPManager.Inst.IAP = null;
             _session.Dispose();
             GameFramework.GameConfig.Current.CurrentConfig.version = _version;
         }
