@@ -38,6 +38,8 @@ namespace Game.Tests
             EngineLoop.RunFrames(2);
             Object.DestroyImmediate(_plugin.gameObject);
             MonoSingletonAC<TempData>.Inst.Pop("LastEnterMode");
+            // A battle's way back starts the hangar (Level2), and with it the store's back end.
+            IAPManager.Inst.IAP = null;
             _session.Dispose();
             GameFramework.GameConfig.Current.CurrentConfig.version = _version;
         }
@@ -123,6 +125,37 @@ namespace Game.Tests
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
                 Assert.Equal("Level2", Level3.NextLevel);
+            });
+        }
+
+        // Issue 15: the event mode that the page offers first today, from its cell to its end: the
+        // battle in the room's mode with its mode's controller, the match ends when the game time is
+        // up, the mode's result page shows the rewards that the game server settled, and its button
+        // goes back to the event page.
+        [Fact]
+        public void EventMatchIsPlayedFromTheCellToItsEndAndBack()
+        {
+            Object.DestroyImmediate(_plugin.gameObject);
+            BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
+            {
+                SelectPlaneManager.SetPlaneList(GameMode.PHOTON_ACT_CFB, new System.Collections.Generic.List<int> { 102 });
+                Dravinix.Utils.LoadToHangar();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage")));
+                PageMgr.GetPage("MainPage").GetComponent<MainPage>().OnTapAct();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PHOTON_ACTSubPage")));
+                ((PHOTON_ACTSubPage)PageMgr.GetPage("PHOTON_ACTSubPage")).StandardModel.PHOTON_ACTItemTable.GetItem(0).Click();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage") && GameRoomMgr.Inst.FinishLoadBattlefield));
+                GameMode mode = BattleContext.GameMode;
+                Assert.True(GameModeHelper.IsActMode(mode));
+                Assert.Equal(mode.ToString().Substring(11) + "Controller", MonoSingleton<BattlefieldMgr>.Inst.GameController.GetType().Name, ignoreCase: true);
+
+                GameOver_OnlineBase page = null;
+                Assert.True(runUntil(() => (page = Object.FindObjectsOfType<GameOver_OnlineBase>().FirstOrDefault(p => p.Shown)) != null));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
+                Assert.Equal((Dravinix.LocalizeUtils.GetGameModeName(mode), 2), (page.SubTitle, page.RewardList.Count));
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "UpdateUserProfile")));
+                page.OnTapBtn1();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PHOTON_ACTSubPage")));
             });
         }
 
