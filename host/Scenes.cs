@@ -127,6 +127,9 @@ namespace Host
                 e.cameraTrans = child("Camera");
                 e.playerAnimClips = new[] { new AnimationClip { name = "PlayerEnter", length = 2f } };
             });
+            // The drama text overlay that the naval battle's stages show, on the canvas.
+            Start<VelviVo.DramaPage>("DramaPage", d => d.itemTrans = new GameObject("Item", typeof(RectTransform)) { transform = { parent = d.transform } }.transform)
+                .transform.SetParent(ui.parent, false);
             // The screen's fade sprite, the battle that the scene runs and its explosions' pools.
             Start<FadeControl>("FadeControl", f => f.sprite = f.gameObject.AddComponent<UISprite>());
             new GameObject("BattleManager", typeof(Dravinix.BattleManager));

@@ -126,18 +126,20 @@ public class UnitManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Kills the unit: the action reports the result and the keeper removes or hides the model.
+    /// Kills the unit: one with no life left leaves the battle's units first, as the listeners of
+    /// its destruction count what is left; the action reports the result and the keeper removes
+    /// or hides the model.
     /// </summary>
     public void DestroyUnit(Dictionary<byte, object> parameters)
     {
         var control = GetComponent<AIControl>();
         if (control != null)
             control.ClearOnDestroy();
+        if (unitAction.LifeCount <= 0)
+            BattleContext.RemoveUnit(this);
         unitAction.DestroyUnit();
         if (Keeper != null)
             Keeper.DestroyUnit();
-        if (unitAction.LifeCount <= 0)
-            BattleContext.RemoveUnit(this);
     }
 
     /// <summary>

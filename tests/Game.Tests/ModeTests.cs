@@ -57,10 +57,12 @@ namespace Game.Tests
 
         // Issue 15: the naval battle from the single modes' page (the record of a player of level 10
         // with three planes): the mission's line-up of three planes of its category is picked,
-        // the prepare page starts the battle, and the mission's warship comes with its cannon
-        // battery, an enemy unit of the battle.
+        // the prepare page starts the battle, the ground missiles fired from the HUD once the
+        // warship's cannon battery is locked bring it down, which clears the mission's one stage:
+        // the mission is won, its result goes to the server, the game-over page says so and back
+        // leads to the missions in Level2.
         [Fact]
-        public void NavalBattleMissionStartsWithItsLineUpAndWarship()
+        public void NavalBattleMissionIsWonByBringingItsWarshipDown()
         {
             BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
             {
@@ -77,11 +79,31 @@ namespace Game.Tests
                 Assert.True(ProfileMgr.NavalBattlePlaneProfile.IsEnoughPlaneCnt(1, PlaneCategory.B));
                 missions.GetItem(0).Click();
                 Page<VelviVo.AntiWarshipPreparePage>(runUntil, "AntiWarshipPreparePage").OnTapStart();
-                Page<HUDPage>(runUntil, "HUDPage");
-                Assert.Equal(new[] { 101, 102, 103 }, ((BattleStatus_NavalBattle)BattleStatusMgr.BattleStatus).planes);
+                var hud = Page<HUDPage>(runUntil, "HUDPage");
+                var status = (BattleStatus_NavalBattle)BattleStatusMgr.BattleStatus;
+                Assert.Equal(new[] { 101, 102, 103 }, status.planes);
                 var battery = BattleContext.GetAllUnits().Single(u => u.UnitType == Dravinix.UnitType.CannonBattery);
                 Assert.Equal(Camp.Red, battery.Camp);
                 Assert.NotNull(Object.FindObjectOfType<Warship>());
+                var locker = Object.FindObjectOfType<TargetLockerManager>();
+                Assert.True(runUntil(() =>
+                {
+                    if (locker.GetGroundTargets().Count > 0 && locker.playerPlaneAction.IsMissileGrReady)
+                        hud.ClickMissileGr();
+                    return BattleManager.Inst.IsFinished;
+                }));
+                Assert.Equal(Dravinix.GameResult.Win, status.gameResult);
+                Assert.Equal(new[] { 1 }, status.cbAtTask);
+                var over = Page<GameOver_NavalBattle>(runUntil, "GameOver_NavalBattle");
+                Assert.Equal(LanguageManager.GetValue("Result_MissionComplete"), over.Title);
+                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                var sent = answers.First(a => a.call.Method == "HandleGameResult");
+                Assert.True(sent.answer.Success);
+                Assert.Contains("\"#win\":1", (string)sent.call.Values[0]);
+                Assert.Contains("\"taskMask\":1", (string)sent.call.Values[0]);
+                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                over.OnTapBtn1();
+                Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage");
             });
         }
     }
