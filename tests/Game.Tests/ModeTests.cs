@@ -96,6 +96,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { 1 }, status.cbAtTask);
                 var over = Page<GameOver_NavalBattle>(runUntil, "GameOver_NavalBattle");
                 Assert.Equal(LanguageManager.GetValue("Result_MissionComplete"), over.Title);
+                // The stage's row: passed in this battle for the first time.
+                Assert.True(over.ResultList.GetItem(0).IsPassed && over.ResultList.GetItem(0).IsNew);
                 Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
                 var sent = answers.First(a => a.call.Method == "HandleGameResult");
                 Assert.True(sent.answer.Success);

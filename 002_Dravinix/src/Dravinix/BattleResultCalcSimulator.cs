@@ -35,6 +35,15 @@ namespace Dravinix
                 for (int i = 0; i < types.Length; i++)
                     result[types[i].ToString()] = values[i];
             }
+            var naval = status as BattleStatus_NavalBattle;
+            if (naval != null)
+            {
+                // A naval mission level's subtasks passed: those of this battle merged with the record's,
+                // and those that the record did not have yet.
+                int recordMask = ProfileMgr.NavalBattleProfile.GetSubtaskMask(naval.missionID, naval.mLev);
+                result["passTaskMask"] = recordMask | naval.taskMask;
+                result["newPassTaskMask"] = naval.taskMask & ~recordMask;
+            }
             return result;
         }
 
