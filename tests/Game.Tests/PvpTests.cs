@@ -126,6 +126,32 @@ namespace Game.Tests
             });
         }
 
+        // Issue 15: the group room's battle (its team mode, 2v2) from the master's start to its end:
+        // the room holds the one local player, the battle comes up in the group's mode, ends when
+        // its game time is up on GameOver_PvP, and the page's button goes back towards the hangar.
+        [Fact]
+        public void GroupRoomBattleIsPlayedToItsEnd()
+        {
+            Object.DestroyImmediate(_plugin.gameObject);
+            BattleTests.FromTheLogin("pvp.json", (answers, runUntil) =>
+            {
+                SelectPlaneManager.SetPlaneList(GameMode.PHOTON_VER_2V2, new System.Collections.Generic.List<int> { 101, 102, 103 });
+                ProfileMgr.LocalUserProfile.SetInt(ProfilePropertiesKey.LastSelectTeamMode, (int)GameMode.PHOTON_VER_2V2);
+                PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_QuickGameMode);
+                Assert.True(runUntil(() => PageMgr.IsPageActice("GroupRoomPage")));
+                ((GroupRoomPage)PageMgr.GetPage("GroupRoomPage")).OnTapRightButton();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage") && GameRoomMgr.Inst.FinishLoadBattlefield));
+                Assert.Equal((GameMode.PHOTON_VER_2V2, 1), (BattleContext.GameMode, MonoSingleton<BattlefieldMgr>.Inst.AllPlayers.Count));
+                Assert.IsType<VersusController>(MonoSingleton<BattlefieldMgr>.Inst.GameController);
+
+                Assert.True(runUntil(() => PageMgr.IsPageActice("GameOver_PvP")));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
+                ((GameOver_PVP)PageMgr.GetPage("GameOver_PvP")).OnTapBtn1();
+                Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
+                Assert.Equal("Level2", Level3.NextLevel);
+            });
+        }
+
         // Event modes: the first cell is a mode open today; its line-up is one plane, and the
         // cell's match puts the player in the match room.
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the game's group lobby, a plug-in of its Photon master server: the one local player's group, each request answered by the event of its code; a started match is made at once with the group as it is, in a room named after the group, whose battle room it opens.
+// Stand-in for the game's group lobby, a plug-in of its Photon master server: the one local player's group, each request answered by the event of its code; a member whose connection ends leaves it; a started match is made at once with the group as it is, in a room named after the group, whose battle room it opens.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
@@ -18,12 +18,15 @@ namespace Photon.LoadBalancing.MasterServer.Group
         public static void Start()
         {
             PhotonNetwork.networkingPeer.ServerPlugin = Operate;
+            // A member whose connection ends leaves its group; the group of one is gone with it.
+            PhotonNetwork.networkingPeer.Disconnected = () => _groupId = null;
             BattleRoom.Listen();
         }
 
         public static void Stop()
         {
             PhotonNetwork.networkingPeer.ServerPlugin = null;
+            PhotonNetwork.networkingPeer.Disconnected = null;
             BattleRoom.Stop();
             _groupId = null;
         }

@@ -20,6 +20,9 @@ public class NetworkingPeer : PhotonPeer
     // and its joining (Photon's Join event, 255, with the actor number), and answers with events through ReceiveEvent.
     public Action<byte, object> RoomPlugin;
 
+    // Told when this client's connection ends, as a server drops a peer that is gone.
+    public Action Disconnected;
+
     // Sends an operation of the game's own server plug-ins; false when none takes it.
     public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
     {
@@ -199,6 +202,10 @@ public static class PhotonNetwork
         _state = ClientState.Disconnected;
         if (wasConnected)
         {
+            if (!wasOffline && networkingPeer.Disconnected != null)
+            {
+                networkingPeer.Disconnected();
+            }
             PhotonHandler.Enqueue(() =>
             {
                 if (wasInRoom)
