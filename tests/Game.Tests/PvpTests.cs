@@ -128,7 +128,7 @@ namespace Game.Tests
 
         // Issue 15: the group room's battle (its team mode, 2v2) from the master's start to its end:
         // the room holds the one local player, the battle comes up in the group's mode, ends when
-        // its game time is up on GameOver_PvP, and the page's button goes back towards the hangar.
+        // its game time is up on GameOver_PvP, and the page's button goes back to the hangar's main page.
         [Fact]
         public void GroupRoomBattleIsPlayedToItsEnd()
         {
@@ -149,6 +149,11 @@ namespace Game.Tests
                 ((GameOver_PVP)PageMgr.GetPage("GameOver_PvP")).OnTapBtn1();
                 Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
                 Assert.Equal("Level2", Level3.NextLevel);
+                // The hangar's main page, with no word of a lost connection from the room left behind.
+                Assert.True(runUntil(() => PageMgr.IsPageActice("MainPage") && UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level2").isLoaded));
+                Assert.False(PageMgr.IsPageActice("ConfirmPage"));
+                // The store that the hangar started goes with its scene.
+                IAPManager.Inst.IAP = null;
             });
         }
 

@@ -466,6 +466,10 @@ public partial class GroupRoomPage : AbstractPage
     {
         base.OnDestroy();
         PhotonPlugin.OnChatEvent -= OnChatEvent;
+        // A page gone with its scene (the match's battle loads) without being dismissed leaves the group's events too.
+        PhotonPlugin.OnGroupUpdateEvent -= OnGroupUpdateEvent;
+        PhotonPlugin.OnDisconnectedFromPhotonEvent -= OnDisconnectedFromPhotonEvent;
+        PhotonPlugin.OnLeaveGroupEvent -= OnLeaveGroupEvent;
     }
 
 
