@@ -49,7 +49,7 @@ namespace Game.Tests
                 Assert.Contains("\"wave\":1", (string)sent.call.Values[0]);
                 Assert.Contains("\"#win\":0", (string)sent.call.Values[0]);
                 Assert.Equal(LanguageManager.GetAddColonValue("WaveCompleted", AppendPos.Rear) + 1, over.WaveResult);
-                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
                 over.OnTapBtn1();
                 Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage");
             });
@@ -103,7 +103,7 @@ namespace Game.Tests
                 Assert.True(sent.answer.Success);
                 Assert.Contains("\"#win\":1", (string)sent.call.Values[0]);
                 Assert.Contains("\"taskMask\":1", (string)sent.call.Values[0]);
-                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
                 over.OnTapBtn1();
                 Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage");
             });

@@ -121,7 +121,7 @@ namespace Game.Tests
                 var page = (GameOver_PVP)PageMgr.GetPage("GameOver_PvP");
                 Assert.Equal(("0 : 0", "+5", 2), (page.Score, page.Medal, page.RewardList.Count));
                 Assert.True(runUntil(() => UserProfile.Inst.Gold == 5120));
-                Assert.True(runUntil(() => !FightFinishPageController.Inst.IsWaitingPageFinish));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
                 Assert.Equal("Level2", Level3.NextLevel);
