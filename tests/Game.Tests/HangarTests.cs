@@ -115,7 +115,8 @@ namespace Game.Tests
                 var buy = Page<Hypermarket_Plane_BuyPage>("Hypermarket_Plane_BuyPage");
                 Assert.Equal(2000, buy.Price);
                 buy.BuyPlane();
-                Until(() => !buy.Shown && !PageMgr.IsPageActice("BlockPage"));
+                // The answer is handled off the main thread; the hangar shows the plane on a later frame.
+                Until(() => !buy.Shown && !PageMgr.IsPageActice("BlockPage") && ProfileMgr.PlaneProfile.CurrentPlane == 102);
                 Assert.Equal(new[] { 101, 102 }, ProfileMgr.PlaneProfile.OwnerPlanes);
                 Assert.Equal(3000, UserProfile.Inst.Gold);
                 Assert.Equal((int)PlaneState.Owner, cards.PlaneCardList.GetItem(1).State);
