@@ -126,7 +126,7 @@ namespace Game.Tests
     
         // Weapons: the weapon page from the main menu lists the missiles; a missile bought from its
         // row (PopPage_BuyWeapon, PurchaseWeapon) is paid, stocked from the server's answer and
-        // made the active missile.
+        // made the active missile; the cannon tab's own weapon likewise.
         [Fact]
         public void AMissileIsBoughtAndMadeActive()
         {
@@ -147,6 +147,14 @@ namespace Game.Tests
                 Assert.Equal(13, ProfileMgr.LocalUserProfile.GetActiveWeapon(Dravinix.WeaponType.Missile));
                 Assert.Equal(2, row.State);
                 Assert.Equal(10, row.LeftAmt);
+                // The cannon tab lists its own weapons at their prices; its second one is bought likewise.
+                weapons.OnTapBtn(new object[] { 1 });
+                WeaponContext cannon = weapons.WeaponList.GetItem(1);
+                Assert.Equal(23, cannon.weaponId);
+                Assert.Equal(500, cannon.CostVal);
+                cannon.OnTapBuy();
+                Page<PopPage_BuyWeapon>("PopPage_BuyWeapon").OnTapBuy();
+                Until(() => cannon.State == 2 && UserProfile.Inst.Gold == 4000);
             });
         }
     
