@@ -282,7 +282,7 @@ public class Han : MonoSingleton<Han>
     /// Each plane is instantiated once and cached by id, and switching only toggles active state.
     /// The profile's current plane changes only for owned planes.
     /// </summary>
-    private void LoadPlane(int planeId, int coatId = 0)
+    public void LoadPlane(int planeId, int coatId = 0)
     {
         if (CurrentPlaneId != planeId && _planes.ContainsKey(CurrentPlaneId))
             _planes[CurrentPlaneId].gameObject.SetActive(false);

@@ -175,7 +175,7 @@ namespace Game.Tests
     
         // Coats: the refit page's coat tab lists the plane's coats; one not owned is bought from the
         // coat dialog (PopPage_BuyCoat, PurchaseCoatCommon), paid, owned as the server answers and
-        // put on the plane.
+        // put on the plane; the tab follows a plane card tapped.
         [Fact]
         public void ACoatIsBoughtAndPutOn()
         {
@@ -195,6 +195,11 @@ namespace Game.Tests
                 Until(() => camo.State == 5 && !PageMgr.IsPageActice("BlockPage"));
                 Assert.Equal(10101, ProfileMgr.CoatProfile.GetActiveCoat(101));
                 Assert.Equal(4000, UserProfile.Inst.Gold);
+                // Another plane's card keeps that plane shown, and the tab lists its coats.
+                Page<PlaneCardPage>("PlaneCardPage").PlaneCardList.GetItem(1).Click();
+                Assert.Equal(102, MonoSingleton<Han>.Inst.CurrentPlaneId);
+                Assert.Equal(10200, coats.CoatList.GetItem(0).coatId);
+                Assert.False(coats.CoatList.GetItem(1).IsOut);
             });
         }
     

@@ -282,8 +282,9 @@ namespace VelviVo
                 }
 
                 // Previews the selected coat on the plane model; OnDismiss focuses the plane again
-                // without a coat id.
-                MonoSingleton<Han>.Inst.FocusPlane(currentPlaneId, coatId);
+                // without a coat id. The plane shown stays: FocusPlane would switch its category
+                // and load again, and the ChangePlane that follows refreshes this page anew.
+                MonoSingleton<Han>.Inst.LoadPlane(currentPlaneId, coatId);
             }
         }
 
