@@ -168,7 +168,8 @@ namespace Game.Tests
         }
 
         // Requests: the commander's request list shows the waiting player; accepting it sends the
-        // answer, and the team and the list come back from the server's new team.
+        // answer, and the team and the list come back from the server's new team; the upgrade's
+        // confirm then raises the team's limit at its price.
         [Fact]
         public void AcceptedRequestJoinsTheTeam()
         {
@@ -182,6 +183,13 @@ namespace Game.Tests
             Until(() => requests.RequestListCount == 0);
             Assert.Equal("3/10", requests.TeamMemberValue);
             Assert.True(ProfileMgr.TeamProfile.InTeam(20103));
+
+            requests.OnTapClose();
+            Shown<Team_MyPage>("Team_MyPage").OnTapUpgrade();
+            var upgrade = Shown<ConfirmPage>("Team_UpgradePage");
+            Assert.Equal(LanguageManager.GetValue("UpgradeTeamScaleConfirm", 50, LanguageManager.GetValue("Diamond"), 20), upgrade.Message);
+            upgrade.OnTapRightBtn();
+            Until(() => Shown<Team_MyPage>("Team_MyPage").TeamMemberValue == "3/20");
         }
 
         // Leave: after the confirm, the server takes the player out and the team page gives way to
@@ -202,6 +210,7 @@ namespace Game.Tests
 
         // Rename: opened from the edit page, the rename page starts from the team's name, refuses
         // it unchanged, and with a card in store renames the team; both pages show the new name.
+        // With the card used, a rename offers the card at its diamond price and goes on with it.
         [Fact]
         public void RenameUsesTheCardAndRenamesTheTeam()
         {
@@ -222,6 +231,18 @@ namespace Game.Tests
             Assert.Equal(new[] { LanguageManager.GetValue("ChangeTeamNameSuc") }, tips);
             Assert.Equal(("Aces", "Aces"), (edit.TeamName, ((Team_MyPage)PageMgr.GetPage("Team_MyPage")).TeamName));
             Assert.False(ProfileMgr.RepositoryProfile.IsEnough("GMK_2", 1));
+
+            Tap(edit, "OnTapRename");
+            rename = Shown<Team_RenamePage>("Team_RenamePage");
+            rename.TeamName = "Eagles";
+            rename.OnTapConfirm();
+            var offer = Shown<ConfirmPage>("ConfirmPage");
+            Assert.Equal(LanguageManager.GetValue("NotEnoughTeamRenameCard", 50, "Eagles"), offer.Message);
+            offer.OnTapRightBtn();
+            tips.Clear();
+            Until(() => { tips.AddRange(Tips()); return tips.Count > 0; });
+            Assert.Equal(new[] { LanguageManager.GetValue("ChangeTeamNameSuc") }, tips);
+            Assert.Equal(50, UserProfile.Inst.Diamond);
         }
 
         // Avatar: the avatar page steps a part of the edit page's avatar (wrapping at the ends) and
