@@ -133,7 +133,9 @@ namespace Game.Tests
             Until(() => search.TeamList.Count == 1);
             search.SearchText = "Fal";
             search.OnTapSearch();
-            Until(() => search.SearchResultLabel == "");
+            // The recommended list is shown until the search's own answer replaces it.
+            var recommended = typeof(Team_SearchPage).GetField("_isRecommend", BindingFlags.Instance | BindingFlags.NonPublic);
+            Until(() => !(bool)recommended.GetValue(search));
             search.TeamList.GetItem(0).Click();
             var team = Shown<Team_TeamPage>("Team_TeamPage");
             Assert.Equal(("Falcons", "1/10", true), (team.TeamName, team.TeamMemberValue, team.JoinTeamVisible));
