@@ -95,6 +95,7 @@ namespace Game.Tests
         }
 
         // The gift code: an empty code is not sent; a code is exchanged once in the running period.
+        // The time rewards tab beside it lists the shipped period, open today, and collects it.
         [Fact]
         public void GiftCodeIsExchangedOncePerPeriod()
         {
@@ -113,6 +114,17 @@ namespace Game.Tests
                 RunUntil(() => UserProfile.Inst.Gold == 9000);
                 Assert.Equal(9000, UserProfile.Inst.Gold);
                 Assert.False(ProfileMgr.GiftCodeExchangeProfile.CanDoExchange(page.StandardModel.Code));
+
+                var periods = UiFlowTests.PagePrefab<ExceptCouponPage>("Task_SubExceptCouponPage");
+                PageMgr.PageLoader = name => periods.gameObject;
+                var tab = (ExceptCouponPage)PageMgr.ShowPopPage("Task_SubExceptCouponPage");
+                tab.RefreshPage(ActivityType.DailyPeriod);
+                Assert.Equal(RewardTaskState.CanReceive, tab.StandardModel.ItemList.GetItem(0).mRewardTaskState);
+                tab.StandardModel.ItemList.GetItem(0).Click();
+                RunUntil(() => UserProfile.Inst.Gold == 5800);
+                Assert.Equal(5800, UserProfile.Inst.Gold);
+                PageMgr.Hide("Task_SubExceptCouponPage");
+                Object.DestroyImmediate(periods.gameObject);
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
