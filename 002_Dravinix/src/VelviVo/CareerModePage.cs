@@ -98,7 +98,7 @@ namespace VelviVo
             }
             else if (count > count2)
             {
-                for (int j = count2; j < count; j++)
+                for (int j = count - 1; j >= count2; j--)
                 {
                     this.StandardModel.CareerTable.Remove(j);
                 }
