@@ -47,7 +47,7 @@ namespace VelviVo
             // open.
             if(lastVal != Dravinix.ProfileMgr.LocalSettings.InstructionSetting)
             {
-                var hudPage = PageMgr.GetPage("HUDPage") as HUDPage;
+                var hudPage = PageMgr.GetPage("HUDPage", null, false) as HUDPage;
                 if(hudPage != null)
                 {
                     hudPage.InitCommandList();
@@ -88,7 +88,7 @@ namespace VelviVo
             {
                 RecordInstruction(i, this.ItemGrid.GetItem(i).ItemIsOn);
             }
-            var hudPage = PageMgr.GetPage("HUDPage") as HUDPage;
+            var hudPage = PageMgr.GetPage("HUDPage", null, false) as HUDPage;
             // Rebuilt only if the HUD is showing; OnTapClose does the same without checking Shown.
             if(hudPage != null && hudPage.Shown)
             {
