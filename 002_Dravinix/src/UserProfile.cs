@@ -55,10 +55,12 @@ public class UserProfile : Singleton<UserProfile>
 
     public int VSPoint { get; set; }
     /// <summary>
-    /// Below zero while the player has no medal points in the current season.
+    /// Below zero while the player has no medal points in the current season. The season's points and
+    /// its rewards to receive, the player's and the team's, are the season profile's.
     /// </summary>
-    public int SeasonVSPoint { get; set; }
-    public int SeasonReward { get; set; }
+    public int SeasonVSPoint { get { return Dravinix.ProfileMgr.SeasonProfile.SeasonVSPoint; } set { Dravinix.ProfileMgr.SeasonProfile.LoadSeasonPoint(value); } }
+    public int SeasonReward { get { return Dravinix.ProfileMgr.SeasonProfile.SeasonReward; } set { Dravinix.ProfileMgr.SeasonProfile.LoadSeasonReward(value); } }
+    public int TeamSeasonReward { set { Dravinix.ProfileMgr.SeasonProfile.LoadTeamSeasonReward(value); } }
     public int PVP1Count { get; set; }
     public int PVP1WinCount { get; set; }
     public int PVP2Count { get; set; }

@@ -209,13 +209,23 @@ namespace Game.Tests
                 prefab.rect = new GameObject("Scroll", typeof(RectTransform), typeof(UnityEngine.UI.ScrollRect)).GetComponent<UnityEngine.UI.ScrollRect>();
                 prefab.rect.transform.SetParent(prefab.transform, false);
                 prefab.LoopItemWrapper = prefab.rect.gameObject.AddComponent<UIBinding.LoopItemWrapper>();
-                PageMgr.PageLoader = name => prefab.gameObject;
+                var reward = UiFlowTests.PagePrefab<PopPage_ShowReward>("PopPage_ShowReward");
+                PageMgr.PageLoader = name => name == "PopPage_ShowReward" ? reward.gameObject : prefab.gameObject;
                 var page = (TopPlayerPage)PageMgr.ShowPopPage("TopPlayerPage");
                 RunUntil(() => page.FirstName != null);
                 Assert.Equal(new[] { "Ace", "Pilot" }, new[] { page.ItemList.GetItem(0).Name, page.ItemList.GetItem(1).Name });
                 Assert.False(page.ItemList.GetItem(0).IsMy);
                 Assert.True(page.ItemList.GetItem(1).IsMy);
                 Assert.Equal("Falcon", page.FirstName);
+                // The login's season points and season reward; the reward is received through the server.
+                Assert.Equal(10, page.MedalNum);
+                Assert.True(page.HasReward);
+                page.ClickReward();
+                RunUntil(() => PageMgr.IsPageActice("PopPage_ShowReward"));
+                Assert.True(PageMgr.GetPage("PopPage_ShowReward", null, false).Shown);
+                Assert.Equal(150, UserProfile.Inst.Diamond);
+                Assert.False(ProfileMgr.SeasonProfile.HasSeasonReward());
+                Object.DestroyImmediate(reward.gameObject);
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
