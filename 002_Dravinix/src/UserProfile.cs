@@ -131,6 +131,23 @@ public class UserProfile : Singleton<UserProfile>
     /// </summary>
     public string FestivalLoginRwd { set { Dravinix.ProfileMgr.FestivalLoginRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
     public string GiftCodeExchange { set { Dravinix.ProfileMgr.GiftCodeExchangeProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    /// <summary>
+    /// The other activities, each under the key that OAProfile reads it by (loading OAProfile would
+    /// reset the sections above): the time rewards (when, "tm", and the periods received, "rcv"),
+    /// the shares, the festival exchange, and the fight, consume and recharge tasks (period "id",
+    /// "tm", tasks received "rcv", amounts done "amt").
+    /// </summary>
+    public string DailyPeriod { set { Dravinix.ProfileMgr.DailyPeriodRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string DailyShare { set { Dravinix.ProfileMgr.DailyShareProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string FestivalShare { set { Dravinix.ProfileMgr.FestivalShareProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string FesExc { set { Dravinix.ProfileMgr.FestivalExchangeProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string DailyFFRwd { set { Dravinix.ProfileMgr.DailyFestivalFightRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string SumFFRwd { set { Dravinix.ProfileMgr.SumFestivalFightRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string BigFightRwd { set { Dravinix.ProfileMgr.BigFightRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string DailyConsume { set { Dravinix.ProfileMgr.DailyConsumeRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string SumConsume { set { Dravinix.ProfileMgr.SumConsumeRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string DailyRecharge { set { Dravinix.ProfileMgr.DailyRechargeRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
+    public string SumRecharge { set { Dravinix.ProfileMgr.SumRechargeRwdProfile.LoadProfile(MiniJSON.Json.Deserialize(value) as Dictionary<string, object>); } }
 
     /// <summary>
     /// The bulletins the player has read (their reward got).

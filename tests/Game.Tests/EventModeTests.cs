@@ -53,7 +53,7 @@ namespace Game.Tests
 
         // The game's clock at a time of the shipped week (levelRaceDateLimit): the game takes its
         // time from each server answer, so each answer carries that time while play runs.
-        static void At(System.DateTime utc, System.Action play)
+        internal static void At(System.DateTime utc, System.Action play)
         {
             double ms = (utc - TimeManager.UNIX_START).TotalMilliseconds;
             System.Action<JsonRPCParam, JsonRPCResult> clock = (call, answer) => answer["ServerTime"] = ms;

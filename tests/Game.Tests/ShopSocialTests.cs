@@ -95,7 +95,8 @@ namespace Game.Tests
         }
 
         // The gift code: an empty code is not sent; a code is exchanged once in the running period.
-        // The time rewards tab beside it lists the shipped period, open today, and collects it.
+        // The time rewards tab beside it lists the shipped period, open today, and collects it; the
+        // answer's record then shows it received.
         [Fact]
         public void GiftCodeIsExchangedOncePerPeriod()
         {
@@ -120,9 +121,16 @@ namespace Game.Tests
                 var tab = (ExceptCouponPage)PageMgr.ShowPopPage("Task_SubExceptCouponPage");
                 tab.RefreshPage(ActivityType.DailyPeriod);
                 Assert.Equal(RewardTaskState.CanReceive, tab.StandardModel.ItemList.GetItem(0).mRewardTaskState);
-                tab.StandardModel.ItemList.GetItem(0).Click();
-                RunUntil(() => UserProfile.Inst.Gold == 5800);
-                Assert.Equal(5800, UserProfile.Inst.Gold);
+                // On the day that the answer's record names, which then shows the period received.
+                EventModeTests.At(new System.DateTime(2024, 1, 1, 12, 0, 0, System.DateTimeKind.Utc), () =>
+                {
+                    tab.StandardModel.ItemList.GetItem(0).Click();
+                    RunUntil(() => UserProfile.Inst.Gold == 5800);
+                    Assert.Equal(5800, UserProfile.Inst.Gold);
+                    RunUntil(() => ProfileMgr.DailyPeriodRwdProfile.GetPeriodState(1) == DailyPeriodRwdState.Received);
+                    tab.RefreshPage(ActivityType.DailyPeriod);
+                    Assert.Equal(RewardTaskState.Received, tab.StandardModel.ItemList.GetItem(0).mRewardTaskState);
+                });
                 PageMgr.Hide("Task_SubExceptCouponPage");
                 Object.DestroyImmediate(periods.gameObject);
                 Object.DestroyImmediate(prefab.gameObject);
