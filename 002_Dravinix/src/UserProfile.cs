@@ -18,7 +18,10 @@ public class UserProfile : Singleton<UserProfile>
 
     public int id { get; set; }
     public string UserAlias { get; set; }
-    public string UserAvatar { get; set; }
+    /// <summary>
+    /// The avatar and its frame (ProfileMgr.OwnAvatar reads them from it).
+    /// </summary>
+    public string UserAvatar { get { return Dravinix.ProfileMgr.OwnAvatar.UserAvatar; } set { Dravinix.ProfileMgr.OwnAvatar.LoadAvatar(value); } }
     public string PlayerTag { get; set; }
     public string SocialUserId { get; set; }
     public int Linked { get; set; }
@@ -85,6 +88,21 @@ public class UserProfile : Singleton<UserProfile>
     public string Coat { set { Dravinix.ProfileMgr.CoatProfile.LoadProfile(value); } }
     public string Technology { set { Dravinix.ProfileMgr.TechnologyProfile.LoadProfile(value); } }
     public string Repository { set { Dravinix.ProfileMgr.RepositoryProfile.LoadProfile(value); } }
+
+    /// <summary>
+    /// The modes' and the player's other records, each handed to its profile: the naval missions passed, the level
+    /// races' levels, the lucky chests' draws, the purchase records, the premiums, the team's (join times, fleet plane),
+    /// the world chat's free messages used and the game's counters (which the achievements read).
+    /// </summary>
+    public string NavalBattle { set { Dravinix.ProfileMgr.NavalBattleProfile.LoadProfile(value); } }
+    public string LevelRace { set { Dravinix.ProfileMgr.LevelRaceProfile.LoadProfile(value); } }
+    public string LevelRaceX2 { set { Dravinix.ProfileMgr.LevelRaceX2Profile.LoadProfile(value); } }
+    public string LuckyChest { set { Dravinix.ProfileMgr.LuckyChestProfile.LoadProfile(value); } }
+    public string IAPRecord { set { Dravinix.ProfileMgr.IAPRecordProfile.LoadProfile(value); } }
+    public string Premium { set { Dravinix.ProfileMgr.PremiumProfile.LoadProfile(value); } }
+    public string TeamEtc { set { Dravinix.ProfileMgr.TeamEtcProfile.LoadProfile(value); } }
+    public string ChatEtc { set { Dravinix.ProfileMgr.ChatEtcProfile.LoadProfile(value); } }
+    public string GameEtc { set { Dravinix.ProfileMgr.GameEtcProfile.LoadProfile(value); } }
 
     /// <summary>
     /// The finished tutorial stages, as JSON of stage name to 1.

@@ -60,7 +60,7 @@ namespace Game.Tests
         // the prepare page starts the battle, the ground missiles fired from the HUD once the
         // warship's cannon battery is locked bring it down, which clears the mission's one stage:
         // the mission is won, its result goes to the server, the game-over page says so and back
-        // leads to the missions in Level2.
+        // leads to the missions in Level2, where the mission reads completed (issue 29).
         [Fact]
         public void NavalBattleMissionIsWonByBringingItsWarshipDown()
         {
@@ -71,6 +71,7 @@ namespace Game.Tests
                 Page<MainPage>(runUntil, "MainPage").OnTapSingle();
                 Page<SinglePersonModeSelectionPage>(runUntil, "SinglePersonModeSelectionPage").StandardModel.MissionClick();
                 var missions = Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage").StandardModel.MissionItem;
+                Assert.EndsWith("0/1", missions.GetItem(0).CompleteNum);
                 missions.GetItem(0).Click();
                 var select = Page<SelectPlanePage>(runUntil, "SelectPlanePage");
                 for (int i = 0; i < 3; i++)
@@ -105,7 +106,8 @@ namespace Game.Tests
                 Assert.Contains("\"taskMask\":1", (string)sent.call.Values[0]);
                 Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
                 over.OnTapBtn1();
-                Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage");
+                // The result's answer carries the naval record, which counts the mission completed.
+                Assert.EndsWith("1/1", Page<LABS_NAVAL_BATTLEPage>(runUntil, "LABS_NAVAL_BATTLEPage").StandardModel.MissionItem.GetItem(0).CompleteNum);
             });
         }
     }
