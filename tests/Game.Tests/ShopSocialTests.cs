@@ -209,14 +209,24 @@ namespace Game.Tests
                 prefab.rect = new GameObject("Scroll", typeof(RectTransform), typeof(UnityEngine.UI.ScrollRect)).GetComponent<UnityEngine.UI.ScrollRect>();
                 prefab.rect.transform.SetParent(prefab.transform, false);
                 prefab.LoopItemWrapper = prefab.rect.gameObject.AddComponent<UIBinding.LoopItemWrapper>();
-                PageMgr.PageLoader = name => prefab.gameObject;
+                var infoPrefab = UiFlowTests.PagePrefab<TopPlayerInfoPage>("PopPage_TopPlayerInfo");
+                PageMgr.PageLoader = name => name == "PopPage_TopPlayerInfo" ? infoPrefab.gameObject : prefab.gameObject;
                 var page = (TopPlayerPage)PageMgr.ShowPopPage("TopPlayerPage");
                 RunUntil(() => page.FirstName != null);
                 Assert.Equal(new[] { "Ace", "Pilot" }, new[] { page.ItemList.GetItem(0).Name, page.ItemList.GetItem(1).Name });
                 Assert.False(page.ItemList.GetItem(0).IsMy);
                 Assert.True(page.ItemList.GetItem(1).IsMy);
                 Assert.Equal("Falcon", page.FirstName);
+                // Its season info: the rewards by rank (four tiers on the left, the rest on the right) and
+                // the medals' reset table, whose top range is open.
+                page.DetailInfo();
+                var info = (TopPlayerInfoPage)PageMgr.GetPage("PopPage_TopPlayerInfo", null, false);
+                Assert.Equal(new[] { 4, 1, 3 }, new[] { info.LeftGrid.Count, info.RightGrid.Count, info.CenterGrid.Count });
+                Assert.Equal(80, info.RightGrid.GetItem(0).DiamondNum);
+                MedalChangeItem top = info.CenterGrid.GetItem(2);
+                Assert.Equal(("2000≤", "", 1500), (top.CurrentMinNum, top.CurrentMaxNum, top.ResetTo));
                 Object.DestroyImmediate(prefab.gameObject);
+                Object.DestroyImmediate(infoPrefab.gameObject);
             });
         }
     
