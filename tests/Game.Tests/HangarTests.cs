@@ -283,6 +283,22 @@ namespace Game.Tests
                     Page<ConfirmPage>("ConfirmPage").OnTapRightBtn();
                     Until(() => UserProfile.Inst.CoinF == 50 && !PageMgr.IsPageActice("BlockPage"));
                     Assert.False(give.Shown);
+                    // The coin page lists the friendship coin packs; its sale tab sells two coins at the
+                    // shipped rate (SaleCoinF) with its tip; with no coins its OK sends nothing and tells nothing.
+                    Page<HypermarketPage>("HypermarketPage").StandardModel.OnTapGiveBtn(3);
+                    var coins = Page<Give_CoinPage>("Give_CoinPage");
+                    Assert.Equal(100, coins.CoinList.GetItem(0).Amount);
+                    coins.OnTapSale();
+                    coins.OnTapAdd();
+                    Assert.Equal(new[] { 50, 4 }, new[] { coins.CurrentNum, coins.GotDiamond });
+                    coins.OnTapOk();
+                    Until(() => UserProfile.Inst.Diamond == 104 && UserProfile.Inst.CoinF == 48 && !PageMgr.IsPageActice("BlockPage"));
+                    Func<int> tips = () => Object.FindObjectsOfType<UnityEngine.UI.Text>().Count(t => t.name == "Tips_Recycle");
+                    int sold = tips();
+                    UserProfile.Inst.CoinF = 0;
+                    coins.OnTapSale();
+                    coins.OnTapOk();
+                    Assert.Equal(sold, tips());
                 });
             }
             finally
