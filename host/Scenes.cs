@@ -32,6 +32,8 @@ namespace Host
         {
             var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
             var cam = new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
+            // It draws the UI layer (the coat page's share shot finds it by that mask).
+            cam.cullingMask = 1 << LayerMask.NameToLayer("UI");
             var ui = new GameObject("UIParent", typeof(RectTransform));
             var block = new GameObject("BlockParent", typeof(RectTransform));
             ui.transform.SetParent(canvas.transform, false);

@@ -35,7 +35,8 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 all.InsertRange(0, Array.FindAll(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
                     f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)))));
-            if (type.Assembly == typeof(Object).Assembly && type.IsValueType) all.AddRange(type.GetFields(BindingFlags.Instance | BindingFlags.Public));
+            if (type.Assembly == typeof(Object).Assembly && type.IsValueType)
+                all.AddRange(Array.FindAll(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), f => f.IsPublic || f.IsDefined(typeof(SerializeField))));
             return all;
         }
 
