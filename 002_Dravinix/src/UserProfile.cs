@@ -25,7 +25,20 @@ public class UserProfile : Singleton<UserProfile>
     public int Zone { get; set; }
     public int CreateAtTimestamp { get; set; }
 
-    public int Level { get; set; }
+    int _level;
+    /// <summary>
+    /// A level that an answer raises is put for the level-up page (the login's first level is none).
+    /// </summary>
+    public int Level
+    {
+        get { return _level; }
+        set
+        {
+            if (_level != 0 && value > _level)
+                Dravinix.GameWatchdog.PutEvent_PlayerUpgrade(value);
+            _level = value;
+        }
+    }
     public int Exp { get; set; }
 
     public int Gold { get; set; }

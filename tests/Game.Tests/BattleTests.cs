@@ -452,11 +452,12 @@ namespace Game.Tests
         // Issue 16: a career mission from its battle scene on, as the game plays it: the mission's
         // offline room brings up Level3 and Level4, the player's missiles fired from the HUD bring
         // the boss down (the hit applied on this machine), the mission ends as won and its result
-        // goes to the game server, whose answer the game takes.
+        // goes to the game server, whose answer the game takes: it reaches an achievement and raises the
+        // level, which unlocks a plane, so the achievement, the new plane and the level-up pages show.
         [Fact]
         public void CareerMissionFromLevel4SendsItsResult()
         {
-            FromTheLogin("player.json", (answers, runUntil) =>
+            FromTheLogin("levelup.json", (answers, runUntil) =>
             {
                 BattleContext.MissionIndex = 1;
                 Photon.PhotonHelper.OfflineMode(GameMode.BOSS, TerrainName.HD, new Dictionary<byte, object> { [153] = 1 });
@@ -482,6 +483,15 @@ namespace Game.Tests
                 // The mission's one subtask (its victory) is met: a star, and the page says so.
                 Assert.Equal(1, BattleStatusMgr.BattleResult.TryGetInt("newStar"));
                 Assert.Equal(LanguageManager.GetValue("Result_CareerComplete"), ((VelviVo.GameOver_Career)PageMgr.GetPage("GameOver_Career")).Title);
+                Assert.Equal(LanguageManager.GetValue("AchievementName_Exp"), ((PopPage_Achieve)PageMgr.GetPage("PopPage_Achieve", null, false)).Achi);
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PopPage_PlaneUnlock")));
+                var unlock = (VelviVo.PopPage_PlaneUnlock)PageMgr.GetPage("PopPage_PlaneUnlock");
+                Assert.Equal(103.GetPlaneName(), unlock.PlaneName);
+                unlock.OnTapClose();
+                Assert.True(runUntil(() => PageMgr.IsPageActice("LevelUpPage")));
+                Assert.Equal(2, ((VelviVo.LevelUpPage)PageMgr.GetPage("LevelUpPage")).Level);
+                ((VelviVo.LevelUpPage)PageMgr.GetPage("LevelUpPage")).OnTapQuit();
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
             });
         }
 

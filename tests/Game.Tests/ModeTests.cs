@@ -19,9 +19,9 @@ namespace Game.Tests
         }
 
         // Issue 15: survival from the single modes' page: its waves come one after another; the
-        // first brought down by the HUD's missiles counts as cleared, the pause page's surrender
-        // ends the battle, the game-over page shows the waves and the result goes to the server;
-        // back leads to the single modes in Level2.
+        // first brought down by the HUD's missiles counts as cleared (the HUD's data page counts its
+        // kills), the pause page's surrender ends the battle, the game-over page shows the waves and
+        // the result goes to the server; back leads to the single modes in Level2.
         [Fact]
         public void SurvivalCountsItsClearedWavesAndEndsOnSurrender()
         {
@@ -40,6 +40,11 @@ namespace Game.Tests
                         hud.ClickMissile();
                     return status.wave == 1;
                 }));
+                // The HUD's data page shows the battle's kills in the survival layout.
+                hud.ShowData();
+                var data = Page<PopPage_GameData>(runUntil, "PopPage_GameData");
+                Assert.Equal(status.GetKillNpcCount(), data.GetComponentInChildren<SurviveDataContext>().Kill);
+                data.OnTapClose();
                 hud.OnTapPause();
                 Page<PopPage_Pause>(runUntil, "PopPage_Pause").OnTapSurrender();
                 var over = Page<GameOver_Survive>(runUntil, "GameOver_Survive");

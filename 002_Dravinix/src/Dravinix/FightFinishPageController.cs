@@ -110,8 +110,8 @@ namespace Dravinix
 			// Fires 1 s of real time after the 2 s banner delay.
 			RealTimeInvoker.InvokeDelay(this.SetOverPageReady, 1f);
 
-			// Stays true from here until the unlock pages, the level-up page and the result
-			// posting have all finished.
+			// Stays true from here until the result posting, the unlock pages and the level-up
+			// page have all finished.
 			IsWaitingPageFinish = true;
 
 			GameMode gameMode = BattleContext.GameMode;
@@ -162,6 +162,16 @@ namespace Dravinix
 				break;
 
 			}
+			// The result goes to the server (offline) or the settled profile is asked for (online) once the result
+			// shows: the answer's new planes and level are in before they are checked below.
+			if (BattleContext.IsOnlineMode)
+			{
+				GameWatchdog.SeekEvent_RequestUpdateUserProfile();
+			}
+			else
+			{
+				MonoSingleton<BattleManager>.Inst.PostGameResult();
+			}
 
 			// After a fixed 0.2 s, wait for the result page animation, then pad so that at least
 			// 0.5 s has passed since delayStart. For example, a 0.3 s animation gets 0.2 s of
@@ -185,15 +195,6 @@ namespace Dravinix
 			yield return StartCoroutine(CheckNewPlane());
 			yield return StartCoroutine(CheckLevelUpPage());
 
-			if (BattleContext.IsOnlineMode)
-			{
-				GameWatchdog.SeekEvent_RequestUpdateUserProfile();
-			}
-			else
-			{
-				MonoSingleton<BattleManager>.Inst.PostGameResult();
-			}
-
 			IsWaitingPageFinish = false;
 		}
 
@@ -213,11 +214,10 @@ namespace Dravinix
 		private IEnumerator CheckNewPlane()
 		{
 			yield return null;
-			// hasPlaneUnlock is never cleared here. StatisticsNewPlane is called every frame until
-			// the flag is cleared elsewhere.
+			// StatisticsNewPlane shows the first new plane; hasPlaneUnlock is cleared once the last one is closed.
+			VelviVo.PopPage_PlaneUnlock.StatisticsNewPlane();
 			while (hasPlaneUnlock)
 			{
-				VelviVo.PopPage_PlaneUnlock.StatisticsNewPlane();
 				yield return null;
 			}
 		}
