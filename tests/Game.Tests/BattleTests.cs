@@ -475,7 +475,9 @@ namespace Game.Tests
                 }
                 Assert.Equal(Dravinix.GameResult.Win, status.gameResult);
                 Assert.Equal(new[] { 11301 }, status.npcPlaneList);
-                Assert.True(runUntil(() => answers.Any(a => a.call.Method == "HandleGameResult")));
+                // The result is posted as its page shows, and its answer comes in real time: frames at a player's
+                // pace leave it the time that it has before the new plane and the level are checked.
+                for (int i = 0; i < 1000 && !answers.Any(a => a.call.Method == "HandleGameResult"); i++) { EngineLoop.RunFrame(); System.Threading.Thread.Sleep(10); }
                 var sent = answers.First(a => a.call.Method == "HandleGameResult");
                 Assert.True(sent.answer.Success);
                 Assert.Contains("\"#win\":1", (string)sent.call.Values[0]);
