@@ -68,6 +68,8 @@ namespace Host
             Canvas();
             // The SDKs start (analytics among them) once Level0 has loaded the bundles with their settings.
             new GameObject("SDKInit", typeof(SDKInit));
+            // The label that TextInterceptionMgr measures texts on (its font 0), which Level1 keeps over the scene loads.
+            new GameObject("TextInterception", typeof(RectTransform), typeof(UnityEngine.UI.Text));
             Start<global::Level1>("Level1", l =>
             {
                 l.LoadingPagePrefab = Prefab("LoginPage");

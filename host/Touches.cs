@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UIBinding;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -166,6 +167,7 @@ namespace Host
                 if (m == null) continue;
                 ParameterInfo[] ps = m.GetParameters();
                 object[] values = args.Select((a, i) => Value(a, ps[i].ParameterType)).ToArray();
+                Select(page, script);
                 try { m.Invoke(script, values); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
                 return;
@@ -173,11 +175,23 @@ namespace Host
             // Else the command that a button binds there.
             if (args.Length == 0 && dot > 0 && UIBindingHelper.Resolve(Follow(page, path.Substring(0, dot)), method) is Action command)
             {
+                Select(page, command.Target);
                 try { command(); }
                 catch (Exception e) { Debug.LogException(e); }
                 return;
             }
             throw new ArgumentException(page.name + " has no handler " + path + " with " + args.Length + " arguments");
+        }
+
+        // As a touch does, makes what it presses the selected object of the scene's event system (made where the
+        // scene has none): a script's own object, or the object that a list made for the item.
+        static void Select(AbstractPage page, object target)
+        {
+            GameObject pressed = target is Component c ? c.gameObject
+                : page.GetComponentsInChildren<MonoBehaviourContext>().FirstOrDefault(x => UIBindingHelper.Resolve(x, "Source") == target)?.gameObject;
+            EventSystem system = EventSystem.current;
+            if (system == null) system = new GameObject("EventSystem").AddComponent<EventSystem>();
+            system.SetSelectedGameObject(pressed);
         }
 
         // What a path of member names names from the page, as a binding's path does; "Name[i]" or a

@@ -67,6 +67,28 @@ namespace Game.Tests
                 Assert.Equal(80, UserProfile.Inst.Diamond);
                 RunUntil(() => ProfileMgr.RepositoryProfile.GetAmount("GMK_1") == 2);
                 Assert.Equal(2, ProfileMgr.RepositoryProfile.GetAmount("GMK_1"));
+
+                // The lucky chest's free draw: its answer holds a plane, shown (a tap) before the reward list.
+                var planeAnim = UiFlowTests.PagePrefab<PopPage_LuckyPlaneAnim>("PopPage_LuckyPlaneAnim");
+                planeAnim.particls = new[] { new GameObject("Particle_B", typeof(ParticleSystem)).GetComponent<ParticleSystem>() };
+                planeAnim.particls[0].transform.SetParent(planeAnim.transform, false);
+                var reward = UiFlowTests.PagePrefab<PopPage_ShowReward>("PopPage_ShowReward");
+                reward.scroll = new GameObject("Scroll", typeof(RectTransform)).AddComponent<UnityEngine.UI.ScrollRect>();
+                reward.scroll.transform.SetParent(reward.transform, false);
+                reward.scroll.content = (RectTransform)new GameObject("Content", typeof(RectTransform)) { transform = { parent = reward.scroll.transform } }.transform;
+                PageMgr.PageLoader = name => name == "PopPage_LuckyPlaneAnim" ? planeAnim.gameObject : name == "PopPage_ShowReward" ? reward.gameObject : null;
+                Assert.True(ProfileMgr.LuckyChestProfile.IsFreeNow(1, out _));
+                ProfileMgr.LuckyChestProfile.PurchaseLuckyChest(1);
+                RunUntil(() => PageMgr.IsPageActice("PopPage_LuckyPlaneAnim"));
+                var anim = (PopPage_LuckyPlaneAnim)PageMgr.GetPage("PopPage_LuckyPlaneAnim", null, false);
+                anim.OnTapClose();
+                Assert.Equal(Dravinix.LocalizeUtils.GetPlaneName(102), anim.PlaneName);
+                Assert.False(PageMgr.IsPageActice("PopPage_ShowReward"));
+                RunUntil(() => { anim.OnTapClose(); return PageMgr.IsPageActice("PopPage_ShowReward"); });
+                Assert.False(anim.Shown);
+                Assert.Equal(2, ((PopPage_ShowReward)PageMgr.GetPage("PopPage_ShowReward", null, false)).RewardList.Count);
+                Object.DestroyImmediate(planeAnim.gameObject);
+                Object.DestroyImmediate(reward.gameObject);
                 Object.DestroyImmediate(prefab.gameObject);
             });
         }
@@ -90,7 +112,29 @@ namespace Game.Tests
                 Assert.True(PageMgr.GetPage("PopPage_ShowReward", null, false).Shown);
                 Assert.Equal(1, ProfileMgr.DailySignRwdProfile.GetCurrentDayIdx(out canReceive));
                 Assert.False(canReceive);
-                Object.DestroyImmediate(reward.gameObject);
+
+                // The task page's diamonds icon, tapped as the host taps it (its object becomes the selected
+                // one), opens their bubble; the label that Level1's scene holds measures its text.
+                var label = new GameObject("TextInterception", typeof(RectTransform), typeof(UnityEngine.UI.Text));
+                TextInterceptionMgr.Init();
+                var task = UiFlowTests.PagePrefab<TaskPage>("TaskPage");
+                var icons = new GameObject("Res", typeof(RectTransform)).AddComponent<UIBinding.UGUIItemCollectionBinding>();
+                icons.transform.SetParent(task.transform, false);
+                icons.Path = "ResList";
+                icons.PrefabPath = "ResItem";
+                var icon = new GameObject("ResItem", typeof(RectTransform));
+                UIBinding.UGUIItemCollectionBinding.PrefabLoader = path => icon;
+                var bubble = UiFlowTests.PagePrefab<GeneralBubble>("GeneralBubble");
+                PageMgr.PageLoader = name => name == "TaskPage" ? task.gameObject : name == "GeneralBubble" ? bubble.gameObject : null;
+                PageMgr.ShowBasePage("TaskPage");
+                new Host.Touches().Run("tap TaskPage.ResList[0].CallBubble");
+                RunUntil(() => PageMgr.IsPageActice("GeneralBubble"));
+                var shown = (GeneralBubble)PageMgr.GetPage("GeneralBubble", null, false);
+                Assert.Equal(LanguageManager.GetValue("TapTipDiamondTitle"), shown.Title);
+                Assert.Equal(LanguageManager.GetValue("TapTipDiamond"), shown.Msg);
+                UIBinding.UGUIItemCollectionBinding.PrefabLoader = null;
+                Object.DestroyImmediate(UnityEngine.EventSystems.EventSystem.current.gameObject);
+                foreach (var o in new[] { label, task.gameObject, icon, bubble.gameObject, reward.gameObject }) Object.DestroyImmediate(o);
             });
         }
 

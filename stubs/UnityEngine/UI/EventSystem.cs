@@ -11,6 +11,11 @@ namespace UnityEngine.EventSystems
 
 		public GameObject currentSelectedGameObject { get; private set; }
 
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			currentSelectedGameObject = selected;
+		}
+
 		protected override void OnEnable()
 		{
 			base.OnEnable();
