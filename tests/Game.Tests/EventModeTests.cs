@@ -80,6 +80,7 @@ namespace Game.Tests
                 var page = (VelviVo.GameOver_LevelRace)PageMgr.GetPage("GameOver_LevelRace");
                 Assert.Equal(new[] { "+5", "+100" }, Enumerable.Range(0, page.RewardList.Count).Select(i => page.RewardList.GetItem(i).RewardAmount));
                 Assert.Equal(1, ProfileMgr.LevelRaceProfile.GetCurLevel(LevelRaceType.B));
+                Assert.True(runUntil(() => !MonoSingletonAC<Dravinix.FightFinishPageController>.Inst.IsWaitingPageFinish));
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => PageMgr.IsPageActice("LEVEL_RACEPage")));
             }));
