@@ -113,6 +113,12 @@ namespace Game.Tests
                 var player = BattleContext.FindCurrentPlayerUnit();
                 Assert.Same(player.gameObject.GetComponentInParent<UnitHierarchyKeeper>().UnitManager, player);
                 Assert.Equal(102, MonoSingleton<BattlefieldMgr>.Inst.Player.ActorProperties[PlayerPropertiesKey.Planes] is int[] planes ? planes[0] : 0);
+                // The HUD's data page: the room's players in their camps' rows (the player's own on the left) and the score.
+                ((HUDPage)PageMgr.GetPage("HUDPage")).ShowData();
+                var data = PageMgr.GetPage("PopPage_GameData").GetComponentInChildren<PVPDataContext>();
+                Assert.True(runUntil(() => data.Score != null));
+                Assert.Equal(("Pilot", 0, "0 : 0"), (data.LeftDataList.GetItem(0).Alias, data.RightDataList.Count, data.Score));
+                ((PopPage_GameData)PageMgr.GetPage("PopPage_GameData")).OnTapClose();
 
                 Assert.True(runUntil(() => PageMgr.IsPageActice("GameOver_PvP")));
                 Assert.True(BattleManager.Inst.IsFinished);

@@ -237,6 +237,8 @@ namespace Photon
 
         public void OnJoinedBattlefield()
         {
+            // The camp of the player's own agent, which the scoreboards put on the left.
+            this.MyCamp = MonoSingleton<BattlefieldMgr>.Inst.Player.Camp;
             // Skips the unload if the loading scene is already gone.
             if (this.LoadingSceneUnloaded)
                 return;
