@@ -237,6 +237,8 @@ namespace Photon
 
         public void OnJoinedBattlefield()
         {
+            // The local player's camp, as the room gave it with the player's plane.
+            this.MyCamp = MonoSingleton<BattlefieldMgr>.Inst.Player.Camp;
             // Skips the unload if the loading scene is already gone.
             if (this.LoadingSceneUnloaded)
                 return;
