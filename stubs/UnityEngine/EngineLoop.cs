@@ -2,8 +2,9 @@
 //   EngineLoop.RegisterScene(string name, Action build)  - a scene by name (build index = order of registration);
 //                                                          build() creates its objects; SceneManager.LoadScene(name) runs it.
 //   EngineLoop.FrameStep                                 - seconds one frame advances Time by (default 1/30).
-//   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, finished web requests,
-//                                                          Start, FixedUpdate, trigger contacts, Update, Invoke, coroutines, LateUpdate,
+//   EngineLoop.RunFrame() / RunFrames(int n)             - one frame: pending scene loads, finished web requests, work posted to
+//                                                          the main thread's context, Start, FixedUpdate, trigger contacts, Update,
+//                                                          Invoke, coroutines, LateUpdate,
 //                                                          end of frame, Destroy.
 //   EngineLoop.QuitRequested                             - set once Application.Quit() was called.
 //   EngineLoop.Acceleration / EngineLoop.Touches         - the device's tilt and the fingers on its screen, as the host gives
@@ -22,6 +23,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour mb, string method, float due, float rate)> s_Invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float due)> s_Destroys = new List<(Object, float)>();
         static readonly List<Func<bool>> s_Polls = new List<Func<bool>>();
+        static readonly UnitySynchronizationContext s_Context = new UnitySynchronizationContext();
         static bool s_InFrame, s_Initialized;
         static float s_FixedAcc;
         internal static float s_LevelLoadTime;
@@ -45,11 +47,13 @@ namespace UnityEngine
         public static void RunFrame()
         {
             s_InFrame = true;
+            s_Context.Install();
             try
             {
                 if (!s_Initialized) RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
                 SceneManager.ProcessPending();
                 foreach (Func<bool> p in s_Polls.ToArray()) if (p()) s_Polls.Remove(p);
+                s_Context.Execute();
                 if (!s_Initialized) { s_Initialized = true; RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad); }
                 float step = FrameStep, dt = step * Time.timeScale, fdt = Time.fixedDeltaTime;
                 Time.unscaledDeltaTime = step;

@@ -1,0 +1,51 @@
+// Stand-in for Unity's UnityEngine.UnitySynchronizationContext: the main thread's context, so that work posted to it
+// (TaskScheduler.FromCurrentSynchronizationContext, await) runs on the thread that runs the frames, once a frame.
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace UnityEngine
+{
+    internal sealed class UnitySynchronizationContext : SynchronizationContext
+    {
+        readonly ConcurrentQueue<(SendOrPostCallback work, object state)> m_Queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
+        Thread m_MainThread;
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            m_Queue.Enqueue((d, state));
+        }
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (Thread.CurrentThread == m_MainThread) { d(state); return; }
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                done.Wait();
+            }
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        // Makes the calling thread, the one that runs the frames, the main thread; a context that the thread has
+        // (a test runner's) stays.
+        internal void Install()
+        {
+            m_MainThread = Thread.CurrentThread;
+            if (Current == null) SetSynchronizationContext(this);
+        }
+
+        // Runs what was posted before this call; what that posts waits for the next frame.
+        internal void Execute()
+        {
+            for (int n = m_Queue.Count; n > 0 && m_Queue.TryDequeue(out var item); n--)
+            {
+                try { item.work(item.state); }
+                catch (System.Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
+}
