@@ -28,6 +28,8 @@ namespace UIBinding
 				// Clamped to 0..1 so the anchors stay inside the parent, e.g. 1.4 becomes 1.
 				_value = Mathf.Clamp01 (value);
 				if (RectTransform != null) {
+					_anchorMax = RectTransform.anchorMax;
+					_anchorMin = RectTransform.anchorMin;
 					if (Direction == ProgressBarDirection.LeftToRight) {
 						_anchorMax.x = _value;
 						_anchorMax.y = RectTransform.anchorMax.y;
