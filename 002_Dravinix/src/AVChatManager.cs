@@ -216,9 +216,9 @@ public class AVChatManager : MonoSingleton<AVChatManager>
 		// Updates with an equal or older updateTime are ignored.
 		if (updateTime > this.updateTime)
 		{
-			this.updateTime = updateTime;
 			// Throws if forbiddenTime is not a number.
-			this.forbiddenTime = double.Parse(forbiddenTime);
+			this.forbiddenTime = double.Parse(forbiddenTime, System.Globalization.CultureInfo.InvariantCulture);
+			this.updateTime = updateTime;
 		}
 	}
 
