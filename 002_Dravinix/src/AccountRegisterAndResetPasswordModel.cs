@@ -204,7 +204,6 @@ public class AccountRegisterAndResetPasswordModel : Context {
                 );
                 return;
             }
-            View.Hide();
             MonoSingleton<PageController>.inst.ShowPopPage("MaskPage" , UIDataUtils.Hash("depth" , 1000 , "block" , true ) );
             if ( pageType == 1 ) {
                 UserManager.inst.QuikSignUp( PhoneNumber , SMSCode , QuikSignUpCompleted );
@@ -268,6 +267,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
     /// </summary>
     private void QuikSignUpCompleted( bool success , string msg) {
         if ( success ) {
+            View.Hide();
             UserManager.inst.UpdatePassword( UserManager.inst.user.password , Password , UpdatePasswordCompleted );
         } else {
             MonoSingleton<PageController>.inst.HidePage("MaskPage" , null );
@@ -323,6 +323,7 @@ public class AccountRegisterAndResetPasswordModel : Context {
     private void ResetPasswordCompleted(bool success , string msg) {
         MonoSingleton<PageController>.inst.HidePage("MaskPage" , null );
         if ( success ) {
+            View.Hide();
             ConfirmDialogPage.Show("Info" , "ResetPasswordSuccess" , "Ok" ,
                 delegate {
                     MonoSingleton<PageController>.inst.ShowPopPage("AccountLoginPage" , iTween.Hash( "type" , fromPageType , "block" , LevelManager.IsInLevel1() ) );
