@@ -225,6 +225,7 @@ public partial class AeroController : MonoBehaviour
 		aeroRotateResetUsedTime = 0f;
 		aeroRotateResetNeedTime = needtime;
 		initAeroRot = modelAeroTrans.localEulerAngles;
+		initAeroRoted = Vector3.zero;
 		isNeedResetAeroRotate = true;
 	}
 
