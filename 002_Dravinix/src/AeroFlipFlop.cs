@@ -196,6 +196,11 @@ public class AeroFlipFlop : BaseAero
     public override void ResetEnd(bool normalEnd)
     {
         this.ClearAllUsedViriable();
+        if (this.cameraDivorced)
+        {
+            this.cameraParentTrans.parent = this.planeTrans;
+            this.cameraDivorced = false;
+        }
         aeroController.OnStopResetCameraAero();
         if (normalEnd)
             this.cameraAeroTrans.localPosition = Vector3.zero;
