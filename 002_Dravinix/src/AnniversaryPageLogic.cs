@@ -46,8 +46,9 @@ public class AnniversaryPageLogic : BasePage
     {
         anniversaryModel.Title = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("AnniversaryTitle");
         anniversaryModel.Tip = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("AnniversaryTip");
-        // Rows are appended to the table without clearing it first, so bringing the page in again
-        // adds the gifts a second time.
+        // The table is cleared before rows are appended, so bringing the page in again
+        // shows each gift once.
+        anniversaryModel.Table.Clear();
         for (int i = 0; i < MonoSingleton<AnniversaryBoundsManager>.inst.AnniversaryBounds.Count; i++)
         {
             AnniversaryItemModel item = new AnniversaryItemModel();
