@@ -65,7 +65,7 @@ public class AppSettings : MonoBehaviour
         if (Application.platform == RuntimePlatform.IPhonePlayer) return;
 
         Screen.autorotateToPortrait = false;
-        Screen.autorotateToPortrait = false;
+        Screen.autorotateToPortraitUpsideDown = false;
         Screen.autorotateToLandscapeLeft = true;
         Screen.autorotateToLandscapeRight = true;
     }
@@ -75,7 +75,7 @@ public class AppSettings : MonoBehaviour
         if (Application.platform == RuntimePlatform.IPhonePlayer) return;
 
         Screen.autorotateToPortrait = false;
-        Screen.autorotateToPortrait = false;
+        Screen.autorotateToPortraitUpsideDown = false;
         Screen.autorotateToLandscapeLeft = false;
         Screen.autorotateToLandscapeRight = false;
     }
