@@ -32,9 +32,7 @@ public static class AssetBundleUtils {
         {
             MyDebug.Debug.Log("Download " + keyName);
             MyDebug.Debug.Log("Cached : " + Caching.IsVersionCached(url, version));
-            var newurl = url + "?t=" + Time.realtimeSinceStartup;
-            MyDebug.Debug.Log(newurl);
-            WWW www = WWW.LoadFromCacheOrDownload(newurl, version);
+            WWW www = WWW.LoadFromCacheOrDownload(url, version);
             yield return www;
             if (www.error != null)
             {
