@@ -128,7 +128,7 @@ public class AvoidObstacleState : State
         }
         if (Physics.Raycast(ForwardPos + srcTrans.up * SphereRayMax, srcTrans.up, out hit, raycastDistance, avoidLayer))
         {
-            return Vector3.up;
+            return Vector3.down;
         }
         if (Physics.Raycast(ForwardPos + srcTrans.right * SphereRayMin, -srcTrans.right, out hit, raycastDistance, avoidLayer))
         {
