@@ -59,7 +59,11 @@ public class BinaryTriangle
             // GetTriangle returns null once the pool is spent; this node then stays a leaf and the
             // split stops here.
             if (m_leftChild == null || m_rightChild == null)
-                return;                
+            {
+                m_leftChild = null;
+                m_rightChild = null;
+                return;
+            }
 
             int2 centralIndex = new int2(centralX, centralY);
             // Both children take the midpoint as their new top, so every leaf keeps a right angle
@@ -99,13 +103,18 @@ public class BinaryTriangle
             if (leftIndex.y == rightIndex.y && leftIndex.y == northEdgeYIndex)
             {
                 IndicesPool indicesPool = IndicesPool.GetInstance();
+                // As in SplitAllLeafRecursive, an empty pool leaves this node a leaf.
+                m_leftChild = BinaryTrianglePool.GetInstance().GetTriangle();
+                m_rightChild = BinaryTrianglePool.GetInstance().GetTriangle();
+                if (m_leftChild == null || m_rightChild == null)
+                {
+                    m_leftChild = null;
+                    m_rightChild = null;
+                    return;
+                }
                 // Recorded so that ResetSplitTriangleList can clear these children and hand two
                 // triangles back to the pool for each entry.
                 indicesPool.AddSplitTriangle(this);
-                // Unlike SplitAllLeafRecursive there is no null check; an empty pool leaves null
-                // children that the next recursion will dereference.
-                m_leftChild = BinaryTrianglePool.GetInstance().GetTriangle();
-                m_rightChild = BinaryTrianglePool.GetInstance().GetTriangle();
 
                 int2 newTopIndex = new int2((leftIndex.x + rightIndex.x) >> 1, northEdgeYIndex);
                 m_leftChild.topIndex = newTopIndex;
@@ -133,9 +142,15 @@ public class BinaryTriangle
             if (leftIndex.x == rightIndex.x && leftIndex.x == eastEdgeXIndex)
             {
                 IndicesPool indicesPool = IndicesPool.GetInstance();
-                indicesPool.AddSplitTriangle(this);
                 m_leftChild = BinaryTrianglePool.GetInstance().GetTriangle();
                 m_rightChild = BinaryTrianglePool.GetInstance().GetTriangle();
+                if (m_leftChild == null || m_rightChild == null)
+                {
+                    m_leftChild = null;
+                    m_rightChild = null;
+                    return;
+                }
+                indicesPool.AddSplitTriangle(this);
 
                 int2 newTopIndex = new int2(leftIndex.x, (leftIndex.y + rightIndex.y) >> 1);
                 m_leftChild.topIndex = newTopIndex;
@@ -163,9 +178,15 @@ public class BinaryTriangle
             if (leftIndex.y == rightIndex.y && leftIndex.y == 0)
             {
                 IndicesPool indicesPool = IndicesPool.GetInstance();
-                indicesPool.AddSplitTriangle(this);
                 m_leftChild = BinaryTrianglePool.GetInstance().GetTriangle();
                 m_rightChild = BinaryTrianglePool.GetInstance().GetTriangle();
+                if (m_leftChild == null || m_rightChild == null)
+                {
+                    m_leftChild = null;
+                    m_rightChild = null;
+                    return;
+                }
+                indicesPool.AddSplitTriangle(this);
 
                 int2 newTopIndex = new int2((leftIndex.x + rightIndex.x) >> 1, 0);
                 m_leftChild.topIndex = newTopIndex;
@@ -193,9 +214,15 @@ public class BinaryTriangle
             if (leftIndex.x == rightIndex.x && leftIndex.x == 0)
             {
                 IndicesPool indicesPool = IndicesPool.GetInstance();
-                indicesPool.AddSplitTriangle(this);
                 m_leftChild = BinaryTrianglePool.GetInstance().GetTriangle();
                 m_rightChild = BinaryTrianglePool.GetInstance().GetTriangle();
+                if (m_leftChild == null || m_rightChild == null)
+                {
+                    m_leftChild = null;
+                    m_rightChild = null;
+                    return;
+                }
+                indicesPool.AddSplitTriangle(this);
 
                 int2 newTopIndex = new int2(0, (leftIndex.y + rightIndex.y) >> 1);
                 m_leftChild.topIndex = newTopIndex;
