@@ -64,16 +64,15 @@ public class BoundingSphere
         this.lowerRight = spherePool.getBoundingSphere();
 
 
-        // Halves the right and bottom indices, so the split point is right only when the node
-        // begins at index 0.
-        int xCentralIndex = ur.x >> 1;
-        int yCentralIndex = lr.y >> 1;
+        // Takes the midpoint of the left/right and top/bottom indices as the split point.
+        int xCentralIndex = (ul.x + ur.x) >> 1;
+        int yCentralIndex = (ul.y + lr.y) >> 1;
 
       
         int childCenterOffset = childSectionEdgeLength >> 1;
         this.upperLeft.GenerateSphereTreeRecursive(recursiveLevel, ul, new int2(xCentralIndex, ul.y), new int2(ul.x, yCentralIndex), new int2(xCentralIndex, yCentralIndex), childSectionEdgeLength, new Vector3(center.x - childCenterOffset, center.y, center.z - childCenterOffset));
         this.upperRight.GenerateSphereTreeRecursive(recursiveLevel, new int2(xCentralIndex + 1, ul.y), ur, new int2(xCentralIndex + 1, yCentralIndex), new int2(ur.x, yCentralIndex), childSectionEdgeLength, new Vector3(center.x + childCenterOffset, center.y, center.z - childCenterOffset));
-        this.lowerLeft.GenerateSphereTreeRecursive(recursiveLevel, new int2(ul.x, yCentralIndex + 1), new int2(xCentralIndex, yCentralIndex + 1), ll, new int2(xCentralIndex, yCentralIndex + 1), childSectionEdgeLength, new Vector3(center.x - childCenterOffset, center.y, center.z + childCenterOffset));
+        this.lowerLeft.GenerateSphereTreeRecursive(recursiveLevel, new int2(ul.x, yCentralIndex + 1), new int2(xCentralIndex, yCentralIndex + 1), ll, new int2(xCentralIndex, lr.y), childSectionEdgeLength, new Vector3(center.x - childCenterOffset, center.y, center.z + childCenterOffset));
         this.lowerRight.GenerateSphereTreeRecursive(recursiveLevel, new int2(xCentralIndex + 1, yCentralIndex + 1), new int2(ur.x, yCentralIndex + 1), new int2(xCentralIndex + 1, lr.y), lr, childSectionEdgeLength, new Vector3(center.x + childCenterOffset, center.y, center.z + childCenterOffset));
     }
 
