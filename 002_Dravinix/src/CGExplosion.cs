@@ -36,7 +36,8 @@ public class CGExplosion : MonoBehaviour
 
         if (spriteAnim != null)
         {
-            spriteAnim.transform.LookAt(GetCamera().transform);
+            Camera cam = GetCamera();
+            if (cam != null) spriteAnim.transform.LookAt(cam.transform);
             spriteAnim.Play();
         }
     }
@@ -47,7 +48,8 @@ public class CGExplosion : MonoBehaviour
         if (spriteAnim != null)
         {
             // Re-aimed every frame so the sprite keeps facing a moving camera.
-            spriteAnim.transform.LookAt(GetCamera().transform);
+            Camera cam = GetCamera();
+            if (cam != null) spriteAnim.transform.LookAt(cam.transform);
         }
     }
 
@@ -59,7 +61,7 @@ public class CGExplosion : MonoBehaviour
         }
         else
         {
-            return Camera.main.camera;
+            return Camera.main;
         }
     }
 }

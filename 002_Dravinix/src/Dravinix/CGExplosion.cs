@@ -43,7 +43,11 @@ namespace Dravinix
 			{
 				// The sprite faces the camera as soon as it starts, before the first Update has
 				// run.
-				spriteAnim.transform.LookAt(GetCamera().transform);
+				Camera cam = GetCamera();
+				if (cam != null)
+				{
+					spriteAnim.transform.LookAt(cam.transform);
+				}
 				spriteAnim.Play();
 			}
 		}
@@ -52,7 +56,11 @@ namespace Dravinix
 		{
 			if (spriteAnim != null)
 			{
-				spriteAnim.transform.LookAt(GetCamera().transform);
+				Camera cam = GetCamera();
+				if (cam != null)
+				{
+					spriteAnim.transform.LookAt(cam.transform);
+				}
 			}
 		}
 
@@ -63,7 +71,7 @@ namespace Dravinix
 				return MonoSingleton<CameraManager>.Inst.CurrentCamera;
 			}
 			// This is the fallback when no CameraManager instance exists.
-			return Camera.main.GetComponent<Camera>();
+			return Camera.main;
 		}
 	}
 }
