@@ -139,7 +139,7 @@ public class CannonOnlyController : BaseMissionController
     {
         // A wave only ends when no enemy remains. Before the last wave, the next one is queued
         // after the XP and info displays.
-        if (BattleContext.IsPlayerEnemyExist() == false) {
+        if (isFighting && BattleContext.IsPlayerEnemyExist() == false) {
             if (currentWave < waveData.MaxWave) {
                 ShowWaveCompeleteInfo(currentWave, XpTotalTime + WaveFixedWaitTime);
                 Invoke("NextWave", XpTotalTime + WaveFixedWaitTime + InfoTotalTime + WaveStartDelayTime);
