@@ -57,7 +57,7 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 	}
 
 	/// <summary>
-	/// Builds subtask rows and reward totals; runs on every bring-in and appends rows to
+	/// Builds subtask rows and reward totals; runs on every bring-in and rebuilds the rows in
 	/// SubtaskStatus each time.
 	/// </summary>
 	private void RefreshPage() {
@@ -88,6 +88,8 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 			CostType.powerCrystal
 		};
 		SubtaskStatusMgr subtaskStatusMgr = SubtaskStatusMgr.Inst;
+		StopCoroutine("TweenStar");
+		rootDataModel.SubtaskStatus.Clear();
 		// Subtask i maps to reward type i in rewardTypes (fragment, shard, crystal); subtasks past
 		// the third get no reward icon or deduction.
 		for (int i = 0; i < subtaskStatusMgr.SubtaskStatusList.Count; i++) {
@@ -115,14 +117,14 @@ public class CareerRewardPage : BaseGameOverRewardPage {
 			if (i < rewardTypes.Length) {
 				CostType costType = rewardTypes[i];
 				subtaskStatusItem.RewardIcon = UIDataUtils.GetCostSprite(costType);
-				if (costType == CostType.powerCrystal) {
-					// Each subtask's RewardCrystal is taken off the matching total, so the summary
+				if (subtaskStatus.IsNew && costType == CostType.powerCrystal) {
+					// Each newly awarded subtask's RewardCrystal is taken off the matching total, so the summary
 					// rows show the battle reward without subtask bonuses; e.g. 12 shards with a 5
 					// bonus shows 7.
 					crystalCount -= subtaskStatus.SubTask.RewardCrystal;
-				} else if (costType == CostType.powerShard) {
+				} else if (subtaskStatus.IsNew && costType == CostType.powerShard) {
 					shardCount -= subtaskStatus.SubTask.RewardCrystal;
-				} else if (costType == CostType.powerFragment) {
+				} else if (subtaskStatus.IsNew && costType == CostType.powerFragment) {
 					fragmentCount -= subtaskStatus.SubTask.RewardCrystal;
 				}
 			}
