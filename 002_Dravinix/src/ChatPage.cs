@@ -59,9 +59,8 @@ public abstract class ChatPage : SubInnerPage
 
     protected void UpdateMsg(int unreadMsgCount, bool msgNeedChange)
     {
-        // A later call with no unread messages and no change clears a pending refresh.
-        refreshMessage = msgNeedChange || unreadMsgCount > 0;
-        if (refreshMessage) { UpdatePage(); }
+        // A later call with no unread messages and no change leaves a pending refresh in place.
+        if (msgNeedChange || unreadMsgCount > 0) { refreshMessage = true; UpdatePage(); }
     }
 
     protected void UpdatePage(bool springPanel = true)
