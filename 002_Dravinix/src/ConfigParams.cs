@@ -48,19 +48,19 @@ public abstract class BaseParams
             {
                 // Obscured values are converted to plain numbers before writing, so the JSON holds
                 // readable values.
-                value = ((float)field.GetValue(this)).ToString();
+                value = ((float)(ObscuredFloat)field.GetValue(this)).ToString();
             }
             else if (field.FieldType == typeof(ObscuredInt))
             {
-                value = ((int)field.GetValue(this)).ToString();
+                value = ((int)(ObscuredInt)field.GetValue(this)).ToString();
             }
             else if (field.FieldType == typeof(ObscuredVector2))
             {
-                value = ((Vector2)field.GetValue(this)).ToString();
+                value = ((Vector2)(ObscuredVector2)field.GetValue(this)).ToString("F7");
             }
             else if (field.FieldType == typeof(ObscuredVector3))
             {
-                value = ((Vector3)field.GetValue(this)).ToString();
+                value = ((Vector3)(ObscuredVector3)field.GetValue(this)).ToString("F7");
             }
             else
             {
