@@ -36,7 +36,7 @@ public class CostHelper
                 break;
         }
 
-        if (!r && _tryUseDiamondIfNeed)
+        if (!r && _tryUseDiamondIfNeed && cost.CostType != CostType.diamond)
         {
             Cost missingCost = MissingCost(cost);
             int diamondRequired = CalDiamondForMissing(missingCost);
@@ -56,6 +56,7 @@ public class CostHelper
         {
             case CostType.diamond:
                 profile.Diamond -= cost.CostValue;
+                if (profile.Diamond < 0) profile.Diamond = 0;
                 break;
             case CostType.gold:
                 profile.Gold -= cost.CostValue;
@@ -79,7 +80,7 @@ public class CostHelper
                 break;
         }
 
-        if (missingCost.CostValue > 0)
+        if (missingCost.CostValue > 0 && cost.CostType != CostType.diamond)
         {
             int diamondConsume = CalDiamondForMissing(missingCost);
             profile.Diamond -= diamondConsume;
