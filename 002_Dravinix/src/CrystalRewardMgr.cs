@@ -1,5 +1,6 @@
 using MiniJSON;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 
 /// <summary>
@@ -134,7 +135,7 @@ public class CrystalRewardMgr : DataMgrSingleton<CrystalRewardMgr>
         int[] arrAmount = new int[amount.Length];
         for (int i = 0; i < probs.Length; i++)
         {
-            arrProb[i] = float.Parse(probs[i]);
+            arrProb[i] = float.Parse(probs[i], CultureInfo.InvariantCulture);
         }
         for (int i = 0; i < amount.Length; i++)
         {
