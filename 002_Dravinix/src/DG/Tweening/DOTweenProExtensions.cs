@@ -23,7 +23,7 @@ namespace DG.Tweening
         {
             /// <summary>
             /// Built lazily on first replay and then reused by Restart, so later edits to m_Value,
-            /// duration or curve take no effect until this is null again.
+            /// duration or curve take no effect until this is null or killed.
             /// </summary>
             public Tween tween;
             [SerializeField] public bool m_Use = false;
@@ -220,11 +220,11 @@ namespace DG.Tweening
                 onRewind = null;
             }
 
-            // With infinite loops, completion restarts the channels again; onComplete is also the
-            // hook used for that case.
+            // With infinite loops, each completed loop restarts the channels again; onStepComplete
+            // is the hook used for that case.
             if (loops == -1)
             {
-                tween.onComplete += () => { RePlayPro(); };
+                tween.onStepComplete += () => { RePlayPro(); };
             }
 
             // Every play, including the first autoPlay, resets Process and restarts all channel
@@ -256,7 +256,7 @@ namespace DG.Tweening
         {
             if (valueAnimation.Location.m_Use)
             {
-                if (valueAnimation.Location.tween == null)
+                if (valueAnimation.Location.tween == null || !valueAnimation.Location.tween.IsActive())
                 {
                     valueAnimation.Location.tween =
                         DOTween.To(() => shinyEffect.location, pNewValue => { shinyEffect.location = pNewValue; },
@@ -272,7 +272,7 @@ namespace DG.Tweening
 
             if (valueAnimation.Width.m_Use)
             {
-                if (valueAnimation.Width.tween == null)
+                if (valueAnimation.Width.tween == null || !valueAnimation.Width.tween.IsActive())
                 {
                     valueAnimation.Width.tween =
                         DOTween.To(() => shinyEffect.width, pNewValue => { shinyEffect.width = pNewValue; },
@@ -288,7 +288,7 @@ namespace DG.Tweening
 
             if (valueAnimation.Softness.m_Use)
             {
-                if (valueAnimation.Softness.tween == null)
+                if (valueAnimation.Softness.tween == null || !valueAnimation.Softness.tween.IsActive())
                 {
                     valueAnimation.Softness.tween =
                         DOTween.To(() => shinyEffect.softness, pNewValue => { shinyEffect.softness = pNewValue; },
@@ -305,7 +305,7 @@ namespace DG.Tweening
 
             if (valueAnimation.Brightness.m_Use)
             {
-                if (valueAnimation.Brightness.tween == null)
+                if (valueAnimation.Brightness.tween == null || !valueAnimation.Brightness.tween.IsActive())
                 {
                     valueAnimation.Brightness.tween =
                         DOTween.To(() => shinyEffect.brightness, pNewValue => { shinyEffect.brightness = pNewValue; },
@@ -321,7 +321,7 @@ namespace DG.Tweening
 
             if (valueAnimation.Rotation.m_Use)
             {
-                if (valueAnimation.Rotation.tween == null)
+                if (valueAnimation.Rotation.tween == null || !valueAnimation.Rotation.tween.IsActive())
                 {
                     valueAnimation.Rotation.tween =
                         DOTween.To(() => shinyEffect.rotation, pNewValue => { shinyEffect.rotation = pNewValue; },
@@ -338,7 +338,7 @@ namespace DG.Tweening
             // Highlight is last, so an early return here skips nothing else.
             if (!valueAnimation.Highlight.m_Use)
                 return;
-            if (valueAnimation.Highlight.tween == null)
+            if (valueAnimation.Highlight.tween == null || !valueAnimation.Highlight.tween.IsActive())
             {
                 valueAnimation.Highlight.tween =
                     DOTween.To(() => shinyEffect.highlight, pNewValue => { shinyEffect.highlight = pNewValue; },
