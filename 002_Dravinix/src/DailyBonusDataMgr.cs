@@ -226,10 +226,14 @@ public class DailyBonusDataMgr : DataMgrSingleton<DailyBonusDataMgr>
 
             // The draw is in [0, totalWeight). Each weight is subtracted in turn until the
             // remainder falls within one entry.
+            if (totalWeight <= 0)
+            {
+                break;
+            }
             int random = randomEnvr.Next(0, totalWeight);
             for (int i = 0; i < result.Count; i++)
             {
-                if (random <= weights[i])
+                if (random < weights[i])
                 {
                     returnBonusType.Add(result[i]);
                     result.RemoveAt(i);
@@ -261,7 +265,7 @@ public class DailyBonusDataMgr : DataMgrSingleton<DailyBonusDataMgr>
         int random = randomEnvr.Next(0, totalWeight);
         foreach (var value in list)
         {
-            if (random <= value.prob)
+            if (random < value.prob)
             {
                 item = value;
                 break;
