@@ -131,7 +131,7 @@ public class DailyBonusPage : BasePage   {
 
     /// <summary>
     /// Reuses the row at idx when there is one and appends a new one otherwise. Rows are never
-    /// removed here, so the collection only grows to the longest list shown.
+    /// removed here; the refresh clears the collection before rebinding.
     /// </summary>
     protected BonusPageItem GetItem(int idx)
     {
@@ -211,8 +211,8 @@ public class DailyBonusPage : BasePage   {
         Intro = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("KeepLogin");
         ReceiveTxt = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Receive");
 
-        // With an empty list no rows are touched, and rows from an earlier showing keep their old
-        // content.
+        // Rows from an earlier showing are cleared, so only the current list is displayed.
+        Bonus.Clear();
         if (bonusList.Count > 0)
         {
             for (int i = 0; i < bonusList.Count; i++)
