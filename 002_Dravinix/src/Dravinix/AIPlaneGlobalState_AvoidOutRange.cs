@@ -29,7 +29,7 @@ namespace Dravinix
         private float duration;                                         //避开边界的持续时间(6.0s)          
         private bool isAvoiding;                                        //是否处于避开边界中
         private float limitY;                                           //最大高度Y
-        private float limitRangeXZ;                                     //XZ平面的范围值（取平方）
+        private float limitRangeXZ;                                     //XZ平面的范围值
 
         public AIPlaneGlobalState_AvoidOutRange()
         {
@@ -50,9 +50,8 @@ namespace Dravinix
 
             duration = aiAvoidOutRangeSustain;              //赋值6s
             limitY = aiLimitY;                              //赋值最大值4000米
-            // Stored squared: 8000 becomes 64000000, yet the check compares it with the plain
-            // coordinate, so only altitude realistically triggers.
-            limitRangeXZ = aiLimitRangeXZ * aiLimitRangeXZ; //范围值取平方
+            // Stored as the plain range (8000), matching the per-axis coordinate check.
+            limitRangeXZ = aiLimitRangeXZ;                  //范围值
             isAvoiding = false;                             //判定该状态未进行事件到达 
         }
 
