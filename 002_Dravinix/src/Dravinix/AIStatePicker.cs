@@ -189,11 +189,10 @@ namespace Dravinix {
 
                     if (stateProbDic.TryGetValue(stateType, out stateProbList)) {
                         // Levels above the configured count use the last entry; e.g. level 5 with
-                        // 3 entries reads index 2. The clamp overwrites level for later states
-                        // too.
-                        level = Mathf.Clamp(level, 1, stateProbList.Count);
-                        if (stateProbList.Count >= level) {
-                            prob = stateProbList[level - 1];
+                        // 3 entries reads index 2. The clamp applies to this state only.
+                        int stateLevel = Mathf.Clamp(level, 1, stateProbList.Count);
+                        if (stateLevel >= 1 && stateProbList.Count >= stateLevel) {
+                            prob = stateProbList[stateLevel - 1];
                             prob = ModifyChooseStateProb(prob, stateType, targetStatus);
                         }
                     }
