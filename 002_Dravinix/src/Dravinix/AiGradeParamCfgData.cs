@@ -2,6 +2,7 @@ using XLua;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Dravinix
@@ -49,18 +50,18 @@ namespace Dravinix
                 // Values are positional and are matched to fields through the header indices, so
                 // column order in the data may change freely.
                 var strArray = pair.Value.ToString().Split(',');
-                value.flipFlopProb              = float.Parse(strArray[keyIdxDic["flipFlopProb"]]);
-                value.climboutProb              = float.Parse(strArray[keyIdxDic["climboutProb"]]);
-                value.nearDisACRTProb           = float.Parse(strArray[keyIdxDic["nearDisACRTProb"]]);
-                value.nearDisAeroProb           = float.Parse(strArray[keyIdxDic["nearDisAeroProb"]]);
-                value.attackAiWeight            = float.Parse(strArray[keyIdxDic["attackAiWeight"]]);
-                value.moveAwayFlipFlopProb      = float.Parse(strArray[keyIdxDic["moveAwayFlipFlopProb"]]);
+                value.flipFlopProb              = float.Parse(strArray[keyIdxDic["flipFlopProb"]], CultureInfo.InvariantCulture);
+                value.climboutProb              = float.Parse(strArray[keyIdxDic["climboutProb"]], CultureInfo.InvariantCulture);
+                value.nearDisACRTProb           = float.Parse(strArray[keyIdxDic["nearDisACRTProb"]], CultureInfo.InvariantCulture);
+                value.nearDisAeroProb           = float.Parse(strArray[keyIdxDic["nearDisAeroProb"]], CultureInfo.InvariantCulture);
+                value.attackAiWeight            = float.Parse(strArray[keyIdxDic["attackAiWeight"]], CultureInfo.InvariantCulture);
+                value.moveAwayFlipFlopProb      = float.Parse(strArray[keyIdxDic["moveAwayFlipFlopProb"]], CultureInfo.InvariantCulture);
                 // Field and column names must match the header text exactly, including its
                 // spelling.
-                value.groudTargetWeightAdjsut   = float.Parse(strArray[keyIdxDic["groudTargetWeightAdjsut"]]);
-                value.attackPlayerWeight        = float.Parse(strArray[keyIdxDic["attackPlayerWeight"]]);
-                value.gt2MissileProb            = float.Parse(strArray[keyIdxDic["gt2MissileProb"]]);
-                value.gt4MissileProb            = float.Parse(strArray[keyIdxDic["gt4MissileProb"]]);
+                value.groudTargetWeightAdjsut   = float.Parse(strArray[keyIdxDic["groudTargetWeightAdjsut"]], CultureInfo.InvariantCulture);
+                value.attackPlayerWeight        = float.Parse(strArray[keyIdxDic["attackPlayerWeight"]], CultureInfo.InvariantCulture);
+                value.gt2MissileProb            = float.Parse(strArray[keyIdxDic["gt2MissileProb"]], CultureInfo.InvariantCulture);
+                value.gt4MissileProb            = float.Parse(strArray[keyIdxDic["gt4MissileProb"]], CultureInfo.InvariantCulture);
 
                 dataDic[id] = value;
 
