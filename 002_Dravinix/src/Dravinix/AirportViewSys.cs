@@ -144,7 +144,8 @@ namespace Dravinix{
             _lookAngle = initLookAngle;
             _tiltAngle = initPivotEulerX;
 
-            DPI = Screen.dpi;
+            if (Screen.dpi > 0)
+                DPI = Screen.dpi;
             //创建飞机
             StartCoroutine(CreatePlanes());
         }
@@ -705,8 +706,8 @@ namespace Dravinix{
                 inputDiff.x = 0;
 
             // Dividing by DPI turns pixel motion into roughly inches, so drag speed feels the same
-            // on different screens. DPI comes from Screen.dpi in Start, which can be 0 on some
-            // devices.
+            // on different screens. DPI comes from Screen.dpi in Start when the device reports a
+            // non-zero value.
             Vector2 desireInput = inputDiff / DPI;
 
             // Eases the input toward the new delta rather than jumping to it; LerpScale 0.1 moves
