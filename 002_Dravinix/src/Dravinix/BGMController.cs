@@ -29,6 +29,7 @@ namespace Dravinix
 
         void OnSwitchMusic(bool val)
         {
+            if (audioSource == null) audioSource = GetComponent<AudioSource>();
             audioSource.mute = !val;
 
         }
