@@ -259,6 +259,7 @@ namespace Dravinix
                                 flag.position = unit.Keeper.Root.position;
                                 TextManager.Inst.ShowCommandInfo (flag.camp + " 方旗帜被敌人捡起!");
                             }
+                            break;
                         }
                     }
                 }
