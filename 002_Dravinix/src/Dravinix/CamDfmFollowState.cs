@@ -61,6 +61,9 @@ namespace Dravinix
             if (BattleContext.Player == null || BattleContext.GlobalTarget == null)
                 return;
 
+            if (dfmStateMachine == null || tempCamera == null)
+                Enter();
+
             float t = Time.time - beginTime;
 
             bool isCannonFiring = dfmStateMachine.playerPlaneAction.IsCannonFiring;
@@ -120,6 +123,7 @@ namespace Dravinix
             // rest.
             fieldOfViewVelocity = 0;
             offsetVelocity = Vector3.zero;
+            dfmStateMachine = null;
         }
     }
 }
