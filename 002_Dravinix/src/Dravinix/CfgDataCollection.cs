@@ -903,6 +903,12 @@ namespace Dravinix
         public static void ReloadAll()
         {
             var type = typeof(CfgDataCollection);
+            // Clear every cached table first so that each getter below builds and loads a new one.
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static |
+                                                 System.Reflection.BindingFlags.NonPublic))
+            {
+                field.SetValue(null, null);
+            }
             // Only public static methods are listed. The private New*CfgData helpers are excluded
             // even though they take one bool, and so is the instance constructor.
             var methodInfos = type.GetMethods(System.Reflection.BindingFlags.Static |
