@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Dravinix
 {
@@ -43,9 +44,9 @@ namespace Dravinix
                         if (attr.Length == 2)
                         {
                             int paramId = int.Parse(attr[0]);
-                            // float.Parse uses the current culture, so the decimal separator
-                            // depends on the device locale.
-                            float paramVal = float.Parse(attr[1]);
+                            // float.Parse uses the invariant culture, so the decimal separator
+                            // is always a period regardless of the device locale.
+                            float paramVal = float.Parse(attr[1], CultureInfo.InvariantCulture);
                             valDict[CfgDataUtils.ParamId2Type(paramId)] = paramVal;
                         }
                     }
