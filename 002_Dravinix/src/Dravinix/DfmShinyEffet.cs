@@ -101,9 +101,12 @@ namespace Dravinix
             }
             else
             {
+                if (this.tween != null)
+                {
+                    this.tween.Kill(false);
+                }
                 this.IsTweening = true;
-                // Calling this while already blinking starts a second chain, and only the newest
-                // tween is kept for Kill.
+                // Any chain already blinking is killed first, so only one tween is kept for Kill.
                 this.Fadeout();
             }
         }
