@@ -161,9 +161,8 @@ namespace Dravinix
 
 			if (PageMgr.IsPageActice("Task_DailyPage"))
 			{
-				// The popup reads config by positionId, while the analytics name uses the task id
-				// stored in the slot.
-				DailyTaskCfgDetail taskCfgDetail = CfgDataCollection.GetDailyTaskCfgData().GetDailyTaskCfgDetail(positionId);
+				// The popup reads config and the analytics name by the task id stored in the slot.
+				DailyTaskCfgDetail taskCfgDetail = CfgDataCollection.GetDailyTaskCfgData().GetDailyTaskCfgDetail(detail.id);
 				if (taskCfgDetail != null)
 				{
 					List<Reward> rwdList = CfgDataUtils.ParseReward(taskCfgDetail.reward);
