@@ -327,7 +327,7 @@ namespace Dravinix
                     LoadDataFromList(recommendList, task.Result["#recommendFriends"]);
                     Messenger.Broadcast("FriendRecommendUpdate");
                 }
-            });             
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public void RequestSearch(string searchCond)
@@ -342,7 +342,7 @@ namespace Dravinix
                     LoadDataFromList(searchResultList, task.Result["#searchFriends"]);
                     Messenger.Broadcast("FriendSearchResultUpdate");
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public List<PlayerFriendInfo> GetRecommendList()
