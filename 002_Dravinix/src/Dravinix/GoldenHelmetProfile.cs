@@ -267,10 +267,11 @@ namespace Dravinix {
           val = 0;
         }
         // 白银或黄金有一个没领取
-        if (val < 3) {
-          // This list holds what was missing before the update and does not check the ticket, so a
-          // level with no ticket still asks for gold here.
-          willReceiveRwds.Add(i, 3 - val);
+        var claimBits = (aviSloatCount > 0 ? 3 : 1) & ~val;
+        if (claimBits > 0) {
+          // This list holds only the bits this claim sets, so a level with no ticket asks for
+          // silver alone.
+          willReceiveRwds.Add(i, claimBits);
         }
         // Every level is saved, not only the ones that change, because the failure path below
         // restores each level from 1 to maxLevel without checking the key.
