@@ -151,7 +151,7 @@ namespace Dravinix
                     {
                         Debugger.LogError(ex.StackTrace);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
