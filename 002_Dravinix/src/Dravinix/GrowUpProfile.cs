@@ -88,7 +88,7 @@ namespace Dravinix
                     {
                         HandleAfter_ReceiveGrowUpPointReward(level);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
