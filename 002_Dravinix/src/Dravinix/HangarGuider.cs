@@ -125,7 +125,7 @@ namespace Dravinix{
                 break;
             case HangarGuideState.Sa07_DialogToFight:
                 //提示玩家熟悉战机
-                if (rewardPage != null)
+                if (rewardPage != null && rewardPage.Shown)
                     rewardPage.RefreshMsg(LocalizeUtils.GetTutorialHint(TutorialHint.useNewPlaneToFight));
                 else {
                     PageMgr.ShowPopPage(
@@ -511,6 +511,9 @@ namespace Dravinix{
                 CompleteState(curHGState);
                 break;
             case HangarGuideState.Sa09_WaitTapSingleBtn: //等待玩家点击生存模式
+                CompleteState(curHGState);
+                break;
+            case HangarGuideState.Sa10_WaitTapSurvivalBtn:
                 CompleteState(curHGState);
                 break;
 

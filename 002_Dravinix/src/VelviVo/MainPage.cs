@@ -88,7 +88,6 @@ namespace VelviVo
         public void OnTapSingle()
         {
             PageHepler.RedircetToPage((int)PageSwitchID.PageSwitchID_SelectPlane);
-            GuideClick();
         }
 
         public void OnTapVS()
