@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -51,12 +52,12 @@ namespace Dravinix
                             data.CannonId = int.Parse(element.Attribute("mdl").Value);
 
                             data.Hp = int.Parse(element.Attribute("hp").Value);
-                            data.Damage = float.Parse(element.Attribute("dmg").Value);
-                            data.Range = float.Parse(element.Attribute("rng").Value);
-                            data.Duration = float.Parse(element.Attribute("dur").Value);
+                            data.Damage = float.Parse(element.Attribute("dmg").Value, CultureInfo.InvariantCulture);
+                            data.Range = float.Parse(element.Attribute("rng").Value, CultureInfo.InvariantCulture);
+                            data.Duration = float.Parse(element.Attribute("dur").Value, CultureInfo.InvariantCulture);
                             data.Frequency = int.Parse(element.Attribute("frq").Value);
-                            data.MinInterval = float.Parse(element.Attribute("mItv").Value);
-                            data.MaxInterval = float.Parse(element.Attribute("xItv").Value);
+                            data.MinInterval = float.Parse(element.Attribute("mItv").Value, CultureInfo.InvariantCulture);
+                            data.MaxInterval = float.Parse(element.Attribute("xItv").Value, CultureInfo.InvariantCulture);
                             cannonBatteryList.Add(data);
                         }
                         break;
@@ -68,11 +69,11 @@ namespace Dravinix
                             data.MissileId  =int.Parse(element.Attribute("mdl").Value);
 
                             data.Hp = int.Parse(element.Attribute("hp").Value);
-                            data.Damage = float.Parse(element.Attribute("dmg").Value);
-                            data.Range = float.Parse(element.Attribute("rng").Value);
-                            data.TraceAngle = float.Parse(element.Attribute("ta").Value);
-                            data.MinInterval = float.Parse(element.Attribute("mItv").Value);
-                            data.MaxInterval = float.Parse(element.Attribute("xItv").Value);
+                            data.Damage = float.Parse(element.Attribute("dmg").Value, CultureInfo.InvariantCulture);
+                            data.Range = float.Parse(element.Attribute("rng").Value, CultureInfo.InvariantCulture);
+                            data.TraceAngle = float.Parse(element.Attribute("ta").Value, CultureInfo.InvariantCulture);
+                            data.MinInterval = float.Parse(element.Attribute("mItv").Value, CultureInfo.InvariantCulture);
+                            data.MaxInterval = float.Parse(element.Attribute("xItv").Value, CultureInfo.InvariantCulture);
                             missileBatteryList.Add(data);
                         }
                         break;
