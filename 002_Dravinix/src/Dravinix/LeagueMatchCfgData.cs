@@ -16,12 +16,12 @@ namespace Dravinix
         private List<DowngradeCfg> downList;
 
         /// <summary>
-        /// Only leagueList is cleared, so each reload appends its downgrade entries again to the
-        /// earlier ones.
+        /// Both lists are cleared, so each reload replaces the earlier entries.
         /// </summary>
         public void LoadConfig()
         {
             this.leagueList.Clear();
+            this.downList.Clear();
             var fileContent = ConfigDataHelper.ReadFileContent("leagueMatchData");
             var rootDict = Json.Deserialize(fileContent) as Dictionary<string, object>;
             var leagueDict = rootDict["leagueMatch"] as Dictionary<string, object>;
