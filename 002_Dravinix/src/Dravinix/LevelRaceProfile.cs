@@ -38,9 +38,12 @@ namespace Dravinix
 
                     foreach (var item in dataDic)
                     {
-                        // An unknown key makes Enum.Parse throw, which ends the loop; types read
-                        // before it keep their saved levels.
-                        LevelRaceType raceType = (LevelRaceType)System.Enum.Parse(typeof(LevelRaceType), item.Key);
+                        // An unknown key skips just this entry; the rest of the load goes on.
+                        LevelRaceType raceType;
+                        if (!System.Enum.TryParse(item.Key, out raceType))
+                        {
+                            continue;
+                        }
 
                         Dictionary<string, object> dataItem = item.Value as Dictionary<string, object>;
 

@@ -22,7 +22,7 @@ namespace Dravinix
         /// </summary>
         public void LoadProfile(string jsonContent)
         {
-            // Any failure (bad JSON, unknown enum name) is logged and swallowed. Types already
+            // Any failure (bad JSON) is logged and swallowed. Types already
             // reset to 0, or set before the failure, keep those values.
             try
             {
@@ -42,9 +42,12 @@ namespace Dravinix
                     var jsonObject = Json.Deserialize(jsonContent) as Dictionary<string, object>;
                     foreach (var item in jsonObject)
                     {
-                        // Enum.Parse throws on an unknown name. That aborts the rest of the load,
-                        // not just this entry.
-                        var raceType = (LevelRaceType) Enum.Parse(typeof(LevelRaceType), item.Key);
+                        // An unknown name skips just this entry; the rest of the load goes on.
+                        LevelRaceType raceType;
+                        if (!Enum.TryParse(item.Key, out raceType))
+                        {
+                            continue;
+                        }
                         var data = item.Value as Dictionary<string, object>;
                         if (data != null && data.ContainsKey("lev"))
                         {
