@@ -872,15 +872,14 @@ namespace Dravinix {
                 }
             }
 
-            // Equals is called on txt here, and txt stays null only in the default branch, so the
-            // outcome of this test depends on what that call does on a null reference.
-            if (txt.Equals(null))
+            // txt stays null only in the default branch, so this test picks out that branch.
+            if (txt == null)
             {
                 content = InterceptionMsg(alia, content);
 
-                // The default format starts at {1}, so only alia and content fill it; {2} and {3}
-                // are not supplied in this branch.
-                return string.Format(format, alia, content);
+                // The default format starts at {1}, so index 0 is left empty and alia, the colon
+                // and content fill {1} to {3}.
+                return string.Format(format, string.Empty, alia, LanguageManager.GetLanguageColon(), content);
             }
             else
             {
