@@ -54,15 +54,12 @@ namespace Dravinix
         }
 
         /// <summary>
-        /// Removes the first registered unit with the same key, which is the passed one only when
-        /// keys are unique.
+        /// Removes the passed unit itself, leaving other units with the same key registered.
         /// </summary>
         public bool Delete(ParticleUnit unit)
         {
-            ParticleUnit src = GetUnit(unit.unitName, unit.subIndex);
-            if (src)
+            if (list.Remove(unit))
             {
-                list.Remove(src);
                 return true;
             }
             return false;
