@@ -19,9 +19,9 @@ namespace Dravinix
             return PlayerPrefs.GetInt(key);
         }
 
-        public static int GetFloat(string key)
+        public static float GetFloat(string key)
         {
-            return PlayerPrefs.GetInt(key);
+            return PlayerPrefs.GetFloat(key);
         }
 
         public static string GetString(string key)
@@ -124,9 +124,9 @@ namespace Dravinix
             return PlayerPrefsVL.GetInt(MakeKey(key));
         }
 
-        public int GetFloat(string key)
+        public float GetFloat(string key)
         {
-            return PlayerPrefsVL.GetInt(MakeKey(key));
+            return PlayerPrefsVL.GetFloat(MakeKey(key));
         }
 
         public string GetString(string key)
