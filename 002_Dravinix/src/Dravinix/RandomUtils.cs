@@ -48,20 +48,21 @@ namespace Dravinix
 
                 for (int cnt = 0; cnt < chooseCnt; cnt++)
                 {
-                    // Without repeat, totalWeight shrinks but weights keep their original running
-                    // totals, so the draw range narrows from the top rather than removing the
-                    // chosen slot's band.
+                    // Without repeat, totalWeight shrinks and the running totals after a chosen
+                    // slot drop by its weight, so the chosen slot's band is removed.
                     float rand = Random.Range(0, totalWeight);
                     for (int i = 0; i < weights.Length; i++)
                     {
-                        // A chosen slot is skipped, so a draw inside its band falls through to the
-                        // next unchosen slot with a larger running total.
+                        // A chosen slot is skipped; later running totals no longer include its
+                        // weight.
                         if (!chosenFlags[i] && rand < weights[i])
                         {
                             if (!repeat)
                             {
                                 chosenFlags[i] = true;
                                 totalWeight -= prob[i];
+                                for (int k = i + 1; k < weights.Length; k++)
+                                    weights[k] -= prob[i];
                             }
                             res.Add(waitForChoose[i]);
                             break;
