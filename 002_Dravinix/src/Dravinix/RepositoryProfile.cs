@@ -79,7 +79,7 @@ namespace Dravinix
                 {
                     var item = allRes[i];
                     // 过期30天
-                    if(item.id.StartsWith("DB_") && MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime > item.expiryDate.AddDays(30))
+                    if(item.id.StartsWith("DB_") && item.hasExpiry && MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime > item.expiryDate.AddDays(30))
                     {
                         int subNum = 0;
                         if(dics.TryGetValue(item.id, out subNum))
@@ -162,7 +162,7 @@ namespace Dravinix
             }
 
             // A missing id is added only when the amount is positive and the id is in config. The
-            // new entry copies only the order, so price, effect and expiry keep their defaults.
+            // new entry copies its order, price, effect, usage and expiry from config.
             if (amount > 0 && !found)
             {
                 RepositoryCfgRes cfg = CfgDataCollection.GetRepositoryCfgData(true).GetRepoCfgRes(resId);
@@ -172,6 +172,13 @@ namespace Dravinix
                     res.id = resId;
                     res.amount = amount;
                     res.order = cfg.order;
+                    res.sellPrice = cfg.sellPrice;
+                    res.effectId = cfg.effectId;
+                    res.effectValue = cfg.effectValue;
+                    res.effectDuration = cfg.effectDuration;
+                    res.expiryDate = cfg.expiryDate;
+                    res.usage = cfg.usage;
+                    res.hasExpiry = cfg.hasExpiry;
                     allRes.Add(res);
                     SortRes();
                 }
