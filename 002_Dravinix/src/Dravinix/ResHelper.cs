@@ -67,6 +67,11 @@ namespace Dravinix
             {
                 case "diamond":
                     inst.Diamond -= amount;
+                    if (inst.Diamond < 0)
+                    {
+                        inst.Diamond = 0;
+                    }
+                    missingAmount = 0;
                     break;
 
                 case "gold":
@@ -305,7 +310,7 @@ namespace Dravinix
                             }
                             else
                             {
-                                num = repoCfgRes.sellPrice;
+                                num = repoCfgRes.sellPrice * amount;
                             }
                             break;
                         }
