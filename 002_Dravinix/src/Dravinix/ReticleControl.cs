@@ -73,6 +73,7 @@ namespace Dravinix
                 // This sets world angles, so the negative camera roll keeps the marker level with
                 // the horizon.
                 aimLevelTrans.eulerAngles = new Vector3(levelX, levelY, -localEulerAngles.z);
+                this.RotateAim();
             }
         }
 
