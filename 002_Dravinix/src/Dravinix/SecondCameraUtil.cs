@@ -274,11 +274,12 @@ namespace Dravinix
         {
             if (secCameraTf != null && planeTf != null)
             {
-				// Offset becomes the set angles plus the aircraft's pitch and yaw; LateUpdate then
-				// multiplies it by the aircraft rotation again.
-				_offsetEuler = initEuler + new Vector3(planeTf.eulerAngles.x, planeTf.eulerAngles.y, 0);
-				secCameraTf.eulerAngles = _offsetEuler;
-                secCameraTf.position = Euler2Vec(_offsetEuler, initDistance) + FocusPos();
+				// Offset becomes the set angles; LateUpdate then multiplies it by the aircraft
+				// rotation. The immediate placement adds the aircraft's pitch and yaw.
+				Vector3 worldEuler = initEuler + new Vector3(planeTf.eulerAngles.x, planeTf.eulerAngles.y, 0);
+				_offsetEuler = initEuler;
+				secCameraTf.eulerAngles = worldEuler;
+                secCameraTf.position = Euler2Vec(worldEuler, initDistance) + FocusPos();
             }
         }
 
