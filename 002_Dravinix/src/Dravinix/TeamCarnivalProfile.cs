@@ -160,7 +160,7 @@ namespace Dravinix {
                     if (task.Result.Success) {
                         this.HandleAfter_ReceiveTeamCarnivalReward(taskId);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
