@@ -140,7 +140,7 @@ namespace Dravinix
                     {
                         Debugger.LogError(exception.StackTrace);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
