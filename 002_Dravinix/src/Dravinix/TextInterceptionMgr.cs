@@ -35,7 +35,7 @@ namespace Dravinix
         protected override void Construct()
         {
             Label = transform.GetComponentsInChildren<Text>();
-            rectTf = transform.GetComponentsInChildren<RectTransform>();
+            rectTf = System.Array.ConvertAll(Label, l => l.rectTransform);
         }
 
         public override void Release()
@@ -79,7 +79,7 @@ namespace Dravinix
 
         public void InterceptionText(Text label)
         {
-            label.text = InterceptionText(label.text, label.preferredWidth, label.fontSize);
+            label.text = InterceptionText(label.text, label.rectTransform.rect.width, label.fontSize);
         }
 
         /// <summary>
