@@ -37,6 +37,7 @@ namespace Dravinix
 		{
 			if (newTargetRect == null)
 			{
+				targetRect = null;
 				center = Vector2.zero;
 				size = Vector2.zero;
 			}
