@@ -61,7 +61,7 @@ namespace Dravinix
                 {
                     // float.Parse throws on a non-numeric volume, which ends the load partway with
                     // the tables only partly filled.
-                    audioVolumeDic[key] = float.Parse(nameAndVolume[1]);
+                    audioVolumeDic[key] = float.Parse(nameAndVolume[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
