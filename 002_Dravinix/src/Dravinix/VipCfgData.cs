@@ -15,9 +15,9 @@ namespace Dravinix
 
         public void LoadConfig()
         {
-            // Only the tier list is cleared here, so reloading appends a second copy of the extra
-            // entries.
+            // Both lists are cleared here, so reloading replaces the previous entries.
             vipCfgInfos.Clear();
+            vipExtraCfgInfos.Clear();
 
             string content = ConfigDataHelper.ReadFileContent("vipData");
             Dictionary<string, object> dic = Json.Deserialize(content) as Dictionary<string, object>;
