@@ -7,9 +7,9 @@ public class EngineFlame : IEngineFlame
     /// <summary>
     /// These alpha targets are on the same scale as the colour read from the material in Awake.
     /// </summary>
-    private float normalAlpha = 70f;
-    private float speedUpAlpha = 100f;
-    private float speedDownAlpha = 40f;
+    private float normalAlpha = 70 * UIDataUtils.CX;
+    private float speedUpAlpha = 100 * UIDataUtils.CX;
+    private float speedDownAlpha = 40 * UIDataUtils.CX;
 
     private float alpha = 70f;
     private float alphaChangeVelocity = 0f;
