@@ -34,9 +34,9 @@ public class ExplosionParticlesControl : MonoBehaviour
         this.poolName = poolName;
         foreach (ParticleSystem ps in particleSystems)
         {
-            // Only visible, active systems are restarted; Stop and Clear drop particles left from
+            // Only active systems are restarted; Stop and Clear drop particles left from
             // a previous use.
-            if (ps.gameObject.activeInHierarchy && ps.renderer.isVisible)
+            if (ps.gameObject.activeInHierarchy)
             {
                 ps.Stop();
                 ps.Clear();
