@@ -240,9 +240,15 @@ public static class FBHelper
             else
             {
                 AV.LogException(t.Exception);
-                // On upload failure this runs on the background thread, and the callback is
-                // invoked without a null check.
-                callback(false, null);
+                // On upload failure the callback is also marshalled back to the main thread
+                // through Loom.
+                Loom.DispatchToMainThread(() =>
+                {
+                    if (callback != null)
+                    {
+                        callback(false, null);
+                    }
+                }, false, true);
             }
         });
     }
