@@ -36,8 +36,8 @@ public class FadeControl : MonoSingleton<FadeControl> {
                 sprite.alpha = Mathf.Lerp(1, 0, passTime / needTime);
             }
         }
-        // This runs after both directions, including the fade to black.
-        sprite.enabled = false;
+        // Only the fade to transparent disables the sprite, so a fade to black stays black.
+        if (!toBlack) sprite.enabled = false;
     }
 
     public void ToTransparent() {
