@@ -131,7 +131,7 @@ public class FightTutorialPage : BasePage {
 		}
 
 		// Restarting the fade for unchanged text would make the same message flicker.
-		if(Message.CompareTo(txt) != 0)
+		if(string.Compare(Message, txt) != 0)
 			SetMessageText(txt);
 	}
 
