@@ -17,6 +17,11 @@ public class FilterWordsFileAssetManager : MonoSingleton<FilterWordsFileAssetMan
             this.fileName = fileName;
             this.sha1 = sha1;
             yield return StartCoroutine(FileAssetUtils.DownloadAssetBundle(url, this.fileName, this.sha1, true, config.CurrentConfig.assetPrivateKey));
+            if (FileAssetUtils.GetFileAsset(this.fileName, this.sha1) == null)
+            {
+                this.fileName = null;
+                this.sha1 = null;
+            }
         }
         else
         {

@@ -16,6 +16,11 @@ public class LeaderNamesFileAssetManager : MonoSingleton<LeaderNamesFileAssetMan
             this.fileName = fileName;
             this.sha1 = sha1;
             yield return StartCoroutine(FileAssetUtils.DownloadAssetBundle(url, this.fileName, this.sha1, true, config.CurrentConfig.assetPrivateKey));
+            if (FileAssetUtils.GetFileAsset(this.fileName, this.sha1) == null)
+            {
+                this.fileName = null;
+                this.sha1 = null;
+            }
         }
     }
 
