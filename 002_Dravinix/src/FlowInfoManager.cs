@@ -41,14 +41,16 @@ public class FlowInfoManager : MonoBehaviour
     {
         bool sendBack = false;
         int freeIndex = 0;
-        // Counts visible items, so the next index is the count, not a specific free slot.
+        // Finds the first hidden item; when none is hidden the next index is the child count.
         foreach (Transform trans in transform)
         {
             var item = trans.GetComponent<InGameLabelItem>();
-            if (item != null && item.VisibleHint)
+            if (item != null && !item.VisibleHint)
             {
-                freeIndex++;
+                sendBack = true;
+                break;
             }
+            freeIndex++;
         }
 
         if (freeIndex >= maxCnt)
