@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
 using MyDebug;
@@ -489,11 +490,11 @@ public class GameEtcCfgMgr : DataMgrSingleton<GameEtcCfgMgr>
 				{
 				case "int":
 					// Non-numeric text throws FormatException and stops the load. float.Parse
-					// below follows the current culture's decimal separator.
+					// below always reads '.' as the decimal separator.
 					field.SetValue(tempInst, int.Parse(rawValue));
 					break;
 				case "float":
-					field.SetValue(tempInst, float.Parse(rawValue));
+					field.SetValue(tempInst, float.Parse(rawValue, CultureInfo.InvariantCulture));
 					break;
 				case "string":
 					field.SetValue(tempInst, rawValue);
@@ -510,7 +511,7 @@ public class GameEtcCfgMgr : DataMgrSingleton<GameEtcCfgMgr>
 						rawValue = rawValue.Trim(new char[] { '(', ')' });
 					}
 					string[] parts = rawValue.Split(',');
-					Vector3 vector = new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
+					Vector3 vector = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
 					field.SetValue(tempInst, vector);
 					break;
 				default:
