@@ -101,7 +101,7 @@ public class GameOverAnimLogic : MonoSingleton<GameOverAnimLogic>
                 // backwards to hide itself.
                 yield return StartCoroutine(YieldTime(2));
                 playTween.Play(false);
-                isShow = true;
+                isShow = false;
             }
 
         }
