@@ -78,7 +78,7 @@ public class UtilGameResult
 public class GameResultManager : Photon.MonoBehaviour
 {
     public PhotonView myPhotonView;
-    public UtilGameResult utilData;
+    public UtilGameResult utilData = new UtilGameResult();
     public Dictionary<string, GameResult> datas = new Dictionary<string, GameResult>();
     public static GameResultManager _instance = null;
     public static GameResultManager inst {
