@@ -65,7 +65,7 @@ public class IapBonusDataMgr : DataMgrSingleton<IapBonusDataMgr>
         int random = randomEnvr.Next(0, totalWeight);
         foreach (var data in randomProb)
         {
-            if (random <= data.Value)
+            if (random < data.Value)
             {
                 level = data.Key;
                 break;
@@ -125,7 +125,7 @@ public class IapBonusDataMgr : DataMgrSingleton<IapBonusDataMgr>
             int random = randomEnvr.Next(0, totalWeight);
             for (int i = 0; i < bonusSrcList.Count; i++)
             {
-                if (random <= bonusSrcList[i].prob)
+                if (random < bonusSrcList[i].prob)
                 {
                     bonusItem = bonusSrcList[i];
                     bonusList.Add(bonusItem);
@@ -165,8 +165,9 @@ public class IapBonusDataMgr : DataMgrSingleton<IapBonusDataMgr>
                 }                
             }
 
-            // The loop can end before reaching cnt once the cat removals have emptied the pool.
-            if(bonusSrcList.Count < 1)
+            // The loop can end before reaching cnt once the cat removals have emptied the pool,
+            // or when only zero-weight candidates remain.
+            if(bonusSrcList.Count < 1 || bonusItem == null)
             {
                 break;
             }
