@@ -35,6 +35,7 @@ public class IndicesPool
     //需在TerrainBTT的CreateTerrain方法中调用
     public void GenerateIndices(int detailLevelCount, int sectionVertexCountPerRow)
     {
+        m_sectionVertexCountPerRow = sectionVertexCountPerRow;
         TriangleArray theArray = Resources.Load("Terrain/triangleArray") as TriangleArray;
         // If the asset is missing or of another type, theArray is null and this line throws.
         indices = theArray.GetTArrays();
@@ -52,6 +53,10 @@ public class IndicesPool
     public void AddTmpIndices(int2 index)
     {
         // Turns (x,y) into a row-major vertex index; with 17 vertices per row, (3,2) gives 37.
+        if (tmpIndices == null || nextTmpIndices == tmpIndices.Length)
+        {
+            System.Array.Resize(ref tmpIndices, tmpIndices == null ? 1 : tmpIndices.Length * 2);
+        }
         tmpIndices[nextTmpIndices++] = index.y * m_sectionVertexCountPerRow + index.x;
     }
     private void ResetTmpIndices()
@@ -79,6 +84,10 @@ public class IndicesPool
     }
     public void AddSplitTriangle(BinaryTriangle triangle)
     {
+        if (splitTriangleList == null || nextSplitTriangle == splitTriangleList.Length)
+        {
+            System.Array.Resize(ref splitTriangleList, splitTriangleList == null ? 1 : splitTriangleList.Length * 2);
+        }
         splitTriangleList[nextSplitTriangle++] = triangle;
     }               
 }
