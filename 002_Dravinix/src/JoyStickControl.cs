@@ -52,6 +52,7 @@ public class JoyStickControl : MonoBehaviour
 
         HUDCamera = GameObject.Find("HUDCamera").camera;
         orgCenterPos = initPos;
+        backStickTFWidth = GetPosWorldToScreen(backStickTF.renderer.bounds.max).x - GetPosWorldToScreen(backStickTF.renderer.bounds.min).x;
 
         frontStickTF.renderer.enabled = false;
         backStickTF.renderer.enabled = false;
@@ -158,8 +159,7 @@ public class JoyStickControl : MonoBehaviour
 
         float distance = Vector2.Distance(stickCenterPos, touchPos);
 
-        // Radius is half the stored width; while that width is zero no touch is inside unless it
-        // lands on the centre.
+        // Radius is half the stored on-screen width of the back sprite.
         if (distance > backStickTFWidth * 0.5f)
             return false;
 
@@ -186,14 +186,16 @@ public class JoyStickControl : MonoBehaviour
     {
         Vector2 activeTouchPos = touch.position;
         Vector2 offsetVec = activeTouchPos - beginTouchPos;
-        // A zero offset gives a zero vector, so the power below divides zero by zero and yields
-        // NaN until the finger moves.
+        // A zero offset gives a zero vector, which leaves the power below at zero until the
+        // finger moves.
         Vector2 normVec = offsetVec.normalized;
 
         float normPower = 0;
 
         //絶対値
-        if (Mathf.Abs(normVec.x) > Mathf.Abs(normVec.y))
+        if (normVec == Vector2.zero)
+            normPower = 0;
+        else if (Mathf.Abs(normVec.x) > Mathf.Abs(normVec.y))
             normPower = Vector2.Distance(normVec, Vector2.zero) / Mathf.Abs(normVec.x);
         else
             normPower = Vector2.Distance(normVec, Vector2.zero) / Mathf.Abs(normVec.y);

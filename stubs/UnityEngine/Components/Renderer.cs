@@ -14,6 +14,9 @@ namespace UnityEngine
 
 		public bool isVisible { get { return false; } }
 
+		// Nothing is drawn, so the box has no size.
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
 
 		public bool receiveShadows { get; set; } = true;
