@@ -202,7 +202,12 @@ public class LeaderboardManager : Singleton<LeaderboardManager>
         // An empty id list sends nothing and broadcasts nothing.
         if (ids.Count > 0 && lastGetFriendsLeaderboardTime + getFriendsLeaderboardInterval < UnityEngine.Time.realtimeSinceStartup)
         {
+            lastGetFriendsLeaderboardTime = UnityEngine.Time.realtimeSinceStartup;
             MonoSingleton<Client>.inst.RequestWithoutMask("GetFriendsLeaderboard", ids);
+        }
+        else if (ids.Count > 0)
+        {
+			Messenger<List<Leaderboard>>.Broadcast("UpdateLeaderboardFriend", friendPlayers);
         }
     }
 
