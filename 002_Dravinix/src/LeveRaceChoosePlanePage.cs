@@ -61,9 +61,11 @@ public class LeveRaceChoosePlanePage : BasePage
 		raceType = _raceType;
 		levelRaceGameMode = levelRaceMode;
 
-		// Only ever set to true here, never reset to false on a later bring in.
+		// Set on every bring in from the current race mode.
 		if (levelRaceMode == GameModes.LEVEL_RACE_X2) {
 			choosePlaneModel.IsLevelRaceX2 = true;
+		} else {
+			choosePlaneModel.IsLevelRaceX2 = false;
 		}
 	}
 
