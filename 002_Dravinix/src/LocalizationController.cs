@@ -476,6 +476,7 @@ public class LocalizationController : MonoSingleton<LocalizationController> {
 		// new label needs a line here too or it stays unset.
 		local.GoldText = "Gold";
 		local.SilverText="Silver";
+		local.ProfileTitleText="ProfileTitle";
  
 		local.GearText="Gear";
 		local.UserNameText="UserName";
