@@ -239,8 +239,8 @@ public static class MatchFactorCalc
     float energyAddSpeed = PropertyCfg.GetEnergyAddPerSec(planeId, parameter, tpWrapper, eaWrapper, coatAttrWrapper, _planeCommonAttrCfgData, _equipmentAttrCfgData);
     float motionCost = PropertyCfg.GetMotionConsumeReduce(planeId, parameter, tpWrapper, eaWrapper, coatAttrWrapper, _planeCommonAttrCfgData, _equipmentAttrCfgData);
     // In 1v1 agility enters squared relative to 26, so agility 36 gives 1 and 46 gives 4; other
-    // modes use a linear term relative to 32 over 4. Agility below 32 makes the 2v2 factor
-    // negative, and the fractional power in CombatPower then returns NaN.
+    // modes use a linear term relative to 32 over 4. Agility below 32 gives a zero term rather
+    // than a negative one, so the fractional power in CombatPower does not return NaN.
     float power = 1;
     if (gameMode == GameMode.PHOTON_VER_1V1)
     {
@@ -254,7 +254,7 @@ public static class MatchFactorCalc
     else
     {    
      power =
-           Mathf.Pow((agility - 32) / 4f, 1 ) *
+           Mathf.Pow(Mathf.Max((agility - 32) / 4f, 0), 1 ) *
            (1 + (speed - 120) / 360f) *
            (1 + (energy - 72) / 800f) *
            (1 + (energyAddSpeed - 4) / 10f) *
