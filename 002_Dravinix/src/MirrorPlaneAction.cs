@@ -135,13 +135,14 @@ public class MirrorPlaneAction : PlaneActionBase
         // 计算当前速度
         if (Time.time - _lastMeasureSpeedTime > MeasureSpeedInterval)
         {
+            var elapsed = Time.time - _lastMeasureSpeedTime;
             _lastMeasureSpeedTime = Time.time;
             var currPosition = this.transform.position;
             var distance = Vector3.Distance(currPosition, _lastPosition);
             _lastPosition = currPosition;
-            // Dividing by the nominal interval, not the real elapsed time, overstates speed when
-            // frames are long; for example 5 units moved over 0.15 s reads as 50, not about 33.
-            _nowSpeed = distance / MeasureSpeedInterval;
+            // Distance is divided by the real elapsed time since the last sample, so long frames
+            // do not inflate the speed.
+            _nowSpeed = distance / elapsed;
         }
 
         // 判断烟雾
