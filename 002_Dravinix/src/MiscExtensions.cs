@@ -37,7 +37,7 @@ public static class MiscExtensions {
     /// </summary>
     public static float getSerializeviewGapByPing2V2(this PhotonParamMgr target, int ping) {
         if (ping > target.LagHuge) {
-            return target.LagHighGap2V2;
+            return target.LagHugeGap2V2;
         } else if (ping >= target.LagHigh) {
             return target.LagHighGap2V2;
         } else if (ping >= target.LagMiddle) {
