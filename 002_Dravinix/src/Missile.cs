@@ -201,7 +201,7 @@ public class Missile : Photon.MonoBehaviour
         {
             return;
         }
-        if (!Radar.isIncoming)
+        if (!Radar.isIncoming && player && target == player.transform)
         {
             Radar.isIncoming = true;
             canFlash = true;
@@ -401,13 +401,14 @@ public class Missile : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Network counterpart of EndMoveForward but leaves move set; MoveForward clears it on reuse.
+    /// Network counterpart of EndMoveForward; it also clears move so the missile is unspawned only once.
     /// </summary>
     [RPC]
     public void ReceiveUnspawnMessage(string data)
     {
         if (move)
         {
+            move = false;
             missileEmit.ClearParticles();
             if (arrowBehaviour)
             {
@@ -440,7 +441,7 @@ public class Missile : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// Ignores the shooter and its parent, and handles only the first contact per flight.
+    /// Ignores the shooter and its parent, and handles only the first target, water or terrain contact per flight.
     /// </summary>
     void OnTriggerEnter(Collider col)
     {
@@ -458,7 +459,6 @@ public class Missile : Photon.MonoBehaviour
             return;
         }
 
-        isHited = true;
         // Restores the original target so a missile that lost lock still damages it on contact.
         if (target == null && preTarget != null)
         {
@@ -468,6 +468,7 @@ public class Missile : Photon.MonoBehaviour
         {
             if (col.transform == target || col.transform.parent == target)
             {
+                isHited = true;
                 ApplyDamage(target);
                 EndMoveForward();
             }
@@ -476,12 +477,14 @@ public class Missile : Photon.MonoBehaviour
         // the unspawn to one.
         if (col.transform.name == "Water")
         {
+            isHited = true;
             SoundManager.inst.PlayMissileExplosionSound("MissileExplosionSound_Water");
             ExplosionManager.inst.MissileToTerrainExplosion(myTransform.position);
             EndMoveForward();
         }
         else if (col.tag == "Terrain")
         {
+            isHited = true;
             SoundManager.inst.PlayMissileExplosionSound("MissileExplosionSound");
             // Effect placed 100 units back along the flight path.
             ExplosionManager.inst.MissileToTerrainExplosion(myTransform.position - myTransform.forward * 100f);
