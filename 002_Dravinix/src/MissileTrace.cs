@@ -524,7 +524,7 @@ public sealed class MissileTrace : UnityEngine.MonoBehaviour
         if (targetPlane.IsDecoyActive)
         {
             var currentMissilPos = transform.position;
-            var vecDis = TargetUnitManager.Keeper.Root.position - currentMissilPos;
+            var vecDis = (TargetUnitManager.Keeper == null ? TargetUnitManager.transform.position : TargetUnitManager.Keeper.Root.position) - currentMissilPos;
             var sqrMag = vecDis.sqrMagnitude;
             var sensorDis = planeCommonAttrCfgData.DecoyEffectDis;
 
