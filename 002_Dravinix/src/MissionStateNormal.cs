@@ -190,7 +190,10 @@ public class MissionStateNormal : MissionState
         DestroyAfterMovieObjs();
         if (unitPosCreator.nextWaveTime > 0f)
         {
-            RemoveAIDestroyListener();
+            if (!unitPosCreator.ignoreNextWaveTime)
+            {
+                RemoveAIDestroyListener();
+            }
             CancelInvoke("GotoNextState");
             Invoke("GotoNextState", unitPosCreator.nextWaveTime);
         }
