@@ -64,7 +64,7 @@ public class MovieAnimationPlayer : MonoSingleton<MovieAnimationPlayer>
         {
             // The old Animation is removed and a new one added, so clips from an earlier movie are
             // not kept.
-            Destroy(MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation);
+            DestroyImmediate(MonoSingleton<CameraManager>.inst.movieCamera.gameObject.animation);
         }
         MonoSingleton<CameraManager>.inst.movieCamera.gameObject.AddComponent<Animation>();
         clipNames = new List<string>();
