@@ -78,6 +78,7 @@ public class MyPingManager
         }
 
         //重置数据
+        isPinged = false;
         for(int i=0;i<pingList.Length;i++)
         {
             pingList[i] = 0;
@@ -178,7 +179,7 @@ public class MyPingManager
                 else//包含第一次
                     pingList[index] = (int)(averageTime / (i+1));
             }
-            else if(overtime)
+            else
             {
                 averageTime += MaxMilliseconsPerPing;
                 if (IgnoreInitialAttempt)
@@ -190,9 +191,9 @@ public class MyPingManager
             ping.Dispose();
         }
 
-        PingRunning--;
+        int remaining = Interlocked.Decrement(ref PingRunning);
         
-        if (PingRunning == 0)
+        if (remaining == 0)
         {
             Debug.Log("usedtime:"+(getNowTime() - startTime).ToString());
             Debug.Log("pingList:");
