@@ -105,6 +105,7 @@ public class NavalBattleRewardPage : BaseGameOverRewardPage
                                                 MonoBehaviourSingleton<LanguageManager>.inst.GetValue("step") + " " + levelIndex + "/" + tNavalBattleBean.LevelCnt;
         var passedSubtask = NavalBattleRecordMgr.Inst.PassedSubtaskInBattlefield;
         var newSubtask = NavalBattleRecordMgr.Inst.NewPassedSubtaskInBattlefield;
+        rootDataModel.SubtaskStatus.Clear();
         // Objectives are numbered from 1 up to SubtaskCnt, and the passed sets are checked with
         // the same 1-based numbers.
         for (int subtaskIndex = 1; subtaskIndex <= tLevelBean.SubtaskCnt; subtaskIndex++)
@@ -161,7 +162,7 @@ public class NavalBattleRewardPage : BaseGameOverRewardPage
                     break;
                 }
             }
-            // Rows are added on every bring-in and this collection is never cleared here.
+            // Rows are added on every bring-in after the collection is cleared above.
             rootDataModel.SubtaskStatus.Add(taskUIItem);
         }
         // Started by name so that StopCoroutine("TweenStar") can stop it.
