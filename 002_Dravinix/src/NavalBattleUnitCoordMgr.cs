@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,11 +32,11 @@ public class NavalBattleUnitCoordMgr : DataMgrSingleton<NavalBattleUnitCoordMgr>
 			string id = group.Attribute("id").Value;
 			string posStr = group.Element("pos").Value;
 			string [] posSplit = posStr.Split(',');
-			Vector3 pos = new Vector3(float.Parse(posSplit[0]), float.Parse(posSplit[1]), float.Parse(posSplit[2]));
+			Vector3 pos = new Vector3(float.Parse(posSplit[0], CultureInfo.InvariantCulture), float.Parse(posSplit[1], CultureInfo.InvariantCulture), float.Parse(posSplit[2], CultureInfo.InvariantCulture));
 			
 			string rotStr = group.Element("rot").Value;
 			posSplit = rotStr.Split(',');
-			Quaternion rot = Quaternion.Euler(float.Parse(posSplit[0]), float.Parse(posSplit[1]), float.Parse(posSplit[2]));
+			Quaternion rot = Quaternion.Euler(float.Parse(posSplit[0], CultureInfo.InvariantCulture), float.Parse(posSplit[1], CultureInfo.InvariantCulture), float.Parse(posSplit[2], CultureInfo.InvariantCulture));
 
 			NavalBattleUnitCoord unitCoord = new NavalBattleUnitCoord(pos, rot);
 			dic[id] = unitCoord;
