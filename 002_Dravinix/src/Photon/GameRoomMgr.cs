@@ -125,6 +125,8 @@ namespace Photon
             this.MaxGameTime = this._gameProperties.TryGetValue(GroupPropertiesKey.GameTime, out time) ? System.Convert.ToInt32(time) * 1000 : 0;
             this.OvertimeTime = this._gameProperties.TryGetValue(GroupPropertiesKey.GameOverTime, out time) ? System.Convert.ToInt32(time) * 1000 : 0;
             this.RoomName = PhotonNetwork.room.name;
+            this.LoadingSceneUnloaded = false;
+            this.FinishLoadBattlefield = false;
             StartCoroutine(this.LoadBattlefield_Coroutine(data));
         }
 
