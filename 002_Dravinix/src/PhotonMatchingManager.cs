@@ -755,6 +755,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 			if(!isRobot) {
 				ServerKickOutPlayer(photonPlayer.ID);
 			}
+			queueToJoinRoom = false;
 			return;
 		}
 
@@ -766,6 +767,7 @@ public class PhotonMatchingManager : MonoSingleton<PhotonMatchingManager> {
 			if(!isRobot) {
 				ServerKickOutPlayer(photonPlayer.ID);
 			}
+			queueToJoinRoom = false;
 			return;
 		}
 		
