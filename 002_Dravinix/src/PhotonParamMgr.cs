@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Xml.Linq;
 using System.Reflection;
+using System.Globalization;
 using MyDebug;
 using Debug = MyDebug.Debug;
 
@@ -216,9 +217,9 @@ public class PhotonParamMgr : DataMgrSingleton<PhotonParamMgr>
                         field.SetValue(tempInst, int.Parse(valueStr));
                         break;
                     case "float":
-                        // float.Parse uses the current culture, so a comma-decimal locale can
-                        // misread "0.2".
-                        field.SetValue(tempInst, float.Parse(valueStr));
+                        // float.Parse uses the invariant culture, so "0.2" reads the same
+                        // in every locale.
+                        field.SetValue(tempInst, float.Parse(valueStr, CultureInfo.InvariantCulture));
                         break;
                     case "string":
                         field.SetValue(tempInst, valueStr);
@@ -235,7 +236,7 @@ public class PhotonParamMgr : DataMgrSingleton<PhotonParamMgr>
                         }
 
                         string[] data = valueStr.Split(',');
-                        Vector3 v = new Vector3(float.Parse(data[0]), float.Parse(data[1]), float.Parse(data[2]));
+                        Vector3 v = new Vector3(float.Parse(data[0], CultureInfo.InvariantCulture), float.Parse(data[1], CultureInfo.InvariantCulture), float.Parse(data[2], CultureInfo.InvariantCulture));
                         field.SetValue(tempInst, v);
                         break;
 
