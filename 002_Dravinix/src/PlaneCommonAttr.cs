@@ -125,7 +125,7 @@ public class PlaneCommonAttr : DataMgrSingleton<PlaneCommonAttr>
             if (field != null)
             {
                 // Unknown element names only log an error, so a typo leaves that attribute at 0.
-                field.SetValue(tempInst, float.Parse(valueStr));
+                field.SetValue(tempInst, float.Parse(valueStr, System.Globalization.CultureInfo.InvariantCulture));
             }
             else
             {
