@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using MyDebug;
@@ -62,15 +63,15 @@ public class PlaneEtcInfoMgr : DataMgrSingleton<PlaneEtcInfoMgr>
                 unArg = temp;
             }
             int advP = int.Parse(el.Attribute("advPay").Value);
-            float scale = float.Parse(el.Attribute("scale").Value);
-            float modelScale = float.Parse(el.Attribute("modelScale").Value);
+            float scale = float.Parse(el.Attribute("scale").Value, CultureInfo.InvariantCulture);
+            float modelScale = float.Parse(el.Attribute("modelScale").Value, CultureInfo.InvariantCulture);
             string[] pos = el.Attribute("pos").Value.ToString().Split(',');
             Vector3 posValue = Vector3.zero;
             // Needs exactly "x,y,z"; other shapes log an error and keep Vector3.zero instead of
             // failing the load.
             if (pos.GetLength(0) == 3)
             {
-                posValue = new Vector3(float.Parse(pos[0]), float.Parse(pos[1]), float.Parse(pos[2]));
+                posValue = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture), float.Parse(pos[2], CultureInfo.InvariantCulture));
             }
             else
             {
