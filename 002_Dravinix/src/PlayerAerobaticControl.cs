@@ -127,9 +127,8 @@ public partial class PlayerAerobaticControl : MonoBehaviour {
         }
     }
     void ResetCameraAeroRot(float usedTime, float needTime) {
-        // needTime of zero divides to infinity or NaN; the clamp catches infinity but not the 0/0
-        // case on the first frame.
-        float currentProgress = usedTime / needTime;
+        // needTime of zero is taken as full progress at once; the clamp caps any progress past 1.
+        float currentProgress = needTime != 0 ? usedTime / needTime : 1f;
         currentProgress = currentProgress >= 1f ? 1f : currentProgress;
         Vector3 rot = cameraAero.localEulerAngles;
         // Initial yaw is mapped to the signed range so the camera eases back the short way;
@@ -139,7 +138,7 @@ public partial class PlayerAerobaticControl : MonoBehaviour {
         cameraAero.localEulerAngles = rot;
     }
     void ResetCameraAeroPos(float usedTime, float needTime) {
-        float currentProgress = usedTime / needTime;
+        float currentProgress = needTime != 0 ? usedTime / needTime : 1f;
         currentProgress = currentProgress >= 1f ? 1f : currentProgress;
         float posZ = EasingCurvesUtil.Easing(initCameraAeroPos.z, 0, currentProgress, easeType);
         float posX = EasingCurvesUtil.Easing(initCameraAeroPos.x, 0, currentProgress, easeType);
@@ -214,6 +213,7 @@ public partial class PlayerAerobaticControl : MonoBehaviour {
         aeroRotateResetUsedTime = 0;
         aeroRotateResetNeedTime = needtime;
         initAeroRot = aeroRotate.localEulerAngles;
+        initAeroRoted = Vector3.zero;
         isNeedResetAeroRotate = true;
     }
     #endregion
@@ -267,6 +267,7 @@ public partial class PlayerAerobaticControl : MonoBehaviour {
         flyControlResetUsedTime = 0;
         flyControlResetNeedTime = needtime;
         initFighterRot = fightRotate.localEulerAngles;
+        initFighterRoted = Vector3.zero;
         initCurrentZoomRight = zoomCameraCombine.currentZoomRight;
         isNeedResetFlyControl = true;
     }
