@@ -81,6 +81,7 @@ public class PlayerWoundedControl : MonoBehaviour {
                          ( "from", new Vector3(-0.1f, -0.1f, -0.1f)
                          , "to", new Vector3(0.1f, 0.1f, 0.1f)
                          , "time", 2.0f
+                         , "name", gameObject.name
                          , "onupdatetarget", gameObject
                          , "onupdate", "ChangeAcce"
                            , "looptype", iTween.LoopType.pingPong
