@@ -80,8 +80,8 @@ public class ProfileSettingControllerPage : BasePage
     {
         if (ActiveButtonIndex != 2)
         {
-            // A null SubInnerPage still puts the key in the hash, so OnBringIn's unboxing cast to
-            // int would throw on it.
+            // A null SubInnerPage still puts the key in the hash, so OnBringIn checks for null
+            // before its unboxing cast to int.
             MonoSingleton<PageController>.inst.ShowPopPage(pageName, iTween.Hash(
                 "SubPage", 2,
                 "SubInnerPage", null));
@@ -101,7 +101,7 @@ public class ProfileSettingControllerPage : BasePage
         // Runs on every bring-in, so a back action from the previous sub-screen never carries
         // over.
         UnRegisterBackAction();
-        if (param.ContainsKey("SubInnerPage"))
+        if (param.ContainsKey("SubInnerPage") && param["SubInnerPage"] != null)
         {
             int ip = (int)param["SubInnerPage"];
             // Inner page 1 is the tab's root; any other inner page gets a back action returning to
