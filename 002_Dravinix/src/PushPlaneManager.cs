@@ -130,6 +130,7 @@ public class PushPlaneManager : MonoSingleton<PushPlaneManager>
                             // Example: stored 50 h ago leaves 22 h, so leftSeconds is 79200.
                             leftSeconds = PushPlaneManager.intervalSeconds - interval;
                             InvokeRepeating("Countdown", 1, 1);
+                            Messenger.Broadcast("PushPlaneUpdate");
                             return;
                         }
 
