@@ -238,7 +238,7 @@ public class PvpController : BaseMissionController
             yield break;//ios切后台之后在收不到photon数据的情况下利令其强制断开连接
         }
         Debug.Log("FinishPvpWithLocalDisconnect");
-        if (PvpController.Inst.pauseTimes > DataMgrSingleton<PhotonParamMgr>.Inst.PauseLimits && BeforeGameInfo.inst.GameMode == GameModes.PHOTON_VER_1V1)
+        if (PvpController.Inst.pauseTimes > DataMgrSingleton<PhotonParamMgr>.Inst.PauseLimits && BeforeGameInfo.inst.GameMode == GameModes.PHOTON_VER_1V1 && !param.Equals("escape"))
         {
             yield break;//ios切后台之后在收不到photon数据的情况下利令其强制断开连接
         }
