@@ -53,6 +53,10 @@ public static class RandomUtils
                     {
                         existTag[j] = true;
                         baseResult -= prob[j];
+                        for (var k = j + 1; k < theta.Length; k++)
+                        {
+                            theta[k] -= prob[j];
+                        }
                     }
                     
                     chooseReturn.Add(waitForChoose[j]);
