@@ -30,7 +30,7 @@ public class MeleeController : SCController
     }
 
     /// <summary>
-    /// Higher floored score ranks first; ties go to lower total damage, then to the lower hash
+    /// Higher floored score ranks first; ties go to higher total damage, then to the lower hash
     /// code, so the order stays stable.
     /// </summary>
     private static int CompareRank(PlayerAgent x, PlayerAgent y)
@@ -43,7 +43,7 @@ public class MeleeController : SCController
             {
                 return x.HashCode - y.HashCode;
             }
-            return x.TotalDamage.CompareTo(y.TotalDamage);
+            return y.TotalDamage.CompareTo(x.TotalDamage);
         }
         return weightY > weightX ? 1 : -1;
     }

@@ -102,7 +102,7 @@ public class SCController : BaseOnlineMissionController
                 // order.
                 return x.HashCode - y.HashCode;
             }
-            return x.TotalDamage.CompareTo(y.TotalDamage);
+            return y.TotalDamage.CompareTo(x.TotalDamage);
         }
         return weightY > weightX ? 1 : -1;
     }
