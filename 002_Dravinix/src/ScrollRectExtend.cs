@@ -75,9 +75,9 @@ public static class ScrollRectExtend
             // give 610.
             float targetPos = targetIndex * childSize.x + padding.x;
             
-            // Taking at least the viewport size keeps the range positive when the content is
+            // Taking at least zero keeps the range non-negative when the content is
             // shorter than the viewport.
-            float expandY = Mathf.Max(expandSize.x, viewportSize.x);
+            float expandY = Mathf.Max(expandSize.x, 0);
             
             float currentPos = scroll.horizontalNormalizedPosition * expandY;
             
@@ -100,7 +100,7 @@ public static class ScrollRectExtend
         {
             float targetPos = targetIndex * childSize.y + padding.y;
 
-            float expandY = Mathf.Max(expandSize.y, viewportSize.y);
+            float expandY = Mathf.Max(expandSize.y, 0);
             
             // A vertical normalized position of 1 is the top, so the offset from the top is (1 -
             // pos) × range. The target is inverted the same way below.
