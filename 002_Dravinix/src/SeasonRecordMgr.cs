@@ -14,8 +14,8 @@ public class SeasonRecordMgr : Singleton<SeasonRecordMgr>
     /// </summary>
     public string startAt;
     public string endAt;
-    public float startAtUnixTime;
-    public float endAtUnixTime;
+    public double startAtUnixTime;
+    public double endAtUnixTime;
 
     /// <summary>
     /// obj must be a dictionary containing "startAt" and "endAt", or this throws. The strings are
@@ -26,8 +26,8 @@ public class SeasonRecordMgr : Singleton<SeasonRecordMgr>
         Dictionary<string, object> seasonTimes = obj as Dictionary<string, object>;
         this.startAt = seasonTimes["startAt"].ToString();
         this.endAt = seasonTimes["endAt"].ToString();
-        this.startAtUnixTime = TimeManager.GetUnixTimeStamp(DateTime.Parse(startAt).AddSeconds(-TimeManager.PRCZoomOffsetSeconds));
-        this.endAtUnixTime = TimeManager.GetUnixTimeStamp(DateTime.Parse(endAt).AddSeconds(-TimeManager.PRCZoomOffsetSeconds));
+        this.startAtUnixTime = (DateTime.Parse(startAt).AddSeconds(-TimeManager.PRCZoomOffsetSeconds) - TimeManager.UNIX_START).TotalSeconds;
+        this.endAtUnixTime = (DateTime.Parse(endAt).AddSeconds(-TimeManager.PRCZoomOffsetSeconds) - TimeManager.UNIX_START).TotalSeconds;
     }
 
     public string SeasonTitle

@@ -22,9 +22,9 @@ namespace Dravinix
 
         public string EndAt { get; private set; }
 
-        public float StartAtUnixTime { get; private set; }
+        public double StartAtUnixTime { get; private set; }
 
-        public float EndAtUnixTime { get; private set; }
+        public double EndAtUnixTime { get; private set; }
 
         public string LastSeasonStartAt { get; private set; }
 
@@ -46,8 +46,8 @@ namespace Dravinix
                     this.EndAt = dictionarys["endAt"].ToString();
                     // startAt and endAt are read as PRC local time, so that zone offset is removed
                     // before converting to Unix time.
-                    this.StartAtUnixTime = TimeManager.GetUnixTimeStamp(DateTime.Parse(this.StartAt).AddSeconds((double) (-TimeManager.PRCZoneOffsetSeconds)));
-                    this.EndAtUnixTime = TimeManager.GetUnixTimeStamp(DateTime.Parse(this.EndAt).AddSeconds((double) (-TimeManager.PRCZoneOffsetSeconds)));
+                    this.StartAtUnixTime = (DateTime.Parse(this.StartAt).AddSeconds((double) (-TimeManager.PRCZoneOffsetSeconds)) - TimeManager.UNIX_START).TotalSeconds;
+                    this.EndAtUnixTime = (DateTime.Parse(this.EndAt).AddSeconds((double) (-TimeManager.PRCZoneOffsetSeconds)) - TimeManager.UNIX_START).TotalSeconds;
                     // The last season is taken to start 1209600 seconds (14 days) before this one.
                     // The result is converted back to PRC local time and formatted.
                     this.LastSeasonStartAt = TimeManager.UNIX_START.AddSeconds((double) (this.StartAtUnixTime - 1209600f)).AddSeconds((double) TimeManager.PRCZoneOffsetSeconds).ToString("yyyy-MM-dd HH:mm:ss");
