@@ -110,6 +110,10 @@ public class SeasonRewardInfoPage : BasePage
             }
             // The team configuration must have at least 6 comma-separated entries, or
             // TeamSeasonRewards[i] throws.
+            if (Table.Count > 6)
+            {
+                Table.Clear();
+            }
             for (; i < 6; i++)
             {
                 var item = GetItem(Table, i);
@@ -127,7 +131,7 @@ public class SeasonRewardInfoPage : BasePage
                 PlayerSeasonRewards = DataMgrSingleton<GameEtcCfgMgr>.Inst.PlayerSeasonReward.Split(new char[] { ',' });
             }
             // The player configuration needs at least 8 entries. After a team view, rows 7 and 8
-            // keep their old content, because GetItem only reuses or adds rows.
+            // are added again, because GetItem only reuses or adds rows.
             for (; i < 8; i++)
             {
                 var item = GetItem(Table, i);
