@@ -28,6 +28,10 @@ public class ServerHelper : MonoSingleton<ServerHelper>
         if (System.IO.File.Exists(serverDataPath))
         {
             var serverDataPathBak = System.IO.Path.Combine(Application.persistentDataPath, "~" + Identifys.UserId);
+            if (System.IO.File.Exists(serverDataPathBak))
+            {
+                System.IO.File.Delete(serverDataPathBak);
+            }
             System.IO.File.Move(serverDataPath, serverDataPathBak);
         }
     }
