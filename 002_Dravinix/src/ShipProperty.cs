@@ -124,7 +124,7 @@ public class PlaneProperty : UnitProperty
 [Serializable]
 public class MissileProperty : SerializePropertyBase
 {
-    public string name;
+    public string name = string.Empty;
     public float damage; 
     public float colliderSize; 
     public float speed; 
@@ -138,9 +138,9 @@ public class MissileProperty : SerializePropertyBase
     public float limitRotateAngle1; 
     public float x2DamageProbability;
     public int count;
-    public int leftHangCount;
-    public int rightHangCount;
-    public int maxHangCount;
+    public int leftHangCount = 1;
+    public int rightHangCount = 1;
+    public int maxHangCount = 2;
     public float missileBurnDamage;
 
     /// <summary>
@@ -174,14 +174,12 @@ public class MissileProperty : SerializePropertyBase
     }
 
     /// <summary>
-    /// The string goes to the base constructor first, then the same defaults as the parameterless
-    /// constructor are applied.
+    /// The field initializers set the same defaults before the base constructor parses the string,
+    /// so parsed values are kept.
     /// </summary>
     public MissileProperty(string str):base(str)
     {
-        name = string.Empty;
-        leftHangCount = 1;
-        rightHangCount = 1;
-        maxHangCount = 2;
+        if (name == null)
+            name = string.Empty;
     }
 }
