@@ -126,6 +126,7 @@ public class SpeedControl : MonoBehaviour
             }
             else
             {
+                RetrieveRotateSpeed();
                 setSpeedVelocityZero();
             }
             StopSpeedUpEffect();
