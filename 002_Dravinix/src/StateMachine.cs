@@ -32,7 +32,8 @@ public class StateMachine
         }
 
         SetCurrentState(state);
-        currentState.AIEnter(ownerEntity);
+        if (currentState != null)
+            currentState.AIEnter(ownerEntity);
     }
 
 	/// <summary>
