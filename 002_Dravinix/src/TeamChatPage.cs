@@ -145,8 +145,11 @@ public class TeamChatPage : ChatPage
             // senderId must be an integer string, or int.Parse throws and the rebuild stops.
             if( MonoSingleton<ReportManager>.inst.blockList.Contains( int.Parse(message.senderId) ) )
             {
-                // A skipped message leaves its pooled item as it was. If that slot was active from
-                // an earlier build, it keeps showing the old content.
+                // A skipped message hides its pooled item, if one exists, so no old content shows.
+                if (i_Text < msgItems.Count)
+                {
+                    NGUITools.SetActive(msgItems[i_Text].gameObject, false);
+                }
                 continue;
             }
 
