@@ -102,12 +102,17 @@ public class TeamPage : SubInnerPage {
 	{
 		model.UpdateModel(team);
 		StartCoroutine(UpdateTeamMemberList(team.TeamMembers, team.id));
-		// Edit and upgrade flags change only for the player's own team; when viewing another team
-		// they keep their last values.
+		// Edit and upgrade flags can be on only for the player's own team; when viewing another team
+		// they are turned off.
 		if (team.id == Singleton<TeamManager>.inst.TeamId)
 		{
 			model.TeamEditable = (Singleton<TeamManager>.inst.TeamTitle == TeamTitleEnum.TITLE_COMMANDER || Singleton<TeamManager>.inst.TeamTitle == TeamTitleEnum.TITLE_DEPUTYCOMMANDER);
 			model.UpgradeTeamVisible = model.TeamEditable && Singleton<TeamManager>.inst.TeamUpgradeable;
+		}
+		else
+		{
+			model.TeamEditable = false;
+			model.UpgradeTeamVisible = false;
 		}
 		model.JoinButtonVisible = !Singleton<TeamManager>.inst.IsInTeam;
 		model.CanJoin = true;
