@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
+using System.Globalization;
 
 //地图云类 封装地图云参数字典
 public class TerrainCloudParam
@@ -104,9 +105,8 @@ public class TerrainCloudParam
     //将Vector3变成string
     private string Vector3ToString(Vector3 v)
     {
-        // float text uses the current culture; a comma decimal separator would break the comma
-        // split in ParseVector3.
-        return v.x + "," + v.y + "," + v.z;
+        // float text uses the invariant culture so the comma split in ParseVector3 holds.
+        return v.x.ToString(CultureInfo.InvariantCulture) + "," + v.y.ToString(CultureInfo.InvariantCulture) + "," + v.z.ToString(CultureInfo.InvariantCulture);
     }
     //string变成Vector3
     private Vector3 ParseVector3(string s)
@@ -118,14 +118,14 @@ public class TerrainCloudParam
         {
             return Vector3.zero;
         }
-        Vector3 a = new Vector3(float.Parse(rr[0]), float.Parse(rr[1]), float.Parse(rr[2]));
+        Vector3 a = new Vector3(float.Parse(rr[0], CultureInfo.InvariantCulture), float.Parse(rr[1], CultureInfo.InvariantCulture), float.Parse(rr[2], CultureInfo.InvariantCulture));
         return a;
     }
 
     //将color变成string
     private string ColorToString(Color x)
     {
-        return x.r + "\t" + x.g + "\t" + x.b + "\t" + x.a;
+        return x.r.ToString(CultureInfo.InvariantCulture) + "\t" + x.g.ToString(CultureInfo.InvariantCulture) + "\t" + x.b.ToString(CultureInfo.InvariantCulture) + "\t" + x.a.ToString(CultureInfo.InvariantCulture);
     }
 
     //将string变成color
@@ -138,7 +138,7 @@ public class TerrainCloudParam
         {
             return Color.white;
         }
-        return new Color(float.Parse(rr[0]), float.Parse(rr[1]), float.Parse(rr[2]), float.Parse(rr[3]));
+        return new Color(float.Parse(rr[0], CultureInfo.InvariantCulture), float.Parse(rr[1], CultureInfo.InvariantCulture), float.Parse(rr[2], CultureInfo.InvariantCulture), float.Parse(rr[3], CultureInfo.InvariantCulture));
     }
     #endregion
 }
