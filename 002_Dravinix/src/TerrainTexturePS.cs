@@ -32,7 +32,8 @@ public class TerrainTexturePS : MonoBehaviour {
         Color[] terrainColors = terrainTex.GetPixels();
         Color[] alphaColors = alphaTex.GetPixels();
 
-        newterrainTex = new Texture2D(terrainTex.width, terrainTex.height, TextureFormat.RGB24, false);
+        if (newterrainTex == null || newterrainTex.width != terrainTex.width || newterrainTex.height != terrainTex.height)
+            newterrainTex = new Texture2D(terrainTex.width, terrainTex.height, TextureFormat.RGB24, false);
 
         for (int i = 0; i < terrainColors.Length; i++)
         {
@@ -64,15 +65,15 @@ public class TerrainTexturePS : MonoBehaviour {
      
         Vector4 s_color = new Vector4(color.r, color.g, color.b, color.a);
         // Luminance weights for the grey used by the saturation blend.
-        Vector4 LuminanceConv = new Vector4(0.2125f, 0.7154f, 0.0721f, 1.0f);
+        Vector4 LuminanceConv = new Vector4(0.2125f, 0.7154f, 0.0721f, 0.0f);
         Vector4 AvgLumin = new Vector4(0.5f, 0.5f, 0.5f, 1.0f);
 
         Vector4 brtColor = s_color * _Brightness;
         float intensityf = Vector4.Dot(brtColor, LuminanceConv);
         Vector4 intensity = new Vector4(intensityf, intensityf, intensityf, 1);
-        Vector4 satColor = Vector4.Lerp(intensity, brtColor, _Saturation);
+        Vector4 satColor = Vector4.LerpUnclamped(intensity, brtColor, _Saturation);
         // Contrast blends from mid-grey 0.5; values above 1 push colours away from it.
-        Vector4 conColor = Vector4.Lerp(AvgLumin, satColor, _Contrast);
+        Vector4 conColor = Vector4.LerpUnclamped(AvgLumin, satColor, _Contrast);
 
         
 
