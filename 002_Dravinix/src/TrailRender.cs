@@ -125,9 +125,16 @@ public class TrailRender : MonoBehaviour
     {
         if (realFramesCount < framesCount)   //初始化
         {
+            if (realFramesCount == 0)
+            {
+                for (int i = 0; i < framesCount; i++)
+                {
+                    framePositions[i] = PointTargets.position;
+                }
+            }
+            nowFramesIndex = realFramesCount;
             framePositions[nowFramesIndex] = PointTargets.position;
             realFramesCount++;
-            nowFramesIndex++;
             // While filling, the index is clamped to the last slot so it never runs past the
             // array; once realFramesCount reaches framesCount the wrap logic takes over.
             nowFramesIndex = nowFramesIndex >= framesCount ? framesCount - 1 : nowFramesIndex;
@@ -216,11 +223,6 @@ public class TrailRender : MonoBehaviour
             }
             else if (aerobaticStauts == TrailStatus.AerobaticsEnding)
             {
-                aerobaticEndingUsedTime += Time.deltaTime;
-                if (aerobaticEndingUsedTime >= aerobaticEndingTime)
-                {
-                    aerobaticStauts = TrailStatus.AerobaticsEnd;
-                }
                 float endProValue = aerobaticEndingUsedTime / aerobaticEndingTime;
                 endProValue = endProValue > 1 ? 1 : endProValue;
                 // During the ending phase the sideways bend multiplier eases from 3 down to 0 over
@@ -329,6 +331,15 @@ public class TrailRender : MonoBehaviour
             Vector3 outPos = GetPos(playerFreshPoints.Length - 1);
             Vector3 tmpV3 = outPos - framePositions[nowFramesIndex];
             angle = Vector3.Angle(CameraManager.Inst.mainCamera.transform.right, tmpV3);
+
+            if (aerobaticStauts == TrailStatus.AerobaticsEnding)
+            {
+                aerobaticEndingUsedTime += Time.deltaTime;
+                if (aerobaticEndingUsedTime >= aerobaticEndingTime)
+                {
+                    aerobaticStauts = TrailStatus.AerobaticsEnd;
+                }
+            }
 
             for (int i = 0; i < playerFreshPoints.Length; i++)
             {
@@ -450,6 +461,10 @@ public class TrailRender : MonoBehaviour
 
     private void EndingAerobatic(AerobaticType type, float endingTime)
     {
+        if (aerobaticStauts != TrailStatus.InAerobatics)
+        {
+            return;
+        }
         aerobaticStauts = TrailStatus.AerobaticsEnding;
         aerobaticEndingTime = endingTime;
         aerobaticEndingUsedTime = 0;
