@@ -185,13 +185,13 @@ public class TxtMsgPage : MonoBehaviour
 			else
 			{
 				txtAlpha[i] -= RealTime.deltaTime * fadeoutStep[i];
-				// Once fade in, hold and fade out have all passed, the slot is hidden and no
-				// longer counted as active.
+				// Once fade in, hold and fade out have all passed, the slot is hidden and activeCnt
+				// drops past any hidden slots at the end.
 				if( sustainTime > ( fadein[i] + sustain[i] + fadeout[i] ) )
 				{
 					txtAlpha[i] = 0;
 					msg[i].gameObject.SetActive( false );
-					activeCnt--;
+					while( activeCnt > 0 && !msg[activeCnt-1].gameObject.activeSelf ) activeCnt--;
 				}
 			}
 			color[i].a = txtAlpha[i];
