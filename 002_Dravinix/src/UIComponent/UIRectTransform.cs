@@ -73,10 +73,10 @@ namespace UIComponent
             {
                 for (var i = 0; i < wouldCorners.Length; i++)
                 {
-                    // Built from the world center but with unscaled local Width and Height, so
-                    // rotation and scale are ignored. For example, a center of (10,10) with size
-                    // 4x2 gives a first corner of (8,9).
-                    wouldCorners[i] = Position + new Vector2(CornersOffset[i][0] * Width / 2, CornersOffset[i][1] * Height / 2);
+                    // Built from the local center with local Width and Height, then transformed to
+                    // world space, so rotation and scale are applied. For example, a local center of
+                    // (10,10) with size 4x2 and an identity transform gives a first corner of (8,9).
+                    wouldCorners[i] = RectTransform.TransformPoint(RectCenter + new Vector2(CornersOffset[i][0] * Width / 2, CornersOffset[i][1] * Height / 2));
                 }
                 return wouldCorners;
             }
@@ -91,10 +91,10 @@ namespace UIComponent
             {
                 for (var i = 0; i < rectCorners.Length; i++)
                 {
-                    // Corners are first taken around rect.center, then shifted by (0.5 - pivot) *
+                    // Corners are first taken around the pivot, then shifted by (0.5 - pivot) *
                     // size on each axis. For example, with pivot (0,0) and size 100x50 on x, the
                     // shift is +50.
-                    rectCorners[i] = RectCenter + new Vector2(CornersOffset[i][0] * Width / 2, CornersOffset[i][1] * Height / 2);
+                    rectCorners[i] = new Vector2(CornersOffset[i][0] * Width / 2, CornersOffset[i][1] * Height / 2);
                     for (var j = 0; j < 2; j++)
                         rectCorners[i][j] += (0.5f - Poivt[j]) * RectSize[j];
                 }
