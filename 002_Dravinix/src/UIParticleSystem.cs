@@ -73,6 +73,7 @@ public class UIParticleSystem : MaskableGraphic
     private Vector2 m_TextureSheetAnimationFrameSize;
     private Material m_CurrentMaterial;
     private Texture m_CurrentTexture;
+    private Coroutine m_EmitCoroutine;
 
 
     public enum State : byte
@@ -500,11 +501,15 @@ public class UIParticleSystem : MaskableGraphic
                 m_pSystem.Simulate(0f, false, false, true);
                 m_pSystem.time = 0;
                 m_pSystem.Play();
-                StopCoroutine("Emit");
+                if (m_EmitCoroutine != null)
+                    StopCoroutine(m_EmitCoroutine);
+                m_EmitCoroutine = null;
             }
             else if(m_PlayMode == AutoPlayMode.Customize)
             {
-                StartCoroutine(Emit());
+                if (m_EmitCoroutine != null)
+                    StopCoroutine(m_EmitCoroutine);
+                m_EmitCoroutine = StartCoroutine(Emit());
             }
         }
     }
@@ -543,6 +548,7 @@ public class UIParticleSystem : MaskableGraphic
                 //不是循环播放的话在播放一次后 自动停止 
                 yield return Yielders.GetWaitForSeconds (m_pSystem.main.duration);
                 state = State.Stop;
+                SetAllDirty();
             }
         }
     }
@@ -550,6 +556,8 @@ public class UIParticleSystem : MaskableGraphic
     public void Stop(bool Clear = false)
     {
         state = State.Stop;
+        if (m_pSystem == null)
+            Initialize();
         if (Clear)
         {
             m_pSystem.Stop(false,ParticleSystemStopBehavior.StopEmittingAndClear);
