@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UIBinding;
 using UnityEngine;
 using Dravinix;
@@ -143,7 +144,7 @@ namespace VelviVo
                             PageMgr.ShowPopPage(Page.PopPage_ShowReward.ToString(), PageParam.Hash("rewardList", new List<Dravinix.ChestRewardResponseItem>() { rewardres }));
                         }
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
     }
