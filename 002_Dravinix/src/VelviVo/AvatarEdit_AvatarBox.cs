@@ -232,8 +232,12 @@ namespace VelviVo
                 // frame turns its state from 1 back to 0.
                 lastEquippedItem.State = ProfileMgr.OwnAvatar.IsBoxOwn(lastEquippedItem.Id) ? (lastEquippedItem.Id == ProfileMgr.OwnAvatar.GetCurrentAvatarBoxId() ? 1 : 0) : 2;
             }
-            // Passing selectedItem re-runs the selection refresh. This assumes the list refresh
-            // has already set selectedItem, or this line fails.
+            // Passing selectedItem re-runs the selection refresh. Nothing is refreshed until the
+            // list refresh has set selectedItem.
+            if (selectedItem == null)
+            {
+                return;
+            }
             Avatar_OnItemSelect(selectedItem);
             selectedItem.State = ProfileMgr.OwnAvatar.IsBoxOwn(selectedItem.Id) ? (selectedItem.Id == ProfileMgr.OwnAvatar.GetCurrentAvatarBoxId() ? 1 : 0) : 2;
             if (selectedItem.State == 1)
