@@ -57,6 +57,7 @@ namespace VelviVo
             // 初始化月卡item
             var item = UIBindingHelper.GetItem<DiamondPackItem>(itemIdx, StandardModel.ItemList);
             item.MonthlyCardCanRecieve = false;
+            item.MonthlyCardRecived = false;
             //month这个list里只有一个数据
             var cfg = CfgDataCollection.GetIAPProductCfgData(true).Take(IAP.IAPType.MonthlyCard)[0] as IAP.IAPProduct_MonthlyCard;
             item.mId = int.Parse(cfg.primaryKey);
