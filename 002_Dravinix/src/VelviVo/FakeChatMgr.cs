@@ -72,11 +72,11 @@ namespace VelviVo
         {
             var fakeItem = this.GetFakeItem(i);
 
-            // Sums heights and spacing of the first Length items to find this item's top edge;
+            // Sums heights and spacing of the first i items to find this item's top edge;
             // e.g. top 10, two items of 100 with Space 15 gives 240.
             float posY = this.RectOffset.top;
 
-            for (int j = 0; j < this.Length; j++)
+            for (int j = 0; j < i; j++)
             {
                 posY += this.FakeItems[j].ItemSize.y;
                 posY += this.Space;
