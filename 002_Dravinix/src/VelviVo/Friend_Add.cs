@@ -150,6 +150,10 @@ namespace VelviVo
 			{
 				StartCoroutine(RefreshList_Coroutine(recommendList));
 			}
+			else
+			{
+				HideAllResults();
+			}
 		}
 
 		private void OnFriendMyApplyListUpdate()
@@ -168,6 +172,20 @@ namespace VelviVo
 			{
 				StartCoroutine(RefreshList_Coroutine(list));
 			}
+			else
+			{
+				HideAllResults();
+			}
+		}
+
+		private void HideAllResults()
+		{
+			for (int i = 0; i < ResultList.Count; i++)
+			{
+				ResultList.GetItem(i).Visible = false;
+			}
+
+			RefreshCanAddBatch();
 		}
 
 		#endregion
