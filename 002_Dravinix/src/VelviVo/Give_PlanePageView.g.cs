@@ -43,7 +43,7 @@ namespace VelviVo
             BtnList_OnItemSelect(BtnList.GetItem(0));
             BtnList.OnItemSelect += BtnList_OnItemSelect;
             PlaneList.OnItemSelect += PlaneList_OnItemSelect;
-            Messenger.AddListener("UserProfileUpdated", new Messegers.Callback(RefreshPlaneList));
+            Messenger.AddListener("UserProfileUpdated", new Messegers.Callback(OnUserProfileUpdated));
             if (rect != null)
             {
                 rect.verticalNormalizedPosition = 1f;
@@ -54,7 +54,7 @@ namespace VelviVo
         {
             BtnList.OnItemSelect -= BtnList_OnItemSelect;
             PlaneList.OnItemSelect -= PlaneList_OnItemSelect;
-            Messenger.RemoveListener("UserProfileUpdated", new Messegers.Callback(RefreshPlaneList));
+            Messenger.RemoveListener("UserProfileUpdated", new Messegers.Callback(OnUserProfileUpdated));
             base.OnDismiss();
         }
 
@@ -89,6 +89,12 @@ namespace VelviVo
                 RefreshPlaneList();
             }
             BtnList.SelectedItem = null;
+        }
+
+        private void OnUserProfileUpdated()
+        {
+            inited = false;
+            RefreshPlaneList();
         }
 
         private void RefreshPlaneList()
