@@ -412,8 +412,8 @@ public partial class GroupRoomPage : AbstractPage
 
     /// <summary>
     /// With -1, scans forward from index 0, wrapping modulo the list size, until an unlocked mode
-    /// is found and records it as the last selection; if no mode in the list is unlocked the loop
-    /// never ends.
+    /// is found and records it as the last selection; if no mode in the list is unlocked it
+    /// returns -1.
     /// </summary>
     private int GetAvaliableSubModeIndex(int first)
     {
@@ -424,13 +424,21 @@ public partial class GroupRoomPage : AbstractPage
             index = first;
             GameMode mode;
             int matchCode;
+            bool unlocked;
+            int tries = 0;
             do
             {
                 index++;
                 // Example: with three sub-modes, indices run 0, 1, 2, 0, and so on.
                 index = index % _mainSubModeDict[mainModeName].Count;
                 mode = _mainSubModeDict[mainModeName][index];
-            } while (GameFuncMgr.IsGameModeUnlocked(mode, out matchCode) == false);
+                unlocked = GameFuncMgr.IsGameModeUnlocked(mode, out matchCode);
+                tries++;
+            } while (unlocked == false && tries < _mainSubModeDict[mainModeName].Count);
+            if (unlocked == false)
+            {
+                return -1;
+            }
             _lastSelectMode = _mainSubModeDict[mainModeName][index];
         }
         else
