@@ -230,8 +230,12 @@ namespace VelviVo
 					this.NewAlias
 				}).ContinueWith(delegate(Task<JsonRPCResult> task)
 				{
-					// This continuation can run off the main thread, and task.Result throws if the
-					// request faulted.
+					// This continuation runs on the main thread; a faulted or canceled request leaves
+					// the step open so the player can tap again.
+					if (task.Exception != null || task.IsCanceled)
+					{
+						return;
+					}
 					if (task.Result.Success)
 					{
 						MonoSingletonAC<TutorialMgr>.Inst.CompleteStage(TutorialStage.Rename, true);
@@ -243,7 +247,7 @@ namespace VelviVo
 						// localized request result text.
 						MonoSingleton<TipsMar>.Inst.Create((task.Result.Code == -50007) ? "NameIsDuplicated" : LocalizeUtils.GetRequestResult(task.Result.Code, task.Result.ErrorMsg), TipsType.Common);
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
 		}
 	}
