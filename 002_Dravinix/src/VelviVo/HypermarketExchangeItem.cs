@@ -184,14 +184,15 @@ namespace VelviVo
         }
 
         /// <summary>
-        /// isRegisted is not cleared here, so a later AddValueChangeListener on the same item will
-        /// not subscribe again.
+        /// isRegisted is cleared here, so a later AddValueChangeListener on the same item will
+        /// subscribe again.
         /// </summary>
         public void RemoveValueChangeListener()
         {
             if (isRegisted)
             {
                 this._privateExchangeAmountProperty.OnChange -= OnExchangeAmountChanged;
+                isRegisted = false;
             }
         }
 
