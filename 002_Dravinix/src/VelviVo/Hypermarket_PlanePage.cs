@@ -63,6 +63,11 @@ namespace VelviVo
             // is built directly on every bring-in.
             BtnList_OnItemSelect(BtnList.GetItem(0));
             BtnList.OnItemSelect += BtnList_OnItemSelect;
+            if (inited)
+            {
+                CancelInvoke("UpdatePerSec");
+                InvokeRepeating("UpdatePerSec", 1.0F, 1.0F);
+            }
 
 
             PlaneItemList.OnItemSelect += PlaneItemList_OnItemSelect;
@@ -81,6 +86,7 @@ namespace VelviVo
             Messenger.RemoveListener("UserProfileUpdated", RefreshPage);
             BtnList.OnItemSelect -= BtnList_OnItemSelect;
             PlaneItemList.OnItemSelect -= PlaneItemList_OnItemSelect;
+            CancelInvoke("UpdatePerSec");
             base.OnDismiss();
         }
 
@@ -299,6 +305,7 @@ namespace VelviVo
                 IsEmpty = count <= 0;
                 // The repeating per-second tick starts only after the first full build. Each
                 // rebuild calls InvokeRepeating again.
+                CancelInvoke("UpdatePerSec");
                 InvokeRepeating("UpdatePerSec", 1.0F, 1.0F);
             }
         }
