@@ -169,7 +169,7 @@ namespace VelviVo
             this.mLastBtn = dailyActiveBtn;
 
             //清理对应红点
-            switch (dailyActiveBtn.PositionIndex)
+            switch (dailyActiveBtn.actId - 1)
             {
                 case 0:
                     MarkManager.Inst.StoreOa("GrowFund", 1);
