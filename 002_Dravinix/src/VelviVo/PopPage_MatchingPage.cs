@@ -73,6 +73,7 @@ namespace VelviVo
         private float _matchTime;
         private bool _autoStart;
         private int _retryCount;
+        private bool _fallbackRunning;
 
         public PopPage_MatchingPage() : base()
         {
@@ -111,6 +112,7 @@ namespace VelviVo
         {
             _autoStart = Param.ContainsKey("AutoStart") && (bool)Param["AutoStart"];
             _matchTime = 0f;
+            _fallbackRunning = false;
             this.enabled = true;
             PhotonPlugin.OnPhotonJoinRoomFailedEvent += OnPhotonJoinRoomFailedEvent;
             PhotonPlugin.OnPhotonCreateRoomFailedEvent += OnPhotonCreateRoomFailedEvent;
@@ -184,8 +186,10 @@ namespace VelviVo
                 // matching switches to QuikMatchFallbackMode.
                 if (PhotonPlugin.Group != null
                     && PhotonPlugin.Group.GameMode == GameMode.PHOTON_VER_QuickMatch
-                    && _matchTime > _photonParams.QuikMatchMaxTime)
+                    && _matchTime > _photonParams.QuikMatchMaxTime
+                    && !_fallbackRunning)
                 {
+                    _fallbackRunning = true;
                     StartCoroutine(QuikMatchFallback(_photonParams.QuikMatchFallbackMode));
                 }
             }
@@ -213,6 +217,7 @@ namespace VelviVo
                 yield return null;
             }
             PhotonHelper.GroupAutoMatch(gameMode, 1, null, 0, true);
+            _fallbackRunning = false;
 
             if (!PageMgr.IsPageActice(nameof(PopPage_MatchingPage)))
             {
