@@ -79,6 +79,13 @@ namespace VelviVo
 				iconRect.anchoredPosition = initAnchorPos;
 				iconRect.localScale = Vector3.one;
 				iconRect.gameObject.SetActive(true);
+				var iconImage = iconRect.GetComponent<Image>();
+				if (iconImage != null)
+				{
+					var iconColor = iconImage.color;
+					iconColor.a = 1f;
+					iconImage.color = iconColor;
+				}
 			}
 			// 重置背景图片
 			if (bg != null)
