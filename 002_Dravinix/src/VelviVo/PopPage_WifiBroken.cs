@@ -146,10 +146,12 @@ namespace VelviVo
             PopPage_WifiBroken page = PageMgr.ShowPopPage("PopPage_WifiBroken") as PopPage_WifiBroken;
             if (page != null)
             {
-                // The button is hidden here too, so Update replaces this "ReturnToHangar" text
-                // with the reconnect text on the next frame.
-                page.BtnVisible = false;
+                // The button is shown here, so Update leaves this "ReturnToHangar" text
+                // in place; with no action it only closes the popup.
+                page.BtnVisible = true;
                 page.Tip = LanguageManager.GetValue("ReturnToHangar");
+                page.ButtonText = LanguageManager.GetValue("OK");
+                page._action = null;
             }
         }
 
