@@ -228,10 +228,13 @@ namespace VelviVo
 			for (int i = 0; i < allRes.Count; i++) 
 			{
                 // Entries with zero amount get no row, yet rows keep the index of allRes. A zero
-                // entry leaves its slot at that position untouched, so a row built on an earlier
-                // refresh can stay active with stale data.
+                // entry hides a row built at that position on an earlier refresh.
                 if (allRes[i].amount == 0)
+                {
+                    if (i < RepositoryItemList.Count)
+                        UpdateRepositoryItem(RepositoryItemList.GetItem(i), null, false);
                     continue;
+                }
 				RepositoryItem item = UIBinding.UIBindingHelper.GetItem<RepositoryItem>(i, RepositoryItemList);
 				item.Index = i;
 				UpdateRepositoryItem(item, allRes[i]);
