@@ -53,9 +53,13 @@ namespace VelviVo {
     
         public override void Release()
         {
-            // StopAllCoroutines skips the coroutine's own reset at its end, so the flag is cleared
-            // here or no run could start again.
+            // StopAllCoroutines skips the coroutine's own reset at its end, so the flags are cleared
+            // and the scroll is stopped here or no run could start again.
             inCoroutine = false;
+            isTweening = false;
+            if (scrollTxtRect != null) {
+                scrollTxtRect.DOKill();
+            }
             base.StopAllCoroutines();
             Messenger.RemoveListener("ScrollNotice", OnBroadcast);
         }

@@ -6,6 +6,11 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration).SetTarget(target);
