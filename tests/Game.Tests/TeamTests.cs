@@ -247,7 +247,7 @@ namespace Game.Tests
             Assert.Equal(50, UserProfile.Inst.Diamond);
         }
 
-        // Avatar: the avatar page steps a part of the edit page's avatar (wrapping at the ends) and
+        // Avatar: the avatar page steps a part of the edit page's avatar, the team's saved one, and
         // hands it back; confirming the edit sends it and the team page shows the server's team.
         [Fact]
         public void PickedAvatarIsSentWithTheEdit()
@@ -258,11 +258,11 @@ namespace Game.Tests
             edit.OnTapEditAvatar();
             var avatar = Shown<Team_AvatarPage>("Team_AvatarPage");
             avatar.OnTapForeground(new object[] { -1 });
-            Assert.Equal("118", avatar.TeamAvatar);
+            Assert.Equal("202", avatar.TeamAvatar);
             avatar.OnTapForeground(new object[] { 1 });
             avatar.OnTapBackground(new object[] { 1 });
             avatar.OnTapConfirm();
-            Assert.Equal("201", edit.TeamAvatar);
+            Assert.Equal("303", edit.TeamAvatar);
             Assert.False(avatar.Shown);
 
             Tap(edit, "OnTapConfirm");

@@ -183,14 +183,14 @@ namespace VelviVo
         public override void OnRefresh()
 		{
 			// A value passed back by the avatar page takes priority; with no such value the avatar
-			// falls back to DefaultAvatar, not to the saved one.
+			// falls back to the team's saved one, or to DefaultAvatar with no team (the create page).
 			if (this.Param.ContainsKey("TeamAvatar"))
 			{
 				this.TeamAvatar = (string)this.Param["TeamAvatar"];
 			}
 			else
 			{
-				this.TeamAvatar = this.DefaultAvatar;
+				this.TeamAvatar = Singleton<UserProfile>.Inst.InTeam ? ProfileMgr.TeamProfile.TeamAvatar : this.DefaultAvatar;
 			}
 
 			if (!string.IsNullOrEmpty(ProfileMgr.TeamProfile.TeamName))
