@@ -96,18 +96,18 @@ namespace VelviVo
         private void DisplayItem()
         {
             List<LeagueMatchCfg> leagueMatchCfgList = Dravinix.CfgDataCollection.GetLeagueMatchCfgData().GetList();
+            int row = 0;
             for (int i = 0; i < leagueMatchCfgList.Count; i++)
             {
                 LeagueMatchCfg leagueMatchCfg = leagueMatchCfgList[i];
-                // Tiers with no reward are skipped, but the item index still follows the config
-                // index, so the tier at i always goes to row i.
+                // Tiers with no reward are skipped, and the item index counts only the tiers
+                // that are shown.
                 if (leagueMatchCfg.leagueMatchRwd == 0)
                 {
                     continue;
                 }
-                // For example, if tier 0 has no reward, rows start at index 1 and row 0 is left as
-                // it was.
-                TopTeamInfoItem item = UIBindingHelper.GetItem<TopTeamInfoItem>(i, ItemList);
+                // For example, if tier 0 has no reward, tier 1 fills row 0.
+                TopTeamInfoItem item = UIBindingHelper.GetItem<TopTeamInfoItem>(row++, ItemList);
                 // "RankTemple" is a format string whose {0} receives the tier title.
                 item.Rank = string.Format(LanguageManager.GetValue("RankTemple"), leagueMatchCfg.title);
                 item.Num = leagueMatchCfg.leagueMatchRwd;
