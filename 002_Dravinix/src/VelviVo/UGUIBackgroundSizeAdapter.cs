@@ -76,7 +76,9 @@ namespace VelviVo
             // edge.
             int adaptWidth = Mathf.CeilToInt(originalSize.x * scale);
             int adaptHeight = Mathf.CeilToInt(originalSize.y * scale);
-            // Without an assigned rect the computed size is discarded.
+            // Without an assigned rect, this object's own RectTransform is used.
+            if (rect == null)
+                rect = GetComponent<RectTransform>();
             if (rect != null)
             {
                 Vector2 size = new Vector2(adaptWidth, adaptHeight);
