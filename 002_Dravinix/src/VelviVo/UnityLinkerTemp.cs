@@ -104,6 +104,7 @@ namespace VelviVo
 			// Order fixes the on-screen order: holiday, novice, weekend, daily, then team. Each
 			// setter advances pIndex only for the rows it fills. Example: one holiday offer and
 			// two novice packs leave pIndex at 3 before the weekend offers start.
+			mOfferList.Clear();
 			int pIndex = 0;
 			pIndex = HolidayOfferSet(pIndex);
 			pIndex = NoviceOfferSet(pIndex);
@@ -141,7 +142,7 @@ namespace VelviVo
 			// Seconds left until the festival ends, measured against the trusted client clock.
 			item.mTotalTime = (activeFestivalGift.EndTime - MonoSingleton<TimeManager>.Inst.ClientTrustyNowTime).TotalSeconds;
 			// mOfferList gets only rows that show a countdown, so SetGiftTime ticks just those.
-			// Nothing here clears the list, so each rebuild appends to it again.
+			// InitPage clears the list before each rebuild, so it holds only the current rows.
 			mOfferList.Add(item);
 			return pIndex;
 		}
