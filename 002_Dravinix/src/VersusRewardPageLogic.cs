@@ -178,7 +178,8 @@ public class VersusRewardPageLogic : MonoBehaviour
     public void Show(bool isShow)
     {
         //初始化当前页面
-        Init();
+        if (isShow)
+            Init();
 
         //播放胜利和失败动作
         gameObject.SendMessage("Play", isShow);
