@@ -9,6 +9,8 @@ namespace UnityEngine.EventSystems
 
 		protected virtual void OnDisable() { }
 
+		protected virtual void OnDestroy() { }
+
 		public virtual bool IsActive()
 		{
 			return isActiveAndEnabled;

@@ -265,6 +265,19 @@ namespace Waiting.UGUI.Effects
             yMoveTween.Pause();
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            xMoveTween.Kill();
+            yMoveTween.Kill();
+            xAlphaTween.Kill();
+            yAlphaTween.Kill();
+            xAlphaHideTween.Kill();
+            yAlphaHideTween.Kill();
+            xWidthTween.Kill();
+            yHeightTween.Kill();
+        }
+
         protected override void Awake()
         {
             // All tweens are created paused with auto-kill off so they can be restarted in a loop.
