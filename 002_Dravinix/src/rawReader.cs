@@ -10,7 +10,7 @@ public class rawReader
     {
         byte[] fileData = null;
 
-        FileStream fs = new FileStream(fileName, FileMode.Open);
+        FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader br = new BinaryReader(fs);
 
         fileData = br.ReadBytes(size);
