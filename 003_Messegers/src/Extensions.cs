@@ -117,7 +117,7 @@ public static class Extensions
         {
             var keyframe = curve[i];
 
-            js.Append(string.Format("{{\"time\":{0},\"value\":{1},\"outTangent\":{2},\"inTangent\":{3}}}", keyframe.time, keyframe.value, keyframe.outTangent, keyframe.inTangent));
+            js.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{{\"time\":{0},\"value\":{1},\"outTangent\":{2},\"inTangent\":{3}}}", keyframe.time, keyframe.value, keyframe.outTangent, keyframe.inTangent));
 
             if (i < curve.length - 1)
             {
