@@ -54,9 +54,14 @@ public class AssetBundleManifest
         // HashSet drops names reached by more than one path.
         results.UnionWith(directDependencies);
 
-        foreach (var item in directDependencies)
+        System.Collections.Generic.Stack<string> pending = new System.Collections.Generic.Stack<string>(directDependencies);
+        while (pending.Count > 0)
         {
-            results.UnionWith(GetAllDependencies(item));
+            foreach (var item in GetDirectDependencies(pending.Pop()))
+            {
+                if (results.Add(item))
+                    pending.Push(item);
+            }
         }
 
         // Sorted with the default string comparer, so the result does not follow Builds order.
