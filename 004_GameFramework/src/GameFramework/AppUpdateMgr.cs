@@ -160,6 +160,10 @@ namespace GameFramework
             if (File.Exists(compressedAssetsPath))
                 File.Delete(compressedAssetsPath);
 
+            var compressedTexturesPath = PathUtils.PathCombine(Application.persistentDataPath, CompressedTextures);
+            if (File.Exists(compressedTexturesPath))
+                File.Delete(compressedTexturesPath);
+
             var assetbundleDirPath = PathUtils.PathCombine(Application.persistentDataPath, Common.Utility.GetPlatformName());
             if (Directory.Exists(assetbundleDirPath))
                 Directory.Delete(assetbundleDirPath, true);
@@ -210,7 +214,7 @@ namespace GameFramework
                             if (Application.isEditor && !File.Exists(source))
                             {
                                 uncompleteCount--;
-                                yield break;
+                                continue;
                             }
 
                             if (!source.Contains("://"))
@@ -275,9 +279,13 @@ namespace GameFramework
 
                         Loom.StartSingleThread(() =>
                         {
-                            if (SharpZip.DecomparessFile(localpath, outputPath, null))
+                            try
                             {
-                                count--;
+                                SharpZip.DecomparessFile(localpath, outputPath, null);
+                            }
+                            finally
+                            {
+                                Interlocked.Decrement(ref count);
                             }
                         }, System.Threading.ThreadPriority.AboveNormal, true);
                     }
@@ -381,6 +389,8 @@ namespace GameFramework
                 {
                     Debug.Log("CheckAppState\n" + www.error);
                 }
+
+                callback?.Invoke(true, null);
             }
             else
             {
@@ -692,7 +702,7 @@ namespace GameFramework
                         string newSha1 = null;
                         var isPatch = false;
 
-                        processCount++;
+                        Interlocked.Increment(ref processCount);
 
                         var dic = _downloadList[pathKey] as Dictionary<string, object>;
                         if (dic != null && dic.ContainsKey("patch"))
@@ -730,16 +740,16 @@ namespace GameFramework
                                             patchedSha1, newSha1,
                                             FileHashUtils.SHA1File(oldFile),
                                             FileHashUtils.SHA1File(sourcePath));
-                                        failedCount++;
+                                        Interlocked.Increment(ref failedCount);
                                     }
                                 }
                                 catch (Exception)
                                 {
-                                    failedCount++;
+                                    Interlocked.Increment(ref failedCount);
                                 }
                                 finally
                                 {
-                                    processCount--;
+                                    Interlocked.Decrement(ref processCount);
                                     File.Delete(sourcePath);
                                 }
                             }, System.Threading.ThreadPriority.AboveNormal, true);
@@ -747,7 +757,7 @@ namespace GameFramework
                         else
                         {
                             File.Move(sourcePath, PathUtils.PathCombine(tempOutput, pathKey));
-                            processCount--;
+                            Interlocked.Decrement(ref processCount);
                         }
                     }
                 }
