@@ -151,6 +151,11 @@ namespace Game.Tests
             Assert.NotEqual(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
             EngineLoop.RunFrames(2);
             Assert.Equal(AIPlaneStateType.NearFaceRush, picker.PickAIStateType());
+            // Each state reads the weight of the AI's own level: a first candidate with only one
+            // level listed leaves the level of the states after it as it is.
+            ((ITextCfgData)CfgDataCollection.GetAIStateArgCfgData(false)).LoadConfig("{\"prob\":{\"FarFreeFly\":\"0\",\"FarTrace\":\"0,1\"}}");
+            enemy.transform.position = new Vector3(0, 1000, 3000);
+            Assert.Equal(AIPlaneStateType.FarTrace, picker.PickAIStateType());
             EndBattle();
         }
 
