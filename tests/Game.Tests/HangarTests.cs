@@ -422,7 +422,8 @@ namespace Game.Tests
     
         // The hangar tutorial for a new player (afterfight.json, back from the fight tutorial): the welcome gift, the basic plane
         // bought where fightBtn leads, the name given in the tutorial's dialog (ChangeAlias), then
-        // fightBtn opens the modes and singleBtn is pointed at.
+        // fightBtn opens the modes and singleBtn is pointed at, then the survival button, whose tap
+        // ends the tutorial.
         [Fact]
         public void TheHangarTutorialTakesANewPlayerFromTheGiftToTheModes()
         {
@@ -456,6 +457,14 @@ namespace Game.Tests
                 main.OnTapFight();
                 Assert.True(main.ModeVisible);
                 Assert.Equal(main.singleBtn, guide.mask.targetRect);
+
+                // singleBtn opens the single modes, where the survival button is pointed at; its tap
+                // (SurverClick tells the tutorial so before the battle it starts) ends the tutorial.
+                main.OnTapSingle();
+                var modes = Page<SinglePersonModeSelectionPage>("SinglePersonModeSelectionPage");
+                Until(() => guide.mask.targetRect == modes.surviveBtn);
+                Dravinix.HangarGuider.Inst.OnActiveUIObjClick();
+                Assert.False(Dravinix.TutorialMgr.Inst.IsWork);
             });
         }
     
