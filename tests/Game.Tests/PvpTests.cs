@@ -131,6 +131,11 @@ namespace Game.Tests
                 page.OnTapBtn1();
                 Assert.True(runUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded));
                 Assert.Equal("Level2", Level3.NextLevel);
+                // The next match: its loading scene too is gone once the battle is up.
+                Assert.True(runUntil(() => PageMgr.IsPageActice("PHOTON_VERSubPage")));
+                PhotonHelper.GroupAutoMatch(GameMode.PHOTON_VER_1V1, 1, null, 0, true);
+                Assert.True(runUntil(() => PageMgr.IsPageActice("HUDPage") && GameRoomMgr.Inst.FinishLoadBattlefield));
+                Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level3").isLoaded);
             });
         }
 
