@@ -173,6 +173,15 @@ namespace Game.Tests
             Assert.False(data.IsVirtualPlayer("Robot_1"));
             Assert.Equal(1, data.GetAllCampsCount());
             Assert.True(PhotonNetwork.room.open);
+            // A robot refused while the room was full does not keep the next one out.
+            data.AddVirtualPlayerInfo(new PlayerInfo { photonId = "Robot_2" });
+            data.AllocateCamp("Robot_2");
+            var requestJoin = typeof(PhotonMatchingManager).GetMethod("OnRequestJoinRoom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            requestJoin.Invoke(mgr, new object[] { null, new PlayerInfo { photonId = "Robot_3" }.ToString(), true });
+            Assert.False(data.IsVirtualPlayer("Robot_3"));
+            mgr.KickOutVirtualPlayer("Robot_2");
+            requestJoin.Invoke(mgr, new object[] { null, new PlayerInfo { photonId = "Robot_4" }.ToString(), true });
+            Assert.True(data.IsVirtualPlayer("Robot_4"));
             mgr.Disconnect();
             EngineLoop.RunFrames(2);
             Object.DestroyImmediate(mgr.gameObject);
