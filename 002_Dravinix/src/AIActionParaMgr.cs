@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
@@ -49,15 +50,15 @@ public class AIActionParaMgr : DataMgrSingleton<AIActionParaMgr> {
 				string[] valueStr = elem.Value.Split(',');
 				int planeLev = int.Parse(valueStr[0]);
 				int priorLev = int.Parse(valueStr[1]);
-				float prob = float.Parse(valueStr[2]);
+				float prob = float.Parse(valueStr[2], CultureInfo.InvariantCulture);
 				string[] upStepProbStr = valueStr[3].Split('|');
 				float[] prob4UpStep = new float[upStepProbStr.Length];
 				for (int idx = 0; idx < upStepProbStr.Length; idx++) {
-					prob4UpStep[idx] = float.Parse(upStepProbStr[idx]);
+					prob4UpStep[idx] = float.Parse(upStepProbStr[idx], CultureInfo.InvariantCulture);
 				}
-				float dogFightDistance = float.Parse(valueStr[4]);
-				float dogFightDistanceHeightScale = float.Parse(valueStr[5]);
-				float belowBack = float.Parse(valueStr[6]);
+				float dogFightDistance = float.Parse(valueStr[4], CultureInfo.InvariantCulture);
+				float dogFightDistanceHeightScale = float.Parse(valueStr[5], CultureInfo.InvariantCulture);
+				float belowBack = float.Parse(valueStr[6], CultureInfo.InvariantCulture);
 
 				AIActionPara aiActionPara = new AIActionPara(planeLev, priorLev, prob, prob4UpStep, dogFightDistance, dogFightDistanceHeightScale, belowBack);
 

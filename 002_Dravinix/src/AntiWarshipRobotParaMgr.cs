@@ -60,7 +60,7 @@ public class AntiWarshipRobotParaMgr : DataMgrSingleton<AntiWarshipRobotParaMgr>
 				List<float> probList = new List<float>();
 				for (int i = 0; i < planeIdPart.Length; i++) {
 					planeList.Add(int.Parse(planeIdPart[i]));
-					probList.Add(float.Parse(probPart[i]));
+					probList.Add(float.Parse(probPart[i], System.Globalization.CultureInfo.InvariantCulture));
 				}
 
 				para.planeList = planeList;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 
 namespace Dravinix
@@ -43,18 +44,16 @@ namespace Dravinix
                 string[] ActionItemPools_SceneTrigger_Interval = kvpair.Value.ToString().Split(',');
 
                 int ActionItemPools = int.Parse(ActionItemPools_SceneTrigger_Interval[0]);
-                // float.Parse uses the current culture, so a decimal-comma locale may misread
-                // values.
-                float SceneTrigger = float.Parse(ActionItemPools_SceneTrigger_Interval[1]);
+                float SceneTrigger = float.Parse(ActionItemPools_SceneTrigger_Interval[1], CultureInfo.InvariantCulture);
                 string[] SpeedValue = ActionItemPools_SceneTrigger_Interval[2].Split('|');
                 float[] fSpeedValue = new float[SpeedValue.Length];
                 for (int i = 0; i < SpeedValue.Length; i++)
                 {
-                    fSpeedValue[i] = float.Parse(SpeedValue[i]);
+                    fSpeedValue[i] = float.Parse(SpeedValue[i], CultureInfo.InvariantCulture);
                 }
-                float Interval = float.Parse(ActionItemPools_SceneTrigger_Interval[3]);
-                float activeTime = float.Parse(ActionItemPools_SceneTrigger_Interval[4]);
-                float deactiveTime = float.Parse(ActionItemPools_SceneTrigger_Interval[5]);
+                float Interval = float.Parse(ActionItemPools_SceneTrigger_Interval[3], CultureInfo.InvariantCulture);
+                float activeTime = float.Parse(ActionItemPools_SceneTrigger_Interval[4], CultureInfo.InvariantCulture);
+                float deactiveTime = float.Parse(ActionItemPools_SceneTrigger_Interval[5], CultureInfo.InvariantCulture);
 
 
                 var aiActionPara = new AIActionPara(ActionItemPools, SceneTrigger, fSpeedValue, Interval, activeTime, deactiveTime);

@@ -48,7 +48,7 @@ namespace Dravinix
             FillLists(EnemyLockWhoArgsDic, Rows(json, "enemyLockWho"));
             MeleeModeArgsDic.Clear();
             foreach (var pair in Rows(json, "melee"))
-                MeleeModeArgsDic[pair.Key] = Convert.ToSingle(pair.Value);
+                MeleeModeArgsDic[pair.Key] = Convert.ToSingle(pair.Value, System.Globalization.CultureInfo.InvariantCulture);
             FillHead(EnemyTypeArgsHead, DataUtil.TryGetString(json, "enemyTypeHead", string.Empty));
             FillHead(EnemyLockWhoArgsHead, DataUtil.TryGetString(json, "enemyLockWhoHead", string.Empty));
         }

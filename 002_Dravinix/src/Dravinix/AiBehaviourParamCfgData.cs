@@ -2,6 +2,7 @@ using XLua;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Dravinix
@@ -48,11 +49,11 @@ namespace Dravinix
                 // A column missing from the header makes the index lookup throw
                 // KeyNotFoundException.
                 value.behaviourLevel       = int.Parse(strArray[keyIdxDic["behaviourLevel"]]);
-                value.searchTargetSucProb  = float.Parse(strArray[keyIdxDic["searchTargetSucProb"]]);
-                value.releaseDecoyProb     = float.Parse(strArray[keyIdxDic["releaseDecoyProb"]]);
-                value.dodgeMissileProb     = float.Parse(strArray[keyIdxDic["dodgeMissileProb"]]);
-                value.doubleMissileProb    = float.Parse(strArray[keyIdxDic["doubleMissileProb"]]);
-                value.fireMissileProb      = float.Parse(strArray[keyIdxDic["fireMissileProb"]]);
+                value.searchTargetSucProb  = float.Parse(strArray[keyIdxDic["searchTargetSucProb"]], CultureInfo.InvariantCulture);
+                value.releaseDecoyProb     = float.Parse(strArray[keyIdxDic["releaseDecoyProb"]], CultureInfo.InvariantCulture);
+                value.dodgeMissileProb     = float.Parse(strArray[keyIdxDic["dodgeMissileProb"]], CultureInfo.InvariantCulture);
+                value.doubleMissileProb    = float.Parse(strArray[keyIdxDic["doubleMissileProb"]], CultureInfo.InvariantCulture);
+                value.fireMissileProb      = float.Parse(strArray[keyIdxDic["fireMissileProb"]], CultureInfo.InvariantCulture);
 
                 dataDic[id] = value;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 using System.Xml.Linq;
 using UnityEngine;
@@ -31,14 +32,14 @@ namespace Dravinix
 				var posStrArr = posStr.Split (',');
 				// pos needs at least three comma-separated numbers; extra values are ignored and
 				// fewer throw.
-				var pos = new Vector3 (float.Parse (posStrArr [0]), float.Parse (posStrArr [1]), float.Parse (posStrArr [2]));
+				var pos = new Vector3 (float.Parse (posStrArr [0], CultureInfo.InvariantCulture), float.Parse (posStrArr [1], CultureInfo.InvariantCulture), float.Parse (posStrArr [2], CultureInfo.InvariantCulture));
 
 				var rotStr = xmlData.Element ("rot").Value;
 				rotStr.Split (',');
 				var rotStrArr = rotStr.Split (',');
 
 				// rot holds Euler angles in degrees, turned into a quaternion once at load.
-				var rotQuat = Quaternion.Euler (float.Parse(rotStrArr[0]),float.Parse(rotStrArr[1]),float.Parse(rotStrArr[2]));
+				var rotQuat = Quaternion.Euler (float.Parse(rotStrArr[0], CultureInfo.InvariantCulture),float.Parse(rotStrArr[1], CultureInfo.InvariantCulture),float.Parse(rotStrArr[2], CultureInfo.InvariantCulture));
 
 				var data = new NavalBattleUnitCoord (pos, rotQuat);
 				dic [id] = data;

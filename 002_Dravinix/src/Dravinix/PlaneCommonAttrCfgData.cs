@@ -62,7 +62,7 @@ namespace Dravinix
                 string name = element.Name.ToString();
                 var property = GetType().GetProperty(char.ToUpperInvariant(name[0]) + name.Substring(1));
                 if (property != null)
-                    property.SetValue(this, float.Parse(element.Attribute("value").Value), null);
+                    property.SetValue(this, float.Parse(element.Attribute("value").Value, System.Globalization.CultureInfo.InvariantCulture), null);
             }
         }
     }
