@@ -62,7 +62,7 @@ public class DataUtil {
 		string[] splitList= str.Split(split);
 		for (int i=0 ; i<splitList.Length; ++i)
 		{
-			float _v=float.Parse(splitList[i]);
+			float _v=float.Parse(splitList[i], System.Globalization.CultureInfo.InvariantCulture);
 			valList.Add(_v);
 		}
 		return valList;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Dravinix
@@ -37,12 +38,10 @@ namespace Dravinix
         {
             List<float> result = new List<float>();
 
-            // float.Parse uses the current culture, so whether "0.2" parses depends on the device
-            // locale's decimal separator.
             string[] strArray = str.Split(split);
             for (int i = 0; i < strArray.Length; i++)
             {
-                float iTemp = float.Parse(strArray[i]);
+                float iTemp = float.Parse(strArray[i], CultureInfo.InvariantCulture);
                 result.Add(iTemp);
             }
 
@@ -268,7 +267,7 @@ namespace Dravinix
                 if (valStr[0] == '(')
                     valStr = valStr.Trim(new char[] { '(', ')' });
                 string[] array = valStr.Split(new char[] { ',' });
-                result = new Vector3(float.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2]));
+                result = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture));
             }
             catch
             {
@@ -291,7 +290,7 @@ namespace Dravinix
                 if (valStr[0] == '(')
                     valStr = valStr.Trim(new char[] { '(', ')' });
                 string[] array = valStr.Split(new char[] { ',' });
-                result = new Vector3(float.Parse(array[0]), float.Parse(array[1]));
+                result = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture));
             }
             catch
             {
