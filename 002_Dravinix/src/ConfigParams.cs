@@ -1,6 +1,7 @@
 using System;
 using MiniJSON;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using ObscuredTypes;
 using UnityEngine;
@@ -42,13 +43,13 @@ public abstract class BaseParams
             }
             else if(field.FieldType == typeof(float))
             {
-                value = field.GetValue(this).ToString();
+                value = ((float)field.GetValue(this)).ToString(CultureInfo.InvariantCulture);
             }
             else if (field.FieldType == typeof(ObscuredFloat))
             {
                 // Obscured values are converted to plain numbers before writing, so the JSON holds
                 // readable values.
-                value = ((float)(ObscuredFloat)field.GetValue(this)).ToString();
+                value = ((float)(ObscuredFloat)field.GetValue(this)).ToString(CultureInfo.InvariantCulture);
             }
             else if (field.FieldType == typeof(ObscuredInt))
             {
@@ -107,7 +108,7 @@ public abstract class BaseParams
                     }
                     else if (field.FieldType == typeof(float))
                     {
-                        field.SetValue(this, float.Parse(dict[key].ToString()));
+                        field.SetValue(this, float.Parse(dict[key].ToString(), CultureInfo.InvariantCulture));
                     }
                     else if (field.FieldType == typeof(ObscuredInt))
                     {
@@ -115,7 +116,7 @@ public abstract class BaseParams
                     }
                     else if (field.FieldType == typeof(ObscuredFloat))
                     {
-                        field.SetValue(this, (ObscuredFloat)float.Parse(dict[key].ToString()));
+                        field.SetValue(this, (ObscuredFloat)float.Parse(dict[key].ToString(), CultureInfo.InvariantCulture));
                     }
                     else if (field.FieldType == typeof(ObscuredVector2))
                     {
@@ -215,7 +216,7 @@ public abstract class BaseParams
             valStr = valStr.Trim(new char[] { '(', ')' });
         }
         string[] valStrs = valStr.Split(',');
-        return new Vector3(float.Parse(valStrs[0]), float.Parse(valStrs[1]), float.Parse(valStrs[2]));
+        return new Vector3(float.Parse(valStrs[0], CultureInfo.InvariantCulture), float.Parse(valStrs[1], CultureInfo.InvariantCulture), float.Parse(valStrs[2], CultureInfo.InvariantCulture));
     }
 
     private Vector2 StringToVector2(string valStr)
@@ -225,7 +226,7 @@ public abstract class BaseParams
             valStr = valStr.Trim(new char[] { '(', ')' });
         }
         string[] valStrs = valStr.Split(',');
-        return new Vector2(float.Parse(valStrs[0]), float.Parse(valStrs[1]));
+        return new Vector2(float.Parse(valStrs[0], CultureInfo.InvariantCulture), float.Parse(valStrs[1], CultureInfo.InvariantCulture));
     }
 }
 
