@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 
 namespace Dravinix
@@ -52,11 +53,11 @@ namespace Dravinix
                         string[] vs = kvp.Value.ToString().Split('@');
 
                         PremiumType pType = (CfgDataCollection.GetPremiumCfgData(true).GetPremiumType(premiumID));
-                        this.timeLeft[pType] = double.Parse(vs[0]);
+                        this.timeLeft[pType] = double.Parse(vs[0], CultureInfo.InvariantCulture);
 
                         if (vs.Length == 2)
                         {
-                            this.startedTime[pType] = double.Parse(vs[1]);
+                            this.startedTime[pType] = double.Parse(vs[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
