@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 using MyDebug;
 using System.Reflection;
+using System.Globalization;
 using UnityEngine;
 using Debug = MyDebug.Debug;
 /// <summary>
@@ -338,8 +339,7 @@ public class EtcParam : DataMgrSingleton<EtcParam>{
 	/// Each root child names a field once an underscore is prepended: element "aiAwareRange" sets
 	/// "_aiAwareRange". The "type" attribute picks the parser and must match the field's declared
 	/// type, or SetValue throws. A missing "type" attribute throws and stops the load partway,
-	/// leaving later fields at their defaults. float.Parse follows the current culture's decimal
-	/// separator.
+	/// leaving later fields at their defaults.
 	/// </summary>
 	private static void SetData(EtcParam tempInst)
 	{
@@ -357,7 +357,7 @@ public class EtcParam : DataMgrSingleton<EtcParam>{
 					propertyInfo.SetValue(tempInst,int.Parse(value));
 					break;
 				case "float":
-					propertyInfo.SetValue(tempInst,float.Parse(value));
+					propertyInfo.SetValue(tempInst,float.Parse(value, CultureInfo.InvariantCulture));
 					break;
 				case "string":
 					propertyInfo.SetValue(tempInst,value);
@@ -373,7 +373,7 @@ public class EtcParam : DataMgrSingleton<EtcParam>{
 						value = value.Trim(new char[]{'(',')'});
 					}
 					string[] split = value.Split(',');
-					Vector3 vector = new Vector3(float.Parse(split[0]), float.Parse(split[1]), float.Parse(split[2]));
+					Vector3 vector = new Vector3(float.Parse(split[0], CultureInfo.InvariantCulture), float.Parse(split[1], CultureInfo.InvariantCulture), float.Parse(split[2], CultureInfo.InvariantCulture));
 					propertyInfo.SetValue(tempInst, vector);
 					break;
 				default:

@@ -3,6 +3,7 @@ using Dravinix;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 /// <summary>
 /// Lab weapon battery stats by level, and per-warship cannon and missile counts keyed by the
@@ -36,14 +37,12 @@ public class LabWeaponAttrMgr : DataMgrSingleton<LabWeaponAttrMgr> {
                     data.Level = int.Parse(subelem.Attribute("lev").Value);
 					data.Model = int.Parse(subelem.Attribute("mdl").Value);
 					data.Hp = int.Parse(subelem.Attribute("hp").Value);
-					// float.Parse uses the current culture, so a locale with a comma decimal
-					// separator would misread values like "1.5".
-					data.Damage = float.Parse(subelem.Attribute("dmg").Value);
-					data.Range = float.Parse(subelem.Attribute("rng").Value);
-					data.Duration = float.Parse(subelem.Attribute("dur").Value);
+					data.Damage = float.Parse(subelem.Attribute("dmg").Value, CultureInfo.InvariantCulture);
+					data.Range = float.Parse(subelem.Attribute("rng").Value, CultureInfo.InvariantCulture);
+					data.Duration = float.Parse(subelem.Attribute("dur").Value, CultureInfo.InvariantCulture);
 					data.Frequency = int.Parse(subelem.Attribute("frq").Value);
-					data.MinInterval = float.Parse(subelem.Attribute("mItv").Value);
-					data.MaxInterval = float.Parse(subelem.Attribute("xItv").Value);
+					data.MinInterval = float.Parse(subelem.Attribute("mItv").Value, CultureInfo.InvariantCulture);
+					data.MaxInterval = float.Parse(subelem.Attribute("xItv").Value, CultureInfo.InvariantCulture);
 					cannonBatteryList.Add(data);
 				}
 			} else if (type == "missile") {
@@ -52,11 +51,11 @@ public class LabWeaponAttrMgr : DataMgrSingleton<LabWeaponAttrMgr> {
 					data.Level = int.Parse(subelem.Attribute("lev").Value);
 					data.Model = int.Parse(subelem.Attribute("mdl").Value);
 					data.Hp = int.Parse(subelem.Attribute("hp").Value);
-					data.Damage = float.Parse(subelem.Attribute("dmg").Value);
-					data.Range = float.Parse(subelem.Attribute("rng").Value);
-					data.TraceAngle = float.Parse(subelem.Attribute("ta").Value);
-					data.MinInterval = float.Parse(subelem.Attribute("mItv").Value);
-					data.MaxInterval = float.Parse(subelem.Attribute("xItv").Value);
+					data.Damage = float.Parse(subelem.Attribute("dmg").Value, CultureInfo.InvariantCulture);
+					data.Range = float.Parse(subelem.Attribute("rng").Value, CultureInfo.InvariantCulture);
+					data.TraceAngle = float.Parse(subelem.Attribute("ta").Value, CultureInfo.InvariantCulture);
+					data.MinInterval = float.Parse(subelem.Attribute("mItv").Value, CultureInfo.InvariantCulture);
+					data.MaxInterval = float.Parse(subelem.Attribute("xItv").Value, CultureInfo.InvariantCulture);
 					missileBatteryList.Add(data);
 				}
 			} else if (type == "warship") {

@@ -54,7 +54,7 @@ public class OnlineRobotParaMgr : DataMgrSingleton<OnlineRobotParaMgr> {
 			string[] probPart = elem.Attribute("probList").Value.Split(',');
 			for (int i = 0; i < planeIdPart.Length; i++) {
 				para.planeList.Add(int.Parse(planeIdPart[i]));
-				para.probList.Add(float.Parse(probPart[i]));
+				para.probList.Add(float.Parse(probPart[i], System.Globalization.CultureInfo.InvariantCulture));
 			}
 			paraList.Add(para);
 		}

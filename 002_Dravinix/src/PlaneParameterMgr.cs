@@ -80,11 +80,11 @@ public class PlaneParameterMgr : DataMgrSingleton<PlaneParameterMgr>
             if (_value.Contains("%"))
             {
                 // '%' is replaced with a NUL character rather than removed before parsing.
-                temp = float.Parse(_value.Replace('%', '\0')) / 100f;
+                temp = float.Parse(_value.Replace('%', '\0'), System.Globalization.CultureInfo.InvariantCulture) / 100f;
             }
             else
             {
-                temp = float.Parse(_value);
+                temp = float.Parse(_value, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         return temp;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using MyDebug;
 using UnityEngine;
 using Debug = MyDebug.Debug;
@@ -27,7 +28,7 @@ public class PlaneSizeMgr : DataMgrSingleton<PlaneSizeMgr>
             string key = kv.Key;
             string valueString = kv.Value.ToString();
             string[] values = valueString.Split('|');
-            Vector3 value = new Vector3(float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]));
+            Vector3 value = new Vector3(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture), float.Parse(values[2], CultureInfo.InvariantCulture));
             dataDic[key] = value;
         }
     }

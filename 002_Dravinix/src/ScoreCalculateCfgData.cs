@@ -87,7 +87,7 @@ public class ScoreCalculateCfgData : Dravinix.TextCfgData
                     {
                         float value;
                         // Cells that do not parse as floats count as 0.
-                        if (!float.TryParse(tableData[i],out value))
+                        if (!float.TryParse(tableData[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
                         {
                             value = 0;
                         }

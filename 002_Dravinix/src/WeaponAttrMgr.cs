@@ -70,7 +70,7 @@ public class WeaponAttrMgr : DataMgrSingleton<WeaponAttrMgr>
             Dictionary<WeaponEffectAttr, float> attrDict = new Dictionary<WeaponEffectAttr, float>();
             foreach (var item in attr.Attributes())
             {
-                attrDict.Add((WeaponEffectAttr)System.Enum.Parse(typeof(WeaponEffectAttr), item.Name.ToString()), float.Parse(item.Value));
+                attrDict.Add((WeaponEffectAttr)System.Enum.Parse(typeof(WeaponEffectAttr), item.Name.ToString()), float.Parse(item.Value, System.Globalization.CultureInfo.InvariantCulture));
             }
 
             List<WeaponWares> wlist = new List<WeaponWares>();
