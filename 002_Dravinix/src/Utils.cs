@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -397,11 +398,11 @@ public static class Utils
     }
 
     static string Vector3ToString(Vector3 v) {
-        return v.x + "\t" + v.y + "\t" + v.z;
+        return v.x.ToString(CultureInfo.InvariantCulture) + "\t" + v.y.ToString(CultureInfo.InvariantCulture) + "\t" + v.z.ToString(CultureInfo.InvariantCulture);
     }
 
     static string QuaternionToString(Quaternion q) {
-        return q.x + "\t" + q.y + "\t" + q.z + "\t" + q.w;
+        return q.x.ToString(CultureInfo.InvariantCulture) + "\t" + q.y.ToString(CultureInfo.InvariantCulture) + "\t" + q.z.ToString(CultureInfo.InvariantCulture) + "\t" + q.w.ToString(CultureInfo.InvariantCulture);
     }
 
     static Vector3 ParseVector3(string s) {
@@ -410,7 +411,7 @@ public static class Utils
         // still throws in float.Parse.
         if (s_f.Length != 3)
             return Vector3.zero;
-        Vector3 result = new Vector3(float.Parse(s_f[0]), float.Parse(s_f[1]), float.Parse(s_f[2]));
+        Vector3 result = new Vector3(float.Parse(s_f[0], CultureInfo.InvariantCulture), float.Parse(s_f[1], CultureInfo.InvariantCulture), float.Parse(s_f[2], CultureInfo.InvariantCulture));
         return result;
     }
 
@@ -419,7 +420,7 @@ public static class Utils
         // A malformed string gives the identity rotation instead of throwing.
         if (s_f.Length != 4)
             return Quaternion.identity;
-        Quaternion result = new Quaternion(float.Parse(s_f[0]), float.Parse(s_f[1]), float.Parse(s_f[2]), float.Parse(s_f[3]));
+        Quaternion result = new Quaternion(float.Parse(s_f[0], CultureInfo.InvariantCulture), float.Parse(s_f[1], CultureInfo.InvariantCulture), float.Parse(s_f[2], CultureInfo.InvariantCulture), float.Parse(s_f[3], CultureInfo.InvariantCulture));
         return result;
     }
 
@@ -843,7 +844,7 @@ public static class Utils
     public static string Vector3ToString2(this Vector3 vector)
     {
         // This writes four decimals in the form "(x, y, z)", which StringToVector3 can read back.
-        return vector.ToString("F4");
+        return string.Format(CultureInfo.InvariantCulture, "({0:F4}, {1:F4}, {2:F4})", vector.x, vector.y, vector.z);
     }
 
     //将 string 转化为 Vector3  ：用途加载存档
@@ -856,7 +857,7 @@ public static class Utils
             valStr = valStr.Trim(new char[] { '(', ')' });
         }
         string[] tempArray = valStr.Split(',');
-        Vector3 _vector = new Vector3(float.Parse(tempArray[0]), float.Parse(tempArray[1]), float.Parse(tempArray[2]));
+        Vector3 _vector = new Vector3(float.Parse(tempArray[0], CultureInfo.InvariantCulture), float.Parse(tempArray[1], CultureInfo.InvariantCulture), float.Parse(tempArray[2], CultureInfo.InvariantCulture));
         return _vector;
     }
 
@@ -867,10 +868,10 @@ public static class Utils
         // Exactly four comma-separated numbers must follow.
         string replacedStr = str.Substring(1, str.Length - 2);
         string[] splitStr = replacedStr.Split(',');
-        float r = float.Parse(splitStr[0]);
-        float g = float.Parse(splitStr[1]);
-        float b = float.Parse(splitStr[2]);
-        float a = float.Parse(splitStr[3]);
+        float r = float.Parse(splitStr[0], CultureInfo.InvariantCulture);
+        float g = float.Parse(splitStr[1], CultureInfo.InvariantCulture);
+        float b = float.Parse(splitStr[2], CultureInfo.InvariantCulture);
+        float a = float.Parse(splitStr[3], CultureInfo.InvariantCulture);
         Color color = new Color(r, g, b, a);
         return color;
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Security.Cryptography;
@@ -242,8 +243,8 @@ public static class Extensions
 
             if (splits.Length == 2)
             {
-                float.TryParse(splits[0], out value.x);
-                float.TryParse(splits[1], out value.y);
+                float.TryParse(splits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value.x);
+                float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value.y);
             }
         }
         catch (Exception e)
@@ -281,9 +282,9 @@ public static class Extensions
 
             if (splits.Length == 3)
             {
-                float.TryParse(splits[0], out value.x);
-                float.TryParse(splits[1], out value.y);
-                float.TryParse(splits[2], out value.z);
+                float.TryParse(splits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value.x);
+                float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value.y);
+                float.TryParse(splits[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value.z);
             }
         }
         catch (Exception e)
@@ -314,10 +315,10 @@ public static class Extensions
 
             if (splits.Length == 4)
             {
-                float.TryParse(splits[0], out value.x);
-                float.TryParse(splits[1], out value.y);
-                float.TryParse(splits[2], out value.z);
-                float.TryParse(splits[3], out value.w);
+                float.TryParse(splits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value.x);
+                float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value.y);
+                float.TryParse(splits[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value.z);
+                float.TryParse(splits[3], NumberStyles.Float, CultureInfo.InvariantCulture, out value.w);
             }
         }
         catch (Exception e)
@@ -350,10 +351,10 @@ public static class Extensions
 
             if (splits.Length == 4)
             {
-                float.TryParse(splits[0], out value.r);
-                float.TryParse(splits[1], out value.g);
-                float.TryParse(splits[2], out value.b);
-                float.TryParse(splits[3], out value.a);
+                float.TryParse(splits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value.r);
+                float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value.g);
+                float.TryParse(splits[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value.b);
+                float.TryParse(splits[3], NumberStyles.Float, CultureInfo.InvariantCulture, out value.a);
             }
         }
         catch (Exception e)
@@ -420,10 +421,10 @@ public static class Extensions
 
             if (splits.Length == 4)
             {
-                float.TryParse(splits[0], out vector4.x);
-                float.TryParse(splits[1], out vector4.y);
-                float.TryParse(splits[2], out vector4.z);
-                float.TryParse(splits[3], out vector4.w);
+                float.TryParse(splits[0], NumberStyles.Float, CultureInfo.InvariantCulture, out vector4.x);
+                float.TryParse(splits[1], NumberStyles.Float, CultureInfo.InvariantCulture, out vector4.y);
+                float.TryParse(splits[2], NumberStyles.Float, CultureInfo.InvariantCulture, out vector4.z);
+                float.TryParse(splits[3], NumberStyles.Float, CultureInfo.InvariantCulture, out vector4.w);
             }
         }
         catch (Exception e)
