@@ -74,11 +74,11 @@ public class PremiumRecordMgr
 
 				PremiumType pType = DataMgrSingleton<PremiumDataMgr>.Inst.GetPremiumType(premiumID);
 				
-				timeLeft[pType] = double.Parse(vs[0]);
+				timeLeft[pType] = double.Parse(vs[0], System.Globalization.CultureInfo.InvariantCulture);
 				
 				if ( vs.Length == 2 )
 				{
-					startedTime[pType] = double.Parse(vs[1]);
+					startedTime[pType] = double.Parse(vs[1], System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else
 				{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class Statistics
@@ -171,9 +172,9 @@ public class Statistics
         if (DataMgrSingleton<IAPProductManager>.Inst.ContainProduct(ProductId) && price.ContainsKey(ProductId))
         {
             double payValue;
-            // JSON prices may arrive as numbers or strings, so the value goes through ToString and
-            // TryParse; an unparsable price sends nothing.
-            if (double.TryParse(price[ProductId].ToString(), out payValue))
+            // JSON prices may arrive as numbers or strings, so the value goes through invariant
+            // text and TryParse; an unparsable price sends nothing.
+            if (double.TryParse(System.Convert.ToString(price[ProductId], CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out payValue))
             {
                 MyDebug.Debug.Log(payValue);
                 Umeng.GA.Pay(payValue, Umeng.GA.PaySource.Source10, (double)DataMgrSingleton<IAPProductManager>.Inst.GetProduct(ProductId).diamond);

@@ -116,7 +116,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 				activeCannon = weaponArray[0];
 				// The saved time is read as a plain number. A non-numeric value makes double.Parse
 				// throw.
-				activeCannonTime = double.Parse(weaponArray[1]);
+				activeCannonTime = double.Parse(weaponArray[1], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			else {
                 activeCannon = DataMgrSingleton<WeaponAttrMgr>.Inst.FreeCannon;
@@ -134,7 +134,7 @@ public class WeaponRecordMgr : MonoBehaviour {
 			string[] weaponArray = _recordData.Split(':');
 			if(weaponArray.Length == 2) {
 				activeMissile = weaponArray[0];
-				activeMissileTime = double.Parse(weaponArray[1]);
+				activeMissileTime = double.Parse(weaponArray[1], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			else {
 				activeMissile = DataMgrSingleton<WeaponAttrMgr>.Inst.FreeMissile;
