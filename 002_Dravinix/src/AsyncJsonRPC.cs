@@ -64,6 +64,6 @@ public static partial class AsyncJsonRPC
                     continuation(t.Result);
                 }
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 }
