@@ -145,7 +145,7 @@ namespace Dravinix
                 {                    
                     MonoSingleton<TipsMar>.Inst.Create("ApplicationAlreadySent", TipsType.Common);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace Dravinix
                             addFriendPage.OnAddBatchSuccess();
                         }
                     }
-                });                
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             
         }
@@ -385,7 +385,7 @@ namespace Dravinix
                     Messenger.Broadcast("UpdateFriendMsg");
                     
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace Dravinix
                     Messenger.Broadcast("UpdateTeamMsg");
                     Messenger.Broadcast("UpdateFriendMsg");
                 }
-            });             
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public bool IsFriendListFull()
