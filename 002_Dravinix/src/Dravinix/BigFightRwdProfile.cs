@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace Dravinix
 {
@@ -46,7 +47,7 @@ namespace Dravinix
 					}
 				}
 				catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		private void HandleAfterReceiveSuccess(int periodId, int taskIdx)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Dravinix
@@ -124,7 +125,7 @@ namespace Dravinix
                 {
                     Debug.LogError(e.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         void HandleAfterServerResponse(int id)

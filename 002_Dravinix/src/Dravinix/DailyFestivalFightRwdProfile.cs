@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Dravinix
@@ -31,7 +32,7 @@ namespace Dravinix
                 {
                     Debugger.LogError(e.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void HandleAfter_ReceiveDailyFFRwd(int periodId, int taskIdx)

@@ -2,6 +2,7 @@ using GameFramework;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using Dravinix;
 using XLua;
 
@@ -126,7 +127,7 @@ namespace Dravinix
 				{
 					Debugger.LogError(e.StackTrace);
 				}
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
         }
         /// <summary>
         /// Runs on the request continuation; the popup only shows when the daily active page is

@@ -2,6 +2,7 @@ using GameFramework;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using Dravinix;
 using XLua;
 
@@ -52,7 +53,7 @@ namespace Dravinix
 				{
 					Debugger.LogError(e.StackTrace);
 				}
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
 
 			// This analytics event fires as soon as the request is sent, before and regardless of
 			// the server's result.

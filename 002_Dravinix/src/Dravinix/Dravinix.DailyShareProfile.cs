@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Threading.Tasks;
 using LeanCloud.Realtime;
 using XLua;
 
@@ -126,7 +127,7 @@ namespace Dravinix
 					{
 						Debug.LogError(e.StackTrace);
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
         }
         private void HandleAfter_ReceiveDailyShareRwd()

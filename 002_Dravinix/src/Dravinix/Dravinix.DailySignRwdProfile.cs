@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Dravinix;
 using XLua;
 
@@ -169,7 +170,7 @@ namespace Dravinix
 					{
 						UnityEngine.Debug.LogError(e.StackTrace);
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
         }
 

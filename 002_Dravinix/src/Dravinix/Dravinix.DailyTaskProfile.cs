@@ -1,6 +1,7 @@
 using MiniJSON;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using XLua;
 
@@ -142,7 +143,7 @@ namespace Dravinix
 					catch (Exception)
 					{
 					}
-				});
+				}, TaskScheduler.FromCurrentSynchronizationContext());
 			}
         }
         private void HandleAfter_ReceiveDailyTaskReward(int slotId, int positionId)

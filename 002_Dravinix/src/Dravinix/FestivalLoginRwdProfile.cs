@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using XLua;
 
 namespace Dravinix
@@ -102,7 +103,7 @@ namespace Dravinix
                 {
                     UnityEngine.Debug.LogError(e.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void HandleAfter_ReceiveFestivalLoginRwd(int dayIdx)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using XLua;
 
 namespace Dravinix
@@ -98,7 +99,7 @@ namespace Dravinix
                     {
                         UnityEngine.Debug.LogError(e.StackTrace);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using GA;
 using MiniJSON;
 using UnityEngine;
@@ -83,7 +84,7 @@ namespace Dravinix {
         } catch (Exception e) {
           Debugger.LogError(e.StackTrace);
         }
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_PurchaseGoldenHelmetTicket(int ticketId, bool success) {
@@ -106,7 +107,7 @@ namespace Dravinix {
         } catch (Exception e) {
           Debugger.LogError(e.StackTrace);
         }
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_ReceiveGoldenHelmetTaskScore(int taskId) {
@@ -188,7 +189,7 @@ namespace Dravinix {
         } catch (Exception e) {
           Debugger.LogError(e.StackTrace);
         }
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_ReceiveGoldenHelmetPlatinumReward(int level) {
@@ -231,7 +232,7 @@ namespace Dravinix {
         } catch (Exception e) {
           Debugger.LogError(e.StackTrace);
         }
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_ReceiveGoldenHelmetGoldenReward(int level) {
@@ -292,7 +293,7 @@ namespace Dravinix {
         } catch (Exception e) {
           Debugger.LogError(e.StackTrace);
         }
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_ReceiveAllGoldenHelmetLevReward(int maxLevel,
@@ -451,7 +452,7 @@ namespace Dravinix {
             HandleAfter_PurchaseGoldenHelmetLevel();
           }
         } catch (Exception) {}
-      });
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void HandleAfter_PurchaseGoldenHelmetLevel() {

@@ -59,7 +59,7 @@ namespace Dravinix
                         }
                         isRequestingTopPlayers = false;
                         isInitedTopPlayer = true;
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
             catch (System.Exception ex)
@@ -129,7 +129,7 @@ namespace Dravinix
                         }
                         isRequestingTeammates = false;
                         isInitedTeammates = true;
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
             catch (System.Exception ex)
@@ -209,7 +209,7 @@ namespace Dravinix
                         }
                         isRequestingFriends = false;
                         isInitedFriends = true;
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
             catch (System.Exception ex)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Dravinix
 {
@@ -150,7 +151,7 @@ namespace Dravinix
                 {
                     HandleAfter_ReceiveMedalOfHonorReward(taskDetail, isConvert);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
             
         }
 

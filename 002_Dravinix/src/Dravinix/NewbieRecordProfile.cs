@@ -141,7 +141,7 @@ namespace Dravinix
                     }
                     catch (Exception) { }
                     Messenger.Broadcast("MSG_IsOutSenvenDay");
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
@@ -209,7 +209,7 @@ namespace Dravinix
                     }
                     catch (Exception) { }
                     Messenger.Broadcast("MSG_IsOutSenvenDay");
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 

@@ -116,7 +116,7 @@ namespace Dravinix
                         {
                             this.HandleAfter_ReceiveScoreBox(scoreBoxCfgDetail);
                         }
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
         }
