@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
 using System;
+using System.Threading.Tasks;
 
 namespace Dravinix
 {
@@ -134,7 +135,7 @@ namespace Dravinix
                 {
                     Debug.LogError(e.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void HandleAfter_PurchaseCoatCommon(int planeId, int coatId)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using VelviVo;
 
@@ -214,7 +215,7 @@ namespace Dravinix
                     Debug.LogError(e.StackTrace);
                     OnPurchaseFailed();
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void OnPurchaseFailed()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Dravinix;
 
@@ -103,7 +104,7 @@ namespace Dravinix
                 {
                     HandleAfter_PurchaseAvatar(id);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
@@ -177,7 +178,7 @@ namespace Dravinix
                   {
                       HandleAfter_PurchaseAvatarBox(id);
                   }
-              });
+              }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Dravinix;
 
@@ -428,7 +429,7 @@ namespace Dravinix
                     {
                         HandleAfter_PurchaseNormalPlane(planeId, flag);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }        
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using GameFramework;
 using UnityEngine;
 
@@ -216,7 +217,7 @@ namespace Dravinix
                     }
                 }
                 catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public static void RequestPurchaseStoreProp(int cfgItemId, int chunk)
@@ -279,7 +280,7 @@ namespace Dravinix
                     }
                 }
                 catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
 
         }
 
@@ -332,7 +333,7 @@ namespace Dravinix
 
                 }
                 catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public static void ViewPlayerProfile(int playerId)
@@ -367,7 +368,7 @@ namespace Dravinix
                     }
                 }
                 catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
@@ -398,7 +399,7 @@ namespace Dravinix
                     }
                 }
                 catch (Exception ex) { Debugger.LogError(ex.StackTrace); }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         // 版本号的字符串表示X.X.X，转为整数表示int准备比较大小

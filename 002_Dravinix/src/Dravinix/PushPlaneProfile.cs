@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Dravinix
@@ -301,7 +302,7 @@ namespace Dravinix
                         {
                             Debug.LogError(e.StackTrace);
                         }
-                    }
+                    }, TaskScheduler.FromCurrentSynchronizationContext()
                 );
             }
         }
