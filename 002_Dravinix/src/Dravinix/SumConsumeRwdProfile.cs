@@ -37,7 +37,7 @@ namespace Dravinix
                 {
                     Debugger.LogError(ex.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void HandleAfter_ReceiveSumConsumeRwd(int periodId, int taskIdx)

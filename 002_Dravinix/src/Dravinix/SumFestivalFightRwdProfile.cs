@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using XLua;
 using Dravinix;
 using UnityEngine;
@@ -55,7 +56,7 @@ namespace Dravinix
                 {
                     Debugger.LogError(ex.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         void HandleAfter_ReceiveSumFFRwd(int periodId, int taskIdx)

@@ -1,6 +1,7 @@
 namespace Dravinix {
     using System;
     using System.Collections.Generic;
+    using System.Threading.Tasks;
     using XLua;
 
     /// <summary>
@@ -49,7 +50,7 @@ namespace Dravinix {
                         // shows up here rather than breaking the caller.
                         Debugger.LogError(exception.StackTrace);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
