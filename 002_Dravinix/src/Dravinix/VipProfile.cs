@@ -39,7 +39,7 @@ namespace Dravinix
                 {
                     Debugger.LogError(exception.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
             // true means only that the request was sent, not that the purchase succeeded.
             return true;
         }

@@ -122,7 +122,7 @@ namespace Dravinix
                 {
                     Debugger.LogError(exception.StackTrace);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void HandleAfter_PurchaseWeapon(int weaponId)

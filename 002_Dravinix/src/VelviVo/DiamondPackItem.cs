@@ -5,6 +5,7 @@ using GA;
 using XLua;
 using IAP;
 using Dravinix;
+using System.Threading.Tasks;
 
 namespace VelviVo
 {
@@ -229,7 +230,7 @@ namespace VelviVo
                                 MonoSingleton<TipsMar>.Inst.Create(LanguageManager.GetValue("ReceiveDiamond", dayVal), TipsType.IAP);
                             }
 
-                        });
+                        }, TaskScheduler.FromCurrentSynchronizationContext());
                     }
                     else if (ioned && !canR)
                     {

@@ -3,6 +3,7 @@ using LeanCloud;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
@@ -82,7 +83,7 @@ namespace VelviVo
                         ReqReceiveRewardCallBack();
                         OnTapClose();
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public void OnLongPress(object[] param)

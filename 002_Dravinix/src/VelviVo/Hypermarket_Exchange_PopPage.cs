@@ -1,5 +1,6 @@
 using LeanCloud;
 using UnityEngine;
+using System.Threading.Tasks;
 
 namespace VelviVo
 {
@@ -211,7 +212,7 @@ namespace VelviVo
                             }
                         }                       
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             },null);
             // Hidden immediately after starting the purchase, without waiting for the workflow or
             // the server reply.

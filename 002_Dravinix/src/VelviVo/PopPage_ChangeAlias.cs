@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace VelviVo
 {
@@ -142,7 +143,7 @@ namespace VelviVo
                     {
                          TipsMar.Inst.Create(Dravinix.LocalizeUtils.GetRequestResult(task.Result.Code, task.Result.ErrorMsg), TipsType.Common);
                     }
-               });
+               }, TaskScheduler.FromCurrentSynchronizationContext());
           }
 
           private void OnChangeAliasSuccess()

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using GA;
 using UnityEngine;
 
@@ -264,7 +265,7 @@ namespace VelviVo
                                 LocalizeUtils.GetResNameByResId(data.toRes)), TipsType.CommonBuy);
                         }
                         GameAnalysis.GA_PurchaseStoreItem(new ResCost(data.fromRes, mItemPrice * num), data.toRes);
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 });
             // Closes right after starting the purchase, without waiting for the request.
             OnTapClose();
