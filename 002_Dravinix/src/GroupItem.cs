@@ -3,6 +3,7 @@ using UIBinding;
 using UnityEngine;
 using Dravinix;
 using VelviVo;
+using System.Threading.Tasks;
 
 /// <summary>
 /// One chat list entry showing an open group invitation, with a join button and creator avatar.
@@ -193,7 +194,7 @@ public class GroupItem : MonoBehaviourContext
                                               // this group from the displayed list.
                                               PhotonPlugin.RemoveDisplayGroup(_group.GroupId);
                                           }
-                                      });
+                                      }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

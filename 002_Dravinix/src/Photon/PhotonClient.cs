@@ -57,7 +57,7 @@ namespace Photon
             Dictionary<byte, object> groupProperties, Dictionary<byte, object> playProperties)
         {
             return ConnectToPhotonAndCreateGroupAsync(address, port, scheduleUuid, maxPlayer, groupProperties, playProperties)
-                .ContinueWith(t => t.Result.Success ? StartMatchAsync() : t).Unwrap();
+                .ContinueWith(t => t.Result.Success ? StartMatchAsync() : t, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
         }
 
         public static Task<GroupResult> ConnectToPhotonAndJoinGroupAsync(string address, int port, string groupId, Dictionary<byte, object> playProperties)
@@ -86,7 +86,7 @@ namespace Photon
                 _messageQueueRunningInRoom = isMessageQueueRunning;
                 _joiningRoom = new TaskCompletionSource<bool>();
                 return _joiningRoom.Task;
-            }).Unwrap();
+            }, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
         }
 
         public static Task<GroupResult> StartMatchAsync()
@@ -166,7 +166,7 @@ namespace Photon
         private static Task<GroupResult> WhenConnected(string address, int port, System.Func<Task<GroupResult>> request)
         {
             return ConnectToPhotonAsync(address, port)
-                .ContinueWith(t => t.Result ? request() : Task.FromResult(new GroupResult(GroupResultCode.NotSent))).Unwrap();
+                .ContinueWith(t => t.Result ? request() : Task.FromResult(new GroupResult(GroupResultCode.NotSent)), TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
         }
     }
 }

@@ -206,7 +206,7 @@ namespace Photon
                {
                    VelviVo.PageHepler.InputEnabled = true;
                    return Task.FromResult(t.Result);
-               }
+               }, TaskScheduler.FromCurrentSynchronizationContext()
                ).Unwrap();
             }
 
@@ -216,7 +216,7 @@ namespace Photon
                 {
                     VelviVo.PageHepler.InputEnabled = true;
                     return Task.FromResult(t.Result);
-                }
+                }, TaskScheduler.FromCurrentSynchronizationContext()
                 ).Unwrap();
 
         }
@@ -253,7 +253,7 @@ namespace Photon
            {
                VelviVo.PageHepler.InputEnabled = true;
                return Task.FromResult(t.Result);
-           }
+           }, TaskScheduler.FromCurrentSynchronizationContext()
            ).Unwrap();
 
 
@@ -277,7 +277,7 @@ namespace Photon
                {
                    PhotonPlugin.SubscribeGroupList(true);
                }
-           }
+           }, TaskScheduler.FromCurrentSynchronizationContext()
            );
         }
 
@@ -307,7 +307,7 @@ namespace Photon
            {
                VelviVo.PageHepler.InputEnabled = true;
                return Task.FromResult(t.Result);
-           }
+           }, TaskScheduler.FromCurrentSynchronizationContext()
            ).Unwrap();
         }
 
@@ -337,7 +337,7 @@ namespace Photon
            {
                VelviVo.PageHepler.InputEnabled = true;
                return Task.FromResult(t.Result);
-           }
+           }, TaskScheduler.FromCurrentSynchronizationContext()
            ).Unwrap();
         }
 

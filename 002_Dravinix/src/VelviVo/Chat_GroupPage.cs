@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Photon;
 using UnityEngine.Serialization;
 using XLua;
@@ -45,7 +46,7 @@ namespace VelviVo
                     {
                         PageHepler.ShowDisconnectPage();
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             else
                 PageMgr.ShowBasePage("GroupRoomPage");
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -794,7 +795,7 @@ public partial class GroupRoomPage : AbstractPage
             {
                 PageMgr.ShowBasePage("MainPage");
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     /// <summary>
@@ -822,7 +823,7 @@ public partial class GroupRoomPage : AbstractPage
                 {
                     PageMgr.ShowBasePage("MainPage");
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         else
         {

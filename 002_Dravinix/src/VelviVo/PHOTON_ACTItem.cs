@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Dravinix;
 using Photon;
 
@@ -124,7 +125,7 @@ namespace VelviVo
                     PageHepler.ShowDisconnectPage();
                 else if (!PageMgr.IsPageActice("PopPage_MatchingPage"))
                     PageMgr.ShowPopPage("PopPage_MatchingPage", PageParam.Hash(new object[] { "AutoStart", true }));
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 }

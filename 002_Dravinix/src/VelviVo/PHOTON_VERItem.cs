@@ -2,6 +2,7 @@ using UIBinding;
 using UnityEngine;
 using Photon;
 using UIMark;
+using System.Threading.Tasks;
 
 namespace VelviVo
 {
@@ -220,7 +221,7 @@ namespace VelviVo
 							PageMgr.ShowPopPage ("PopPage_MatchingPage", PageParam.Hash (new object[]
 								{ "AutoStart", true }));
 						}
-					});
+					}, TaskScheduler.FromCurrentSynchronizationContext());
 				break;
 			case Dravinix.GameMode.PHOTON_VER_QuickMatch:
 				PhotonHelper.GroupQuikMatch ().ContinueWith (t =>
@@ -234,7 +235,7 @@ namespace VelviVo
 							PageMgr.ShowPopPage ("PopPage_MatchingPage", PageParam.Hash (new object[]
 								{ "AutoStart", true }));
 						}
-					});
+					}, TaskScheduler.FromCurrentSynchronizationContext());
 				break;
 			}
 		}

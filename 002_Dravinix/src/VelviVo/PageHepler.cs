@@ -1,6 +1,7 @@
 using Photon;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -167,7 +168,7 @@ namespace VelviVo
                         {
                             TipsMar.Inst.Create("AlreadyInGroupRoom", TipsType.Common);
                         }
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                     break;
                 case (int)PageSwitchID.PageSwitchID_Weapon:
                     PageMgr.ShowBasePage("WeaponPage", null);
