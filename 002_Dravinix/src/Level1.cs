@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 using GameFramework;
 using VelviVo;
@@ -161,7 +162,7 @@ public class Level1 : UnityEngine.MonoBehaviour
                     // A failed check, a missing key or data that is not a dictionary all go on
                     // with the current account.
                     StartCoroutine(LoginSuccess());
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
                 return;
             }
         }
@@ -243,7 +244,7 @@ public class Level1 : UnityEngine.MonoBehaviour
                     PhotonNetwork.Disconnect();
                     Next();
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         else
         {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using GameFramework;
 using UnityEngine;
 using Dravinix;
@@ -121,12 +122,12 @@ public class SocialAccountChecker : MonoSingleton<SocialAccountChecker>
                                             // confirms the binding.
                                             Messenger.Broadcast("BindingSuccess");
                                         }
-                                    });
+                                    }, TaskScheduler.FromCurrentSynchronizationContext());
                                 }
                             });
                     }
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     protected override void Construct()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace VelviVo
 {
@@ -381,7 +382,7 @@ namespace VelviVo
                     double time = double.Parse(t.Result["EffectiveTime"].ToString());
                     UpdateSecurityCode(securityCode, time);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
             // This is pushed at once, before the reply arrives, so going back works even while the
             // request is still pending.
             step.Add(2);
@@ -428,7 +429,7 @@ namespace VelviVo
                                 {
                                     MonoSingleton<TipsMar>.Inst.Create("-44444", TipsType.Common);
                                 }
-                            });
+                            }, TaskScheduler.FromCurrentSynchronizationContext());
                         };
                         PageMgr.ShowPopPage(
                             "PopPage_ReplaceAccountConfirmPage",
@@ -443,7 +444,7 @@ namespace VelviVo
                         int code = t.Result.Code;
                         MonoSingleton<TipsMar>.Inst.Create(code.ToString(), TipsType.Common);
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
                 // History is cleared because the page has been hidden and the flow is over.
                 step.Clear();
             }
