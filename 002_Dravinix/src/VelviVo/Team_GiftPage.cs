@@ -2,6 +2,7 @@ using GA;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UIBinding;
 using UnityEngine;
 using UnityEngine.UI;
@@ -176,7 +177,7 @@ namespace VelviVo
 				// Reopens the gift page after both success and failure so the list is redrawn from
 				// the profile.
 				PageMgr.ShowPopPage("Team_GiftPage", null);
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 	}
 

@@ -126,7 +126,7 @@ namespace VelviVo
 										// analytics call.
 										this.UseTeamNameCard(false);
 									}
-								});
+								}, TaskScheduler.FromCurrentSynchronizationContext());
 							}, null);
 						}, true, true, null);
 					}
