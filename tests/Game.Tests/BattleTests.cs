@@ -86,7 +86,7 @@ namespace Game.Tests
                 + ",\"minHeight\":0,\"maxHeight\":10000,\"sustains\":[30],\"prob\":\"1\"}";
         }
 
-        // Issue 7: the older AI picks its move state by the distance to its target, the area it
+        // The older AI picks its move state by the distance to its target, the area it
         // sits in as the target sees it, and whether it faces the target (cross moves need that).
         [Fact]
         public void OldAiPicksMoveStateByDistanceAndAngle()
@@ -454,7 +454,7 @@ namespace Game.Tests
             }
         }
 
-        // Issue 16: a career mission from its battle scene on, as the game plays it: the mission's
+        // A career mission from its battle scene on, as the game plays it: the mission's
         // offline room brings up Level3 and Level4, the player's missiles fired from the HUD bring
         // the boss down (the hit applied on this machine), the mission ends as won and its result
         // goes to the game server, whose answer the game takes: it reaches an achievement and raises the
@@ -513,7 +513,7 @@ namespace Game.Tests
             EngineLoop.Touches = new Touch[0];
         }
 
-        // Issue 16: the fight tutorial as a new player's login starts it: the tutorial battle takes
+        // The fight tutorial as a new player's login starts it: the tutorial battle takes
         // the player through its steps by the device's tilt, the HUD's weapons and swipes; once its
         // enemy is down the stage is learned, the game server is told and the player goes on to the
         // hangar.

@@ -63,7 +63,7 @@ namespace Game.Tests
             finally { AsyncJsonRPC.ResultProcesser -= clock; }
         }
 
-        // Issue 15: the level race, open from Monday to Friday in the server's zone (UTC+8; here
+        // The level race, open from Monday to Friday in the server's zone (UTC+8; here
         // Monday 04:00 there, still Sunday in UTC): a tier's stage won brings its row's rewards to
         // the result page, the result goes to the game server, the tier counts the stage passed,
         // and the page's first button goes back to the level race page.
@@ -120,7 +120,7 @@ namespace Game.Tests
             return (VelviVo.HUDPage)PageMgr.GetPage("HUDPage");
         }
 
-        // Issue 15: the duel and the scuffle, career rows of their own modes: flown with the HUD's
+        // The duel and the scuffle, career rows of their own modes: flown with the HUD's
         // missiles to their end (the duel's enemy down, the scuffle's time up), the game-over page
         // shows and the result goes to the game server.
         [Theory]

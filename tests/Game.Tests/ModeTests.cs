@@ -18,7 +18,7 @@ namespace Game.Tests
             return (T)PageMgr.GetPage(name, null, false);
         }
 
-        // Issue 15: survival from the single modes' page: its waves come one after another; the
+        // Survival from the single modes' page: its waves come one after another; the
         // first brought down by the HUD's missiles counts as cleared (the HUD's data page counts its
         // kills), the pause page's surrender ends the battle, the game-over page shows the waves and
         // the result goes to the server; back leads to the single modes in Level2.
@@ -60,12 +60,12 @@ namespace Game.Tests
             });
         }
 
-        // Issue 15: the naval battle from the single modes' page (the record of a player of level 10
+        // The naval battle from the single modes' page (the record of a player of level 10
         // with three planes): the mission's line-up of three planes of its category is picked,
         // the prepare page starts the battle, the ground missiles fired from the HUD once the
         // warship's cannon battery is locked bring it down, which clears the mission's one stage:
         // the mission is won, its result goes to the server, the game-over page says so and back
-        // leads to the missions in Level2, where the mission reads completed (issue 29).
+        // leads to the missions in Level2, where the mission reads completed.
         [Fact]
         public void NavalBattleMissionIsWonByBringingItsWarshipDown()
         {

@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal(PhotonPlugin.Group.Id, PhotonNetwork.room.name);
         }
 
-        // Issue 15: a ranked 1v1 from its match room to its end, as the game plays it: the battle
+        // A ranked 1v1 from its match room to its end, as the game plays it: the battle
         // room hands over the battle to load, Level3 and Level4 come up in the room's mode, the
         // player's plane (the first of the line-up) joins the battlefield and flies; the match ends
         // when the group's game time is up, its result page shows the rewards that the game server
@@ -139,7 +139,7 @@ namespace Game.Tests
             });
         }
 
-        // Issue 15: the event mode that the page offers first today, from its cell to its end: the
+        // The event mode that the page offers first today, from its cell to its end: the
         // battle in the room's mode with its mode's controller, the match ends when the game time is
         // up, the mode's result page shows the rewards that the game server settled, and its button
         // goes back to the event page.
@@ -170,7 +170,7 @@ namespace Game.Tests
             });
         }
 
-        // Issue 15: the group room's battle (its team mode, 2v2) from the master's start to its end:
+        // The group room's battle (its team mode, 2v2) from the master's start to its end:
         // the room holds the one local player, the battle comes up in the group's mode, ends when
         // its game time is up on GameOver_PvP, and the page's button goes back to the hangar's main page.
         [Fact]
