@@ -80,8 +80,8 @@ namespace Dravinix
         // Token: 0x06000982 RID: 2434 RVA: 0x00051524 File Offset: 0x0004F724
         private void doStepOne(AIEntity entity)
         {
-            Transform aiansTrans = entity.AITrans;
-            Vector3 position = aiansTrans.position;
+            Transform aiTrans = entity.AITrans;
+            Vector3 position = aiTrans.position;
             Vector3 destPosition = this.getDestPosition(entity);
             // The comparison is squared on both sides: the waypoint counts as reached within 150
             // units (150² = 22500).
@@ -120,20 +120,20 @@ namespace Dravinix
         // Token: 0x06000984 RID: 2436 RVA: 0x00051628 File Offset: 0x0004F828
         private void getCirclePoints(AIEntity entity)
         {
-            Transform aiansTrans = entity.AITrans;
+            Transform aiTrans = entity.AITrans;
             Transform targetTrans = entity.targetTransform;
             if (targetTrans == null)
             {
                 return;
             }
-            Vector3 vector = aiansTrans.position - targetTrans.position;
+            Vector3 vector = aiTrans.position - targetTrans.position;
             vector.y = 0f;
             // All points sit at the midpoint height of the entity and the target.
-            float num = (aiansTrans.position.y + targetTrans.position.y) / 2f;
-            this.nearCirclePoints[0] = new Vector3(aiansTrans.position.x, num, aiansTrans.position.z);
+            float num = (aiTrans.position.y + targetTrans.position.y) / 2f;
+            this.nearCirclePoints[0] = new Vector3(aiTrans.position.x, num, aiTrans.position.z);
             int num2 = AIMs_near_leftCircle.aiRhombusEdge;
             // The centre lies 400 units from the entity, on the flat line toward the target.
-            Vector3 vector2 = aiansTrans.position - vector.normalized * (float)num2;
+            Vector3 vector2 = aiTrans.position - vector.normalized * (float)num2;
             vector2.y = num;
             // Each point is the offset vector turned a further 60 degrees, so five steps of 60
             // plus the start point give six corners of a hexagon of radius 400.

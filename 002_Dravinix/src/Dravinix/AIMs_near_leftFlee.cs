@@ -63,7 +63,7 @@ namespace Dravinix
         // Token: 0x0600098E RID: 2446 RVA: 0x000519C8 File Offset: 0x0004FBC8
         private void doStepOne(AIEntity entity)
         {
-            Transform aiansTrans = entity.AITrans;
+            Transform aiTrans = entity.AITrans;
             Transform targetTrans = entity.targetTransform;
             if (targetTrans == null)
             {
@@ -73,7 +73,7 @@ namespace Dravinix
             // The aim point is 1500 units ahead of the target along its flattened facing, so the
             // entity heads toward where the target is going.
             Vector3 to = targetTrans.position + new Vector3(normalized.x, 0f, normalized.z) * 1500f;
-            Quaternion rot = Quaternion.LookRotation(to - aiansTrans.position, Vector3.up);
+            Quaternion rot = Quaternion.LookRotation(to - aiTrans.position, Vector3.up);
             // A new random offset of 30 to 69 degrees is drawn every frame, because Random.Range
             // with integers excludes the upper bound.
             float angle = (float)UnityEngine.Random.Range(30, 70);
