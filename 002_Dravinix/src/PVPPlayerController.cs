@@ -16,7 +16,7 @@ public class PVPPlayerController : MonoBehaviour
             {
                 myView = gameObject.GetComponent<PhotonView>();
             }
-            return myView as PhotonView;
+            return myView;
         }
     }
 

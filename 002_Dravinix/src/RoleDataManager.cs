@@ -9,10 +9,10 @@ public static class RoleDataManager
     public static void SubmitUserData()
     {
         // Only the cached level is updated when it changes; an unchanged level returns at once.
-        if (_level == (int)Singleton<UserProfile>.Inst.Level)
+        if (_level == Singleton<UserProfile>.Inst.Level)
         {
             return;
         }
-        _level = (int)Singleton<UserProfile>.Inst.Level;
+        _level = Singleton<UserProfile>.Inst.Level;
     }
 }

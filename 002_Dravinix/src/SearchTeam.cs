@@ -72,7 +72,7 @@ public class SearchTeam
 		TeamFull = Team.IsFull;
 		TeamRequire = Team.TeamRequire;
 		SeasonPoint = Team.SeasonPoint;
-		TeamType = (TeamTypeEnum)Team.TeamType;
+		TeamType = Team.TeamType;
 		BlackList = Team.BlackList;
 		TeamMembers = Team.TeamMembers;
 	}

@@ -88,7 +88,7 @@ public class Server : MonoSingleton<Server>
     public bool HandRequest(bool withMask, string method, params object[] param)
     {
 
-        MyDebug.Debug.Log((object)("HandRequest : " + method + "\nparams : " + Json.Serialize(param) + "\nwithMask:" + withMask));
+        MyDebug.Debug.Log("HandRequest : " + method + "\nparams : " + Json.Serialize(param) + "\nwithMask:" + withMask);
         if (FlushMethods.ContainsKey(method))
         {
             if (withMask)

@@ -82,7 +82,7 @@ public class ShopPageLogic : BasePage
 				model.CanReceviceMonthlyReward = Singleton<MonthlyManager>.inst.CanReceviceMonthlyReward;
 				model.ShowMonthlyAlreadyBuy = true;
 				model.MonthlyPrice = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("Receive");
-				model.MonthlyPriceColor = new Color32((byte)byte.MaxValue, (byte)230, (byte)0, (byte)byte.MaxValue);
+				model.MonthlyPriceColor = new Color32(byte.MaxValue, (byte)230, (byte)0, byte.MaxValue);
 				model.MonthlyLeftDay = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("MonthlyLeftDays", Singleton<MonthlyManager>.inst.LeftReceiveDays);
 				model.MonthlyButtonSprite = "Bottom_Inside";
 			}
@@ -91,7 +91,7 @@ public class ShopPageLogic : BasePage
 				model.ShowMonthlyAlreadyBuy = true;
 				model.CanReceviceMonthlyReward = false;
 				model.MonthlyPrice = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("TodayReceived");
-				model.MonthlyPriceColor = new Color32((byte)byte.MaxValue, (byte)byte.MaxValue, (byte)byte.MaxValue, (byte)153);
+				model.MonthlyPriceColor = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, (byte)153);
 				model.MonthlyLeftDay = MonoBehaviourSingleton<LanguageManager>.inst.GetValue("MonthlyLeftDays", Singleton<MonthlyManager>.inst.LeftReceiveDays);
 				model.MonthlyButtonSprite = "Bottom_Inside";
 			}

@@ -139,7 +139,7 @@ public class TeamManager : Singleton<TeamManager>
         {
             if (IsInTeam)
             {
-                return (TeamTypeEnum)myTeam.TeamType;
+                return myTeam.TeamType;
             }
             else
             {
@@ -207,7 +207,7 @@ public class TeamManager : Singleton<TeamManager>
 
             // Safe to index directly because IsInTeam has just confirmed the player's id is a key
             // in TeamMembers.
-            return (TeamTitleEnum)myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
+            return myTeam.TeamMembers[UserProfile.inst.id].TeamTitle;
         }
     }
 
@@ -454,7 +454,7 @@ public class TeamManager : Singleton<TeamManager>
             return TeamTitleEnum.TITLE_NULL;
 
         if (myTeam.TeamMembers.ContainsKey(id))
-            return (TeamTitleEnum)myTeam.TeamMembers[id].TeamTitle;
+            return myTeam.TeamMembers[id].TeamTitle;
 
         return TeamTitleEnum.TITLE_NULL;
     }
@@ -698,7 +698,7 @@ public class TeamManager : Singleton<TeamManager>
         }
 
         //不允许申请加入军团
-        if ((TeamTypeEnum)team.TeamType == TeamTypeEnum.TeamType_Closed)
+        if (team.TeamType == TeamTypeEnum.TeamType_Closed)
         {
             reason = 2;
             return false;

@@ -41,7 +41,7 @@ public abstract class BaseWeanponRecordMgr : MonoBehaviour {
 	public void LoadWeapon( string json ){
 		weaponAmountLeft.Clear();
 
-		object obj = MiniJSON.Json.Deserialize(json) as object;
+		object obj = MiniJSON.Json.Deserialize(json);
 		if(obj is Dictionary<string,object>){
 			Dictionary<string,object> data = (Dictionary<string,object>)obj;
 			foreach( KeyValuePair<string,object> item in data ){

@@ -171,7 +171,7 @@ namespace Dravinix
         /// </summary>
         private void RecordPlayerLevel()
         {
-            int lev = (int)Singleton<UserProfile>.Inst.Level;
+            int lev = Singleton<UserProfile>.Inst.Level;
             int recordedLev = Prefs.GetInt(KEY_RecordedLev, lev);
             string[] keys = new string[] { KEY_CareerModeNew, KEY_NavalBattleModeNew, KEY_Pvp4New, KEY_LevelRaceModeNew };
             // Must stay in the same order as keys, because the two arrays are paired by index.

@@ -82,14 +82,14 @@ namespace Dravinix
             {
                 if (recordMedal < 0)
                 {
-                    recordMedal = (int)Singleton<UserProfile>.Inst.VSPoint;
+                    recordMedal = Singleton<UserProfile>.Inst.VSPoint;
                     Client.Request("FreezeMedalOfHonor");
                 }
                 medal = recordMedal;
             }
             else
             {
-                medal = (int)Singleton<UserProfile>.Inst.VSPoint;
+                medal = Singleton<UserProfile>.Inst.VSPoint;
             }
             return medal;
         }

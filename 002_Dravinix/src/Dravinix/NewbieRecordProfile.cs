@@ -305,10 +305,10 @@ namespace Dravinix
                     switch (newbiTaskMajorCfg.targetType)
                     {
                         case (int)Cloud.NewbieTaskMajorKey.TargetTypeLevelUp:
-                            amt = (int)Singleton<UserProfile>.Inst.Level;
+                            amt = Singleton<UserProfile>.Inst.Level;
                             break;
                         case (int)Cloud.NewbieTaskMajorKey.TargetTypeLadderWin:
-                            amt = (int)Singleton<UserProfile>.Inst.VSPoint;
+                            amt = Singleton<UserProfile>.Inst.VSPoint;
                             break;
                         case (int)Cloud.NewbieTaskMajorKey.TargetTypeFlightTime:
                             amt = ProfileMgr.GameEtcProfile.TotleFlyTime;

@@ -491,7 +491,7 @@ namespace Dravinix
                     foreach (var var in datas)
                     {
                         int id = Convert.ToInt32(var);
-                        lastOwnPlanes.Add((int)id);
+                        lastOwnPlanes.Add(id);
                     }
                 }
             }

@@ -242,7 +242,7 @@ namespace Dravinix
             // e.g. 3725 gives 1, 2, 5.
             second = (int)(time % 60);
             minute = (int)(time / 60);
-            hour = (int)minute / 60;
+            hour = minute / 60;
 
             if (hour >= 1)
             {

@@ -413,9 +413,9 @@ namespace Dravinix
 				// Hides every direct HUD child except "Center". Later states reveal parts again.
 				foreach (Transform item in HudPage)
 				{
-					if (((Object)item).name != "Center")
+					if (item.name != "Center")
 					{
-						((Component)item).gameObject.SetActive(false);
+						item.gameObject.SetActive(false);
 					}
 				}
 			}

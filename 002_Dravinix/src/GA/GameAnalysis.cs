@@ -66,7 +66,7 @@ namespace GA
             // the charge methods report nothing.
             _account = TDGAAccount.SetAccount(Identifys.UserId);
             _account.SetAccountName(Singleton<UserProfile>.Inst.UserAlias);
-            _account.SetLevel((int)Singleton<UserProfile>.Inst.Level);
+            _account.SetLevel(Singleton<UserProfile>.Inst.Level);
         }
 		private static XLua.DelegateBridge __Hotfix0_OnEvent;
 		
@@ -139,10 +139,10 @@ namespace GA
 				return;
 			}
 			
-            parameters["等级区间"] = CalcInterval((int)Singleton<UserProfile>.Inst.Level, 5);
-            parameters["钻石区间"] = CalcInterval((int)Singleton<UserProfile>.Inst.Diamond);
-            parameters["金币区间"] = CalcInterval((int)Singleton<UserProfile>.Inst.Gold);
-            parameters["勋章区间"] = CalcInterval((int)Singleton<UserProfile>.Inst.VSPoint);
+            parameters["等级区间"] = CalcInterval(Singleton<UserProfile>.Inst.Level, 5);
+            parameters["钻石区间"] = CalcInterval(Singleton<UserProfile>.Inst.Diamond);
+            parameters["金币区间"] = CalcInterval(Singleton<UserProfile>.Inst.Gold);
+            parameters["勋章区间"] = CalcInterval(Singleton<UserProfile>.Inst.VSPoint);
         }
 		private static XLua.DelegateBridge __Hotfix0_CalcInterval;
 		
@@ -954,7 +954,7 @@ namespace GA
 				return __Hotfix0_GetPlayerLevel.__Gen_Delegate_Imp19();
 			}
 			
-            int level = (int)Singleton<UserProfile>.Inst.Level;
+            int level = Singleton<UserProfile>.Inst.Level;
 
             // Three fixed brackets. Any level of 30 or more, even above 99, is labelled "30-99级".
             if (level < 10)
@@ -1267,7 +1267,7 @@ namespace GA
 			}
 			
             // Medal buckets use a step of 1000. For example, 2500 gives "2001-3000".
-            string medal = "勋章[" + CalcInterval((int)Singleton<UserProfile>.Inst.VSPoint, 1000) + "]";
+            string medal = "勋章[" + CalcInterval(Singleton<UserProfile>.Inst.VSPoint, 1000) + "]";
             if (planeList != null)
             {
                 for (int i = 0; i < planeList.Count; i++)

@@ -368,7 +368,7 @@ namespace Photon
                 [PlayerPropertiesKey.UserUid] = Singleton<UserProfile>.Inst.id,
                 [PlayerPropertiesKey.UserName] = Singleton<UserProfile>.Inst.UserAlias,
                 [PlayerPropertiesKey.UserAvatar] = Singleton<UserProfile>.Inst.UserAvatar,
-                [PlayerPropertiesKey.PlayerLevel] = (int)Singleton<UserProfile>.Inst.Level,
+                [PlayerPropertiesKey.PlayerLevel] = Singleton<UserProfile>.Inst.Level,
                 [SeasonVsPointKey] = (int)ProfileMgr.SeasonProfile.SeasonVSPoint,
                 [PlayerPropertiesKey.Planes] = planeIdList.ToArray(),
                 [PlayerPropertiesKey.PlaneCoat] = planeCoatIdList.ToArray(),

@@ -134,7 +134,7 @@ namespace VelviVo
 					// "3CommonFriend".
 					item.RecommendReason = LanguageManager.GetValue(data.commonFriendCount + "CommonFriend");
 				}
-				else if (Mathf.Abs(data.Medal - (int)Singleton<UserProfile>.Inst.VSPoint) < 5)
+				else if (Mathf.Abs(data.Medal - Singleton<UserProfile>.Inst.VSPoint) < 5)
 				{
 					item.RecommendReason = LanguageManager.GetValue("ClosePower");
 				}

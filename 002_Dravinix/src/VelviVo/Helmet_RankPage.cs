@@ -167,7 +167,7 @@ namespace VelviVo
                 newInfo.id = UserProfile.Inst.id;
                 newInfo.UserAlias = UserProfile.Inst.UserAlias;
                 newInfo.Avatar = UserProfile.Inst.UserAvatar;
-                newInfo.Exp = (int)UserProfile.Inst.Exp;
+                newInfo.Exp = UserProfile.Inst.Exp;
                 newInfo.Ticket = ProfileMgr.GoldenHelmetProfile.GetTicket();
 
                 int curScore = ProfileMgr.GoldenHelmetProfile.GetCurrentScore();
@@ -274,7 +274,7 @@ namespace VelviVo
         {
             MyData.UserName = UserProfile.Inst.UserAlias;
             MyData.Avatar = UserProfile.Inst.UserAvatar;
-            MyData.Level = (int)UserProfile.Inst.Level;
+            MyData.Level = UserProfile.Inst.Level;
 
             int curScore = ProfileMgr.GoldenHelmetProfile.GetCurrentScore();
             int userLevel = CfgDataCollection.GetGoldenHelmetCfgData().GetLevel(curScore);

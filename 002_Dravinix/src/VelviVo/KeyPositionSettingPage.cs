@@ -175,7 +175,7 @@ namespace VelviVo
             isReset = false;
             // The saved profile flag maps to the page's mode index: a control pad gives 1 (virtual
             // joystick), otherwise 0 (gravity).
-            object[] objArray1 = new object[] { (object)(!ProfileMgr.LocalUserProfile.IsControlPad ? 0 : 1) };
+            object[] objArray1 = new object[] { !ProfileMgr.LocalUserProfile.IsControlPad ? 0 : 1 };
             this.SelectSpeedControlMode(objArray1);
             minH = 0;
             // The drag bounds use the screen size at the moment the page opens; a resolution

@@ -139,7 +139,7 @@ namespace VelviVo
             var level = Param.ContainsKey("level") ? (int)Param["level"] : 0;
             if (IsLevelUp)
             {
-                Level = level == 0 ? (int)Singleton<UserProfile>.Inst.Level : level;
+                Level = level == 0 ? Singleton<UserProfile>.Inst.Level : level;
                 // A game-scope flag is recorded so that other code can see a level-up happened
                 // during this session.
                 SGData.Put("LevelUp", true, SGData.DataScope.Game);

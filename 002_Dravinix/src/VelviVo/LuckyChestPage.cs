@@ -268,8 +268,8 @@ namespace VelviVo
 		public override void OnCreate()
 		{
 			InitResList();
-			OnceLabel = LanguageManager.GetValue("OpenNum", (object)1);
-			MultiLabel = LanguageManager.GetValue("OpenNum", (object)10);
+			OnceLabel = LanguageManager.GetValue("OpenNum", 1);
+			MultiLabel = LanguageManager.GetValue("OpenNum", 10);
 			// This listener lives from creation until OnDestroy, across every bring-in and
 			// dismiss.
 			Messenger.AddListener("UserProfileUpdated", OnUserProfileUpdate);
@@ -331,7 +331,7 @@ namespace VelviVo
 		private void OnUserProfileUpdate()
 		{
 			// The balance is cast to int, and any fraction is dropped.
-			CoinLNum = (int)Singleton<UserProfile>.Inst.CoinL;
+			CoinLNum = Singleton<UserProfile>.Inst.CoinL;
 			for (int i = 0; i < ResList.Count; i++)
 			{
 				ResContext item = ResList.GetItem(i);
@@ -464,9 +464,9 @@ namespace VelviVo
 			switch (ActiveIndex)
 			{
 			case 1:
-				return LanguageManager.GetValue("PlaneAtLeast", (object)"<color=#AB8EF5FF>A</color>");
+				return LanguageManager.GetValue("PlaneAtLeast", "<color=#AB8EF5FF>A</color>");
 			case 2:
-				return LanguageManager.GetValue("PlaneAtLeast", (object)"<color=#EBD43C>S</color>");
+				return LanguageManager.GetValue("PlaneAtLeast", "<color=#EBD43C>S</color>");
 			default:
 				return string.Empty;
 			}

@@ -147,7 +147,7 @@ namespace VelviVo
 					GameAnalysis.GiveData("diamond", this._gift.Quantity, "战队礼包领取");
 
 					string text = "ReceiveTeamGiftSuccess";
-					TipsMar.Inst.Create(LanguageManager.GetValue(text, this.Quantity, (object)TipsType.CommonBuy), TipsType.Common);
+					TipsMar.Inst.Create(LanguageManager.GetValue(text, this.Quantity, TipsType.CommonBuy), TipsType.Common);
 				}
 				else
 				{

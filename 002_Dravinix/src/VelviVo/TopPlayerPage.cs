@@ -281,7 +281,7 @@ namespace VelviVo
         public override void OnBringIn()
         {
             Avatar = UserProfile.Inst.UserAvatar;
-            Level = (int)UserProfile.Inst.Level;
+            Level = UserProfile.Inst.Level;
             Name = UserProfile.Inst.UserAlias;
             MedalNum = (int)ProfileMgr.SeasonProfile.SeasonVSPoint;
             HasReward = ProfileMgr.SeasonProfile.HasSeasonReward();

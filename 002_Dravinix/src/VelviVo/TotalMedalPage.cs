@@ -90,9 +90,9 @@ namespace VelviVo
             // Header fields come from the local profile each time the page opens, so they reflect
             // the latest level and medal count.
             Avatar = Singleton<UserProfile>.Inst.UserAvatar;
-            Level = (int) Singleton<UserProfile>.Inst.Level;
+            Level = Singleton<UserProfile>.Inst.Level;
             Name = Singleton<UserProfile>.Inst.UserAlias;
-            MedalNum = (int) Singleton<UserProfile>.Inst.VSPoint;
+            MedalNum = Singleton<UserProfile>.Inst.VSPoint;
             GetListInfo();
             // A value of 1 scrolls the list back to the top on every opening.
             rect.verticalNormalizedPosition = 1;
