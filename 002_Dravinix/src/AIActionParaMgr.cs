@@ -87,8 +87,8 @@ public class AIActionParaMgr : DataMgrSingleton<AIActionParaMgr> {
 	}
 
 	// 获取关卡录像机器人飞机行为参数
-	public AIActionPara GetLevelRaceAIActionPara(int _planeID) {
-		AIActionPara result = levelRacePlaneData.Where(item => item.PlaneLev == _planeID).FirstOrDefault();
+	public AIActionPara GetLevelRaceAIActionPara(int _planeLevel) {
+		AIActionPara result = levelRacePlaneData.Where(item => item.PlaneLev == _planeLevel).FirstOrDefault();
 		return result;
 	}
 	public AIActionPara GetLevelRaceX2AIActionPara(int _planeLevel) {
@@ -103,14 +103,14 @@ public class AIActionParaMgr : DataMgrSingleton<AIActionParaMgr> {
 	}
 
 	// 获取反战列舰副本中的合作者的飞机行为参数
-	public AIActionPara GetAwPartnerAIActionPara(int _planeID) {
-		AIActionPara result = awPartnerPlaneData.Where(item => item.PlaneLev == _planeID).FirstOrDefault();
+	public AIActionPara GetAwPartnerAIActionPara(int _planeLevel) {
+		AIActionPara result = awPartnerPlaneData.Where(item => item.PlaneLev == _planeLevel).FirstOrDefault();
 		return result;
 	}
 
 	// 获取生存游戏中的飞机行为参数
-	public AIActionPara GetSurvivalAIActionPara(int _planeID) {
-		AIActionPara result = survivalPlaneData.Where(item => item.PlaneLev == _planeID).FirstOrDefault();
+	public AIActionPara GetSurvivalAIActionPara(int _planeLevel) {
+		AIActionPara result = survivalPlaneData.Where(item => item.PlaneLev == _planeLevel).FirstOrDefault();
 		return result;
 	}
 
