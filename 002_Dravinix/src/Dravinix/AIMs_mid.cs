@@ -5,10 +5,8 @@ using Dravinix;
 
 namespace Dravinix
 {
-    // Token: 0x02000147 RID: 327
     public class AIMs_mid : AIMoveStateGen
     {
-        // Token: 0x06000972 RID: 2418 RVA: 0x000510BC File Offset: 0x0004F2BC
         protected static bool IsLeftSideMoveType(AIMoveStateType msType)
         {
             bool result = false;
@@ -25,7 +23,6 @@ namespace Dravinix
             return result;
         }
 
-        // Token: 0x06000973 RID: 2419 RVA: 0x00051110 File Offset: 0x0004F310
         public override void AIEnter(AIEntity entity)
         {
             base.AIEnter(entity);
@@ -40,7 +37,6 @@ namespace Dravinix
             this.ResetIgnoreStateList(entity);
         }
 
-        // Token: 0x06000974 RID: 2420 RVA: 0x0005116C File Offset: 0x0004F36C
         public override bool AIExcute(AIEntity entity)
         {
             // Searching for a target takes priority over the timed move, and returning false ends
@@ -60,7 +56,6 @@ namespace Dravinix
             return true;
         }
 
-        // Token: 0x06000975 RID: 2421 RVA: 0x000511D0 File Offset: 0x0004F3D0
         private void SwitchToNextState(AIEntity entity)
         {
             // The ignore list is refreshed first so the parameter lookup below sees the current
@@ -75,7 +70,6 @@ namespace Dravinix
             entity.sm.ChangeMoveToState(aimoveStateParam.msType);
         }
 
-        // Token: 0x06000976 RID: 2422 RVA: 0x0005121C File Offset: 0x0004F41C
         private void ResetIgnoreStateList(AIEntity entity)
         {
             // Decides whether to rebuild the shared ignore list; an empty list is always rebuilt.
@@ -118,7 +112,6 @@ namespace Dravinix
         /// </summary>
         private static List<AIMoveStateType> ignoreStateList = new List<AIMoveStateType>();
 
-        // Token: 0x04000F1E RID: 3870
         private static AIMoveStateType[] leftSideCategory = new AIMoveStateType[]
         {
             AIMoveStateType.mid_leftHoriz,
@@ -132,7 +125,6 @@ namespace Dravinix
             AIMoveStateType.mid_leftDownOut
         };
 
-        // Token: 0x04000F1F RID: 3871
         private static AIMoveStateType[] rightSideCategory = new AIMoveStateType[]
         {
             AIMoveStateType.mid_rightHoriz,

@@ -3,10 +3,8 @@ using Dravinix;
 
 namespace Dravinix
 {
-    // Token: 0x0200014E RID: 334
     public class AIMs_near_leftCircle : AIMs_near
     {
-        // Token: 0x0600097C RID: 2428 RVA: 0x00051410 File Offset: 0x0004F610
         public override void AIEnter(AIEntity entity)
         {
             // Direction must be set before the circle points are built, because it picks the sign
@@ -21,7 +19,6 @@ namespace Dravinix
             this.speedScale = 1f;
         }
 
-        // Token: 0x0600097D RID: 2429 RVA: 0x00051450 File Offset: 0x0004F650
         public override bool AIExcute(AIEntity entity)
         {
             if (AIUtilities.canSearchTime(entity))
@@ -54,30 +51,25 @@ namespace Dravinix
             return true;
         }
 
-        // Token: 0x0600097E RID: 2430 RVA: 0x000514E0 File Offset: 0x0004F6E0
         public override void AIExit(AIEntity entity)
         {
         }
 
-        // Token: 0x0600097F RID: 2431 RVA: 0x000514E4 File Offset: 0x0004F6E4
         protected virtual bool GetDirection()
         {
             return true;
         }
 
-        // Token: 0x06000980 RID: 2432 RVA: 0x000514EC File Offset: 0x0004F6EC
         private bool IsStepOneOver(AIEntity entity)
         {
             return entity.lastEnterStateTime + AIMs_near_leftCircle.STEP_ONE_SUSTAIN < Time.time;
         }
 
-        // Token: 0x06000981 RID: 2433 RVA: 0x00051508 File Offset: 0x0004F708
         private bool IsStepTwoOver(AIEntity entity)
         {
             return this.stepTwoStartTime + AIMs_near_leftCircle.STEP_TWO_SUSTAIN < Time.time;
         }
 
-        // Token: 0x06000982 RID: 2434 RVA: 0x00051524 File Offset: 0x0004F724
         private void doStepOne(AIEntity entity)
         {
             Transform aiTrans = entity.AITrans;
@@ -103,7 +95,6 @@ namespace Dravinix
             }
         }
 
-        // Token: 0x06000983 RID: 2435 RVA: 0x000515D4 File Offset: 0x0004F7D4
         private void doStepTwo(AIEntity entity)
         {
             // The change timer is restarted every 2.5 s here, but nothing else in this state reads
@@ -117,7 +108,6 @@ namespace Dravinix
             AIUtilities.setRotateDirection_new2(entity, entity.lastRunAwayQuaternion, diffMag);
         }
 
-        // Token: 0x06000984 RID: 2436 RVA: 0x00051628 File Offset: 0x0004F828
         private void getCirclePoints(AIEntity entity)
         {
             Transform aiTrans = entity.AITrans;
@@ -145,7 +135,6 @@ namespace Dravinix
             }
         }
 
-        // Token: 0x06000985 RID: 2437 RVA: 0x00051734 File Offset: 0x0004F934
         private Vector3 getDestPosition(AIEntity entity)
         {
             Vector3 result = Vector3.zero;
@@ -161,7 +150,6 @@ namespace Dravinix
             return result;
         }
 
-        // Token: 0x06000986 RID: 2438 RVA: 0x00051780 File Offset: 0x0004F980
         private void updateIndex(AIEntity entity)
         {
             if (this.currentNearIndex == this.nearCirclePoints.Length - 1)
@@ -174,7 +162,6 @@ namespace Dravinix
             }
         }
 
-        // Token: 0x06000987 RID: 2439 RVA: 0x000517B8 File Offset: 0x0004F9B8
         private void drawCircleLine(AIEntity entity)
         {
             // Debug-only drawing; each edge brightens by 0.2 per index in green for left and red
@@ -192,40 +179,28 @@ namespace Dravinix
             }
         }
 
-        // Token: 0x04000F28 RID: 3880
         private static float pickNextWaypointDistance = Mathf.Pow(150f, 2f);
 
-        // Token: 0x04000F29 RID: 3881
         private static float changeRotateTime = 0.3f;
 
-        // Token: 0x04000F2A RID: 3882
         private static float STEP_ONE_SUSTAIN = 8f;
 
-        // Token: 0x04000F2B RID: 3883
         private static float STEP_TWO_SUSTAIN = 8f;
 
-        // Token: 0x04000F2C RID: 3884
         private bool isStepTwoStart;
 
-        // Token: 0x04000F2D RID: 3885
         private float stepTwoStartTime;
 
-        // Token: 0x04000F2E RID: 3886
         private float stepTwoStartChangeTime;
 
-        // Token: 0x04000F2F RID: 3887
         private float nearStepTwoChangeTime = 2.5f;
 
-        // Token: 0x04000F30 RID: 3888
         protected bool nearDirectionLeft;
 
-        // Token: 0x04000F31 RID: 3889
         private Vector3[] nearCirclePoints = new Vector3[6];
 
-        // Token: 0x04000F32 RID: 3890
         private int currentNearIndex;
 
-        // Token: 0x04000F33 RID: 3891
         private static int aiRhombusEdge = 400;
     }
 }

@@ -4,10 +4,8 @@ using Dravinix;
 
 namespace Dravinix
 {
-    // Token: 0x0200014F RID: 335
     public class AIMs_near_leftFlee : AIMs_near
     {
-        // Token: 0x06000989 RID: 2441 RVA: 0x000518FC File Offset: 0x0004FAFC
         public override void AIEnter(AIEntity entity)
         {
             base.AIEnter(entity);
@@ -17,7 +15,6 @@ namespace Dravinix
             entity.lastEnterStateTime = Time.time;
         }
 
-        // Token: 0x0600098A RID: 2442 RVA: 0x0005191C File Offset: 0x0004FB1C
         public override bool AIExcute(AIEntity entity)
         {
             if (AIUtilities.canSearchTime(entity))
@@ -41,26 +38,22 @@ namespace Dravinix
             return false;
         }
 
-        // Token: 0x0600098B RID: 2443 RVA: 0x00051984 File Offset: 0x0004FB84
         protected virtual bool GetDirection()
         {
             return true;
         }
 
-        // Token: 0x0600098C RID: 2444 RVA: 0x0005198C File Offset: 0x0004FB8C
         private bool IsStepOneOver(AIEntity entity)
         {
             return entity.lastEnterStateTime + 5f < Time.time;
         }
 
-        // Token: 0x0600098D RID: 2445 RVA: 0x000519A8 File Offset: 0x0004FBA8
         private bool IsStepTwoOver(AIEntity entity)
         {
             // Step two ends 10 s after entry, 5 s for each step.
             return entity.lastEnterStateTime + 5f + 5f < Time.time;
         }
 
-        // Token: 0x0600098E RID: 2446 RVA: 0x000519C8 File Offset: 0x0004FBC8
         private void doStepOne(AIEntity entity)
         {
             Transform aiTrans = entity.AITrans;
@@ -88,7 +81,6 @@ namespace Dravinix
             AIUtilities.setRotateDirection_new2(entity, rot, entity.otherRotateSpeed);
         }
 
-        // Token: 0x0600098F RID: 2447 RVA: 0x00051A9C File Offset: 0x0004FC9C
         private void doStepTwo(AIEntity entity)
         {
             // In step two the heading is recomputed every frame rather than held.
@@ -97,13 +89,10 @@ namespace Dravinix
             AIUtilities.setRotateDirection_new2(entity, entity.lastRunAwayQuaternion, diffMag);
         }
 
-        // Token: 0x04000F38 RID: 3896
         private const float stepOneSustain = 5f;
 
-        // Token: 0x04000F39 RID: 3897
         private const float stepTwoSustain = 5f;
 
-        // Token: 0x04000F3A RID: 3898
         protected bool moveDirection;
     }
 }
