@@ -189,8 +189,8 @@ public class ScuffleController : BaseMissionController
         Vector3 playerPos = UnityEngine.Random.onUnitSphere * 3000;
         playerPos.y = 2000;
         GameObjectCreator.CreateLocalPlayerPlaneInOfflineMode(ProfileMgr.PlaneProfile.CurrentPlane, playerPos, Vector3.zero, 1);
-        // The player gets a new hash code each time it respawns, so this is updated every time and
-        // RecordBindInfo adds a new record for it.
+        // The player's hash code comes from its user id, so after a respawn RecordBindInfo finds its
+        // record again and keeps its kills and deaths.
         PLAYER_HASHCODE = BattleContext.FindCurrentPlayerUnit().HashCode;
 
         RecordBindInfo(PLAYER_HASHCODE, Singleton<UserProfile>.Inst.UserAlias, ProfileMgr.PlaneProfile.CurrentPlane);
