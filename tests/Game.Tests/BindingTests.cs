@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The UGUI bindings of 001_UIBinding on the binding core and the engine stand-in.
+    // The UGUI bindings of UIBinding on the binding core and the engine stand-in.
     [Collection("Engine")]
     public class BindingTests
     {
