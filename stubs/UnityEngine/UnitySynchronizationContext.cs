@@ -30,12 +30,12 @@ namespace UnityEngine
             return this;
         }
 
-        // Makes the calling thread, the one that runs the frames, the main thread; a context that the thread has
-        // (a test runner's) stays.
+        // Makes the calling thread, the one that runs the frames, the main thread (in place of a test runner's
+        // context, so that answers are taken in the frames, as in the game).
         internal void Install()
         {
             m_MainThread = Thread.CurrentThread;
-            if (Current == null) SetSynchronizationContext(this);
+            if (Current != this) SetSynchronizationContext(this);
         }
 
         // Runs what was posted before this call; what that posts waits for the next frame.

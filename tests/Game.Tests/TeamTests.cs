@@ -47,6 +47,8 @@ namespace Game.Tests
             PageMgr.PageLoader = Loader.UIPrefabLoader;
             PlayerPrefs.DeleteAll();
             ProfileMgr.Reset();
+            // A frame first: the engine's main-thread context then takes the login's answer, as it takes the others.
+            EngineLoop.RunFrame();
             Await(Client.Request(new JsonRPCParam("Login"), null));
         }
 
@@ -267,7 +269,8 @@ namespace Game.Tests
 
             Tap(edit, "OnTapConfirm");
             Until(() => ProfileMgr.TeamProfile.TeamAvatar == "201");
-            Assert.Equal("201", Shown<Team_MyPage>("Team_MyPage").TeamAvatar);
+            // The edit's answer refreshes the team page on the main thread, in a frame of its own.
+            Until(() => Shown<Team_MyPage>("Team_MyPage").TeamAvatar == "201");
         }
 
         // Gifts: a member's gift is listed as claimable; claiming it gets the diamonds and lists it
