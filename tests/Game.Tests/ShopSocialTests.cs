@@ -79,7 +79,8 @@ namespace Game.Tests
                 PageMgr.PageLoader = name => name == "PopPage_LuckyPlaneAnim" ? planeAnim.gameObject : name == "PopPage_ShowReward" ? reward.gameObject : null;
                 Assert.True(ProfileMgr.LuckyChestProfile.IsFreeNow(1, out _));
                 ProfileMgr.LuckyChestProfile.PurchaseLuckyChest(1);
-                RunUntil(() => PageMgr.IsPageActice("PopPage_LuckyPlaneAnim"));
+                // The answer shows the page off the test's thread: its bring-in is over before it is tapped.
+                RunUntil(() => PageMgr.IsPageActice("PopPage_LuckyPlaneAnim") && PageMgr.GetPage("PopPage_LuckyPlaneAnim", null, false).IsFinishedBringIn);
                 var anim = (PopPage_LuckyPlaneAnim)PageMgr.GetPage("PopPage_LuckyPlaneAnim", null, false);
                 anim.OnTapClose();
                 Assert.Equal(Dravinix.LocalizeUtils.GetPlaneName(102), anim.PlaneName);
