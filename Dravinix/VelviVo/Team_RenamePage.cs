@@ -196,7 +196,7 @@ namespace VelviVo
 				{
 					MonoSingleton<TipsMar>.Inst.Create(LocalizeUtils.GetRequestResult(t.Result.Code, t.Result.ErrorMsg), TipsType.Warning);
 				}
-			});
+			}, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
 		[DoNotToLua]
