@@ -8,21 +8,10 @@ namespace UnityEngine
     internal sealed class UnitySynchronizationContext : SynchronizationContext
     {
         readonly ConcurrentQueue<(SendOrPostCallback work, object state)> m_Queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
-        Thread m_MainThread;
 
         public override void Post(SendOrPostCallback d, object state)
         {
             m_Queue.Enqueue((d, state));
-        }
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == m_MainThread) { d(state); return; }
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(s => { try { d(s); } finally { done.Set(); } }, state);
-                done.Wait();
-            }
         }
 
         public override SynchronizationContext CreateCopy()
@@ -34,7 +23,6 @@ namespace UnityEngine
         // context, so that answers are taken in the frames, as in the game).
         internal void Install()
         {
-            m_MainThread = Thread.CurrentThread;
             if (Current != this) SetSynchronizationContext(this);
         }
 
