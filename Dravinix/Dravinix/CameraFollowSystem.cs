@@ -59,8 +59,6 @@ namespace Dravinix {
 			if (Mathf.Abs(cameraLocalPosition.x) < flyParams.cameraPositionXBlockDistance) {
 				speed = flyParams.cameraPositionXBlockSpeed;
 			}
-			
-    		speed = float.PositiveInfinity;
 
 			xToValue *= Mathf.Sign(input.y);
 

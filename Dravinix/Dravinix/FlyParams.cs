@@ -109,7 +109,7 @@ namespace Dravinix {
 		/// </summary>
 		public float cameraPositionXBlockSpeed = 5f;
 		/// <summary>
-		/// Within this distance of centre the camera's lateral return is meant to be capped at
+		/// Within this distance of centre the camera's lateral return is capped at
 		/// cameraPositionXBlockSpeed.
 		/// </summary>
 		public float cameraPositionXBlockDistance = 0.8f;
