@@ -136,8 +136,10 @@ public class Han : MonoSingleton<Han>
                 var index = showPlaneNames.IndexOf(id) - 1;
                 index = index < 0 ? (showPlaneNames.Count - 1) : index;
                 Han.PlaySwitchClip();
-                LoadPlane(showPlaneNames[index]);
+                // The category goes first: its ChangeCategory listener loads that category's first
+                // plane, so the plane swiped to is loaded after it.
                 RefreshPlaneCaterotyAfterSwipSwitchPlane(showPlaneNames[index]);
+                LoadPlane(showPlaneNames[index]);
             }
             else if (gesture.Direction == FingerGestures.SwipeDirection.Left)
             {
