@@ -55,15 +55,14 @@ public abstract class MirrorActionBase : OffensiveUnitActionBase
                 IsRemoteCannonPressed = false;
                 return;
             }
+            // The burst's time counts every frame, so it lasts the given duration.
+            _cannonContinueTime += Time.deltaTime;
             // At most one shot per SparkInterval, however high the frame rate.
             if (Time.time - _lastCannonLanchTime > CannonProperty.SparkInterval)
             {
                 _lastCannonLanchTime = Time.time;
                 CannonFire_Base(UnitManager, CannonProperty, GetCannonFirePosition(), GetCannonFireRotation(),
                     LastCannonFireId, false);
-                // The counter grows only on frames that fire, and by that frame's delta rather
-                // than the interval.
-                _cannonContinueTime += Time.deltaTime;
             }
         }
     }
