@@ -9,7 +9,7 @@ public class SearchTeamItem : Context
     public int TeamId { get; set; }
 
     /// <summary>
-    /// Kept whole so the popup receives the full team, not just the bound fields.
+    /// The whole team behind the bound fields; the popup is sent its TeamId.
     /// </summary>
     public SearchTeam Team { get; set; }
 
@@ -113,11 +113,11 @@ public class SearchTeamItem : Context
     public bool CanJoin { get; set; }
 
     /// <summary>
-    /// Sends PopupPosition and Team to the "ShowSearchTeamPopupButton" listener, so set
+    /// Sends PopupPosition and TeamId to the "ShowSearchTeamPopupButton" listener, so set
     /// PopupPosition before the row can be clicked.
     /// </summary>
     public void Click()
     {
-        Messenger<Vector3, SearchTeam>.Broadcast("ShowSearchTeamPopupButton", PopupPosition, Team);
+        Messenger<Vector3, int>.Broadcast("ShowSearchTeamPopupButton", PopupPosition, TeamId);
     }
 }
