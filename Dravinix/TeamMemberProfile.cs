@@ -54,8 +54,11 @@ public class TeamMemberProfile
 	public int SurvivalKill { get; set; }
 	public int SurvivalMaxWave { get; set; }
 	/// <summary>
-	/// Write-only; the value goes straight to the record manager and is not kept in the profile.
+	/// Write-only; each value goes straight to the record manager and is not kept in the profile.
 	/// </summary>
+	public string TaskBoss { set { TeamMemberCareerRecordMgr.Inst.LoadRecord (GameModes.BOSS, value); } }
+	public string TaskCannonOnly { set { TeamMemberCareerRecordMgr.Inst.LoadRecord (GameModes.CANNON_ONLY, value); } }
+	public string TaskDuel { set { TeamMemberCareerRecordMgr.Inst.LoadRecord (GameModes.DUEL, value); } }
 	public string TaskScuffle { set { TeamMemberCareerRecordMgr.Inst.LoadRecord (GameModes.SCUFFLE, value); } }
 	public int TeamId { get; set; }
 	public double UpdateTime { get; set; }
