@@ -82,6 +82,11 @@ namespace VelviVo
                 StandardModel.IsShowTip =  spData[0] == specialStr_2;
                 item.IsConvert = false;
             }
+            // Rows left from a longer list shown before are removed.
+            for (int i = StandardModel.ItemList.Count - 1; i >= rewardIds.Length; i--)
+            {
+                StandardModel.ItemList.Remove(i);
+            }
             StandardModel.IsDailySign = isDailySign;
         }
     }
