@@ -20,6 +20,7 @@ namespace VelviVo
         private readonly UIBinding.Property<string> _privateTeamMemberValueProperty;
         private readonly UIBinding.IntProperty _privateHonorValueProperty;
         private int _teamId;
+        private TeamProfile _teamProfile;
         private readonly UIBinding.BoolProperty _privateVisibleProperty;
 
         public UIBinding.Property<string> TeamNameProperty
@@ -184,10 +185,10 @@ namespace VelviVo
                  this._teamId
                 });
                 // The base click runs only when GetTeamInfo succeeds, so a failed request leaves
-                // the tap without effect here.
+                // the tap without effect here; the team's page shows the team as the reply has it.
                 AsyncJsonRPC.OnRequestSuccess(task, delegate(JsonRPCResult response)
                 {
-                    
+                    this._teamProfile.LoadTeam(response, -1L);
                     base.Click();
                 });
             }
@@ -201,6 +202,7 @@ namespace VelviVo
         {
             
             this._teamId = teamProfile.id;
+            this._teamProfile = teamProfile;
             this.TeamName = teamProfile.TeamName;
             this.TeamAvatar = teamProfile.TeamAvatar;
             this.TeamType = LocalizeUtils.GetTeamType((int)teamProfile.TeamType);

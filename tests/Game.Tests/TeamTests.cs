@@ -124,8 +124,8 @@ namespace Game.Tests
         }
 
         // Search and join: the team entry of the main page opens the search with the recommended
-        // teams; a search lists what the server finds, a tapped team opens its page (once the
-        // server still has it), and a join sends the request and goes back to the search.
+        // teams; a search lists what the server finds, a tapped team opens its page as the server
+        // has it then, and a join sends the request and goes back to the search.
         [Fact]
         public void SearchedTeamOpensItsPageAndTakesAJoinRequest()
         {
@@ -140,7 +140,8 @@ namespace Game.Tests
             Until(() => !(bool)recommended.GetValue(search));
             search.TeamList.GetItem(0).Click();
             var team = Shown<Team_TeamPage>("Team_TeamPage");
-            Assert.Equal(("Falcons", "1/10", true), (team.TeamName, team.TeamMemberValue, team.JoinTeamVisible));
+            // As the server has it now: a second member has joined since the search.
+            Assert.Equal(("Falcons", "2/10", true), (team.TeamName, team.TeamMemberValue, team.JoinTeamVisible));
             Until(() => team.CanJoinTeam);
 
             Tap(team, "OnTapJoin");
