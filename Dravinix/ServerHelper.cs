@@ -97,6 +97,13 @@ public class ServerHelper : MonoSingleton<ServerHelper>
             {
                 MyDebug.Debug.Log(www.text);
                 bool success = JsonRPC.ParseJSONRPC(MonoSingleton<RPCModelServer>.inst, www.text);
+                // An answer that does not parse keeps the backup and the requests, as a failed
+                // connection does.
+                if (!success)
+                {
+                    StartCoroutine(ConnectFailed(data, withMask));
+                    yield break;
+                }
                 running = false;
                 CleanPrimary();
                 CheckPrimaryQuene();
