@@ -208,6 +208,44 @@ namespace Game.Tests
             return fly;
         }
 
+        // Another player's cannon burst, as the room hands it on, fires for the time it names and
+        // then stops, whatever the time between its shots.
+        [Fact]
+        public void RemoteCannonBurstStopsAfterItsDuration()
+        {
+            StartBattle();
+            // A player of the room is an NPC plane without its AI control, as GameObjectCreator makes it.
+            UnitManager plane = Build<AIPlaneHierarchyKeeper, AIPlaneAction>(Camp.Red, Vector3.zero, 0);
+            var action = plane.GetComponent<AIPlaneAction>();
+            action.CannonProperty.SparkInterval = 0.5f;
+            action.CannonFire(new Dictionary<byte, object>
+            {
+                [(byte)ParameterCode.FireId] = 1,
+                [(byte)ParameterCode.CannonFireDuration] = 1f,
+                [(byte)ParameterCode.IsFiring] = true,
+            });
+            var pressed = typeof(MirrorActionBase).GetField("IsRemoteCannonPressed", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 60; i++) EngineLoop.RunFrame();
+            Assert.False((bool)pressed.GetValue(action));
+            Object.DestroyImmediate(plane.gameObject);
+        }
+
+        // A full yaw swings the camera aside; near the centre it moves no faster than the block
+        // speed.
+        [Fact]
+        public void CameraSwingsAsideAtTheBlockSpeedNearTheCentre()
+        {
+            FlyController fly = AddFlyController(new GameObject("Player"));
+            fly.cameraTrans = new GameObject("Camera").transform;
+            fly.cameraMaxPositionX = 30;
+            fly.followSystem.Init(fly);
+            EngineLoop.RunFrame();
+            fly.followSystem.CameraFollow(new Vector2(0, 1), PowerState.Normal);
+            Assert.InRange(fly.cameraTrans.localPosition.x, 0.001f, fly.flyParams.cameraPositionXBlockSpeed * Time.deltaTime);
+            Object.DestroyImmediate(fly.cameraTrans.gameObject);
+            Object.DestroyImmediate(fly.gameObject);
+        }
+
         // GameObjectCreator builds the player's plane: the "Player" rig (made here with the parts
         // its keeper's OnValidate finds), then UnitManager.BuildUnit with the player's plane and
         // weapons. The build starts its flight (the flight tables, then the flight script's

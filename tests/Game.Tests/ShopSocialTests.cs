@@ -114,6 +114,17 @@ namespace Game.Tests
                 Assert.Equal(1, ProfileMgr.DailySignRwdProfile.GetCurrentDayIdx(out canReceive));
                 Assert.False(canReceive);
 
+                // A reward not to be received now is shown in the rewards pop-up: a newbie box of
+                // two rewards, then another day of one, which shows its one row alone.
+                var rewards = UiFlowTests.PagePrefab<DailySignRewardPage>("DailySignRewardPage");
+                PageMgr.PageLoader = name => name == "DailySignRewardPage" ? rewards.gameObject : null;
+                new HappyBottomItem { mBoxId = 1, mRewards = "gold:1000,diamond:10" }.Click();
+                var popup = (DailySignRewardPage)PageMgr.GetPage("DailySignRewardPage", null, false);
+                Assert.Equal(2, popup.StandardModel.ItemList.Count);
+                new DailySignItem { dayIdx = 2, mID = "diamond:10" }.Click();
+                Assert.Equal(1, popup.StandardModel.ItemList.Count);
+                Assert.Equal("diamond", popup.StandardModel.ItemList.GetItem(0).rewardId);
+
                 // The task page's diamonds icon, tapped as the host taps it (its object becomes the selected
                 // one), opens their bubble; the label that Level1's scene holds measures its text.
                 var label = new GameObject("TextInterception", typeof(RectTransform), typeof(UnityEngine.UI.Text));
@@ -135,7 +146,7 @@ namespace Game.Tests
                 Assert.Equal(LanguageManager.GetValue("TapTipDiamond"), shown.Msg);
                 UIBinding.UGUIItemCollectionBinding.PrefabLoader = null;
                 Object.DestroyImmediate(UnityEngine.EventSystems.EventSystem.current.gameObject);
-                foreach (var o in new[] { label, task.gameObject, icon, bubble.gameObject, reward.gameObject }) Object.DestroyImmediate(o);
+                foreach (var o in new[] { label, task.gameObject, icon, bubble.gameObject, reward.gameObject, rewards.gameObject }) Object.DestroyImmediate(o);
             });
         }
 
